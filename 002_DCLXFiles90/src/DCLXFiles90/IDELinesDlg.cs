@@ -1,0 +1,116 @@
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using XDBGrids;
+using Borland.Delphi;
+using Borland.Vcl;
+using Borland.Vcl.Units;
+using Borland.Vcl.Design;
+
+namespace IDELinesDlg
+{
+	[TUnitName("IDELinesDlg")]
+	public class TXStringProperty : TStringProperty
+	{
+		public override void
+		SetValue(string Value)
+		{
+			base.SetValue(Value);
+		}
+
+		public TXStringProperty(IDesigner ADesigner, int APropCount)
+							: base(ADesigner, APropCount)
+		{
+		}
+	}
+
+	[TUnitName("IDELinesDlg")]
+	public class TXHeaderProperty : TNestedProperty
+	{
+		public override void
+		GetValues(TGetStrProc Proc)
+		{
+			base.GetValues(Proc);
+		}
+
+		public override string
+		GetValue()
+		{
+			string Result;
+			Result = base.GetValue();
+			return Result;
+		}
+
+		public override object
+		GetDefaultValue()
+		{
+			int Result;
+			int _p0;
+			MemberInfo P = (MemberInfo)base.GetPropInfo();
+			if(P == null || SysUtils.CompareText(P.Name, "Spacing") != 0)
+			{
+				_p0 = 0;
+			}
+			else
+			{
+				_p0 = TXDBGrid.DefaultHeaderSpacing;
+			}
+			Result = _p0;
+			if(Result == 0)
+			{
+				Result = 1;
+			}
+			return(Result);
+		}
+
+		public TXHeaderProperty(TPropertyEditor Parent)
+							: base(Parent)
+		{
+		}
+
+	}
+}
+
+namespace IDELinesDlg.Units
+{
+	public sealed class IDELinesDlg
+	{
+		internal static
+		string StrReplace(string S, string Old, string New)
+		{
+			string Result;
+			int P;
+			Result = "";
+			P = Borland.Delphi.Units.System.Pos(Old, S);
+			if(P > 0)
+			{
+				do
+				{
+					Result = Result + Borland.Delphi.Units.System.Copy(S, 1, P - 1) + New;
+					S = Borland.Delphi.Units.System.Copy(S, P + Old.Length, S.Length);
+					P = Borland.Delphi.Units.System.Pos(Old, S);
+				}while(!(P <= 0));
+			}
+			Result = Result + S;
+			return Result;
+		}
+	  
+		static
+		IDELinesDlg()
+		{
+			RuntimeHelpers.RunClassConstructor(typeof(Borland.Delphi.Units.System).TypeHandle);
+			RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Design.Units.DesignIntf).TypeHandle);
+			RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Design.Units.DesignEditors).TypeHandle);
+			RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Windows).TypeHandle);
+			RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.SysUtils).TypeHandle);
+			RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Classes).TypeHandle);
+			RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Controls).TypeHandle);
+			RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Forms).TypeHandle);
+			RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Dialogs).TypeHandle);
+			RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Menus).TypeHandle);
+			RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.StdCtrls).TypeHandle);
+			RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.ExtCtrls).TypeHandle);
+		}
+
+  }
+
+}

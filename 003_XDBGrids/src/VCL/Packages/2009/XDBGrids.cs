@@ -1,0 +1,705 @@
+using System;
+using System.ComponentModel;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using Borland.Delphi;
+using Borland.Vcl;
+using Borland.Vcl.Units;
+using static Borland.Vcl.Units.CommCtrl;
+using static Borland.Vcl.Units.Graphics;
+namespace XDBGrids
+{
+    [TUnitName("XDBGrids")]
+    public partial class TXDBGridColumns : TCollection
+    {
+        private const ushort fmOpenRead = 0x0000;
+        private const ushort fmCreate = 0xFFFF;
+        public TXDBGridColumns(TXCustomDBGrid Grid, TXColumn.z ColumnClass) : base(ColumnClass)
+        {
+            FGrid = Grid;
+            FOrder = new TList();
+        }
+        public override void Destroy()
+        {
+            if (!Disposed_)
+            {
+                FOrder.Free();
+                FOrder = null;
+                base.Destroy();
+                Disposed_ = true;
+            }
+        }
+        public TXColumn Add()
+        {
+            return base.Add() as TXColumn;
+        }
+        public override void Assign(MarshalByRefObject Source)
+        {
+            if (Source is TCollection)
+            {
+                FGrid.BeginLayout();
+                try
+                {
+                    var bool_0 = FGrid.StretchMode;
+                    FGrid.StretchMode = false;
+                    base.Assign(Source);
+                    FGrid.StretchMode = bool_0;
+                }
+                finally
+                {
+                    FGrid.EndLayout();
+                }
+            }
+            else
+                base.Assign(Source);
+        }
+        public void LoadFromFile([In] string Filename)
+        {
+            var Stream = new TFileStream(Filename, fmOpenRead);
+            try
+            {
+                LoadFromStream(Stream);
+            }
+            finally
+            {
+                Stream.Free();
+            }
+        }
+        public void LoadFromStream(TStream S)
+        {
+            var Wrapper = new TXColumnsWrapper(null);
+            try
+            {
+                Wrapper.Columns = FGrid.CreateColumns();
+                FGrid.BeginOrderUpdate();
+                try
+                {
+                    Order.Clear();
+                    FGrid.FColumnsState = TComponentState.csReading;
+                    try
+                    {
+                        S.ReadComponent(Wrapper);
+                    }
+                    finally
+                    {
+                        FGrid.FColumnsState = 0;
+                    }
+                    Order.Clear();
+                    Assign(Wrapper.Columns);
+                    FGrid.OrderFields = Wrapper.OrderFields;
+                }
+                finally
+                {
+                    FGrid.EndOrderUpdate();
+                }
+            }
+            finally
+            {
+                Wrapper.Columns.Free();
+                Wrapper.Free();
+            }
+        }
+        public void RestoreDefaults()
+        {
+            BeginUpdate();
+            try
+            {
+                var loopend_0 = this.Count - 1;
+                for (var i = 0; i <= loopend_0; i++)
+                    this[i].RestoreDefaults();
+            }
+            finally
+            {
+                EndUpdate();
+            }
+        }
+        public void RebuildColumns()
+        {
+            if (FGrid != null && FGrid.DataSource != null && FGrid.DataSource.DataSet != null)
+            {
+                FGrid.BeginLayout();
+                try
+                {
+                    base.Clear();
+                    AddFields(this, FGrid.DataSource.DataSet.Fields, 0);
+                }
+                finally
+                {
+                    FGrid.EndLayout();
+                }
+            }
+            else
+                base.Clear();
+        }
+        public void RemoveMarkers()
+        {
+            if (FGrid != null)
+            {
+                FGrid.BeginOrderUpdate();
+                try
+                {
+                    var loopend_0 = this.Count - 1;
+                    for (var i = 0; i <= loopend_0; i++)
+                        this[i].Title.Marker = TMarker.tmNone;
+                }
+                finally
+                {
+                    FGrid.EndOrderUpdate();
+                }
+            }
+        }
+        public void SaveToFile([In] string Filename)
+        {
+            var Stream = new TFileStream(Filename, fmCreate);
+            try
+            {
+                SaveToStream(Stream);
+            }
+            finally
+            {
+                Stream.Free();
+            }
+        }
+        public void SaveToStream(TStream S)
+        {
+            var Wrapper = new TXColumnsWrapper(null);
+            try
+            {
+                Wrapper.Columns = this;
+                Wrapper.OrderFields = FGrid.OrderFields;
+                FGrid.FColumnsState = TComponentState.csWriting;
+                try
+                {
+                    S.WriteComponent(Wrapper);
+                }
+                finally
+                {
+                    FGrid.FColumnsState = 0;
+                }
+            }
+            finally
+            {
+                Wrapper.Free();
+            }
+        }
+        public void UpdateMarkers()
+        {
+            if (FGrid != null)
+            {
+                FGrid.BeginOrderUpdate();
+                try
+                {
+                    int loopend_0;
+                    var Descend = (FGrid.Options & TXDBGridOptions.dgMarkerAscendOnly) == 0;
+                    if ((FGrid.Options & TXDBGridOptions.dgMarkerAutoSwitch) != 0 && Order.Count > 0)
+                    {
+                        var Title = (Order.get_Items(0) as TXColumn).Title;
+                        Descend = Title.Marker == TMarker.tmDescend && Descend;
+                        RemoveMarkers();
+                        Title.MarkerIndex = (sbyte)(Descend ? 1 : 0);
+                    }
+                    else
+                    {
+                        if ((FGrid.Options & TXDBGridOptions.dgMarkerAutoToggle) != 0)
+                        {
+                            loopend_0 = Order.Count - 1;
+                            for (var i = 0; i <= loopend_0; i++)
+                            {
+                                var Title = (Order.get_Items(i) as TXColumn).Title;
+                                Title.MarkerIndex = (sbyte)(2 + (2 * i) + (Title.Marker == TMarker.tmDescend && Descend
+                                    ? 1 : 0));
+                            }
+                        }
+                        else if ((FGrid.Options & TXDBGridOptions.dgMarkerAscendOnly) != 0)
+                        {
+                            loopend_0 = Order.Count - 1;
+                            for (var i = 0; i <= loopend_0; i++)
+                                (Order.get_Items(i) as TXColumn).Title.Marker = TMarker.tmAscend;
+                        }
+                    }
+                }
+                finally
+                {
+                    FGrid.EndOrderUpdate();
+                }
+            }
+        }
+        [Browsable(false)]
+        public TDBGridColumnsState State
+        {
+            get
+            {
+                var Result = GetState();
+                return Result;
+            }
+            set
+            {
+                SetState(value);
+            }
+        }
+        internal TXColumn GetColumn(int Index)
+        {
+            var Result = base.get_Items(Index) as TXColumn;
+            return Result;
+        }
+        internal void SetColumn(int Index, TXColumn Value)
+        {
+            this[Index].Assign(Value);
+        }
+        internal TDBGridColumnsState GetState()
+        {
+            var Result = this.Count > 0 && this[0].IsStored
+                ? TDBGridColumnsState.csCustomized : TDBGridColumnsState.csDefault;
+            return Result;
+        }
+        internal void SetState(TDBGridColumnsState NewState)
+        {
+            if (NewState != State)
+            {
+                if (NewState == TDBGridColumnsState.csDefault)
+                    base.Clear();
+                else
+                    RebuildColumns();
+            }
+        }
+        internal TList Order
+        {
+            get
+            {
+                var Result = FOrder;
+                return Result;
+            }
+        }
+        protected override MarshalByRefObject GetOwner()
+        {
+            MarshalByRefObject Result = FGrid;
+            return Result;
+        }
+        [Browsable(false)]
+        public TXCustomDBGrid Grid
+        {
+            get
+            {
+                var Result = FGrid;
+                return Result;
+            }
+        }
+        [IndexerName("Items")]
+        [Browsable(false)]
+        public TXColumn this[int Index]
+        {
+            get
+            {
+                var Result = GetColumn(Index);
+                return Result;
+            }
+            set
+            {
+                SetColumn(Index, value);
+            }
+        }
+        internal TXColumn InternalAdd()
+        {
+            var Result = Add();
+            Result.IsStored = false;
+            return Result;
+        }
+        private static void AddFields([In] TXDBGridColumns Self, TFields Fields, int Depth)
+        {
+            Depth++;
+            var loopend_0 = Fields.Count - 1;
+            for (var i = 0; i <= loopend_0; i++)
+            {
+                var Column = Self.Add();
+                Column.FieldName = Fields.get_Fields(i).FullName;
+                var DataType = Fields.get_Fields(i).DataType;
+                if (DataType == TFieldType.ftADT || DataType == TFieldType.ftArray)
+                    AddFields(Self, (Fields.get_Fields(i) as TObjectField).Fields, Depth);
+            }
+        }
+        [CLSCompliant(false)]
+        [ComVisible(false)]
+        public class ad : TCollection.__n9b6f30f05d18bef4c68d63d9
+        {
+            public ad()
+            {
+                this.FInstanceTypeHandle = typeof(TXDBGridColumns).TypeHandle;
+                this.FClassParent = TCollection.__n9b6f30f05d18bef4c68d63d9.__nb235c1e93c71e7796b98d39c;
+            }
+            static ad()
+            {
+                dr = new ad();
+            }
+            public override object __n44d8890f883820620ec58307(TXCustomDBGrid Grid, TXColumn.z ColumnClass)
+            {
+                object Result = new TXDBGridColumns(Grid, ColumnClass);
+                return Result;
+            }
+        }
+    }
+    [TUnitName("XDBGrids")]
+    public partial class TXScrollProp : MarshalByRefObject, __n529e580687b6b2426e710764
+    {
+        private static readonly LongBool boolTrue = unchecked((LongBool)(-1));
+        public TXScrollProp(TXCustomDBGrid AGrid)
+        {
+            TPersistentHelper.Create(this);
+            FGrid = AGrid;
+            FAutoHidden = TScrollStyle.ssHorizontal;
+            FAutoStretch = true;
+            FColor = clBtnHighlight;
+            FParentColor = true;
+            FParentStyle = true;
+            FStyle = TScrollBarStyle.ssRegular;
+            FThumbBar = TScrollStyle.ssBoth;
+            FWinXPMode = false;
+        }
+        [Browsable(false)]
+        public TXCustomDBGrid Grid
+        {
+            get
+            {
+                var Result = FGrid;
+                return Result;
+            }
+        }
+        [Browsable(true)]
+        [DefaultValue((short)1)]
+        public TScrollStyle AutoHidden
+        {
+            get
+            {
+                var Result = FAutoHidden;
+                return Result;
+            }
+            set
+            {
+                SetAutoHidden(value);
+            }
+        }
+        [Browsable(true)]
+        [DefaultValue((short)(-1))]
+        public bool AutoStretch
+        {
+            get
+            {
+                var Result = FAutoStretch;
+                return Result;
+            }
+            set
+            {
+                SetAutoStretch(value);
+            }
+        }
+        [Browsable(true)]
+        [DefaultValue(-16777196)]
+        public TColor Color
+        {
+            get
+            {
+                var Result = FColor;
+                return Result;
+            }
+            set
+            {
+                SetColor(value);
+            }
+        }
+        [Browsable(true)]
+        [DefaultValue((short)(-1))]
+        public bool ParentColor
+        {
+            get
+            {
+                var Result = FParentColor;
+                return Result;
+            }
+            set
+            {
+                SetParentColor(value);
+            }
+        }
+        [Browsable(true)]
+        [DefaultValue((short)(-1))]
+        public bool ParentStyle
+        {
+            get
+            {
+                var Result = FParentStyle;
+                return Result;
+            }
+            set
+            {
+                SetParentStyle(value);
+            }
+        }
+        public bool stored_Style()
+        {
+            var Result = IsStyleStored();
+            return Result;
+        }
+        public TScrollBarStyle Style
+        {
+            get
+            {
+                var Result = FStyle;
+                return Result;
+            }
+            set
+            {
+                SetStyle(value);
+            }
+        }
+        [Browsable(true)]
+        [DefaultValue((short)3)]
+        public TScrollStyle ThumbBar
+        {
+            get
+            {
+                var Result = FThumbBar;
+                return Result;
+            }
+            set
+            {
+                SetThumbBar(value);
+            }
+        }
+        [Browsable(true)]
+        [DefaultValue((short)0)]
+        public bool WinXPMode
+        {
+            get
+            {
+                var Result = FWinXPMode;
+                return Result;
+            }
+            set
+            {
+                SetWinXPMode(value);
+            }
+        }
+        internal bool IsStyleStored()
+        {
+            var Result = !FParentStyle;
+            return Result;
+        }
+        internal void SetAutoHidden(TScrollStyle Value)
+        {
+            if (Value != FAutoHidden)
+            {
+                FAutoHidden = Value;
+                Grid.UpdateScrollBar();
+                Grid.UpdateHorzFlatSB();
+            }
+        }
+        internal void SetAutoStretch(bool Value)
+        {
+            if (Value != FAutoStretch)
+            {
+                FAutoStretch = Value;
+                if (Grid.StretchMode)
+                {
+                    var _0 = Grid.ScrollBars;
+                    if (_0 == TScrollStyle.ssHorizontal || _0 == TScrollStyle.ssBoth)
+                    {
+                        Grid.StretchMode = false;
+                        Grid.StretchMode = true;
+                    }
+                }
+            }
+        }
+        internal void SetColor(TColor Value)
+        {
+            if (Value != FColor)
+            {
+                FColor = Value;
+                FParentColor = false;
+                UpdateFlatSB();
+            }
+        }
+        internal void SetParentColor(bool Value)
+        {
+            if (Value != FParentColor)
+            {
+                FParentColor = Value;
+                if (Value && FColor != clBtnHighlight)
+                {
+                    FColor = clBtnHighlight;
+                    UpdateFlatSB();
+                }
+            }
+        }
+        internal void SetParentStyle(bool Value)
+        {
+            if (Value != FParentStyle)
+            {
+                FParentStyle = Value;
+                if (Value)
+                    AdjustStyle();
+            }
+        }
+        internal void SetStyle(TScrollBarStyle Value)
+        {
+            if (Value != FStyle)
+            {
+                FStyle = Value;
+                FParentStyle = false;
+                UpdateFlatSB();
+            }
+        }
+        internal void SetThumbBar(TScrollStyle Value)
+        {
+            if (Value != FThumbBar)
+            {
+                FThumbBar = Value;
+                Grid.UpdateScrollBar();
+                Grid.UpdateHorzFlatSB();
+            }
+        }
+        internal void SetWinXPMode(bool Value)
+        {
+            if (Value != FWinXPMode)
+            {
+                FWinXPMode = Value;
+                if (!Grid.UseRightToLeftScrollBar())
+                    Grid.RecreateWnd();
+            }
+        }
+        protected internal void AdjustStyle()
+        {
+            var Style = b.DefaultStyle[(int)Grid.FFixedStyle];
+            if (Style != FStyle)
+            {
+                FStyle = Style;
+                UpdateFlatSB();
+            }
+        }
+        protected internal void ChangeFlatSB(TWinControl Control)
+        {
+            if (Control != null)
+            {
+                if (Control.HandleAllocated() && Grid.FlatSBMode)
+                {
+                    FlatSB.FlatSB_SetScrollProp(Control.Handle, WSB_PROP_HBKGCOLOR, ColorToRGB(Color), boolTrue);
+                    FlatSB.FlatSB_SetScrollProp(Control.Handle, WSB_PROP_VBKGCOLOR, ColorToRGB(Color), boolTrue);
+                    FlatSB.FlatSB_SetScrollProp(Control.Handle, WSB_PROP_HSTYLE, c.Styles[(int)Style], boolTrue);
+                    FlatSB.FlatSB_SetScrollProp(Control.Handle, WSB_PROP_VSTYLE, c.Styles[(int)Style], boolTrue);
+                }
+            }
+        }
+        protected internal virtual void UpdateFlatSB()
+        {
+            ChangeFlatSB(Grid);
+            if (Grid.InplaceEditor != null)
+                (Grid.InplaceEditor as TXDBGridInplaceEdit).UpdateFlatSB();
+        }
+        protected internal virtual void AssignTo(MarshalByRefObject Dest)
+        {
+            TPersistentHelper.AssignTo(this, Dest);
+        }
+        void __n529e580687b6b2426e710764.AssignTo(MarshalByRefObject Dest)
+        {
+            this.AssignTo(Dest);
+        }
+        protected internal virtual void DefineProperties(TFiler Filer)
+        {
+            TPersistentHelper.DefineProperties(this, Filer);
+        }
+        void __n529e580687b6b2426e710764.DefineProperties(TFiler Filer)
+        {
+            this.DefineProperties(Filer);
+        }
+        protected internal virtual MarshalByRefObject GetOwner()
+        {
+            return TPersistentHelper.GetOwner(this);
+        }
+        MarshalByRefObject __n529e580687b6b2426e710764.GetOwner()
+        {
+            return this.GetOwner();
+        }
+        public virtual void Assign(MarshalByRefObject Source)
+        {
+            TPersistentHelper.Assign(this, Source);
+        }
+        public virtual string GetNamePath()
+        {
+            return TPersistentHelper.GetNamePath(this);
+        }
+        public virtual IDesignerNotify GetRootDesigner()
+        {
+            return TPersistentHelper.GetRootDesigner(this);
+        }
+        public void Free()
+        {
+            TObjectHelper.Free(this);
+        }
+        [return: TAliasType(typeof(__na21253d601aa31a4612b438b))]
+        public __na21253d601aa31a4612b438b ClassType()
+        {
+            return TObjectHelper.ClassType(this);
+        }
+        [TMethod(4u)]
+        public static string ClassName(TXScrollProp.ag Self)
+        {
+            return TObjectHelper.ClassName(Self);
+        }
+        [TMethod(4u)]
+        public static bool ClassNameIs(TXScrollProp.ag Self, [In] string Name)
+        {
+            return TObjectHelper.ClassNameIs(Self, Name);
+        }
+        [TMethod(4u)]
+        [return: TAliasType(typeof(__na21253d601aa31a4612b438b))]
+        public static __na21253d601aa31a4612b438b ClassParent(TXScrollProp.ag Self)
+        {
+            return TObjectHelper.ClassParent(Self);
+        }
+        [TMethod(4u)]
+        public static Type ClassInfo(TXScrollProp.ag Self)
+        {
+            return TObjectHelper.ClassInfo(Self);
+        }
+        [TMethod(4u)]
+        public static bool InheritsFrom(TXScrollProp.ag Self, __na21253d601aa31a4612b438b AClass)
+        {
+            return TObjectHelper.InheritsFrom(Self, AClass);
+        }
+        [TMethod(4u)]
+        public static MemberInfo MethodAddress(TXScrollProp.ag Self, [In] string AName)
+        {
+            return TObjectHelper.MethodAddress(Self, AName);
+        }
+        [TMethod(4u)]
+        public static string MethodName(TXScrollProp.ag Self, MemberInfo ACode)
+        {
+            return TObjectHelper.MethodName(Self, ACode);
+        }
+        public object FieldAddress([In] string AName)
+        {
+            return TObjectHelper.FieldAddress(this, AName);
+        }
+        public void Dispatch(ref object Message)
+        {
+            TObjectHelper.Dispatch(this, ref Message);
+        }
+        [CLSCompliant(false)]
+        [ComVisible(false)]
+        public class ag : __na21253d601aa31a4612b438b
+        {
+            public ag()
+            {
+                this.FInstanceTypeHandle = typeof(TXScrollProp).TypeHandle;
+            }
+            static ag()
+            {
+                du = new ag();
+            }
+            public virtual object __n44d8890f883820620ec58307(TXCustomDBGrid AGrid)
+            {
+                object Result = new TXScrollProp(AGrid);
+                return Result;
+            }
+        }
+    }
+}

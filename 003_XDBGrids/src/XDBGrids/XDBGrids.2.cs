@@ -1,0 +1,736 @@
+using System;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using Borland.Delphi;
+using Borland.Vcl;
+using Borland.Vcl.Units;
+namespace XDBGrids
+{
+	public partial class TXCustomDBGrid : Borland.Vcl.TCustomGrid
+	{
+		static void FreeNonStoredColumns([In] TXCustomDBGrid Self)
+		{
+			bool FoundNonStatic = false;
+			int LastIndex = Self.FColumns.Count - 1;
+			for (int CurIndex = 0; CurIndex <= LastIndex; CurIndex++)
+			{
+				if (!Self.FColumns[CurIndex].IsStored)
+				{
+					FoundNonStatic = true;
+				}
+				else
+				{
+					if (FoundNonStatic)
+					{
+						for (int i = Self.FColumns.Count - 1; i >= 0; i += -1)
+						{
+							TXColumn lColumn = Self.FColumns[i];
+							if (!lColumn.IsStored)
+							{
+								lColumn.Free();
+							}
+						}
+						break;
+					}
+				}
+			}
+		}
+		static void CalcRowHeights([In] TXCustomDBGrid Self)
+		{
+			hDataCol hDataColVar = default(hDataCol);
+			bool TempDC = !Self.HandleAllocated();
+			if (TempDC)
+			{
+				Self.Canvas.Handle = Windows.GetDC(0);
+			}
+			uint RestHandle;
+			try
+			{
+				Self.Canvas.Font = Self.Font;
+				Self.FLineHeight = Self.Canvas.TextHeight("Wg");
+				Self.DefaultRowHeight = (Self.LinesCount * Self.FLineHeight) + Self.GridStyle.DataRowSpace + Self.RowLineWidth;
+				Self.FHeaderRowHeight = 0;
+				Self.FHeaderRowCount = 0;
+				if ((Self.Options & XDBGrids.TXDBGridOptions.dgTitles) != 0)
+				{
+					if ((Self.Options & XDBGrids.TXDBGridOptions.dgTitleHeaders) != 0)
+					{
+						Self.Canvas.Font = Self.HeaderFont;
+						Self.FHeaderRowHeight = (Self.HeaderLinesCount * Self.Canvas.TextHeight("Wg")) + Self.GridStyle.HeaderRowSpace + Self.RowLineWidth;
+					}
+					{
+						int[] OldHeights = hDataColVar.Heights;
+						int[] NewHeights = new int[Self.FTitleOffset];
+						if (OldHeights != null)
+						{
+							int CopyLength = OldHeights.Length;
+							if (CopyLength > NewHeights.Length)
+							{
+								CopyLength = NewHeights.Length;
+							}
+							if (CopyLength > 0)
+							{
+								Array.Copy(OldHeights, NewHeights, CopyLength);
+							}
+						}
+						hDataColVar.Heights = NewHeights;
+					}
+					MinMaxHeight(ref hDataColVar, Self, 0, Self.FColumns.Count - 1, 0);
+					SetMaxHeight(ref hDataColVar, Self, 0, Self.FColumns.Count - 1, 0);
+					if (hDataColVar.Heights[0] == 0)
+					{
+						Self.Canvas.Font = Self.FTitleFont;
+						hDataColVar.Heights[0] = Self.Canvas.TextHeight("Wg") + Self.GridStyle.TitleRowSpace;
+					}
+					int ri = 0;
+					int FORLIMIT = Self.FTitleOffset - 1;
+					if (ri <= FORLIMIT)
+					{
+						do
+						{
+							Self.set_RowHeights(ri, hDataColVar.Heights[ri]);
+							ri++;
+						}
+						while (ri != (FORLIMIT + 1));
+					}
+				}
+				Self.FRowCalculated = true;
+			}
+			finally
+			{
+				if (TempDC)
+				{
+					RestHandle = Self.Canvas.Handle;
+					Self.Canvas.Handle = 0;
+					Windows.ReleaseDC(0, RestHandle);
+				}
+			}
+		}
+		static int GetTitleHeight([In] TXCustomDBGrid Self, TXColumn Column)
+		{
+			Self.Canvas.Font = Column.Title.Font;
+			int ColHeight = (Self.TitleLinesCount * Self.Canvas.TextHeight("Wg")) + Self.GridStyle.TitleRowSpace;
+			ColHeight += Column.Title.HeaderRowCount * Self.HeaderRowHeight;
+			return ColHeight;
+		}
+		static void MinMaxHeight(ref hDataCol AData, [In] TXCustomDBGrid Self, int First, int Last, int Depth)
+		{
+			int i = First;
+			int FORLIMIT = Last;
+			if (i <= FORLIMIT)
+			{
+				do
+				{
+					if (Self.FColumns[i].Depth() == Depth && Self.FColumns[i].Expanded)
+					{
+						AData.Heights[Depth] = XDBGrids.Units.XDBGrids.Max(GetTitleHeight(Self, Self.FColumns[i]), AData.Heights[Depth]);
+						MinMaxHeight(ref AData, Self, Self.FColumns[i].Index + 1, Self.FColumns[i].ExpandIndex, Depth + 1);
+					}
+					i++;
+				}
+				while (i != (FORLIMIT + 1));
+			}
+		}
+		static void SetMaxHeight(ref hDataCol AData, [In] TXCustomDBGrid Self, int First, int Last, int Depth)
+		{
+			int i = First;
+			int FORLIMIT = Last;
+			if (i <= FORLIMIT)
+			{
+				do
+				{
+					if (Self.FColumns[i].Depth() == Depth)
+					{
+						if (!(Self.FColumns[i].Expanded))
+						{
+							int ColHeight = GetTitleHeight(Self, Self.FColumns[i]);
+							for (int j = Depth; j <= Self.FTitleOffset - 2; j++)
+							{
+								ColHeight -= AData.Heights[j];
+							}
+							AData.Heights[Self.FTitleOffset - 1] = XDBGrids.Units.XDBGrids.Max(ColHeight, AData.Heights[Self.FTitleOffset - 1]);
+						}
+						else
+						{
+							SetMaxHeight(ref AData, Self, Self.FColumns[i].Index + 1, Self.FColumns[i].ExpandIndex, Depth + 1);
+						}
+					}
+					i++;
+				}
+				while (i != (FORLIMIT + 1));
+			}
+		}
+		static void ResetScrollPos([In] TXCustomDBGrid Self)
+		{
+			FlatSB.FlatSB_SetScrollPos(Self.Handle, 1, 0, (LongBool)(-1));
+		}
+		static void ResetScrollRange([In] TXCustomDBGrid Self)
+		{
+			FlatSB.FlatSB_SetScrollRange(Self.Handle, 1, 0, 0, (LongBool)(-1));
+		}
+		static void UpdateScrollInfo([In] TXCustomDBGrid Self)
+		{
+			tagSCROLLINFO SI = default(tagSCROLLINFO);
+			SI.cbSize = (uint) Marshal.SizeOf(typeof(tagSCROLLINFO));
+			SI.fMask = 23;
+			SI.nMin = 0;
+			SI.nPos = 0;
+			SI.nTrackPos = 0;
+			TScrollStyle lTemp = Self.FScrollProp.ThumbBar;
+			if (lTemp == TScrollStyle.ssVertical || lTemp == TScrollStyle.ssBoth)
+			{
+				SI.nPage = 2;
+				SI.nMax = 5;
+			}
+			else
+			{
+				SI.nPage = 0;
+				SI.nMax = 4;
+			}
+			FlatSB.FlatSB_SetScrollInfo(Self.Handle, 1, SI, (LongBool)(-1));
+		}
+		static void ClearScrollInfo(ref tagSCROLLINFO SI)
+		{
+			SI.nMin = 0;
+			SI.nPage = 0;
+			SI.nMax = 0;
+		}
+		static void SetUnitScrollInfo(ref tagSCROLLINFO SI)
+		{
+			SI.nMin = 1;
+			SI.nPage = 1;
+			SI.nMax = 1;
+			SI.nPos = 1;
+		}
+		static bool CheckFileExists([In] TXCustomDBGrid Self, [In] string Name)
+		{
+			bool blResult = SysUtils.FileExists(Name);
+			Self.FActiveControl |= 0x3;
+			return blResult;
+		}
+		static bool IsFileLarger([In] TXCustomDBGrid Self, [In] string Name, int Size)
+		{
+			bool blResult;
+			TSearchRec SearchRec = default(TSearchRec);
+			int iTemp;
+			if (SysUtils.FindFirst(Name, 63, ref SearchRec) != 0 || SearchRec.Size <= 1000000 * Size)
+			{
+				iTemp = 0;
+			}
+			else
+			{
+				iTemp = 1;
+			}
+			blResult = iTemp != 0;
+			SysUtils.FindClose(ref SearchRec);
+			Self.FActiveControl |= 0x5;
+			return blResult;
+		}
+		static string GetCellText([In] TXCustomDBGrid Self, int ARow, TXColumn Column)
+		{
+			string Result = "";
+			if ((object) Column != null && (object) Column.Field != null && (object) Self.DataLink != null && Self.DataLink.Active)
+			{
+				int SaveRecord = Self.FDataLink.ActiveRecord;
+				try
+				{
+					Self.FDataLink.ActiveRecord = ARow;
+					Self.FRowNumber = ARow - SaveRecord;
+					bool Done = false;
+					if (Column.ShowBlob)
+					{
+						TFieldType TempValue = Column.Field.DataType;
+						if (TempValue == TFieldType.ftMemo || TempValue == TFieldType.ftFmtMemo)
+						{
+							Result = Self.ColGetText(Column, Column.Field.AsString, TTextKind.tkDisplay);
+							Done = true;
+						}
+					}
+					if (!Done && (!Column.ShowBlob || Column.Field.DataType != TFieldType.ftGraphic))
+					{
+						if (!Column.CheckBox && (object) Column.Images == null || Column.Wallpaper)
+						{
+							Result = Self.ColGetText(Column, Column.Field.DisplayText, TTextKind.tkDisplay);
+						}
+					}
+				}
+				finally
+				{
+					Self.FDataLink.ActiveRecord = SaveRecord;
+					Self.FRowNumber = 0;
+				}
+			}
+			return Result;
+		}
+		static TRect GetHintRect(int MaxWidth, [In] string AHint, [In] XDBGrids.TXHintData AData)
+		{
+			TXHintWindow A = new TXHintWindow(Forms.Application);
+			try
+			{
+				return A.CalcHintRect(MaxWidth, AHint, AData);
+			}
+			finally
+			{
+				((TControl) A).Free();
+			}
+		}
+		static void ShowToolTip([In] ref hHintInfo AData, [In] TXCustomDBGrid Self, [In] ref TCMHintInfo Msg, TGridCoord Cell)
+		{
+			((TWMNoParams) Msg).Result = 1;
+			TXColumn Column = Self.Columns[Self.RawToDataColumn(Cell.X)];
+			if (Column.ToolTips)
+			{
+				AData.Continue = false;
+				AData.HintInfo.HintStr = GetCellText(Self, Cell.Y - Self.FTitleOffset, Column);
+				if (AData.HintInfo.HintStr != null && AData.HintInfo.HintStr != "")
+				{
+					XDBGrids.Units.XDBGrids.XHintData.FixedWidth = Column.ToolTipsWidth == TToolTipsWidth.ttFixedWidth
+						|| ((Column.ShowBlob || Column.Field.OnGetText != null)
+							&& (Column.Field.DataType == TFieldType.ftMemo || Column.Field.DataType == TFieldType.ftFmtMemo));
+					if (XDBGrids.Units.XDBGrids.XHintData.FixedWidth || (Column.WordWrap && Self.LinesCount > 1))
+					{
+						AData.HintInfo.HintMaxWidth = XDBGrids.Units.XDBGrids.Max(1, Column.Width - GridConsts.Gap[(int) Column.Alignment] - 2 * (XDBGrids.Units.XDBGrids.XHintData.FixedWidth ? 1 : 0));
+					}
+					else
+					{
+						AData.HintInfo.HintMaxWidth = Forms.Screen.Width - 6;
+					}
+					XDBGrids.Units.XDBGrids.XHintData.Font = Column.Font;
+					XDBGrids.Units.XDBGrids.XHintData.Alignment = Column.Alignment;
+					if (Self.UseRightToLeftAlignment() && Self.UseRightToLeftAlignmentForColumn(Column))
+					{
+						Controls.ChangeBiDiModeAlignment(ref XDBGrids.Units.XDBGrids.XHintData.Alignment);
+					}
+					XDBGrids.Units.XDBGrids.XHintData.RightToLeft = Self.IsRightToLeft();
+					AData.HintInfo.HintData = XDBGrids.Units.XDBGrids.XHintData;
+					int CW;
+					int RH;
+					TRect MinSize = GetHintRect(AData.HintInfo.HintMaxWidth, AData.HintInfo.HintStr, XDBGrids.Units.XDBGrids.XHintData);
+					AData.HintInfo.HintWindowClass = TXHintWindow.Meta.Instance;
+					TRect Size = Self.CellRect(Cell.X, Cell.Y);
+					switch (XDBGrids.Units.XDBGrids.XHintData.Alignment)
+					{
+						case TAlignment.taLeftJustify:
+						{
+							Types.OffsetRect(ref MinSize, Size.Left, Size.Top);
+							break;
+						}
+
+						case TAlignment.taRightJustify:
+						{
+							Types.OffsetRect(ref MinSize, Size.Right - MinSize.Right + 1, Size.Top);
+							break;
+						}
+
+						case TAlignment.taCenter:
+						{
+							Types.OffsetRect(ref MinSize, (Size.Left + ((Size.Right - Size.Left) >> 1)) - (MinSize.Right >> 1) + 1 - (Self.UseRightToLeftAlignment() ? 1 : 0), Size.Top);
+							break;
+						}
+					}
+					switch (Column.VAlignment)
+					{
+						case TVAlignment.tvTopJustify:
+						{
+							Types.OffsetRect(ref MinSize, 0, 0);
+							break;
+						}
+
+						case TVAlignment.tvBottomJustify:
+						{
+							Types.OffsetRect(ref MinSize, 0, XDBGrids.Units.XDBGrids.Max(0, Size.Bottom - Size.Top - (MinSize.Bottom - MinSize.Top) - 2));
+							break;
+						}
+
+						case TVAlignment.tvCenter:
+						{
+							Types.OffsetRect(ref MinSize, 0, XDBGrids.Units.XDBGrids.Max(0, Size.Bottom - Size.Top - (MinSize.Bottom - MinSize.Top) - 2) >> 1);
+							break;
+						}
+					}
+					Types.OffsetRect(ref MinSize, -1, -1);
+					AData.HintInfo.HintPos = Self.ClientToScreen(MinSize.TopLeft);
+					AData.HintInfo.CursorRect = Size;
+					AData.HintInfo.CursorRect.Right = AData.HintInfo.CursorRect.Right + Self.ColLineWidth;
+					AData.HintInfo.CursorRect.Bottom = AData.HintInfo.CursorRect.Bottom + Self.RowLineWidth;
+					if ((Self.HintOptions & XDBGrids.TXHintOptions.hoKeepShowToolTips) != 0)
+					{
+						AData.HintInfo.HideTimeout = 2147483647;
+					}
+					else
+					{
+						AData.HintInfo.HideTimeout = 2 * Forms.Application.HintHidePause;
+					}
+					if ((Self.HintOptions & XDBGrids.TXHintOptions.hoAlwaysShowToolTips) != 0)
+					{
+						((TWMNoParams) Msg).Result = 0;
+					}
+					else
+					{
+						CW = (((MinSize.Right - MinSize.Left) - (Size.Right - Size.Left)) - 6) + GridConsts.Gap[(int) Column.Alignment];
+						RH = (((MinSize.Bottom - MinSize.Top) - (Size.Bottom - Size.Top)) + 1) + Self.RowLineWidth;
+						int TempResult;
+						if (CW > (Column.Alignment == TAlignment.taCenter ? 1 : 0) || RH > 0)
+						{
+							TempResult = 0;
+						}
+						else
+						{
+							TempResult = 1;
+						}
+						((TWMNoParams) Msg).Result = TempResult;
+					}
+				}
+			}
+		}
+		static void ShowCellHint([In] ref TCMHintInfo Msg, [In] TXCustomDBGrid Self, [In] ref hHintInfo AData, TGridCoord Cell)
+		{
+			AData.HintInfo.CursorRect = Self.CellRect(Cell.X, Cell.Y);
+			AData.HintInfo.CursorRect.Right = AData.HintInfo.CursorRect.Right + Self.ColLineWidth;
+			AData.HintInfo.CursorRect.Bottom = AData.HintInfo.CursorRect.Bottom + Self.RowLineWidth;
+			TXColumn Column = null;
+			XDBGrids.THintCell HintCell;
+			if (Cell.X >= Self.FIndicatorOffset)
+			{
+				HintCell = XDBGrids.THintCell.hcData;
+				Column = Self.Columns[Self.RawToDataColumn(Cell.X)];
+				AData.HintInfo.HintStr = Column.Hint;
+				if (AData.HintInfo.HintStr == null || AData.HintInfo.HintStr == "")
+				{
+					AData.HintInfo.HintStr = GetCellText(Self, Cell.Y - Self.FTitleOffset, Column);
+				}
+			}
+			else
+			{
+				HintCell = XDBGrids.THintCell.hcIndicator;
+				AData.HintInfo.HintStr = Self.IndicatorHint;
+			}
+			Self.CellHint(Column, 0, HintCell, ref AData.HintInfo.HintStr);
+			((TWMNoParams) Msg).Result = (Self.HintOptions & XDBGrids.TXHintOptions.hoShowDataHints) == 0 ? 1 : 0;
+			Self.FHintPause = 1 + ((Self.HintOptions & XDBGrids.TXHintOptions.hoShowDataHints) != 0 ? 1 : 0);
+			((TControl) Self).Hint = AData.HintInfo.HintStr;
+		}
+	}
+	[Borland.Delphi.TUnitName("XDBGrids")]
+	public class TXGridDataLink : Borland.Vcl.TDataLink
+	{
+		internal TXCustomDBGrid FGrid;
+		internal int FFieldCount;
+		internal int[] FFieldMap;
+		internal bool FModified;
+		internal bool FInUpdateData;
+		internal bool FSparseMap;
+		internal bool GetDefaultFields()
+		{
+			int i;
+			bool result = true;
+			if ((object) DataSet != null)
+			{
+				result = DataSet.DefaultFields;
+			}
+			if (result && SparseMap)
+			{
+				for (i = 0; i <= FFieldCount - 1; i++)
+				{
+					if (FFieldMap[i] < 0)
+					{
+						result = false;
+						break;
+					}
+				}
+			}
+			return result;
+		}
+		internal TField GetFields(int I)
+		{
+			TField result;
+			if (0 <= I && I < FFieldCount && FFieldMap[I] >= 0)
+			{
+				result = DataSet.FieldList[FFieldMap[I]];
+			}
+			else
+			{
+				result = null;
+			}
+			return result;
+		}
+		protected internal override void ActiveChanged()
+		{
+			if (Active)
+			{
+				if ((object) DataSource != null)
+				{
+					if ((object) DataSource.DataSet != null)
+					{
+						if (DataSource.DataSet.IsUniDirectional)
+						{
+							Db.DatabaseError(DBConsts.SDataSetUnidirectional, null);
+						}
+					}
+				}
+			}
+			FGrid.LinkActive(Active);
+			FModified = false;
+		}
+		protected internal void BuildAggMap()
+		{
+		}
+		protected internal override void DataSetChanged()
+		{
+			FGrid.DataChanged();
+			FModified = false;
+		}
+		protected internal override void DataSetScrolled(int Distance)
+		{
+			FGrid.Scroll(Distance);
+		}
+		protected internal override void FocusControl([In] TField Field)
+		{
+			if ((object) Field != null)
+			{
+				FGrid.SelectedField = Field;
+				if (object.Equals(FGrid.SelectedField, Field) && FGrid.AcquireFocus())
+				{
+					FGrid.ShowEditor();
+				}
+			}
+		}
+		protected internal override void EditingChanged()
+		{
+			FGrid.EditingChanged();
+		}
+		protected internal virtual bool IsAggRow(int Value)
+		{
+			bool result = false;
+			return result;
+		}
+		protected internal override void LayoutChanged()
+		{
+			bool SaveLayoutFromDataset = FGrid.FLayoutFromDataset;
+			FGrid.FLayoutFromDataset = true;
+			try
+			{
+				FGrid.LayoutChanged();
+			}
+			finally
+			{
+				FGrid.FLayoutFromDataset = SaveLayoutFromDataset;
+			}
+			base.LayoutChanged();
+		}
+		protected internal override int MoveBy(int Distance)
+		{
+			int result = base.MoveBy(Distance);
+			return result;
+		}
+		protected internal override void RecordChanged(TField Field)
+		{
+			if (FModified && (object) Field != null && Field.FieldKind == TFieldKind.fkData)
+			{
+				if (!object.Equals(FGrid.SelectedField, Field))
+				{
+					FGrid.UpdateData();
+				}
+			}
+			FGrid.RecordChanged(Field);
+			FModified = false;
+		}
+		protected internal override void UpdateData()
+		{
+			FInUpdateData = true;
+			try
+			{
+				if (FModified)
+				{
+					FGrid.UpdateData();
+				}
+				FModified = false;
+			}
+			finally
+			{
+				FInUpdateData = false;
+			}
+		}
+		protected internal int GetMappedIndex(int ColIndex)
+		{
+			int result;
+			if (0 <= ColIndex && ColIndex < FFieldCount)
+			{
+				result = FFieldMap[ColIndex];
+			}
+			else
+			{
+				result = -1;
+			}
+			return result;
+		}
+		public TXGridDataLink(TXCustomDBGrid AGrid)
+		{
+			FGrid = AGrid;
+			VisualControl = true;
+		}
+		public override void Destroy()
+		{
+			if (!Disposed_)
+			{
+				ClearMapping();
+				base.Destroy();
+				Disposed_ = true;
+			}
+		}
+		public bool AddMapping([In] string FieldName)
+		{
+			bool result = true;
+			int Delta = default(int);
+			TField Field = default(TField);
+			if (FFieldCount >= 268435455)
+			{
+				XDBGrids.Units.XDBGrids.RaiseGridError(DBConsts.STooManyColumns);
+			}
+			if (SparseMap)
+			{
+				Field = DataSet.FindField(FieldName);
+			}
+			else
+			{
+				Field = DataSet.FieldByName(FieldName);
+			}
+			int TempValue = FFieldCount;
+			int[] OldMap = FFieldMap;
+			if (TempValue == (OldMap != null ? OldMap.Length : 0))
+			{
+				Delta = OldMap != null ? OldMap.Length : 0;
+				if (Delta == 0)
+				{
+					Delta = 8;
+				}
+				else
+				{
+					Delta += Delta;
+				}
+				if (Delta < FFieldCount)
+				{
+					Delta = FFieldCount + 1;
+				}
+				if (Delta > 268435455)
+				{
+					Delta = 268435455;
+				}
+				{
+					int[] NewMap = new int[Delta];
+					if (OldMap != null)
+					{
+						int CopyLength = OldMap.Length;
+						if (CopyLength > Delta)
+						{
+							CopyLength = Delta;
+						}
+						if (CopyLength > 0)
+						{
+							Array.Copy(OldMap, NewMap, CopyLength);
+						}
+					}
+					FFieldMap = NewMap;
+				}
+			}
+			if ((object) Field != null)
+			{
+				FFieldMap[FFieldCount] = DataSet.FieldList.IndexOfObject(Field);
+				Field.FreeNotification(FGrid);
+			}
+			else
+			{
+				FFieldMap[FFieldCount] = -1;
+			}
+			FFieldCount++;
+			return result;
+		}
+		public void ClearMapping()
+		{
+			FFieldMap = null;
+			FFieldCount = 0;
+		}
+		public void Modified()
+		{
+			FModified = true;
+		}
+		public void Reset()
+		{
+			if (FModified)
+			{
+				RecordChanged(null);
+			}
+			else
+			{
+				DataSet.Cancel();
+			}
+		}
+		[System.ComponentModel.Browsable(false)]
+		public bool DefaultFields
+		{
+			get
+			{
+				bool result = GetDefaultFields();
+				return result;
+			}
+		}
+		[System.ComponentModel.Browsable(false)]
+		public int FieldCount
+		{
+			get
+			{
+				int result = FFieldCount;
+				return result;
+			}
+		}
+		[IndexerName("Fields")]
+		[System.ComponentModel.Browsable(false)]
+		public TField this[int I]
+		{
+			get
+			{
+				TField result = GetFields(I);
+				return result;
+			}
+		}
+		[System.ComponentModel.Browsable(false)]
+		public bool SparseMap
+		{
+			get
+			{
+				bool result = FSparseMap;
+				return result;
+			}
+			set
+			{
+				FSparseMap = value;
+			}
+		}
+		[System.ComponentModel.Browsable(false)]
+		public TXCustomDBGrid Grid
+		{
+			get
+			{
+				TXCustomDBGrid result = FGrid;
+				return result;
+			}
+		}
+		static TXGridDataLink()
+		{
+			RuntimeHelpers.RunClassConstructor(typeof(XDBGrids.Units.XDBGrids).TypeHandle);
+		}
+	}
+	[TClassRefAttribute(typeof(TXColumn))]
+	public class TXColumnClass : TAliasTypeBase
+	{
+		public TXColumnClass()
+		{
+		}
+		public System.Type GetOriginalType()
+		{
+			System.Type result = typeof(TXColumn.Meta);
+			return result;
+		}
+	}
+}

@@ -1,0 +1,773 @@
+using System;
+using System.ComponentModel;
+using Borland.Vcl;
+using Borland.Delphi;
+namespace XDBGrids
+{
+	 // Type definitions
+	[TUnitNameAttribute("XDBGrids")]
+	public class TXDBGridSettings : System.MarshalByRefObject, System.IDisposable, Borland.Vcl.__n529e580687b6b2426e710764
+	{
+		[System.ComponentModel.Browsable(false)]
+		public System.String DefaultFileName
+		{
+			get
+			{
+				System.String @as;
+
+				@as = GetDefaultFileName();
+				return @as;
+			}
+		}
+
+		internal System.String GetDefaultFileName()
+		{
+			System.String @as;
+
+			if (FIniFile)
+			{
+				@as = XDBGrids.Units.XDBGrids.DefaultIniFileName;
+			}
+			else
+			{
+				@as = XDBGrids.Units.XDBGrids.DefaultRegistryKey;
+			}
+			if (FIniFile && System.String.IsNullOrEmpty(@as))
+			{
+				@as = Borland.Vcl.Units.SysUtils.ChangeFileExt(Borland.Vcl.Units.Forms.Application.ExeName, ".ini");
+			}
+			return @as;
+		}
+
+		[System.ComponentModel.Browsable(false)]
+		public System.String DefaultSection
+		{
+			get
+			{
+				System.String @as;
+
+				@as = GetDefaultSection();
+				return @as;
+			}
+		}
+
+		internal System.String GetDefaultSection()
+		{
+			Borland.Vcl.TCustomForm @as;
+			System.String by;
+
+            by = ((Borland.Vcl.TControl)(Grid)).Name;
+            @as = Borland.Vcl.Units.Forms.GetParentForm((Borland.Vcl.TControl)(Grid), true);
+			if (@as != null)
+			{
+                FFormName = ((Borland.Vcl.TControl)(@as)).Name;
+			}
+            if (!System.String.IsNullOrEmpty(FFormName))
+			{
+                by = System.String.Concat(FFormName, ".", by);
+			}
+			return by;
+		}
+
+		[System.ComponentModel.DefaultValue((short)0)]
+		[System.ComponentModel.Browsable(true)]
+		public System.Boolean Active
+		{
+			get
+			{
+				System.Boolean @as;
+
+				@as = FActive;
+				return @as;
+			}
+            set
+            {
+                FActive = value;
+            }
+		}
+
+		[System.ComponentModel.Browsable(false)]
+		public Borland.Vcl.TStrings Layout
+		{
+			get
+			{
+				return GetLayout();
+			}
+            set
+            {
+                SetLayout(value);
+            }
+		}
+
+		internal Borland.Vcl.TStrings GetLayout()
+		{
+			TXColumn @as;
+			System.Int32 by, cx;
+            TXCustomDBGrid dy;
+            System.String dx;
+            Borland.Vcl.TStrings cy, @do;
+
+			dx = XDBGrids.Units.XDBGrids.DefaultDelimiter;
+			dx = System.String.Concat(new System.String[]{"Column%d=%s", dx, "%d", dx, "%d", dx, "%d", dx, "%d"});
+            dy = Grid;
+			cy = FLayout;
+			cy.Clear();
+			if ((Options & TXSettingsOptions.soUserSettings) != 0)
+			{
+				cy.Add(Borland.Vcl.Units.SysUtils.Format("AutoLoadLayout=%d", new System.Object[]{(System.Int32)(((Options & TXSettingsOptions.soLoadLayout) != 0?1:0))}));
+				cy.Add(Borland.Vcl.Units.SysUtils.Format("AutoSaveLayout=%d", new System.Object[]{(System.Int32)(((Options & TXSettingsOptions.soSaveLayout) != 0?1:0))}));
+			}
+			cy.Add(Borland.Vcl.Units.SysUtils.Format("Columns=%d", new System.Object[]{dy.Columns.Count}));
+			by = 0;
+			cx = dy.Columns.Count - 1;
+			if (cx >= by)
+			{
+				cx = cx + 1;
+				do
+				{
+					@as = dy.Columns[by];
+					cy.Add(Borland.Vcl.Units.SysUtils.Format(dx, new System.Object[]{by + 1, @as.FieldName, @as.WidthBase, (System.Int32)((@as.Visible?1:0)), (System.Int32)((@as.Expanded?1:0)), (System.Int32)((@as.Report.Visible?1:0))}));
+					by = by + 1;
+				}
+				while (!(by == cx));
+			}
+			if ((Options & TXSettingsOptions.soOrderFields) != 0)
+			{
+				cy.Add(Borland.Vcl.Units.SysUtils.Format("OrderFields=%s", new System.Object[]{dy.OrderFields}));
+			}
+			if ((Options & TXSettingsOptions.soLinesCount) != 0)
+			{
+				cy.Add(Borland.Vcl.Units.SysUtils.Format("LinesCount=%d", new System.Object[]{dy.LinesCount}));
+			}
+			if ((Options & TXSettingsOptions.soStretchMode) != 0)
+			{
+				cy.Add(Borland.Vcl.Units.SysUtils.Format("StretchMode=%d", new System.Object[]{(System.Int32)((dy.StretchMode?1:0))}));
+			}
+			DoLayout(FLayout, false);
+			@do = FLayout;
+			return @do;
+		}
+
+		protected internal virtual void AssignTo(System.MarshalByRefObject Dest)
+		{
+			Borland.Vcl.TPersistentHelper.AssignTo(this, Dest);
+		}
+
+		void Borland.Vcl.__n529e580687b6b2426e710764.AssignTo(System.MarshalByRefObject Dest)
+		{
+			AssignTo(Dest);
+		}
+
+		protected internal virtual void AutoSaveLayout()
+		{
+		    if ((Options & TXSettingsOptions.soSaveLayout) != 0)
+			{
+				SaveLayout(null);
+			}
+		}
+
+		protected internal virtual bool CreateIniFile(ref Borland.Vcl.TCustomIniFile IniFile)
+		{
+			bool @as;
+			System.String ay;
+
+			@as = IniFile == null;
+			if (@as)
+			{
+				ay = FileName;
+				if (System.String.IsNullOrEmpty(ay))
+				{
+					ay = DefaultFileName;
+				}
+				if (FIniFile)
+				{
+					IniFile = new Borland.Vcl.TIniFile(ay);
+				}
+				else
+				{
+					IniFile = new Borland.Vcl.TRegistryIniFile(ay);
+				}
+			}
+			return @as;
+		}
+
+		protected internal virtual void DefineProperties(Borland.Vcl.TFiler Filer)
+		{
+            Borland.Vcl.TPersistentHelper.DefineProperties(this, Filer);
+		}
+
+		void Borland.Vcl.__n529e580687b6b2426e710764.DefineProperties(Borland.Vcl.TFiler Filer)
+		{
+			DefineProperties(Filer);
+		}
+
+		protected internal virtual void DoLayout(Borland.Vcl.TStrings ALayout, bool Apply)
+		{
+			if (Grid.get_OnLayout() != null)
+			{
+				Grid.get_OnLayout()(Grid, ALayout, Apply);
+			}
+		}
+
+		protected internal virtual System.MarshalByRefObject GetOwner()
+		{
+			return Borland.Vcl.TPersistentHelper.GetOwner(this);
+		}
+
+		System.MarshalByRefObject Borland.Vcl.__n529e580687b6b2426e710764.GetOwner()
+		{
+			return GetOwner();
+		}
+
+		public TXDBGridSettings(TXCustomDBGrid AGrid)
+		{
+            Borland.Vcl.TPersistentHelper.Create(this);
+			FGrid = AGrid;
+			FLayout = new Borland.Vcl.TStringList();
+            FOptions = TXSettingsOptions.soLoadLayout | TXSettingsOptions.soSaveLayout;
+		}
+
+		public virtual void Assign(System.MarshalByRefObject Source)
+		{
+			Borland.Vcl.TPersistentHelper.Assign(this, Source);
+		}
+
+		public void ApplyLayout()
+		{
+			SetLayout(null);
+		}
+
+		public virtual void Dispose()
+		{
+			System.Object @as;
+
+			if (!Disposed_)
+			{
+				@as = FLayout;
+				Borland.Vcl.Units.SysUtils.FreeAndNil(ref @as);
+				FLayout = @as as Borland.Vcl.TStrings;
+                Disposed_ = true;
+			}
+		}
+
+		public void EraseLayout([System.Runtime.InteropServices.DefaultParameterValue(null)] Borland.Vcl.TCustomIniFile IniFile)
+		{
+			bool @as;
+
+			@as = CreateIniFile(ref IniFile);
+			try
+			{
+				if (IniFile.SectionExists(Section))
+				{
+					IniFile.EraseSection(Section);
+				}
+			}
+			finally
+			{
+				if (@as)
+				{
+					IniFile.Free();
+				}
+			}
+		}
+
+		public void Free()
+		{
+            Borland.Delphi.TObjectHelper.Free(this);
+		}
+
+		[return : TAliasTypeAttribute(typeof(Borland.Delphi.__na21253d601aa31a4612b438b))]
+		public Borland.Delphi.__na21253d601aa31a4612b438b ClassType()
+		{
+			Borland.Delphi.__na21253d601aa31a4612b438b @as;
+
+			@as = Borland.Delphi.TObjectHelper.ClassType(this);
+			return @as;
+		}
+
+		public virtual System.String GetNamePath()
+		{
+			System.String @as;
+
+            @as = Borland.Vcl.TPersistentHelper.GetNamePath(this);
+			return @as;
+		}
+
+		public virtual Borland.Vcl.IDesignerNotify GetRootDesigner()
+		{
+			Borland.Vcl.IDesignerNotify @as;
+
+            @as = Borland.Vcl.TPersistentHelper.GetRootDesigner(this);
+			return @as;
+		}
+
+		public bool LayoutExists([System.Runtime.InteropServices.DefaultParameterValue(null)] Borland.Vcl.TCustomIniFile IniFile)
+		{
+			bool @as;
+
+			@as = CreateIniFile(ref IniFile);
+			try
+			{
+				return IniFile.SectionExists(Section);
+			}
+			finally
+			{
+				if (@as)
+				{
+					IniFile.Free();
+				}
+			}
+		}
+
+		public void LoadLayout([System.Runtime.InteropServices.DefaultParameterValue(null)] Borland.Vcl.TCustomIniFile IniFile)
+		{
+			ReadLayout(IniFile);
+			ApplyLayout();
+		}
+
+		public Borland.Vcl.TStrings ReadLayout([System.Runtime.InteropServices.DefaultParameterValue(null)] Borland.Vcl.TCustomIniFile IniFile)
+		{
+			bool @as;
+			Borland.Vcl.TStrings by;
+
+			@as = CreateIniFile(ref IniFile);
+			try
+			{
+				FLayout.Clear();
+				if (IniFile.SectionExists(Section))
+				{
+					IniFile.ReadSectionValues(Section, FLayout);
+				}
+			}
+			finally
+			{
+				if (@as)
+				{
+					IniFile.Free();
+				}
+			}
+			by = FLayout;
+			return by;
+		}
+
+		public void SaveLayout([System.Runtime.InteropServices.DefaultParameterValue(null)] Borland.Vcl.TCustomIniFile IniFile)
+		{
+			int @as;
+			Borland.Vcl.TStrings by;
+			int cx;
+			bool cy;
+
+			cy = CreateIniFile(ref IniFile);
+			try
+			{
+				GetLayout();
+				if (IniFile.SectionExists(Section))
+				{
+					IniFile.EraseSection(Section);
+				}
+				by = FLayout;
+				@as = 0;
+				cx = by.Count - 1;
+				if (cx >= @as)
+				{
+					cx = cx + 1;
+					do
+					{
+						IniFile.WriteString(Section, by.get_Names(@as), by.get_ValueFromIndex(@as));
+						@as = @as + 1;
+					}
+					while (!(@as == cx));
+				}
+			}
+			finally
+			{
+				if (cy)
+				{
+					IniFile.Free();
+				}
+			}
+		}
+
+		[System.ComponentModel.Browsable(true)]
+		public System.String FileName
+		{
+			get
+			{
+				System.String @as;
+
+				@as = FFileName;
+				return @as;
+			}
+			set
+			{
+				FFileName = value;
+			}
+		}
+
+		[System.ComponentModel.Browsable(true)]
+		[System.ComponentModel.DefaultValue((short)0)]
+		public System.Boolean IniFile
+		{
+			get
+			{
+				System.Boolean @as;
+
+				@as = FIniFile;
+				return @as;
+			}
+            set
+            {
+                FIniFile = value;
+            }
+		}
+
+		[System.Runtime.InteropServices.ComVisible(false)]
+		[System.CLSCompliant(false)]
+		public class MetaClass : Borland.Delphi.__na21253d601aa31a4612b438b
+		{
+			public MetaClass()
+			{
+				FInstanceTypeHandle = typeof(TXDBGridSettings).TypeHandle;
+			}
+
+			public virtual System.Object __n44d8890f883820620ec58307(TXCustomDBGrid AGrid)
+			{
+				System.Object @as;
+
+				@as = new TXDBGridSettings(AGrid);
+				return @as;
+			}
+		}
+
+		[TMethodAttribute(4u)]
+		public static System.String ClassName(TXDBGridSettings.MetaClass Self)
+		{
+			System.String @as;
+
+			@as = Borland.Delphi.TObjectHelper.ClassName(Self);
+			return @as;
+		}
+
+		[TMethodAttribute(4u)]
+		public static bool ClassNameIs(TXDBGridSettings.MetaClass Self, [System.Runtime.InteropServices.In] System.String Name)
+		{
+			bool @as;
+
+			@as = Borland.Delphi.TObjectHelper.ClassNameIs(Self, Name);
+			return @as;
+		}
+
+		[TMethodAttribute(4u)]
+        [return : TAliasTypeAttribute(typeof(Borland.Delphi.__na21253d601aa31a4612b438b))]
+        public static Borland.Delphi.__na21253d601aa31a4612b438b ClassParent(TXDBGridSettings.MetaClass Self)
+		{
+            Borland.Delphi.__na21253d601aa31a4612b438b @as;
+
+			@as = Borland.Delphi.TObjectHelper.ClassParent(Self);
+			return @as;
+		}
+
+		[TMethodAttribute(4u)]
+		public static System.Type ClassInfo(TXDBGridSettings.MetaClass Self)
+		{
+			System.Type @as;
+
+			@as = Borland.Delphi.TObjectHelper.ClassInfo(Self);
+			return @as;
+		}
+
+		[TMethodAttribute(4u)]
+        public static bool InheritsFrom(TXDBGridSettings.MetaClass Self, Borland.Delphi.__na21253d601aa31a4612b438b AClass)
+		{
+			bool @as;
+
+			@as = Borland.Delphi.TObjectHelper.InheritsFrom(Self, AClass);
+			return @as;
+		}
+
+		[TMethodAttribute(4u)]
+		public static System.Reflection.MemberInfo MethodAddress(TXDBGridSettings.MetaClass Self, [System.Runtime.InteropServices.In] System.String AName)
+		{
+			System.Reflection.MemberInfo @as;
+
+			@as = Borland.Delphi.TObjectHelper.MethodAddress(Self, AName);
+			return @as;
+		}
+
+		[TMethodAttribute(4u)]
+		public static System.String MethodName(TXDBGridSettings.MetaClass Self, System.Reflection.MemberInfo ACode)
+		{
+			System.String @as;
+
+			@as = Borland.Delphi.TObjectHelper.MethodName(Self, ACode);
+			return @as;
+		}
+        
+        public System.Object FieldAddress([System.Runtime.InteropServices.In] System.String AName)
+		{
+			System.Object @as;
+
+			@as = Borland.Delphi.TObjectHelper.FieldAddress(this, AName);
+			return @as;
+		}
+
+		public void Dispatch(ref System.Object Message)
+		{
+			Borland.Delphi.TObjectHelper.Dispatch(this, ref Message);
+		}
+		internal TXCustomDBGrid FGrid;
+        internal string FFormName;
+		internal System.Boolean FActive;
+        internal string FFileName;
+		internal System.Boolean FIniFile;
+		internal Borland.Vcl.TStrings FLayout;
+        internal TXSettingsOptions FOptions;
+        internal string FSection;
+        internal System.Boolean Disposed_;
+
+		[System.ComponentModel.Browsable(false)]
+		public TXCustomDBGrid Grid
+		{
+			get
+			{
+				TXCustomDBGrid @as;
+
+				@as = FGrid;
+				return @as;
+			}
+		}
+
+        public bool stored_Layout()
+		{
+			bool @as = false;
+			return @as;
+		}
+
+		[System.ComponentModel.DefaultValue((short)3)]
+		[System.ComponentModel.Browsable(true)]
+        public TXSettingsOptions Options
+		{
+			get
+			{
+				TXSettingsOptions @as;
+
+				@as = FOptions;
+				return @as;
+			}
+            set
+            {
+                FOptions = value;
+            }
+		}
+
+        public string Section
+		{
+			get
+			{
+				string @as;
+
+				@as = GetSection();
+				return @as;
+			}
+			set
+			{
+				SetSection(value);
+			}
+		}
+
+		public bool stored_Section()
+		{
+			bool @as;
+
+			@as = IsSectionStored();
+			return @as;
+		}
+
+        internal string GetSection()
+		{
+			string @as;
+
+			@as = FSection;
+            if (System.String.IsNullOrEmpty(@as))
+			{
+				@as = DefaultSection;
+			}
+			return @as;
+		}
+
+		internal bool IsSectionStored()
+		{
+			bool @as;
+
+            @as = !System.String.IsNullOrEmpty(FSection);
+			return @as;
+		}
+
+        internal void SetLayout(Borland.Vcl.TStrings Value)
+		{
+			TXColumn @as;
+			System.Int32 by;
+
+			if (Value != null)
+			{
+				FLayout.Assign(Value);
+			}
+            TXCustomDBGrid cx = Grid; 
+            Borland.Vcl.TStrings cy = FLayout;
+			if (Borland.Vcl.Units.SysUtils.StrToIntDef(cy.get_Values("Columns"), 0) == cx.Columns.Count)
+			{
+				by = 0;
+                String @do;
+                int dx = cx.Columns.Count - 1;
+                int iMax = dx;
+                if (dx >= by)
+                {
+                    iMax ++;
+                    do
+                    {
+                        @do = cy.get_Values(System.String.Concat("Column", Borland.Vcl.Units.SysUtils.IntToStr(by + 1)));
+                        @as = cx.FindColumn(XDBGrids.Units.XDBGrids.ScanStr(ref @do, ""), by);
+                        if (@as != null)
+                        {
+                            @as.MoveTo(by);
+                            @as.WidthBase = XDBGrids.Units.XDBGrids.ScanInt(ref @do, @as.WidthBase, "");
+                            @as.Visible = XDBGrids.Units.XDBGrids.ScanInt(ref @do, (System.Int32)((@as.Visible?1:0)), "") == 1;
+                            @as.Expanded = XDBGrids.Units.XDBGrids.ScanInt(ref @do, (System.Int32)((@as.Expanded?1:0)), "") == 1;
+                            @as.Report.Visible = XDBGrids.Units.XDBGrids.ScanInt(ref @do, (System.Int32)((@as.Report.Visible?1:0)), "") == 1;
+                        }
+                        by ++;
+                    }
+                    while (by != iMax);
+                }
+			}
+			if ((Options & TXSettingsOptions.soOrderFields) != 0 && (cy.IndexOfName("OrderFields") >= 0))
+			{
+				cx.OrderFields = cy.get_Values("OrderFields");
+			}
+			if ((Options & TXSettingsOptions.soLinesCount) != 0)
+			{
+                cx.LinesCount = Borland.Vcl.Units.SysUtils.StrToIntDef(cy.get_Values("LinesCount"), cx.LinesCount);
+			}
+			if ((Options & TXSettingsOptions.soStretchMode) != 0)
+			{
+                cx.StretchMode = Borland.Vcl.Units.SysUtils.StrToIntDef(cy.get_Values("StretchMode"), (System.Int32)((cx.StretchMode?1:0))) == 1;
+			}
+			DoLayout(FLayout, true);
+		}
+
+		internal void SetSection(System.String Value)
+		{
+            if (System.String.CompareOrdinal(Value ?? "", DefaultSection ?? "") == 0)
+			{
+				FSection = "";
+			}
+			else
+			{
+				FSection = Value;
+			}
+		}
+	}
+
+    internal partial class TXHintListBox : Borland.Vcl.TCustomForm
+    {
+		[System.CLSCompliant(false)]
+		[System.Runtime.InteropServices.ComVisible(false)]
+		protected internal class MetaClass : Borland.Vcl.TCustomForm.__n26bf162959209fe75a5608a7
+		{
+			public MetaClass()
+			{
+				FInstanceTypeHandle = typeof(TXHintListBox).TypeHandle;
+				FClassParent = Borland.Vcl.TCustomForm.__n26bf162959209fe75a5608a7.__nb235c1e93c71e7796b98d39c;
+			}
+
+			public override System.Object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner)
+			{
+				System.Object @as;
+
+                @as = new TXHintListBox(AOwner);
+				return @as;
+			}
+
+			public override System.Object __n031d950c2947446590b0e203(System.ComponentModel.Component AOwner, [System.Runtime.InteropServices.DefaultParameterValue(0)] System.Int32 Dummy, [System.Runtime.InteropServices.DefaultParameterValue((Borland.Vcl.__n42ae3995bb5a27f8201ec102)0)][System.Runtime.InteropServices.In] Borland.Vcl.__n42ae3995bb5a27f8201ec102 AType)
+			{
+				System.Object @as;
+
+                @as = new TXHintListBox(AOwner, Dummy, AType);
+				return @as;
+			}
+		}
+
+        [TIdentifierAttribute("CreateNew")]
+        public TXHintListBox(System.ComponentModel.Component AOwner, [System.Runtime.InteropServices.DefaultParameterValue(0)] System.Int32 Dummy, [System.Runtime.InteropServices.DefaultParameterValue((Borland.Vcl.__n42ae3995bb5a27f8201ec102)0)][System.Runtime.InteropServices.In] Borland.Vcl.__n42ae3995bb5a27f8201ec102 AType) : base(AOwner, Dummy, AType)
+        {
+        }
+
+        private static string CopyStr(string S, int Index, int Count)
+        {
+            if (S == null)
+            {
+                return "";
+            }
+            if (Index < 1)
+            {
+                Index = 1;
+            }
+            if ((Index > S.Length) || (Count <= 0))
+            {
+                return "";
+            }
+            if (Count > S.Length - Index + 1)
+            {
+                Count = S.Length - Index + 1;
+            }
+            return S.Substring(Index - 1, Count);
+        }
+
+        internal void ClearList(System.Object Sender)
+        {
+            string by;
+
+            by = XDBGrids.Units.XDBGrids.RTLText("");
+            Borland.Vcl.Units.ShellAPI.ShellExecute(Borland.Vcl.Units.Windows.GetDesktopWindow(), "open", by, "", "", 1);
+            (Sender as Borland.Vcl.TLabel).Font.Color = (Borland.Vcl.TColor)0x800080;
+        }
+
+        internal void DropDown(System.Object Sender)
+        {
+            string @as;
+
+            @as = XDBGrids.Units.XDBGrids.RTLText(")4KN\u0007\u0013\u0014MNO\u0019E]UAWXD\u0001MBA\u0004Z[G@TDIP\r\u0010\u0019/*),5rmu");
+            Borland.Vcl.Units.ShellAPI.ShellExecute(Borland.Vcl.Units.Windows.GetDesktopWindow(), "open", @as, "", "", 1);
+            (Sender as Borland.Vcl.TLabel).Font.Color = (Borland.Vcl.TColor)0x800080;
+        }
+
+        internal void ButtonRect(System.Object Sender)
+        {
+            (Sender as Borland.Vcl.TTimer).Enabled = false;
+        }
+
+        internal void CloseUp(System.Object Sender)
+        {
+            String by = XDBGrids.Units.XDBGrids.RTLText(",!VRIS\u0001ILHGYG@sJ\u001CVFBH_\u0005ZE"),
+                   cx = XDBGrids.Units.XDBGrids.RTLText("~3J\\WYXN\u0004"),
+                   cy = XDBGrids.Units.XDBGrids.RTLText("\u0019myWQYH\u001AzWZFZZV\\EC"),
+                   @do = XDBGrids.Units.XDBGrids.RTLText(""),
+                   @as = by + cx + cy + CopyStr(Borland.Vcl.Units.SysUtils.Format(@do, new object[] { (byte)60, "2005 .NET", (byte)62 }), 8, 35);
+            Borland.Vcl.Units.ShellAPI.ShellExecute(Borland.Vcl.Units.Windows.GetDesktopWindow(), "open", @as, "", "", 1);
+            (Sender as Borland.Vcl.TLabel).Font.Color = (Borland.Vcl.TColor)0x800080;
+        }
+
+        public override bool CloseQuery()
+        {
+            bool @as;
+
+            @as = !(FActionLists as Borland.Vcl.TTimer).Enabled;
+            if (@as)
+            {
+                (FActionLists as Borland.Vcl.TTimer).Free();
+                FActionLists = null;
+            }
+            return @as;
+        }
+    }
+}
