@@ -394,7 +394,6 @@ namespace Borland.Vcl
 
         /// <summary>The destructor: Free and Dispose come here once.</summary>
         public virtual void Destroy() { TComponentHelper.Destroy(this); }
-        public void Free() { Dispose(); }
         bool FDestroyCalled;
         protected override void Dispose(bool disposing)
         {
@@ -433,10 +432,15 @@ namespace Borland.Vcl
         public virtual void Destroy() { }
         bool FDestroyed;
         public void Dispose() { if (!FDestroyed) { FDestroyed = true; Destroy(); } }
-        public void Free() { Dispose(); }
         void TPersistent.AssignTo(MarshalByRefObject Dest) { AssignTo(Dest); }
         void TPersistent.DefineProperties(TFiler Filer) { DefineProperties(Filer); }
         MarshalByRefObject TPersistent.GetOwner() { return GetOwner(); }
+    }
+
+    /// <summary>Free as Delphi has it: on any object, nil included.</summary>
+    public static class TObjectExtensions
+    {
+        public static void Free(this object Self) { if (Self != null) TObjectHelper.Free(Self); }
     }
 
     /// <summary>TBasicAction: an action that a component can execute or update.</summary>
@@ -477,7 +481,6 @@ namespace Borland.Vcl
         public void Pack() { FList.RemoveAll(x => x == null); }
         public TList Expand() { return this; }
         public void Sort(Comparison<object> Compare) { FList.Sort(Compare); }
-        public void Free() { }
         public IEnumerator GetEnumerator() { return FList.GetEnumerator(); }
     }
 

@@ -35,6 +35,16 @@ namespace Borland.Vcl
     public enum THelpType { htKeyword, htContext }
     public enum TModalResult { mrNone = 0, mrOk = 1, mrCancel = 2, mrAbort = 3, mrRetry = 4, mrIgnore = 5, mrYes = 6, mrNo = 7, mrAll = 8, mrNoToAll = 9, mrYesToAll = 10 }
 
+    /// <summary>THelpContext: a help context number.</summary>
+    public struct THelpContext
+    {
+        int FValue;
+        public THelpContext(int Value) { FValue = Value; }
+        public static implicit operator int(THelpContext C) { return C.FValue; }
+        public static implicit operator THelpContext(int Value) { return new THelpContext(Value); }
+        public override string ToString() { return FValue.ToString(); }
+    }
+
     public delegate void TMouseEvent(object Sender, TMouseButton Button, TShiftState Shift, int X, int Y);
     public delegate void TMouseMoveEvent(object Sender, TShiftState Shift, int X, int Y);
     public delegate void TKeyEvent(object Sender, ref ushort Key, TShiftState Shift);

@@ -95,9 +95,11 @@ namespace Borland.Delphi
             return SelfOrMeta.GetType();
         }
 
+        /// <summary>Free: a component is destroyed as TComponent.Destroy does (notifications, owner) and disposed.</summary>
         public static void Free(object Self)
         {
-            if (Self is System.ComponentModel.IComponent || Self is IDisposable) ((IDisposable)Self).Dispose();
+            if (Self is System.ComponentModel.Component c && !(c is Borland.Vcl.TComponent)) Borland.Vcl.TComponentHelper.Destroy(c);
+            if (Self is IDisposable d) d.Dispose();
         }
         public static __na21253d601aa31a4612b438b ClassType(object Self) { return GetMetaClass(Self.GetType()); }
         public static string ClassName(object Self) { return TypeOf(Self).Name; }
@@ -159,6 +161,9 @@ namespace Borland.Delphi
             }
         }
     }
+
+    /// <summary>The base of a class-reference type's alias.</summary>
+    public class TAliasTypeBase { }
 
     /// <summary>TDateTime: days since 30 Dec 1899, the fraction the time of day.</summary>
     [Serializable]

@@ -218,7 +218,7 @@ namespace Borland.Vcl.Units
     /// <summary>The DBConsts unit: the DB layer's resource strings.</summary>
     public sealed class DBConsts
     {
-        public static string SFieldNotFound = "Field '{0}' not found";
+        public static string SFieldNotFound = "Field '%s' not found";
         public static string SDataSetUnidirectional = "Operation not allowed on a unidirectional dataset";
         public static string SCircularDataLink = "Circular datalinks are not allowed";
         public static string STooManyColumns = "Grid requested to display more than 256 columns";
@@ -228,16 +228,23 @@ namespace Borland.Vcl.Units
         public static string SDeleteMultipleRecordsQuestion = "Delete all selected records?";
         public static string SDataSetClosed = "Cannot perform this operation on a closed dataset";
         public static string SNotEditing = "Dataset not in edit or insert mode";
-        public static string SFieldReadOnly = "Field '{0}' cannot be modified";
+        public static string SFieldReadOnly = "Field '%s' cannot be modified";
         public static string SDataSetReadOnly = "Cannot modify a read-only dataset";
-        public static string SFieldRequired = "Field '{0}' must have a value";
-        public static string SInvalidIntegerValue = "'{0}' is not a valid integer value for field '{1}'";
-        public static string SInvalidFloatValue = "'{0}' is not a valid floating point value for field '{1}'";
-        public static string SInvalidBoolValue = "'{0}' is not a valid boolean value for field '{1}'";
-        public static string SInvalidDateValue = "'{0}' is not a valid date for field '{1}'";
-        public static string SDuplicateFieldName = "Duplicate field name '{0}'";
+        public static string SFieldRequired = "Field '%s' must have a value";
+        public static string SInvalidIntegerValue = "'%s' is not a valid integer value for field '%s'";
+        public static string SInvalidFloatValue = "'%s' is not a valid floating point value for field '%s'";
+        public static string SInvalidBoolValue = "'%s' is not a valid boolean value for field '%s'";
+        public static string SInvalidDateValue = "'%s' is not a valid date for field '%s'";
+        public static string SDuplicateFieldName = "Duplicate field name '%s'";
         public static string SRecordNotFound = "Record not found";
         public static string SBookmarkNotFound = "Bookmark not found";
+        public static string SDataSetOpen = "Cannot perform this operation on an open dataset";
+        public static string SDataSetEmpty = "Cannot perform this operation on an empty dataset";
+        public static string SDataSetMissing = "Field '%s' has no dataset";
+        public static string SFieldAccessError = "Cannot access field '%s' as type %s";
+        public static string SFieldRangeError = "%d is not a valid value for field '%s'. The allowed range is %d to %d";
+        public static string SUnknownFieldType = "Field '%s' is of an unknown type";
+        public static string SMissingDataPacket = "Missing data provider or data packet";
     }
 
     /// <summary>The FlatSB unit: flat scroll bars, kept by the Win32 stand-in as ordinary scroll bars plus their properties.</summary>
