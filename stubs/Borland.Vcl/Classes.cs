@@ -426,7 +426,7 @@ namespace Borland.Vcl
     {
         protected internal virtual void AssignTo(MarshalByRefObject Dest) { TPersistentHelper.AssignTo(this, Dest); }
         protected internal virtual void DefineProperties(TFiler Filer) { }
-        protected internal virtual MarshalByRefObject GetOwner() { return null; }
+        protected virtual MarshalByRefObject GetOwner() { return null; }
         public virtual void Assign(MarshalByRefObject Source) { TPersistentHelper.Assign(this, Source); }
         public virtual string GetNamePath() { return TPersistentHelper.GetNamePath(this); }
         public virtual void Destroy() { }
@@ -664,7 +664,7 @@ namespace Borland.Vcl
             if (FCollection != null && FCollection.FUpdateCount == 0)
                 FCollection.Changed(AllItems ? null : this);
         }
-        protected internal override MarshalByRefObject GetOwner() { return FCollection; }
+        protected override MarshalByRefObject GetOwner() { return FCollection; }
         public override string GetNamePath()
         {
             if (FCollection == null) return GetType().Name;
@@ -727,7 +727,7 @@ namespace Borland.Vcl
         protected internal virtual void Update(TCollectionItem Item) { }
         protected internal virtual void Added(TCollectionItem Item) { }
         protected internal virtual void Notify(TCollectionItem Item, TCollectionNotification Action) { }
-        protected internal override MarshalByRefObject GetOwner() { return null; }
+        protected override MarshalByRefObject GetOwner() { return null; }
         public override string GetNamePath()
         {
             var owner = GetOwner();

@@ -22,6 +22,7 @@ namespace Borland.Vcl
     public enum TImeMode { imDisable, imClose, imOpen, imDontCare, imSAlpha, imAlpha, imHira, imSKata, imKata, imChinese, imSHanguel, imHanguel }
     public enum TBorderStyle { bsNone, bsSingle }
     public enum TScrollStyle { ssNone, ssHorizontal, ssVertical, ssBoth }
+    public enum TScrollBarStyle { ssRegular, ssFlat, ssHotTrack }
     public enum TMouseActivate { maDefault, maActivate, maActivateAndEat, maNoActivate, maNoActivateAndEat }
     public enum TCursor : short
     {

@@ -1116,7 +1116,7 @@ namespace Borland.Vcl
             if (i < 0) Db.DatabaseError(SysUtils.Format(DBConsts.SFieldNotFound, Name), FDataSet);
             return get_Items(i);
         }
-        protected internal override MarshalByRefObject GetOwner() { return FOwner; }
+        protected override MarshalByRefObject GetOwner() { return FOwner; }
     }
 
     public class TFieldDef : TCollectionItem
