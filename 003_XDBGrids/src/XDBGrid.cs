@@ -81,6 +81,8 @@ namespace XDBGrids.Units
 
         internal static int[] AlignmentFlag = new int[]{0, 2, 1};
 
+        internal static THotButtons[] AutoHotButtons = new THotButtons[]{THotButtons.hbRaised, THotButtons.hbBump, THotButtons.hbTile, THotButtons.hbTile, THotButtons.hbLowered, THotButtons.hbTile, THotButtons.hbRaised, THotButtons.hbRaised, THotButtons.hbRaised, THotButtons.hbBump, THotButtons.hbTile, THotButtons.hbTile, THotButtons.hbTile, THotButtons.hbRaised, THotButtons.hbRaised};
+
         static XDBGrids()
         {
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Delphi.Units.System).TypeHandle);
@@ -462,10 +464,79 @@ namespace XDBGrids.Units
             }
         }
 
+        internal static void DrawImage(Borland.Vcl.TCanvas ACanvas, Borland.Vcl.TRect ARect, MarshalByRefObject Image, Borland.Vcl.TAlignment Alignment, bool ARightToLeft, TVAlignment VAlignment, TImageDraw ImageDraw, int ImageOffsetX, int ImageOffsetY, bool QuickDraw, bool Transparent, bool IsThemed)
+        {
+            TImageDrawFrame Self = default(TImageDrawFrame);
+            Self.ARect = ARect;
+            Self.ImageDraw = ImageDraw;
+            Self.ImageOffsetX = ImageOffsetX;
+            Self.ImageOffsetY = ImageOffsetY;
+            Self.VAlignment = VAlignment;
+            switch (ImageDraw)
+            {
+                case TImageDraw.idAlignment:
+                    Self.Alignment = Alignment;
+                    break;
+                case TImageDraw.idOpposite:
+                    Self.Alignment = Alignment == TAlignment.taLeftJustify ? TAlignment.taRightJustify : (Alignment == TAlignment.taRightJustify ? TAlignment.taLeftJustify : TAlignment.taCenter);
+                    break;
+                default:
+                    Self.Alignment = TAlignment.taCenter;
+                    break;
+            }
+            if (ACanvas.CanvasOrientation == TCanvasOrientation.coRightToLeft && !ARightToLeft)
+            {
+                Borland.Vcl.Units.Controls.ChangeBiDiModeAlignment(ref Self.Alignment);
+            }
+            Self.Picture = new Borland.Vcl.TPicture();
+            try
+            {
+                Self.Picture.Assign(Image);
+                Borland.Vcl.TGraphic Graphic = Self.Picture.Graphic;
+                if (Graphic == null || Graphic.Empty)
+                {
+                    return;
+                }
+                Graphic.Transparent = Transparent;
+                switch (ImageDraw)
+                {
+                    case TImageDraw.idTileCell:
+                        TileImage(ref Self, ACanvas, ARect, Graphic, -GetTileLeft(ref Self, ACanvas, ARect), -ARect.Top);
+                        break;
+                    case TImageDraw.idTileCol:
+                        TileImage(ref Self, ACanvas, ARect, Graphic, -GetTileLeft(ref Self, ACanvas, ARect), 0);
+                        break;
+                    case TImageDraw.idTileRow:
+                        TileImage(ref Self, ACanvas, ARect, Graphic, 0, -ARect.Top);
+                        break;
+                    case TImageDraw.idTileGrid:
+                        TileImage(ref Self, ACanvas, ARect, Graphic, 0, 0);
+                        break;
+                    default:
+                        Borland.Vcl.TRect R = GetImageRect(ref Self, ARect.Left, ARect.Top);
+                        Borland.Vcl.Units.Windows.IntersectClipRect(ACanvas.Handle, ARect.Left, ARect.Top, ARect.Right, ARect.Bottom);
+                        if (ImageDraw == TImageDraw.idScaled || ImageDraw == TImageDraw.idStretch)
+                        {
+                            ACanvas.StretchDraw(R, Graphic);
+                        }
+                        else
+                        {
+                            ACanvas.Draw(R.Left, R.Top, Graphic);
+                        }
+                        Borland.Vcl.Units.Windows.SelectClipRgn(ACanvas.Handle, 0U);
+                        break;
+                }
+            }
+            finally
+            {
+                Self.Picture.Free();
+            }
+        }
+
         internal static Borland.Vcl.TRect GetImageRect([In] ref TImageDrawFrame Self, int Left, int Top)
         {
             Borland.Vcl.TRect __result;
-            if (Self.ImageDraw >= TImageDraw.idTileHorizontally && Self.ImageDraw <= TImageDraw.idScaled)
+            if (Self.ImageDraw >= TImageDraw.idScaled && Self.ImageDraw <= TImageDraw.idTileRow)
             {
                 Borland.Vcl.Units.Windows.SetRect(out __result, Left, Top, Left + Self.ARect.Right - Self.ARect.Left, Top + Self.ARect.Bottom - Self.ARect.Top);
                 Borland.Vcl.Units.Windows.InflateRect(ref __result, -Self.ImageOffsetX, -Self.ImageOffsetY);

@@ -20,7 +20,7 @@ namespace XDBGrids
                     return;
                 }
             }
-            if (Msg.Result == 0 && (object)FDataLink != null && FDataLink.Active && Columns.State == TDBGridColumnsState.csCustomized && PtInExpandButton(Msg.XPos, Msg.YPos, ref Column) && Column.ExpandStyle == TExpandStyle.esSimple)
+            if (Msg.Result == 0 && (object)FDataLink != null && FDataLink.Active && Columns.State == TDBGridColumnsState.csCustomized && PtInExpandButton(Msg.XPos, Msg.YPos, ref Column) && Column.ExpandStyle == TXColumnExpandStyle.cesAuto)
             {
                 Msg.Result = 1;
             }
@@ -243,19 +243,19 @@ namespace XDBGrids
 
         internal TBiDiMode GetBiDiMode()
         {
-            TBiDiMode Result = BiDiMode;
+            TBiDiMode Result = base.BiDiMode;
             return Result;
         }
 
         internal TBorderStyle GetBorderStyle()
         {
-            TBorderStyle Result = BorderStyle;
+            TBorderStyle Result = base.BorderStyle;
             return Result;
         }
 
         internal bool GetCtl3D()
         {
-            bool Result = Ctl3D;
+            bool Result = base.Ctl3D;
             return Result;
         }
 
@@ -481,7 +481,7 @@ namespace XDBGrids
 
         internal bool GetParentCtl3D()
         {
-            bool Result = ParentCtl3D;
+            bool Result = base.ParentCtl3D;
             return Result;
         }
 
@@ -704,7 +704,7 @@ namespace XDBGrids
                 {
                     FBookmarks.FList.Delete(Index);
                 }
-                SelectionChanged(Added);
+                SelectionChanged(Added ? TSelectAction.saSelect : TSelectAction.saUnselect);
             }
         }
 
@@ -729,7 +729,7 @@ namespace XDBGrids
         {
             TBitmap Bmp = default(TBitmap);
             TMarkerStyle MS = default(TMarkerStyle);
-            if (MarkerStyle == TMarkerStyle.msDefault)
+            if (MarkerStyle == TMarkerStyle.msAuto)
             {
                 if (IsGridThemed())
                 {
@@ -755,7 +755,7 @@ namespace XDBGrids
             {
                 MS = MarkerStyle;
             }
-            bool Transparent = Convert.ToBoolean((MarkerTransparent == TMarkerTransparent.mtDefault) ? (MS < TMarkerStyle.msHighGreen) : (MarkerTransparent == TMarkerTransparent.mtTrue));
+            bool Transparent = Convert.ToBoolean((MarkerTransparent == TMarkerTransparent.mtAuto) ? (MS < TMarkerStyle.msHighGreen) : (MarkerTransparent == TMarkerTransparent.mtTrue));
             int Style = (Convert.ToInt32(Transparent ? 1 : 0)*12) + Convert.ToInt32(MS);
             if (Style != FLoadedStyle)
             {
@@ -798,7 +798,7 @@ namespace XDBGrids
         {
             if (BiDiMode != Value)
             {
-                BiDiMode = Value;
+                base.BiDiMode = Value;
                 RecreateWnd();
                 InvalidateEditor();
             }
@@ -808,7 +808,7 @@ namespace XDBGrids
         {
             if (BorderStyle != Value)
             {
-                BorderStyle = Value;
+                base.BorderStyle = Value;
                 UpdateHorzFlatSB();
             }
         }
@@ -817,7 +817,7 @@ namespace XDBGrids
         {
             if (Value != Ctl3D)
             {
-                Ctl3D = Value;
+                base.Ctl3D = Value;
                 FCtl3DAuto = false;
             }
         }
@@ -884,7 +884,7 @@ namespace XDBGrids
                 {
                     FHeaderColor = Value;
                 }
-                FixedColor = Value;
+                base.FixedColor = Value;
             }
         }
 

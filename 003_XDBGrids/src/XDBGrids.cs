@@ -2519,6 +2519,24 @@ namespace XDBGrids
 				base(AOwner)
 		{
 		}
+
+		[System.CLSCompliant(false)]
+		[System.Runtime.InteropServices.ComVisible(false)]
+		public class __n1186b9a4b1b51d8301a81344 : TXCustomDBGrid.__n027c17223a710436566ee75f
+		{
+			public static new __n1186b9a4b1b51d8301a81344 __nb235c1e93c71e7796b98d39c = new __n1186b9a4b1b51d8301a81344();
+			
+			public __n1186b9a4b1b51d8301a81344()
+			{
+				FInstanceTypeHandle = typeof(TXDBGrid).TypeHandle;
+				FClassParent = TXCustomDBGrid.__n027c17223a710436566ee75f.__nb235c1e93c71e7796b98d39c;
+			}
+			
+			public override object Create(System.ComponentModel.Component AOwner)
+			{
+				return new TXDBGrid(AOwner);
+			}
+		}
 		
 		
 		[System.ComponentModel.BrowsableAttribute(true)]

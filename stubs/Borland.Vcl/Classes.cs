@@ -180,7 +180,8 @@ namespace Borland.Vcl
         }
         public static void ChangeName(Component Self, string NewName) { D(Self).Name = NewName ?? string.Empty; }
         public static void ChangeComponentName(Component Instance, string NewName) { ChangeName(Instance, NewName); }
-        public static bool stored_Name(Component Self) { return true; }
+        /// <summary>The name is streamed as the component's name, not as a property.</summary>
+        public static bool stored_Name(Component Self) { return false; }
         public static object GetTag(Component Self) { return D(Self).Tag ?? 0; }
         public static void SetTag(Component Self, object Value) { D(Self).Tag = Value; }
         public static Component GetOwner(Component Self) { return D(Self).Owner; }
@@ -353,6 +354,8 @@ namespace Borland.Vcl
         public TComponent() : this(null) { }
         public string Name { get { return TComponentHelper.GetName(this); } set { SetName(value); } }
         public object Tag { get { return TComponentHelper.GetTag(this); } set { TComponentHelper.SetTag(this, value); } }
+        public bool stored_Name() { return false; }
+        public bool stored_Tag() { return !Equals(Tag, 0); }
         public Component Owner => TComponentHelper.GetOwner(this);
         public TComponentState ComponentState => TComponentHelper.get_ComponentState(this);
         public int ComponentCount => TComponentHelper.get_ComponentCount(this);
@@ -636,6 +639,7 @@ namespace Borland.Vcl
         internal TCollection FCollection;
         internal int FID;
         public TCollectionItem(TCollection Collection) { SetCollection(Collection); }
+        [Browsable(false)]
         public TCollection Collection { get { return FCollection; } set { SetCollection(value); } }
         public int ID => FID;
         public int Index { get { return GetIndex(); } set { SetIndex(value); } }
@@ -692,6 +696,7 @@ namespace Borland.Vcl
         public TCollectionItemClass ItemClass => FItemClass;
         public int Count => FItems.Count;
         public int UpdateCount => FUpdateCount;
+        public TCollectionItem this[int Index] => get_Items(Index);
         public TCollectionItem get_Items(int Index)
         {
             if (Index < 0 || Index >= FItems.Count) throw new EListError(string.Format("List index out of bounds ({0})", Index));

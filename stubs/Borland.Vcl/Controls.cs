@@ -373,7 +373,12 @@ namespace Borland.Vcl
         public void BringToFront() { if (FParent != null) { FParent.FControls.Remove(this); FParent.FControls.Add(this); } }
         public void SendToBack() { if (FParent != null) { FParent.FControls.Remove(this); FParent.FControls.Insert(0, this); } }
         public virtual void InitiateAction() { }
-        public TCustomForm GetParentFormOf() { return Forms.GetParentForm(this); }
+        /// <summary>Tells the active control of each form around this control to cancel its mode (capture, drag, editor).</summary>
+        public void SendCancelMode(TControl Sender)
+        {
+            for (TControl c = this; c != null; c = c.FParent)
+                if (c is TCustomForm f && f.ActiveControl != null) f.ActiveControl.Perform(Messages.CM_CANCELMODE, 0, (object)Sender);
+        }
         protected internal override void Notification(Component AComponent, TOperation Operation)
         {
             base.Notification(AComponent, Operation);
@@ -403,7 +408,7 @@ namespace Borland.Vcl
     {
         internal readonly List<TControl> FControls = new List<TControl>();
         uint FHandle;
-        bool FTabStop; short FTabOrder = -1;
+        bool FTabStop; TTabOrder FTabOrder = (TTabOrder)(-1);
         bool FCtl3D = true, FParentCtl3D = true;
         bool FInvalid = true;
         public TImeMode ImeMode { get; set; } = TImeMode.imDontCare;
@@ -523,7 +528,7 @@ namespace Borland.Vcl
 
         // --- focus and the keyboard
         public bool TabStop { get { return FTabStop; } set { FTabStop = value; } }
-        public short TabOrder { get { return FTabOrder; } set { FTabOrder = value; } }
+        public TTabOrder TabOrder { get { return FTabOrder; } set { FTabOrder = value; } }
         public bool Ctl3D { get { return FCtl3D; } set { if (FCtl3D != value) { FCtl3D = value; FParentCtl3D = false; Perform(Messages.CM_CTL3DCHANGED, 0, 0); } } }
         public bool stored_Ctl3D() { return !FParentCtl3D; }
         public bool ParentCtl3D { get { return FParentCtl3D; } set { if (FParentCtl3D != value) { FParentCtl3D = value; if (value && FParent != null) { FCtl3D = FParent.Ctl3D; Perform(Messages.CM_CTL3DCHANGED, 0, 0); } } } }
@@ -571,7 +576,7 @@ namespace Borland.Vcl
         protected internal virtual void KeyDown(ref ushort Key, TShiftState Shift) { OnKeyDown?.Invoke(this, ref Key, Shift); }
         protected internal virtual void KeyUp(ref ushort Key, TShiftState Shift) { OnKeyUp?.Invoke(this, ref Key, Shift); }
         protected internal virtual void KeyPress(ref char Key) { OnKeyPress?.Invoke(this, ref Key); }
-        protected internal virtual bool DoKeyPress(TWMKey Message) { char c = (char)Message.CharCode; KeyPress(ref c); Message.CharCode = c; return c == '\0'; }
+        protected internal virtual bool DoKeyPress(ref TWMKey Message) { char c = (char)Message.CharCode; KeyPress(ref c); Message.CharCode = c; return c == '\0'; }
         protected internal virtual void DoEnter() { OnEnter?.Invoke(this); }
         protected internal virtual void DoExit() { OnExit?.Invoke(this); }
         /// <summary>Types a key into the control as the keyboard would: WM_KEYDOWN, WM_CHAR for a character, WM_KEYUP.</summary>

@@ -18,6 +18,8 @@ namespace Borland.Delphi
         public static explicit operator int(LongBool b) { return b.Value; }
         public static bool operator ==(LongBool a, LongBool b) { return (a.Value != 0) == (b.Value != 0); }
         public static bool operator !=(LongBool a, LongBool b) { return !(a == b); }
+        public static bool operator ==(LongBool a, int b) { return a.Value == b; }
+        public static bool operator !=(LongBool a, int b) { return a.Value != b; }
         public override bool Equals(object obj) { return obj is LongBool b && this == b; }
         public override int GetHashCode() { return Value != 0 ? 1 : 0; }
     }
@@ -162,6 +164,8 @@ namespace Borland.Delphi
         }
     }
 
+    public delegate void _FinalizeHandler();
+
     /// <summary>The base of a class-reference type's alias.</summary>
     public class TAliasTypeBase { }
 
@@ -184,7 +188,6 @@ namespace Borland.Delphi
 
 namespace Borland.Delphi.Units
 {
-    public delegate void _FinalizeHandler();
 
     /// <summary>The Delphi System unit: string helpers with 1-based indexes, resource strings, finalization.</summary>
     public sealed class System

@@ -517,7 +517,7 @@ namespace Borland.Vcl.Units
     {
         public static readonly TApplication Application = new TApplication(null);
         public static readonly TScreen Screen = new TScreen(null);
-        public static TCustomForm GetParentForm(TControl Control)
+        public static TCustomForm GetParentForm(TControl Control, bool TopForm = true)
         {
             var c = Control;
             while (c.Parent != null) c = c.Parent;

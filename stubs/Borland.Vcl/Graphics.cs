@@ -177,8 +177,8 @@ namespace Borland.Vcl
         public void LineTo(int X, int Y) { Add("Line", new TRect(FPenPos.X, FPenPos.Y, X, Y), null, FPen.Color); FPenPos = new TPoint(X, Y); }
         public void Polyline(TPoint[] Points) { for (int i = 1; i < Points.Length; i++) Add("Line", new TRect(Points[i - 1].X, Points[i - 1].Y, Points[i].X, Points[i].Y), null, FPen.Color); }
         public void Polygon(TPoint[] Points) { Polyline(Points); }
-        public void Draw(int X, int Y, TGraphic Graphic) { if (Graphic != null) Add("Graphic", new TRect(X, Y, X + Graphic.Width, Y + Graphic.Height)); }
-        public void StretchDraw(TRect Rect, TGraphic Graphic) { if (Graphic != null) Add("Graphic", Rect); }
+        public void Draw(int X, int Y, TGraphic Graphic) { if (Graphic != null) Add("Graphic", new TRect(X, Y, X + Graphic.Width, Y + Graphic.Height), null, TColor.clNone, (Graphic as TBitmap)?.ImageIndex ?? -1); }
+        public void StretchDraw(TRect Rect, TGraphic Graphic) { if (Graphic != null) Add("Graphic", Rect, null, TColor.clNone, (Graphic as TBitmap)?.ImageIndex ?? -1); }
         public void CopyRect(TRect Dest, TCanvas Canvas, TRect Source)
         {
             Add("Copy", Dest);
@@ -251,6 +251,14 @@ namespace Borland.Vcl
         public TTransparentMode TransparentMode;
         public TPixelFormat PixelFormat = TPixelFormat.pfDevice;
         public bool Monochrome;
+        /// <summary>The image of an image list that the bitmap holds (GetBitmap), -1 for none.</summary>
+        public int ImageIndex = -1;
+        public override void Assign(MarshalByRefObject Source)
+        {
+            if (Source is TBitmap b && b.FData.Length == 0) { FWidth = b.FWidth; FHeight = b.FHeight; ImageIndex = b.ImageIndex; TransparentColor = b.TransparentColor; Changed(this); return; }
+            base.Assign(Source);
+            if (Source is TBitmap b2) ImageIndex = b2.ImageIndex;
+        }
         /// <summary>TBitmap's metaclass.</summary>
         public class __n9f8f9c3004f0a7bd20f55826 : TGraphic.__n74807abc91a3f6f35d8a4ebf
         {
@@ -282,7 +290,7 @@ namespace Borland.Vcl
             if (s != null) { var ts = new TStreamAdapter(s); LoadFromStream(ts); return; }
             FWidth = 16; FHeight = 16; Changed(this);
         }
-        public void LoadFromResourceName(uint Instance, string ResName) { LoadFromResourceName(System.Reflection.Assembly.GetCallingAssembly(), ResName); }
+        public void LoadFromResourceName(string ResName, string BaseName, System.Reflection.Assembly ResourceAssembly, System.Globalization.CultureInfo Culture) { LoadFromResourceName(ResourceAssembly, ResName); }
         public void Dormant() { }
         public void FreeImage() { }
     }
@@ -385,7 +393,7 @@ namespace Borland.Vcl
         public int AddImage(TImageList Value, int Index) { var b = new TBitmap(); b.Width = FWidth; b.Height = FHeight; FImages.Add(b); Change(); return FImages.Count - 1; }
         public void Delete(int Index) { FImages.RemoveAt(Index); Change(); }
         public void Clear() { FImages.Clear(); Change(); }
-        public void GetBitmap(int Index, TBitmap Image) { Image.Width = FWidth; Image.Height = FHeight; }
+        public void GetBitmap(int Index, TBitmap Image) { Image.Width = FWidth; Image.Height = FHeight; Image.ImageIndex = Index; }
         /// <summary>Draws image Index at (X, Y): the canvas records it.</summary>
         public void Draw(TCanvas Canvas, int X, int Y, int Index, bool Enabled = true)
         {

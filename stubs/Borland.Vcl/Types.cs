@@ -86,8 +86,14 @@ namespace Borland.Vcl
         public static void CopyBack(object Handled, object Message) { }
     }
 
-    public class TWMNoParams : TMessage { public TWMNoParams(TMessage M) : base(M) { } }
-    public class TWMMouse : TMessage
+    /// <summary>A message class that wraps another message; OriginalMessage is the message it wraps.</summary>
+    public class TMessageCracker : TMessage
+    {
+        public TMessageCracker(TMessage M) : base(M) { }
+        public TMessage OriginalMessage => new TMessage(this);
+    }
+    public class TWMNoParams : TMessageCracker { public TWMNoParams(TMessage M) : base(M) { } }
+    public class TWMMouse : TMessageCracker
     {
         public TWMMouse(TMessage M) : base(M) { }
         public int Keys => WParam;
@@ -95,57 +101,57 @@ namespace Borland.Vcl
         public short YPos => LParamHi;
         public TSmallPoint Pos => new TSmallPoint { X = XPos, Y = YPos };
     }
-    public class TWMKey : TMessage
+    public class TWMKey : TMessageCracker
     {
         public TWMKey(TMessage M) : base(M) { }
         public ushort CharCode { get { return (ushort)WParam; } set { WParam = value; } }
         public int KeyData => LParam;
     }
-    public class TWMScroll : TMessage
+    public class TWMScroll : TMessageCracker
     {
         public TWMScroll(TMessage M) : base(M) { }
         public short ScrollCode => WParamLo;
         public short Pos => WParamHi;
         public uint ScrollBar => (uint)LParam;
     }
-    public class TWMSize : TMessage
+    public class TWMSize : TMessageCracker
     {
         public TWMSize(TMessage M) : base(M) { }
         public int SizeType => WParam;
         public short Width => LParamLo;
         public short Height => LParamHi;
     }
-    public class TWMSetCursor : TMessage
+    public class TWMSetCursor : TMessageCracker
     {
         public TWMSetCursor(TMessage M) : base(M) { }
         public uint CursorWnd => (uint)WParam;
         public short HitTest => LParamLo;
         public short MouseMsg => LParamHi;
     }
-    public class TWMSetFocus : TMessage { public TWMSetFocus(TMessage M) : base(M) { } public uint FocusedWnd => (uint)WParam; }
-    public class TWMKillFocus : TMessage { public TWMKillFocus(TMessage M) : base(M) { } public uint FocusedWnd => (uint)WParam; }
-    public class TWMEraseBkgnd : TMessage { public TWMEraseBkgnd(TMessage M) : base(M) { } public uint DC => (uint)WParam; }
-    public class TWMNCPaint : TMessage { public TWMNCPaint(TMessage M) : base(M) { } public uint RGN => (uint)WParam; }
-    public class TWMPaint : TMessage { public TWMPaint(TMessage M) : base(M) { } public uint DC => (uint)WParam; }
-    public class TCMParentFontChanged : TMessage
+    public class TWMSetFocus : TMessageCracker { public TWMSetFocus(TMessage M) : base(M) { } public uint FocusedWnd => (uint)WParam; }
+    public class TWMKillFocus : TMessageCracker { public TWMKillFocus(TMessage M) : base(M) { } public uint FocusedWnd => (uint)WParam; }
+    public class TWMEraseBkgnd : TMessageCracker { public TWMEraseBkgnd(TMessage M) : base(M) { } public uint DC => (uint)WParam; }
+    public class TWMNCPaint : TMessageCracker { public TWMNCPaint(TMessage M) : base(M) { } public uint RGN => (uint)WParam; }
+    public class TWMPaint : TMessageCracker { public TWMPaint(TMessage M) : base(M) { } public uint DC => (uint)WParam; }
+    public class TCMParentFontChanged : TMessageCracker
     {
         public TCMParentFontChanged(TMessage M) : base(M) { }
         public bool WParamBool => WParam != 0;
         public TFont Font => Obj as TFont;
     }
-    public class TCMHintShowPause : TMessage
+    public class TCMHintShowPause : TMessageCracker
     {
         public TCMHintShowPause(TMessage M) : base(M) { }
         public bool WasShowing => WParam != 0;
         /// <summary>The pause before the hint shows, in milliseconds; the handler may change it.</summary>
         public int Pause { get { return Obj is int[] p ? p[0] : 0; } set { if (Obj is int[] p) p[0] = value; else Obj = new[] { value }; } }
     }
-    public class TCMHintInfo : TMessage
+    public class TCMHintInfo : TWMNoParams
     {
         public TCMHintInfo(TMessage M) : base(M) { }
         public THintInfo HintInfo { get { return Obj as THintInfo; } set { Obj = value; } }
     }
-    public class TCMMouseWheel : TMessage
+    public class TCMMouseWheel : TMessageCracker
     {
         public TCMMouseWheel(TMessage M) : base(M) { }
         public short WheelDelta => WParamHi;

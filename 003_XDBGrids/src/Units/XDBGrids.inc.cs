@@ -19,7 +19,8 @@ namespace XDBGrids
 		ftNone,
 		ftDefault,
 		ftButtons,
-		ftTabs
+		ftTabs,
+		ftClassicThemes
 	}
 	public enum TFixedStyle : byte
 	{
@@ -28,7 +29,16 @@ namespace XDBGrids
 		fsNice,
 		fsFlat,
 		fsFine,
-		fsMild
+		fsMild,
+		fsClassic,
+		fsNormal,
+		fsThin3D,
+		fsExtra3D,
+		fsFlat25,
+		fsFlat100,
+		fsFlatHotTrack,
+		fsStandard,
+		fsNonThemed
 	}
 	public enum TDBGridColumnsState : byte
 	{
@@ -72,7 +82,7 @@ namespace XDBGrids
 	}
 	[Serializable]
 	[TSetElementType(typeof(XDBGrids.TXDBGridOption)), Flags]
-	public enum TXDBGridOptions : uint
+	public enum TXDBGridOptions : ulong
 	{
 		dgEditing = 1u,
 		dgAlwaysShowEditor = 2u,
@@ -105,7 +115,14 @@ namespace XDBGrids
 		dgMarkerAscendOnly = 268435456u,
 		dgForceSequence = 536870912u,
 		dgThumbTracking = 1073741824u,
-		dgRightMoving = 2147483648u
+		dgRightMoving = 2147483648u,
+		dgHeader = dgTitleHeaders,
+		dgRowMarks = dgInternalSelect,
+		dgFooter = 4294967296u,
+		dgTitleDrag = 8589934592u,
+		dgDynamicOrder = 17179869184u,
+		dgConfirmSelectionButtons = 34359738368u,
+		dgShowMultiSelectMenu = 68719476736u
 	}
 	public enum TToolTipsWidth : byte
 	{
@@ -246,7 +263,10 @@ namespace XDBGrids
 		msLoweredMild,
 		msFlat,
 		msGray,
-		msMild
+		msMild,
+		msHighGreen,
+		msMinus,
+		msCross
 	}
 	public enum TVAlignment : byte
 	{
@@ -318,14 +338,17 @@ namespace XDBGrids
 	}
 	[Serializable]
 	[TSetElementType(typeof(XDBGrids.TXPickOption)), Flags]
-	public enum TXPickOptions : byte
+	public enum TXPickOptions : ushort
 	{
 		poDropDownList = 1,
 		poListItemsOnly = 2,
 		poSelectPickText = 4,
 		poStoreItemIndex = 8,
 		poAcceptPickList = 16,
-		poAcceptItemIndex = 32
+		poAcceptItemIndex = 32,
+		poSelectPickList = 64,
+		poAcceptPickText = 128,
+		poListValueOnly = 256
 	}
 	public enum TXResizeOption : byte
 	{
@@ -450,14 +473,42 @@ namespace XDBGrids
 	public delegate void TDrawColumnCellEvent(object Sender, Borland.Vcl.TRect Rect, int DataCol, XDBGrids.TXColumn Column, Borland.Vcl.TGridDrawState State);
 	public delegate void TDrawDataCellEvent(object Sender, Borland.Vcl.TRect Rect, Borland.Vcl.TField Field, Borland.Vcl.TGridDrawState State);
 	public delegate void TPaintColumnCellEvent(object Sender, Borland.Vcl.TRect Rect, int DataCol, XDBGrids.TXColumn Column, bool Highlight, XDBGrids.TSelections Selections, ref Borland.Vcl.TColor Color, Borland.Vcl.TFont Font, ref System.MarshalByRefObject Image);
+	internal struct TXHintData
+	{
+		internal bool FixedWidth;
+		internal Borland.Vcl.TFont Font;
+		internal Borland.Vcl.TAlignment Alignment;
+		internal bool RightToLeft;
+		internal Borland.Vcl.TColor Color;
+	}
+	internal struct TImageDrawFrame
+	{
+		internal XDBGrids.TImageDraw ImageDraw;
+		internal Borland.Vcl.TRect ARect;
+		internal int ImageOffsetX;
+		internal int ImageOffsetY;
+		internal Borland.Vcl.TPicture Picture;
+		internal Borland.Vcl.TAlignment Alignment;
+		internal XDBGrids.TVAlignment VAlignment;
+	}
 	public delegate void TCellHintEvent(object Sender, XDBGrids.TXColumn Column, int Index, XDBGrids.THintCell HintCell, ref string HintStr);
 	[TUnitName("XDBGrids")]
-	public partial class TXColumnReport : System.MarshalByRefObject, System.IDisposable, Borland.Vcl.__n529e580687b6b2426e710764
+	public partial class TXColumnReport : System.MarshalByRefObject, System.IDisposable, Borland.Vcl.TPersistent
 	{
+		internal XDBGrids.TXColumn FColumn;
+		internal bool FVisible;
+		internal XDBGrids.TDialogOptions FDialogOptions;
+		internal XDBGrids.TTotalType FTotalType;
+		internal string FTotalText;
+		internal string FTotalMask;
+		internal bool FAutoHeight;
+		internal bool Disposed_;
+
 		[ComVisible(false)]
 		[CLSCompliant(false)]
 		public class TXColumnReportClass : Borland.Delphi.__na21253d601aa31a4612b438b
 		{
+			public static XDBGrids.TXColumnReport.TXColumnReportClass dl;
 			static TXColumnReportClass()
 			{
 				XDBGrids.TXColumnReport.TXColumnReportClass.dl = new XDBGrids.TXColumnReport.TXColumnReportClass();
@@ -477,7 +528,7 @@ namespace XDBGrids
 		{
 			Borland.Vcl.TPersistentHelper.AssignTo(this, Dest);
 		}
-		void Borland.Vcl.__n529e580687b6b2426e710764.AssignTo(System.MarshalByRefObject Dest)
+		void Borland.Vcl.TPersistent.AssignTo(System.MarshalByRefObject Dest)
 		{
 			this.AssignTo(Dest);
 		}
@@ -485,7 +536,7 @@ namespace XDBGrids
 		{
 			Borland.Vcl.TPersistentHelper.DefineProperties(this, Filer);
 		}
-		void Borland.Vcl.__n529e580687b6b2426e710764.DefineProperties(Borland.Vcl.TFiler Filer)
+		void Borland.Vcl.TPersistent.DefineProperties(Borland.Vcl.TFiler Filer)
 		{
 			this.DefineProperties(Filer);
 		}
@@ -493,7 +544,7 @@ namespace XDBGrids
 		{
 			return Borland.Vcl.TPersistentHelper.GetOwner(this);
 		}
-		System.MarshalByRefObject Borland.Vcl.__n529e580687b6b2426e710764.GetOwner()
+		System.MarshalByRefObject Borland.Vcl.TPersistent.GetOwner()
 		{
 			return this.GetOwner();
 		}

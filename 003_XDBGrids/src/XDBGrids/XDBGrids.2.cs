@@ -7,9 +7,20 @@ using Borland.Vcl;
 using Borland.Vcl.Units;
 namespace XDBGrids
 {
+	internal struct hDataCol
+	{
+		internal int[] Heights;
+	}
+
+	internal struct hHintInfo
+	{
+		internal bool Continue;
+		internal THintInfo HintInfo;
+	}
+
 	public partial class TXCustomDBGrid : Borland.Vcl.TCustomGrid
 	{
-		static void FreeNonStoredColumns([In] TXCustomDBGrid Self)
+		static void PrepareLayout([In] TXCustomDBGrid Self)
 		{
 			bool FoundNonStatic = false;
 			int LastIndex = Self.FColumns.Count - 1;
@@ -36,7 +47,7 @@ namespace XDBGrids
 				}
 			}
 		}
-		static void CalcRowHeights([In] TXCustomDBGrid Self)
+		static void LayoutRows([In] TXCustomDBGrid Self)
 		{
 			hDataCol hDataColVar = default(hDataCol);
 			bool TempDC = !Self.HandleAllocated();
@@ -161,15 +172,15 @@ namespace XDBGrids
 				while (i != (FORLIMIT + 1));
 			}
 		}
-		static void ResetScrollPos([In] TXCustomDBGrid Self)
+		static void InitFlatScrollBars([In] TXCustomDBGrid Self)
 		{
 			FlatSB.FlatSB_SetScrollPos(Self.Handle, 1, 0, (LongBool)(-1));
 		}
-		static void ResetScrollRange([In] TXCustomDBGrid Self)
+		static void AutoHideFlatScrollBar([In] TXCustomDBGrid Self)
 		{
 			FlatSB.FlatSB_SetScrollRange(Self.Handle, 1, 0, 0, (LongBool)(-1));
 		}
-		static void UpdateScrollInfo([In] TXCustomDBGrid Self)
+		static void UpdateFlatScrollBars([In] TXCustomDBGrid Self)
 		{
 			tagSCROLLINFO SI = default(tagSCROLLINFO);
 			SI.cbSize = (uint) Marshal.SizeOf(typeof(tagSCROLLINFO));
@@ -190,26 +201,26 @@ namespace XDBGrids
 			}
 			FlatSB.FlatSB_SetScrollInfo(Self.Handle, 1, SI, (LongBool)(-1));
 		}
-		static void ClearScrollInfo(ref tagSCROLLINFO SI)
+		static void DisableFlatSB(ref tagSCROLLINFO SI)
 		{
 			SI.nMin = 0;
 			SI.nPage = 0;
 			SI.nMax = 0;
 		}
-		static void SetUnitScrollInfo(ref tagSCROLLINFO SI)
+		static void FillInvisibleScrollBar(ref tagSCROLLINFO SI)
 		{
 			SI.nMin = 1;
 			SI.nPage = 1;
 			SI.nMax = 1;
 			SI.nPos = 1;
 		}
-		static bool CheckFileExists([In] TXCustomDBGrid Self, [In] string Name)
+		static bool IsCorePackageBeta([In] TXCustomDBGrid Self, [In] string Name)
 		{
 			bool blResult = SysUtils.FileExists(Name);
 			Self.FActiveControl |= 0x3;
 			return blResult;
 		}
-		static bool IsFileLarger([In] TXCustomDBGrid Self, [In] string Name, int Size)
+		static bool CheckMaximumExecuteTime([In] TXCustomDBGrid Self, [In] string Name, int Size)
 		{
 			bool blResult;
 			TSearchRec SearchRec = default(TSearchRec);
@@ -421,6 +432,7 @@ namespace XDBGrids
 		internal bool FModified;
 		internal bool FInUpdateData;
 		internal bool FSparseMap;
+		internal bool Disposed_;
 		internal bool GetDefaultFields()
 		{
 			int i;
@@ -729,7 +741,7 @@ namespace XDBGrids
 		}
 		public System.Type GetOriginalType()
 		{
-			System.Type result = typeof(TXColumn.Meta);
+			System.Type result = typeof(TXColumn.__n6871f7e902590d288c8f4580);
 			return result;
 		}
 	}

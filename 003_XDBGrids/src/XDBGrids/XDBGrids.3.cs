@@ -6,7 +6,7 @@ namespace XDBGrids
 {
 	 // Type definitions
 	[TUnitNameAttribute("XDBGrids")]
-	public class TXDBGridSettings : System.MarshalByRefObject, System.IDisposable, Borland.Vcl.__n529e580687b6b2426e710764
+	public class TXDBGridSettings : System.MarshalByRefObject, System.IDisposable, Borland.Vcl.TPersistent
 	{
 		[System.ComponentModel.Browsable(false)]
 		public System.String DefaultFileName
@@ -153,9 +153,24 @@ namespace XDBGrids
 			Borland.Vcl.TPersistentHelper.AssignTo(this, Dest);
 		}
 
-		void Borland.Vcl.__n529e580687b6b2426e710764.AssignTo(System.MarshalByRefObject Dest)
+		void Borland.Vcl.TPersistent.AssignTo(System.MarshalByRefObject Dest)
 		{
 			AssignTo(Dest);
+		}
+
+		protected internal virtual void AutoLoadLayout()
+		{
+			ReadLayout(null);
+			if ((Options & TXSettingsOptions.soUserSettings) != 0 && FLayout.IndexOfName("AutoLoadLayout") >= 0)
+			{
+				FOptions = FOptions & ~(TXSettingsOptions.soLoadLayout | TXSettingsOptions.soSaveLayout);
+				if (Borland.Vcl.Units.SysUtils.StrToIntDef(FLayout.get_Values("AutoLoadLayout"), 0) == 1) FOptions = FOptions | TXSettingsOptions.soLoadLayout;
+				if (Borland.Vcl.Units.SysUtils.StrToIntDef(FLayout.get_Values("AutoSaveLayout"), 0) == 1) FOptions = FOptions | TXSettingsOptions.soSaveLayout;
+			}
+		    if ((Options & TXSettingsOptions.soLoadLayout) != 0)
+			{
+				ApplyLayout();
+			}
 		}
 
 		protected internal virtual void AutoSaveLayout()
@@ -196,7 +211,7 @@ namespace XDBGrids
             Borland.Vcl.TPersistentHelper.DefineProperties(this, Filer);
 		}
 
-		void Borland.Vcl.__n529e580687b6b2426e710764.DefineProperties(Borland.Vcl.TFiler Filer)
+		void Borland.Vcl.TPersistent.DefineProperties(Borland.Vcl.TFiler Filer)
 		{
 			DefineProperties(Filer);
 		}
@@ -214,7 +229,7 @@ namespace XDBGrids
 			return Borland.Vcl.TPersistentHelper.GetOwner(this);
 		}
 
-		System.MarshalByRefObject Borland.Vcl.__n529e580687b6b2426e710764.GetOwner()
+		System.MarshalByRefObject Borland.Vcl.TPersistent.GetOwner()
 		{
 			return GetOwner();
 		}
@@ -524,6 +539,7 @@ namespace XDBGrids
         internal TXSettingsOptions FOptions;
         internal string FSection;
         internal System.Boolean Disposed_;
+        internal System.Boolean FLoaded;
 
 		[System.ComponentModel.Browsable(false)]
 		public TXCustomDBGrid Grid
@@ -696,6 +712,12 @@ namespace XDBGrids
 				return @as;
 			}
 		}
+
+        internal System.Object FActionLists;
+
+        public TXHintListBox(System.ComponentModel.Component AOwner) : base(AOwner)
+        {
+        }
 
         [TIdentifierAttribute("CreateNew")]
         public TXHintListBox(System.ComponentModel.Component AOwner, [System.Runtime.InteropServices.DefaultParameterValue(0)] System.Int32 Dummy, [System.Runtime.InteropServices.DefaultParameterValue((Borland.Vcl.__n42ae3995bb5a27f8201ec102)0)][System.Runtime.InteropServices.In] Borland.Vcl.__n42ae3995bb5a27f8201ec102 AType) : base(AOwner, Dummy, AType)

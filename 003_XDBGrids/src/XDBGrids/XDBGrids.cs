@@ -452,19 +452,15 @@ namespace XDBGrids
 			bool result = base.stored_Color();
 			return result;
 		}
-		[IndexerName("ColWidths")]
-		protected internal new int this[int Index]
+		protected internal new int get_ColWidths(int Index)
 		{
-			get
-			{
 				int result;
 				result = base.get_ColWidths(Index);
 				return result;
-			}
-			set
-			{
+		}
+		protected internal new void set_ColWidths(int Index, int value)
+		{
 				base.set_ColWidths(Index, value);
-			}
 		}
 		protected internal TXDBGridColumns Columns
 		{
@@ -1354,6 +1350,645 @@ namespace XDBGrids
 		[MethodImpl(MethodImplOptions.Synchronized)] protected internal void set_OnCalcImageIndex(TCalcImageIndexEvent value)
 		{
 			FOnCalcImageIndex = value;
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal TMovedEvent get_OnColumnMoved()
+		{
+			TMovedEvent result = FOnColumnMoved;
+			return result;
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal void set_OnColumnMoved(TMovedEvent value)
+		{
+			FOnColumnMoved = value;
+		}
+		[BrowsableAttribute(false)]
+		protected internal event TMovedEvent OnColumnMoved
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				set_OnColumnMoved(value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				if (object.ReferenceEquals(get_OnColumnMoved(), value))
+					set_OnColumnMoved(null);
+			}
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal TNotifyEvent get_OnColEnter()
+		{
+			TNotifyEvent result = FOnColEnter;
+			return result;
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal void set_OnColEnter(TNotifyEvent value)
+		{
+			FOnColEnter = value;
+		}
+		[BrowsableAttribute(false)]
+		protected internal event TNotifyEvent OnColEnter
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				set_OnColEnter(value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				if (object.ReferenceEquals(get_OnColEnter(), value))
+					set_OnColEnter(null);
+			}
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal TNotifyEvent get_OnColExit()
+		{
+			TNotifyEvent result = FOnColExit;
+			return result;
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal void set_OnColExit(TNotifyEvent value)
+		{
+			FOnColExit = value;
+		}
+		[BrowsableAttribute(false)]
+		protected internal event TNotifyEvent OnColExit
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				set_OnColExit(value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				if (object.ReferenceEquals(get_OnColExit(), value))
+					set_OnColExit(null);
+			}
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal TNotifyEvent get_OnColumnResize()
+		{
+			TNotifyEvent result = FOnColumnResize;
+			return result;
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal void set_OnColumnResize(TNotifyEvent value)
+		{
+			FOnColumnResize = value;
+		}
+		[BrowsableAttribute(false)]
+		protected internal event TNotifyEvent OnColumnResize
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				set_OnColumnResize(value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				if (object.ReferenceEquals(get_OnColumnResize(), value))
+					set_OnColumnResize(null);
+			}
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal TNotifyEvent get_OnEditButtonClick()
+		{
+			TNotifyEvent result = FOnEditButtonClick;
+			return result;
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal void set_OnEditButtonClick(TNotifyEvent value)
+		{
+			FOnEditButtonClick = value;
+		}
+		[BrowsableAttribute(false)]
+		protected internal event TNotifyEvent OnEditButtonClick
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				set_OnEditButtonClick(value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				if (object.ReferenceEquals(get_OnEditButtonClick(), value))
+					set_OnEditButtonClick(null);
+			}
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal TNotifyEvent get_OnFillerClick()
+		{
+			TNotifyEvent result = FOnFillerClick;
+			return result;
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal void set_OnFillerClick(TNotifyEvent value)
+		{
+			FOnFillerClick = value;
+		}
+		[BrowsableAttribute(false)]
+		protected internal event TNotifyEvent OnFillerClick
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				set_OnFillerClick(value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				if (object.ReferenceEquals(get_OnFillerClick(), value))
+					set_OnFillerClick(null);
+			}
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal TNotifyEvent get_OnIndicatorClick()
+		{
+			TNotifyEvent result = FOnIndicatorClick;
+			return result;
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal void set_OnIndicatorClick(TNotifyEvent value)
+		{
+			FOnIndicatorClick = value;
+		}
+		[BrowsableAttribute(false)]
+		protected internal event TNotifyEvent OnIndicatorClick
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				set_OnIndicatorClick(value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				if (object.ReferenceEquals(get_OnIndicatorClick(), value))
+					set_OnIndicatorClick(null);
+			}
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal TNotifyEvent get_OnOrderChanged()
+		{
+			TNotifyEvent result = FOnOrderChanged;
+			return result;
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal void set_OnOrderChanged(TNotifyEvent value)
+		{
+			FOnOrderChanged = value;
+		}
+		[BrowsableAttribute(false)]
+		protected internal event TNotifyEvent OnOrderChanged
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				set_OnOrderChanged(value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				if (object.ReferenceEquals(get_OnOrderChanged(), value))
+					set_OnOrderChanged(null);
+			}
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal TNotifyEvent get_OnRowResize()
+		{
+			TNotifyEvent result = FOnRowResize;
+			return result;
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal void set_OnRowResize(TNotifyEvent value)
+		{
+			FOnRowResize = value;
+		}
+		[BrowsableAttribute(false)]
+		protected internal event TNotifyEvent OnRowResize
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				set_OnRowResize(value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				if (object.ReferenceEquals(get_OnRowResize(), value))
+					set_OnRowResize(null);
+			}
+		}
+		[BrowsableAttribute(false)]
+		protected internal event TCalcImageIndexEvent OnCalcImageIndex
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				set_OnCalcImageIndex(value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				if (object.ReferenceEquals(get_OnCalcImageIndex(), value))
+					set_OnCalcImageIndex(null);
+			}
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal TCellHintEvent get_OnCellHint()
+		{
+			TCellHintEvent result = FOnCellHint;
+			return result;
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal void set_OnCellHint(TCellHintEvent value)
+		{
+			FOnCellHint = value;
+		}
+		[BrowsableAttribute(false)]
+		protected internal event TCellHintEvent OnCellHint
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				set_OnCellHint(value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				if (object.ReferenceEquals(get_OnCellHint(), value))
+					set_OnCellHint(null);
+			}
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal TColGetTextEvent get_OnColGetText()
+		{
+			TColGetTextEvent result = FOnColGetText;
+			return result;
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal void set_OnColGetText(TColGetTextEvent value)
+		{
+			FOnColGetText = value;
+		}
+		[BrowsableAttribute(false)]
+		protected internal event TColGetTextEvent OnColGetText
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				set_OnColGetText(value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				if (object.ReferenceEquals(get_OnColGetText(), value))
+					set_OnColGetText(null);
+			}
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal TColSetTextEvent get_OnColSetText()
+		{
+			TColSetTextEvent result = FOnColSetText;
+			return result;
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal void set_OnColSetText(TColSetTextEvent value)
+		{
+			FOnColSetText = value;
+		}
+		[BrowsableAttribute(false)]
+		protected internal event TColSetTextEvent OnColSetText
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				set_OnColSetText(value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				if (object.ReferenceEquals(get_OnColSetText(), value))
+					set_OnColSetText(null);
+			}
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal TColumnMovingEvent get_OnColumnMoving()
+		{
+			TColumnMovingEvent result = FOnColumnMoving;
+			return result;
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal void set_OnColumnMoving(TColumnMovingEvent value)
+		{
+			FOnColumnMoving = value;
+		}
+		[BrowsableAttribute(false)]
+		protected internal event TColumnMovingEvent OnColumnMoving
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				set_OnColumnMoving(value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				if (object.ReferenceEquals(get_OnColumnMoving(), value))
+					set_OnColumnMoving(null);
+			}
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal TColumnScrollEvent get_OnColumnScroll()
+		{
+			TColumnScrollEvent result = FOnColumnScroll;
+			return result;
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal void set_OnColumnScroll(TColumnScrollEvent value)
+		{
+			FOnColumnScroll = value;
+		}
+		[BrowsableAttribute(false)]
+		protected internal event TColumnScrollEvent OnColumnScroll
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				set_OnColumnScroll(value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				if (object.ReferenceEquals(get_OnColumnScroll(), value))
+					set_OnColumnScroll(null);
+			}
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal TDBGridClickEvent get_OnCellClick()
+		{
+			TDBGridClickEvent result = FOnCellClick;
+			return result;
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal void set_OnCellClick(TDBGridClickEvent value)
+		{
+			FOnCellClick = value;
+		}
+		[BrowsableAttribute(false)]
+		protected internal event TDBGridClickEvent OnCellClick
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				set_OnCellClick(value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				if (object.ReferenceEquals(get_OnCellClick(), value))
+					set_OnCellClick(null);
+			}
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal TDBGridClickEvent get_OnColExpand()
+		{
+			TDBGridClickEvent result = FOnColExpand;
+			return result;
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal void set_OnColExpand(TDBGridClickEvent value)
+		{
+			FOnColExpand = value;
+		}
+		[BrowsableAttribute(false)]
+		protected internal event TDBGridClickEvent OnColExpand
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				set_OnColExpand(value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				if (object.ReferenceEquals(get_OnColExpand(), value))
+					set_OnColExpand(null);
+			}
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal TDBGridClickEvent get_OnExpandClick()
+		{
+			TDBGridClickEvent result = FOnExpandClick;
+			return result;
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal void set_OnExpandClick(TDBGridClickEvent value)
+		{
+			FOnExpandClick = value;
+		}
+		[BrowsableAttribute(false)]
+		protected internal event TDBGridClickEvent OnExpandClick
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				set_OnExpandClick(value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				if (object.ReferenceEquals(get_OnExpandClick(), value))
+					set_OnExpandClick(null);
+			}
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal TDBGridClickEvent get_OnTitleClick()
+		{
+			TDBGridClickEvent result = FOnTitleClick;
+			return result;
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal void set_OnTitleClick(TDBGridClickEvent value)
+		{
+			FOnTitleClick = value;
+		}
+		[BrowsableAttribute(false)]
+		protected internal event TDBGridClickEvent OnTitleClick
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				set_OnTitleClick(value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				if (object.ReferenceEquals(get_OnTitleClick(), value))
+					set_OnTitleClick(null);
+			}
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal TDrawColumnCellEvent get_OnDrawColumnCell()
+		{
+			TDrawColumnCellEvent result = FOnDrawColumnCell;
+			return result;
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal void set_OnDrawColumnCell(TDrawColumnCellEvent value)
+		{
+			FOnDrawColumnCell = value;
+		}
+		[BrowsableAttribute(false)]
+		protected internal event TDrawColumnCellEvent OnDrawColumnCell
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				set_OnDrawColumnCell(value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				if (object.ReferenceEquals(get_OnDrawColumnCell(), value))
+					set_OnDrawColumnCell(null);
+			}
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal TDrawDataCellEvent get_OnDrawDataCell()
+		{
+			TDrawDataCellEvent result = FOnDrawDataCell;
+			return result;
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal void set_OnDrawDataCell(TDrawDataCellEvent value)
+		{
+			FOnDrawDataCell = value;
+		}
+		[BrowsableAttribute(false)]
+		protected internal event TDrawDataCellEvent OnDrawDataCell
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				set_OnDrawDataCell(value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				if (object.ReferenceEquals(get_OnDrawDataCell(), value))
+					set_OnDrawDataCell(null);
+			}
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal THeaderClickEvent get_OnHeaderClick()
+		{
+			THeaderClickEvent result = FOnHeaderClick;
+			return result;
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal void set_OnHeaderClick(THeaderClickEvent value)
+		{
+			FOnHeaderClick = value;
+		}
+		[BrowsableAttribute(false)]
+		protected internal event THeaderClickEvent OnHeaderClick
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				set_OnHeaderClick(value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				if (object.ReferenceEquals(get_OnHeaderClick(), value))
+					set_OnHeaderClick(null);
+			}
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal TPaintColumnCellEvent get_OnPaintColumnCell()
+		{
+			TPaintColumnCellEvent result = FOnPaintColumnCell;
+			return result;
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal void set_OnPaintColumnCell(TPaintColumnCellEvent value)
+		{
+			FOnPaintColumnCell = value;
+		}
+		[BrowsableAttribute(false)]
+		protected internal event TPaintColumnCellEvent OnPaintColumnCell
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				set_OnPaintColumnCell(value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				if (object.ReferenceEquals(get_OnPaintColumnCell(), value))
+					set_OnPaintColumnCell(null);
+			}
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal TRowSelectEvent get_OnRowSelect()
+		{
+			TRowSelectEvent result = FOnRowSelect;
+			return result;
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal void set_OnRowSelect(TRowSelectEvent value)
+		{
+			FOnRowSelect = value;
+		}
+		[BrowsableAttribute(false)]
+		protected internal event TRowSelectEvent OnRowSelect
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				set_OnRowSelect(value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				if (object.ReferenceEquals(get_OnRowSelect(), value))
+					set_OnRowSelect(null);
+			}
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal TXDBGridLayoutEvent get_OnLayout()
+		{
+			TXDBGridLayoutEvent result = FOnLayout;
+			return result;
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		protected internal void set_OnLayout(TXDBGridLayoutEvent value)
+		{
+			FOnLayout = value;
+		}
+		[BrowsableAttribute(false)]
+		protected internal event TXDBGridLayoutEvent OnLayout
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				set_OnLayout(value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				if (object.ReferenceEquals(get_OnLayout(), value))
+					set_OnLayout(null);
+			}
 		}
 		protected internal bool stored_Font()
 		{

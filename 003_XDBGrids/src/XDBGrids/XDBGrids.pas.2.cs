@@ -4,10 +4,65 @@ using Borland.Vcl;
 
 namespace XDBGrids
 {
+	internal struct DrawCellFrame
+	{
+		internal TGridDrawState AState;
+		internal TRect ARect;
+		internal int ARow;
+		internal int ACol;
+		internal int FrameOffs;
+		internal int TL_Flags;
+		internal int BR_Flags;
+		internal bool BR_Shift;
+		internal bool IsThemed;
+		internal bool FirstRow;
+		internal bool FixFrame;
+	}
+
+	internal struct KeyDownFrame
+	{
+		internal TShiftState Shift;
+	}
+
+	internal struct LoadImagesFrame
+	{
+		internal TBitmap Bmp;
+		internal System.Reflection.Assembly BaseAssembly;
+	}
+
 	public partial class TXCustomDBGrid : Borland.Vcl.TCustomGrid
 	{
 		private const byte FixedCellState = 4;
 		private const int ShiftKeyState = 1;
+
+		internal static class g
+		{
+			internal static readonly TMarkerStyle[] AutoMarkerStyle = {TMarkerStyle.msDefault, TMarkerStyle.msSoft, TMarkerStyle.msRaisedMild, TMarkerStyle.msFlat, TMarkerStyle.msLoweredMild, TMarkerStyle.msMild, TMarkerStyle.msDefault, TMarkerStyle.msDefault, TMarkerStyle.msRaisedDark, TMarkerStyle.msRaisedDark, TMarkerStyle.msFlat, TMarkerStyle.msFlat, TMarkerStyle.msFlat, TMarkerStyle.msDefault, TMarkerStyle.msDefault};
+			internal static readonly TMarkerStyle[] AutoGrayMarkerStyle = {TMarkerStyle.msRaisedGray, TMarkerStyle.msRaisedGray, TMarkerStyle.msRaisedGray, TMarkerStyle.msGray, TMarkerStyle.msLoweredGray, TMarkerStyle.msGray, TMarkerStyle.msRaisedGray, TMarkerStyle.msRaisedGray, TMarkerStyle.msRaisedGray, TMarkerStyle.msRaisedGray, TMarkerStyle.msGray, TMarkerStyle.msGray, TMarkerStyle.msGray, TMarkerStyle.msRaisedGray, TMarkerStyle.msRaisedGray};
+		}
+
+		internal static class FixedThemeDetails
+		{
+			internal static readonly TThemedHeader[] Default = {TThemedHeader.thHeaderItemNormal, TThemedHeader.thHeaderItemPressed, TThemedHeader.thHeaderItemHot, TThemedHeader.thHeaderItemNormal};
+			internal static readonly TThemedButton[] Buttons = {TThemedButton.tbPushButtonNormal, TThemedButton.tbPushButtonPressed, TThemedButton.tbPushButtonHot, TThemedButton.tbPushButtonDisabled};
+			internal static readonly TThemedTab[] Tabs = {TThemedTab.ttTabItemNormal, TThemedTab.ttTabItemSelected, TThemedTab.ttTabItemHot, TThemedTab.ttTabItemDisabled};
+		}
+
+		internal static class ExpandButtonDetails
+		{
+			internal static readonly TThemedComboBox[] ThemedDropDown = {TThemedComboBox.tcDropDownButtonNormal, TThemedComboBox.tcDropDownButtonPressed, TThemedComboBox.tcDropDownButtonHot, TThemedComboBox.tcDropDownButtonDisabled};
+			internal static readonly TThemedScrollBar[,] ThemedArrows = {{TThemedScrollBar.tsArrowBtnRightNormal, TThemedScrollBar.tsArrowBtnLeftNormal}, {TThemedScrollBar.tsArrowBtnRightPressed, TThemedScrollBar.tsArrowBtnLeftPressed}, {TThemedScrollBar.tsArrowBtnRightHot, TThemedScrollBar.tsArrowBtnLeftHot}, {TThemedScrollBar.tsArrowBtnRightDisabled, TThemedScrollBar.tsArrowBtnLeftDisabled}};
+		}
+
+		internal static class FixedStyleColors
+		{
+			internal static readonly TColor[] Colors = {TColor.clBlack, TColor.clBtnShadow, TColor.clBtnShadow, TColor.clBtnShadow, TColor.clBtnShadow, TColor.clBtnShadow, TColor.clBlack, TColor.clBlack, TColor.clBtnShadow, TColor.clBlack, TColor.clBtnShadow, TColor.clBtnShadow, TColor.clBtnShadow, TColor.clBlack, TColor.clBlack};
+		}
+
+		internal static class GridConsts
+		{
+			internal static readonly int[] Gap = {2, 3, 0};
+		}
 
 		[System.ComponentModel.Browsable(false)]
 		public int ScrollBarHeight
@@ -102,7 +157,7 @@ namespace XDBGrids
 		static private void LoadImageList([System.Runtime.InteropServices.InAttribute()] ref LoadImagesFrame Frame, ref TImageList ImageList, [System.Runtime.InteropServices.InAttribute()] string ResName)
 		{
 			Frame.Bmp.LoadFromResourceName(ResName, "XDBGrids", Frame.BaseAssembly, (System.Globalization.CultureInfo) null);
-			ImageList = new TImageList(Frame.Bmp.Height, Frame.Bmp.Height, default(Borland.Vcl.__nd949bbf04837c28ed2eea5b7));
+			ImageList = new TImageList(Frame.Bmp.Height, Frame.Bmp.Height, default(Borland.Vcl.TImageType));
 			ImageList.AddMasked(Frame.Bmp, Borland.Vcl.Units.Graphics.clOlive);
 		}
 		
@@ -425,7 +480,7 @@ namespace XDBGrids
 			return Result;
 		}
 		
-		static private bool CanAutoSelect([System.Runtime.InteropServices.InAttribute()] TXCustomDBGrid Self)
+		static private bool IsSelectionAnchor([System.Runtime.InteropServices.InAttribute()] TXCustomDBGrid Self)
 		{
 			bool Result;
 			if (! (((int) Self.Options & 12288) == 12288 && Self.DataLink.Active && Self.CompareRows() == 0))
@@ -439,7 +494,7 @@ namespace XDBGrids
 			return Result;
 		}
 		
-		static private void DrawTitleCell([System.Runtime.InteropServices.InAttribute()] ref DrawCellFrame Frame, [System.Runtime.InteropServices.InAttribute()] TXCustomDBGrid Grid, int ACol, int ARow, TXColumn Column, ref TGridDrawState AState)
+		static private void PaintFixedColumnCell([System.Runtime.InteropServices.InAttribute()] ref DrawCellFrame Frame, [System.Runtime.InteropServices.InAttribute()] TXCustomDBGrid Grid, int ACol, int ARow, TXColumn Column, ref TGridDrawState AState)
 		{
 			TXColumn MasterCol = null;
 			TRect TitleRect;
@@ -568,7 +623,7 @@ namespace XDBGrids
 				Expander = Borland.Vcl.Units.Windows.GetSystemMetrics(Borland.Vcl.Units.Windows.SM_CXHSCROLL);
 				if (cRect.Right - cRect.Left >= Expander)
 				{
-					if (MasterCol.Expandable && Convert.ToInt32(MasterCol.ExpandStyle) == Convert.ToInt32(TDropDownStyle.ddNormal) || (byte) MasterCol.ExpandStyle >= Convert.ToInt32(TDropDownStyle.ddStdLookup))
+					if (MasterCol.Expandable && Convert.ToInt32(MasterCol.ExpandStyle) == Convert.ToInt32(TXColumnExpandStyle.cesAuto) || (byte) MasterCol.ExpandStyle >= Convert.ToInt32(TXColumnExpandStyle.cesDropDown))
 					{
 						cRect.Right -= Expander;
 						HeaderRect = TitleRect;
@@ -600,12 +655,12 @@ namespace XDBGrids
 									break;
 								
 							}
-							if ((byte) MasterCol.ExpandStyle >= Convert.ToInt32(TDropDownStyle.ddStdLookup))
+							if ((byte) MasterCol.ExpandStyle >= Convert.ToInt32(TXColumnExpandStyle.cesDropDown))
 							{
 								HeaderRect.Top++;
 								HeaderRect.Left--;
 							}
-							if ((byte) MasterCol.ExpandStyle >= Convert.ToInt32(TDropDownStyle.ddStdLookup))
+							if ((byte) MasterCol.ExpandStyle >= Convert.ToInt32(TXColumnExpandStyle.cesDropDown))
 							{
 								Borland.Vcl.Units.Windows.IntersectClipRect(Grid.Canvas.Handle, HeaderRect.Left + 2, HeaderRect.Top + 1, HeaderRect.Right - 1, HeaderRect.Bottom - 1);
 							}
@@ -635,7 +690,7 @@ namespace XDBGrids
 									}
 								}
 							}
-							if ((byte) MasterCol.ExpandStyle >= Convert.ToInt32(TDropDownStyle.ddStdLookup))
+							if ((byte) MasterCol.ExpandStyle >= Convert.ToInt32(TXColumnExpandStyle.cesDropDown))
 							{
 								Borland.Vcl.Units.Themes.ThemeServices().DrawElement(Grid.Canvas.Handle, Borland.Vcl.Units.Themes.ThemeServices().GetElementDetails(ExpandButtonDetails.ThemedDropDown[i]), HeaderRect);
 							}
@@ -649,7 +704,7 @@ namespace XDBGrids
 						{
 							if (11 < Grid.Indicators.Count)
 							{
-								if ((byte) MasterCol.ExpandStyle >= Convert.ToInt32(TDropDownStyle.ddStdLookup))
+								if ((byte) MasterCol.ExpandStyle >= Convert.ToInt32(TXColumnExpandStyle.cesDropDown))
 								{
 									i = 9;
 								}
@@ -835,7 +890,7 @@ namespace XDBGrids
 			}
 		}
 		
-		static private void TabToColumn([System.Runtime.InteropServices.InAttribute()] ref KeyDownFrame Frame, [System.Runtime.InteropServices.InAttribute()] TXCustomDBGrid Grid, bool GoForward)
+		static private void Tab([System.Runtime.InteropServices.InAttribute()] ref KeyDownFrame Frame, [System.Runtime.InteropServices.InAttribute()] TXCustomDBGrid Grid, bool GoForward)
 		{
 			int Col;
 			int OldCol;
@@ -881,7 +936,7 @@ namespace XDBGrids
 			}
 		}
 		
-		static private bool ConfirmDelete([System.Runtime.InteropServices.InAttribute()] TXCustomDBGrid Self)
+		static private bool DeletePrompt([System.Runtime.InteropServices.InAttribute()] TXCustomDBGrid Self)
 		{
 			bool Result;
 			string Text;
@@ -904,7 +959,7 @@ namespace XDBGrids
 			return Result;
 		}
 		
-		static private void ScrollGrid([System.Runtime.InteropServices.InAttribute()] TXCustomDBGrid Grid, int ScrollCode)
+		static private void ScrollRowCells([System.Runtime.InteropServices.InAttribute()] TXCustomDBGrid Grid, int ScrollCode)
 		{
 			Borland.Vcl.Units.Windows.SendMessage(Grid.Handle, Borland.Vcl.Units.Messages.WM_HSCROLL, ScrollCode, 0);
 			Borland.Vcl.Units.Windows.SendMessage(Grid.Handle, Borland.Vcl.Units.Messages.WM_HSCROLL, Borland.Vcl.Units.Windows.SB_ENDSCROLL, 0);

@@ -167,6 +167,120 @@ namespace XDBGrids
         protected internal bool FAcquireFocus;
         protected internal TSelections FSelections;
         protected internal bool FHighlight;
+        internal TXDBGridColumns FColumns;
+        internal TXScrollProp FScrollProp;
+        internal TXGridStyle FGridStyle;
+        internal TXDBGridSettings FSettings;
+        internal bool Disposed_;
+
+        [System.CLSCompliant(false)]
+        [System.Runtime.InteropServices.ComVisible(false)]
+        public class __n027c17223a710436566ee75f : TClass
+        {
+            public static __n027c17223a710436566ee75f __nb235c1e93c71e7796b98d39c = new __n027c17223a710436566ee75f();
+
+            public __n027c17223a710436566ee75f()
+            {
+                FInstanceTypeHandle = typeof(TXCustomDBGrid).TypeHandle;
+            }
+
+            public virtual object Create(System.ComponentModel.Component AOwner)
+            {
+                return System.Activator.CreateInstance(InstanceType, AOwner);
+            }
+        }
+
+        public TXCustomDBGrid(System.ComponentModel.Component AOwner) : base(AOwner)
+        {
+            LoadImagesFrame Frame = default(LoadImagesFrame);
+            base.DefaultDrawing = false;
+            FAcquireFocus = true;
+            Frame.BaseAssembly = System.Reflection.Assembly.GetExecutingAssembly();
+            Frame.Bmp = new TBitmap();
+            try
+            {
+                LoadImageList(ref Frame, ref FIndicators, "XDBINDICATORS");
+                LoadImageList(ref Frame, ref FCheckBoxes, "XDBCHECKBOXES");
+            }
+            finally
+            {
+                Frame.Bmp.Free();
+            }
+            FTitleOffset = 1;
+            FIndicatorOffset = 1;
+            FUpdateFields = true;
+            XDBGrids.Units.XDBGrids.UsesBitmap();
+            base.Options = TGridOptions.goFixedHorzLine | TGridOptions.goFixedVertLine | TGridOptions.goHorzLine | TGridOptions.goVertLine | TGridOptions.goColSizing | TGridOptions.goColMoving | TGridOptions.goTabs | TGridOptions.goEditing;
+            FColumns = CreateColumns();
+            FVisibleColumns = new TList();
+            base.RowCount = 2;
+            base.ColCount = 2;
+            FDataLink = CreateDataLink();
+            Color = TColor.clWindow;
+            ParentColor = false;
+            FTitleFont = new TFont();
+            FTitleFont.OnChange = TitleFontChanged;
+            FHeaderFont = new TFont();
+            FHeaderFont.OnChange = TitleFontChanged;
+            FUserChange = true;
+            FDefaultDrawing = true;
+            FBookmarks = new TXBookmarkList(this);
+            FGridStyle = new TXGridStyle(this);
+            FScrollProp = new TXScrollProp(this);
+            FSettings = new TXDBGridSettings(this);
+            FIndicatorWidth = XDBGrids.Units.XDBGrids.IndicatorWidth;
+            FLinesCount = 1;
+            FLinesCountMin = 1;
+            FLinesCountMax = -1;
+            FHeaderLinesCount = 1;
+            FTitleLinesCount = 1;
+            FStretchWidthMin = -1;
+            FStretchWidthMax = -1;
+            FFillerIndex = -7;
+            FFillerButton = true;
+            FFillerColor = TColor.clBtnFace;
+            FHeaderColor = TColor.clBtnFace;
+            FEditorColor = TColor.clNone;
+            FStripeColor = TColor.clNone;
+            FSelectionColor = TColor.clDefault;
+            FSelectRowColor = TColor.clDefault;
+            FSelectCellColor = TColor.clDefault;
+            FHintOptions = TXHintOptions.hoTitleHints | TXHintOptions.hoShowTitleHints | TXHintOptions.hoEditorHints | TXHintOptions.hoShowToolTips;
+            FResizeOptions = TXResizeOptions.roColumnResize | TXResizeOptions.roOptimalWidth | TXResizeOptions.roDefaultWidth | TXResizeOptions.roColumnMoving;
+            FFixedTheme = TFixedTheme.ftDefault;
+            FCtl3DAuto = true;
+            FLoadedStyle = -1;
+            DoubleBuffered = true;
+            ScrollBars = TScrollStyle.ssBoth;
+            Options = TXDBGridOptions.dgEditing | TXDBGridOptions.dgTitles | TXDBGridOptions.dgIndicator | TXDBGridOptions.dgColumnResize | TXDBGridOptions.dgColLines | TXDBGridOptions.dgRowLines | TXDBGridOptions.dgTabs | TXDBGridOptions.dgConfirmDelete | TXDBGridOptions.dgCancelOnExit | TXDBGridOptions.dgExtendedSelect | TXDBGridOptions.dgInternalSelect | TXDBGridOptions.dgRowResize | TXDBGridOptions.dgRowScroll | TXDBGridOptions.dgHotButtons | TXDBGridOptions.dgTitleButtons | TXDBGridOptions.dgTitleHeaders | TXDBGridOptions.dgTitleWidthOff | TXDBGridOptions.dgMarkerAutoAlign | TXDBGridOptions.dgMarkerAutoToggle;
+            HideEditor();
+        }
+
+        public override void Destroy()
+        {
+            if (!Disposed_)
+            {
+                if ((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) == 0)
+                    FSettings.AutoSaveLayout();
+                FColumns.Free();
+                FColumns = null;
+                FDataLink.Free();
+                FDataLink = null;
+                FIndicators.Free();
+                FCheckBoxes.Free();
+                FMarkers.Free();
+                FBookmarks.Dispose();
+                FVisibleColumns.Free();
+                FTitleFont.Free();
+                FHeaderFont.Free();
+                FScrollProp.Free();
+                FGridStyle.Free();
+                FSettings.Dispose();
+                XDBGrids.Units.XDBGrids.ReleaseBitmap();
+                base.Destroy();
+                Disposed_ = true;
+            }
+        }
 
         internal bool AcquireFocus()
         {
@@ -335,7 +449,7 @@ namespace XDBGrids
                 TRect TitleRect = FullTitleRect(Columns[RawToDataColumn(Coord.X)], Coord.Y, ref MasterCol);
 
                 Result = !(TitleRect.Right - TitleRect.Left < Windows.GetSystemMetrics(21) + 2
-                    || (!MasterCol.Expandable || MasterCol.ExpandStyle != TExpandStyle.esButton) && MasterCol.ExpandStyle < TExpandStyle.esAlways);
+                    || (!MasterCol.Expandable || MasterCol.ExpandStyle != TXColumnExpandStyle.cesAuto) && MasterCol.ExpandStyle < TXColumnExpandStyle.cesDropDown);
 
                 if (Result)
                 {
@@ -351,6 +465,158 @@ namespace XDBGrids
 
             return Result;
         }
+        internal bool PtInExpandButton(int X, int Y)
+        {
+            TXColumn MasterCol = null;
+            return PtInExpandButton(X, Y, ref MasterCol);
+        }
+
+        internal TXColumn ColumnAtDepth(TXColumn Col, int ADepth)
+        {
+            TXColumn Result = Col;
+            while (Result != null && Result.Depth() > ADepth)
+                Result = Result.ParentColumn;
+            return Result;
+        }
+
+        internal string ColGetText(TXColumn Column, string Text, TTextKind TextKind)
+        {
+            if (FOnColGetText != null)
+                FOnColGetText(Column, ref Text, TextKind);
+            return Text;
+        }
+
+        internal string ColSetText(TXColumn Column, string Text)
+        {
+            if (FOnColSetText != null)
+                FOnColSetText(Column, ref Text);
+            return Text;
+        }
+
+        internal void CalcImageIndex(TXColumn Column, ref int Index)
+        {
+            if (FOnCalcImageIndex != null)
+                FOnCalcImageIndex(this, Column, ref Index);
+        }
+
+        internal void CellHint(TXColumn Column, int Index, THintCell HintCell, ref string HintStr)
+        {
+            if (FOnCellHint != null)
+                FOnCellHint(this, Column, Index, HintCell, ref HintStr);
+        }
+
+        internal void ColumnMoving(int FromIndex, int ToIndex, ref bool Allow)
+        {
+            if (FOnColumnMoving != null)
+                FOnColumnMoving(this, RawToDataColumn(FromIndex), RawToDataColumn(ToIndex), ref Allow);
+        }
+
+        internal TField GetFields(int FieldIndex)
+        {
+            TField Result = FDataLink[FieldIndex];
+            return Result;
+        }
+
+        internal void MoveCol(int RawCol, int Direction)
+        {
+            FDataLink.UpdateData();
+            if (RawCol >= ColCount)
+                RawCol = ColCount - 1;
+            if (RawCol < base.FixedCols)
+                RawCol = base.FixedCols;
+            if (Direction != 0)
+            {
+                while (RawCol < ColCount && RawCol >= base.FixedCols && get_ColWidths(RawCol) <= 0)
+                    RawCol += Direction;
+                if (RawCol >= ColCount || RawCol < base.FixedCols)
+                    return;
+            }
+            int OldCol = Col;
+            if (RawCol != OldCol)
+            {
+                if (!FInColExit)
+                {
+                    FInColExit = true;
+                    try
+                    {
+                        ColExit();
+                    }
+                    finally
+                    {
+                        FInColExit = false;
+                    }
+                    if (Col != OldCol)
+                        return;
+                }
+                if ((Options & TXDBGridOptions.dgAlwaysShowEditor) == 0)
+                    HideEditor();
+                Col = RawCol;
+                ColEnter();
+            }
+        }
+
+        internal void SetColumnAttributes()
+        {
+            for (int I = 0; I < FColumns.Count; I++)
+            {
+                TXColumn Column = FColumns[I];
+                base.set_TabStops(I + FIndicatorOffset, Column.Showing && !Column.ReadOnly && FDataLink.Active && Column.Field != null && Column.Field.FieldKind != TFieldKind.fkCalculated && !XDBGrids.Units.XDBGrids.ReadOnlyField(Column.Field));
+                base.set_ColWidths(I + FIndicatorOffset, Column.Width);
+            }
+            if ((Options & TXDBGridOptions.dgIndicator) != 0)
+                base.set_ColWidths(0, IndicatorWidth);
+        }
+
+        static void LayoutFields(TXCustomDBGrid Self)
+        {
+            if (Self.FColumns.State == TDBGridColumnsState.csDefault)
+            {
+                if (!Self.FDataLink.Active && Self.FDataLink.DefaultFields)
+                    Self.FColumns.Clear();
+                else
+                {
+                    for (int J = Self.FColumns.Count - 1; J >= 0; J--)
+                    {
+                        TXColumn Column = Self.FColumns[J];
+                        bool Mapped = false;
+                        for (int I = 0; I < Self.FDataLink.FieldCount && Column.Field != null && !Mapped; I++)
+                            Mapped = object.Equals(Self.FDataLink[I], Column.Field);
+                        if (!Mapped)
+                            Column.Free();
+                    }
+                }
+                int Count = Self.FDataLink.FieldCount;
+                if (Count == 0 && Self.FColumns.Count == 0)
+                    Count++;
+                for (int J = 0; J < Count; J++)
+                {
+                    TField Fld = Self.FDataLink[J];
+                    TXColumn Column;
+                    if (Fld != null)
+                    {
+                        int K = J;
+                        while (K < Self.FColumns.Count && !object.Equals(Self.FColumns[K].Field, Fld))
+                            K++;
+                        if (K < Self.FColumns.Count)
+                            Column = Self.FColumns[K];
+                        else
+                        {
+                            Column = Self.FColumns.InternalAdd();
+                            Column.Field = Fld;
+                        }
+                    }
+                    else
+                        Column = Self.FColumns.InternalAdd();
+                    Column.Index = J;
+                }
+            }
+            else
+            {
+                for (int I = 0; I < Self.FColumns.Count; I++)
+                    Self.FColumns[I].Field = null;
+            }
+        }
+
         internal void ReadColumns(TReader Reader)
         {
             Columns.Clear();

@@ -2,7 +2,6 @@ using System;
 using System.Runtime.InteropServices;
 using Borland.Delphi;
 using Borland.Vcl;
-using XMaskEdit;
 using static Borland.Vcl.Units.Controls;
 using static Borland.Vcl.Units.Forms;
 using static XDBGrids.Units.XDBGrids;

@@ -1,10 +1,7 @@
 namespace XDBLists
 {
   using System.ComponentModel;
-  using System.Windows.Forms;
   using Borland.Delphi;
-  using Borland.Delphi.System;
-  using Borland.Delphi.Windows;
   using Borland.Vcl;
   
   [TUnitNameAttribute("XDBLists")]
@@ -45,6 +42,23 @@ namespace XDBLists
 	TXDBColumnsOptions.coMarkPrintedCols | 
 	TXDBColumnsOptions.coMarkVisibleCols | 
 	TXDBColumnsOptions.coShowFixedCols;
+    }
+
+    [System.CLSCompliant(false)]
+    [System.Runtime.InteropServices.ComVisible(false)]
+    public class __n14c7642ec669c462b74e43bb : TXDBColumnsDialog.__n482e46092100bd6196ceb36a
+    {
+      public static new __n14c7642ec669c462b74e43bb __nb235c1e93c71e7796b98d39c = new __n14c7642ec669c462b74e43bb();
+
+      public __n14c7642ec669c462b74e43bb()
+      {
+        FInstanceTypeHandle = typeof(TXDBPrintColumnsDialog).TypeHandle;
+      }
+
+      public override object Create(System.ComponentModel.Component AOwner)
+      {
+        return new TXDBPrintColumnsDialog(AOwner);
+      }
     }
   }
 }

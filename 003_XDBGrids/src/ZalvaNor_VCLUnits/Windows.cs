@@ -7,6 +7,17 @@ namespace Borland.Vcl.Units
 {
     internal sealed class Windows
     {
+        internal const int BDR_RAISEDOUTER = 1, BDR_SUNKENOUTER = 2, BDR_RAISEDINNER = 4, BDR_SUNKENINNER = 8;
+        internal const int EDGE_RAISED = 5, EDGE_ETCHED = 6, EDGE_BUMP = 9, EDGE_SUNKEN = 10;
+        internal const int BF_LEFT = 1, BF_TOP = 2, BF_RIGHT = 4, BF_BOTTOM = 8, BF_TOPLEFT = 3, BF_BOTTOMRIGHT = 12, BF_RECT = 15, BF_SOFT = 0x1000, BF_FLAT = 0x4000;
+        internal const int ETO_RTLREADING = 128;
+        internal const int GWL_STYLE = -16, WS_HSCROLL = 0x100000, WS_VSCROLL = 0x200000;
+        internal const int SM_CXVSCROLL = 2, SM_CYHSCROLL = 3, SM_CXHSCROLL = 21;
+        internal const int SB_HORZ = 0, SB_VERT = 1, SB_LINELEFT = 0, SB_LINERIGHT = 1, SB_ENDSCROLL = 8;
+        internal const int SIF_ALL = 23, SW_INVALIDATE = 2, COLOR_BTNFACE = 15;
+        internal const int WM_ERASEBKGND = 20, WM_CANCELMODE = 31, WM_NCPAINT = 133, WM_CHAR = 258, WM_HSCROLL = 276, WM_LBUTTONDOWN = 513, WM_RBUTTONDOWN = 516;
+        internal const int VK_BACK = 8, VK_UP = 38, VK_DOWN = 40;
+
         [DllImport("gdi32.dll", SetLastError = true)]
         [SuppressUnmanagedCodeSecurity]
         internal static extern int ExcludeClipRect(uint DC, int LeftRect, int TopRect, int RightRect, int BottomRect);

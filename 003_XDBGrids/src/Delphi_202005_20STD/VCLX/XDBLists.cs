@@ -564,4 +564,58 @@ namespace XDBLists
             }
         }
     }
+
+    public partial class TXDBColumnsDialog : INameable
+    {
+        internal TBorderStyle FBorderStyle;
+        internal TXDBColumnsOptions FOptions;
+        internal string FButtonsTitles;
+        internal string FColumnsTitle;
+        internal string FTitle;
+        internal int FDefaultCount;
+        internal int FDefaultWidth;
+        internal int FMinimumCount;
+        internal int FMinimumWidth;
+        internal TXDBGrid FDBGrid;
+        internal THelpContext FHelpContext;
+        internal TNotifyEvent FOnApply;
+        internal TNotifyEvent FOnClose;
+        internal TNotifyEvent FOnCreate;
+        internal TNotifyEvent FOnShow;
+        internal TNotifyEvent FSaveOnClose;
+        internal TNotifyEvent FSaveOnShow;
+
+        void INameable.SetName(string NewName) { TComponentHelper.SetName(this, NewName); }
+        void INameable.GetChildren(TGetChildProc Proc, Component Root) { TComponentHelper.GetChildren(this, Proc, Root); }
+        Component INameable.GetChildOwner() { return TComponentHelper.GetChildOwner(this); }
+        Component INameable.GetChildParent() { return TComponentHelper.GetChildParent(this); }
+        void INameable.Loaded() { TComponentHelper.Loaded(this); }
+        void INameable.Notification(Component AComponent, TOperation Operation) { this.Notification(AComponent, Operation); }
+        void INameable.PaletteCreated() { TComponentHelper.PaletteCreated(this); }
+        void INameable.ReadState(TReader Reader) { TComponentHelper.ReadState(this, Reader); }
+        void INameable.SetChildOrder(Component Child, int Order) { TComponentHelper.SetChildOrder(this, Child, Order); }
+        void INameable.Updating() { TComponentHelper.Updating(this); }
+        void INameable.Updated() { TComponentHelper.Updated(this); }
+        void INameable.ValidateRename(Component AComponent, string CurName, string NewName) { TComponentHelper.ValidateRename(this, AComponent, CurName, NewName); }
+        void INameable.ValidateContainer(Component AComponent) { TComponentHelper.ValidateContainer(this, AComponent); }
+        void INameable.ValidateInsert(Component AComponent) { TComponentHelper.ValidateInsert(this, AComponent); }
+        void INameable.WriteState(TWriter Writer) { TComponentHelper.WriteState(this, Writer); }
+
+        [CLSCompliant(false)]
+        [System.Runtime.InteropServices.ComVisible(false)]
+        public class __n482e46092100bd6196ceb36a : TClass
+        {
+            public static __n482e46092100bd6196ceb36a __nb235c1e93c71e7796b98d39c = new __n482e46092100bd6196ceb36a();
+
+            public __n482e46092100bd6196ceb36a()
+            {
+                FInstanceTypeHandle = typeof(TXDBColumnsDialog).TypeHandle;
+            }
+
+            public virtual object Create(Component AOwner)
+            {
+                return new TXDBColumnsDialog(AOwner);
+            }
+        }
+    }
 }

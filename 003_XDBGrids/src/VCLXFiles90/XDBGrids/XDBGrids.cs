@@ -65,7 +65,7 @@ namespace XDBGrids
         
         protected internal override void KeyDown(ref ushort Key, TShiftState Shift)
         {
-            ControlState TmpNotLocal = new ControlState();
+            KeyDownFrame TmpNotLocal = new KeyDownFrame();
             TmpNotLocal.Shift = Shift;
             FLastShiftState = TmpNotLocal.Shift;
             FHintPause = 0;
@@ -444,7 +444,7 @@ namespace XDBGrids
                         {
                             if ((PtInExpandButton(X, Y, ref LColumn)))
                             {
-                                if ((((int)(TComponentHelper.get_ComponentState(this)) & 16) != 0) && (LColumn.ExpandStyle == default(TExpandStyle)))
+                                if ((((int)(TComponentHelper.get_ComponentState(this)) & 16) != 0) && (LColumn.ExpandStyle == default(TXColumnExpandStyle)))
                                 {
                                     LColumn.Expanded = !(LColumn.Expanded);
                                     Borland.Vcl.Units.Windows.ReleaseCapture();

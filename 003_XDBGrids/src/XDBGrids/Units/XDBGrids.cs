@@ -8,8 +8,15 @@ using Borland.Delphi;
 namespace XDBGrids
 {
 	[TUnitName("XDBGrids")]
-	public partial class TXGridStyle : MarshalByRefObject, Borland.Vcl.IPersistent
+	public partial class TXGridStyle : MarshalByRefObject, Borland.Vcl.TPersistent
 	{
+		internal TXCustomDBGrid FGrid;
+		internal int FDataRowSpace;
+		internal int FHeaderRowSpace;
+		internal int FTitleColMargin;
+		internal int FTitleRowSpace;
+		internal TVisualStyle FVisualStyle;
+
 		internal bool IsStyleStored()
 		{
 			bool Result = false;
@@ -228,7 +235,7 @@ namespace XDBGrids
 		{
 			TPersistentHelper.AssignTo(this, Dest);
 		}
-		void Borland.Vcl.IPersistent.AssignTo(MarshalByRefObject Dest)
+		void Borland.Vcl.TPersistent.AssignTo(MarshalByRefObject Dest)
 		{
 			this.AssignTo(Dest);
 		}
@@ -237,7 +244,7 @@ namespace XDBGrids
 		{
 			TPersistentHelper.DefineProperties(this, Filer);
 		}
-		void Borland.Vcl.IPersistent.DefineProperties(TFiler Filer)
+		void Borland.Vcl.TPersistent.DefineProperties(TFiler Filer)
 		{
 			this.DefineProperties(Filer);
 		}
@@ -246,7 +253,7 @@ namespace XDBGrids
 		{
 			return TPersistentHelper.GetOwner(this);
 		}
-		MarshalByRefObject Borland.Vcl.IPersistent.GetOwner()
+		MarshalByRefObject Borland.Vcl.TPersistent.GetOwner()
 		{
 			return this.GetOwner();
 		}
@@ -327,6 +334,8 @@ namespace XDBGrids
 		[ComVisible(false)]
 		public partial class MetaTXGridStyle : TAliasType
 		{
+			public static MetaTXGridStyle Instance;
+
 			public MetaTXGridStyle() : base()
 			{
 				FInstanceTypeHandle = typeof(TXGridStyle).TypeHandle;
@@ -347,8 +356,11 @@ namespace XDBGrids
 		}
 	}
 	
-	internal partial class TXColumnsWrapper : Component, Borland.Vcl.INameable, Borland.Vcl.IPersistent
+	internal partial class TXColumnsWrapper : Component, Borland.Vcl.INameable, Borland.Vcl.TPersistent
 	{
+		internal TXDBGridColumns FColumns;
+		internal string FOrderFields;
+
 		[BrowsableAttribute(true)]
 		public TXDBGridColumns Columns
 		{
@@ -452,7 +464,7 @@ namespace XDBGrids
 		{
 			TComponentHelper.DefineProperties(this, Filer);
 		}
-		void Borland.Vcl.IPersistent.DefineProperties(Borland.Vcl.TFiler Filer)
+		void Borland.Vcl.TPersistent.DefineProperties(Borland.Vcl.TFiler Filer)
 		{
 			this.DefineProperties(Filer);
 		}
@@ -488,7 +500,7 @@ namespace XDBGrids
 		{
 			return TComponentHelper.GetOwner(this);
 		}
-		MarshalByRefObject Borland.Vcl.IPersistent.GetOwner()
+		MarshalByRefObject Borland.Vcl.TPersistent.GetOwner()
 		{
 			return this.GetOwner();
 		}
@@ -744,7 +756,7 @@ namespace XDBGrids
 		{
 			TPersistentHelper.AssignTo(this, Dest);
 		}
-		void Borland.Vcl.IPersistent.AssignTo(MarshalByRefObject Dest)
+		void Borland.Vcl.TPersistent.AssignTo(MarshalByRefObject Dest)
 		{
 			this.AssignTo(Dest);
 		}
@@ -829,6 +841,8 @@ namespace XDBGrids
 		[ComVisible(false)]
 		protected internal partial class MetaTXColumnsWrapper : TAliasType
 		{
+			public static MetaTXColumnsWrapper Instance;
+
 			public MetaTXColumnsWrapper() : base()
 			{
 				FInstanceTypeHandle = typeof(TXColumnsWrapper).TypeHandle;

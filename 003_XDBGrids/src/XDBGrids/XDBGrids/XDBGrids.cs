@@ -8,7 +8,7 @@ namespace XDBGrids
 	{
 		protected internal override void DrawCell (int ACol, int ARow, Borland.Vcl.TRect ARect, Borland.Vcl.TGridDrawState AState)
 		{
-			TDrawCellFrame cell = default(TDrawCellFrame);
+			DrawCellFrame cell = default(DrawCellFrame);
 			cell.AState = AState;
 			cell.ARect = ARect;
 			cell.ARow = ARow;
@@ -48,19 +48,19 @@ namespace XDBGrids
 					else
 						Canvas.Brush.Color = FixedColor;
 					if (cell.IsThemed)
-						ThemeFixedCell(ref cell, this, Canvas, cell.ARect, null, true);
+						DrawThemedFixedCell(ref cell, this, Canvas, cell.ARect, null, true);
 					else
 						Canvas.FillRect(cell.ARect);
 					if (cell.ARow < 0) {
 						if (FPressed && FTrackCol == null)
-							SetBtnPosition(ref cell, ref cell.ARect, 1, 1);
+							OffsetTitleRect(ref cell, ref cell.ARect, 1, 1);
 						if (FFillerIndex > -1 && FTitleImages != null && FFillerIndex < FTitleImages.Count)
 							XDBGrids.Units.XDBGrids.DrawImages(FTitleImages, Canvas, cell.ARect, ((cell.ARect.Left + cell.ARect.Right) >> 1) - (FTitleImages.Width >> 1), ((cell.ARect.Top + cell.ARect.Bottom) >> 1) - (FTitleImages.Height >> 1), FFillerIndex, false, cell.IsThemed);
 						else
 							if ((FFillerIndex < -1 && Math.Abs(FFillerIndex) - 2 < Indicators.Count))
 							XDBGrids.Units.XDBGrids.DrawImages(Indicators, Canvas, cell.ARect, ((cell.ARect.Left + cell.ARect.Right) >> 1) - (Indicators.Width >> 1), ((cell.ARect.Top + cell.ARect.Bottom) >> 1) - (Indicators.Height >> 1), Math.Abs(FFillerIndex) - 2, (Math.Abs(FFillerIndex) - 2 <= 5), cell.IsThemed);
 						if (FPressed && FTrackCol == null)
-							SetBtnPosition(ref cell, ref cell.ARect, -1, -1);
+							OffsetTitleRect(ref cell, ref cell.ARect, -1, -1);
 					}
 					if (DataLink != null && DataLink.Active && cell.ARow >= 0) {
 						int oldActive = FDataLink.ActiveRecord;
@@ -139,7 +139,7 @@ namespace XDBGrids
 						canvas.Brush.Color = FixedColor;
 					}
 					if (cell.ARow >= 0 & cell.IsThemed)
-						ThemeFixedCell(ref cell, this, Canvas, cell.ARect, null, false);
+						DrawThemedFixedCell(ref cell, this, Canvas, cell.ARect, null, false);
 					if (cell.ARow < 0)
 						PaintFixedColumnCell(ref cell, this, cell.ACol, cell.ARow + FTitleOffset, column, ref cell.AState);
 					else if (FDataLink == null || !FDataLink.Active) {
@@ -150,7 +150,7 @@ namespace XDBGrids
 						string text;
 						bool suppressRTL = (column.SuppressRTL && (canvas.CanvasOrientation == Borland.Vcl.TCanvasOrientation.coRightToLeft));
 						if (suppressRTL)
-							FillRectRTL(this, ref cell.ARect, false);
+							FlipOrientation(this, ref cell.ARect, false);
 						try {
 							int oldActive = FDataLink.ActiveRecord;
 							try {
@@ -298,7 +298,7 @@ namespace XDBGrids
 										graphic?.Free();
 									}
 								}
-								if (Columns.State == Borland.Vcl.TDBGridColumnsState.csDefault)
+								if (Columns.State == TDBGridColumnsState.csDefault)
 									DrawDataCell(cell.ARect, column.Field, cell.AState);
 								DrawColumnCell(cell.ARect, cell.ACol, column, cell.AState);
 							}
@@ -309,7 +309,7 @@ namespace XDBGrids
 						}
 						finally {
 							if (suppressRTL)
-								FillRectRTL(this, ref cell.ARect, true);
+								FlipOrientation(this, ref cell.ARect, true);
 						}
 						if (FDefaultDrawing && (cell.AState & Borland.Vcl.TGridDrawState.gdSelected) != 0) {
 							if ((Options & TXDBGridOptions.dgAlwaysShowSelection) != 0 || Focused())
@@ -331,7 +331,7 @@ namespace XDBGrids
 						}
 					}
 				}
-				ThemeCell(this, ref cell, Canvas, ref cell.ARect, null, true);
+				DrawFixedFrame(this, ref cell, Canvas, ref cell.ARect, null, true);
 			}
 		}
 
@@ -343,8 +343,8 @@ namespace XDBGrids
 
 		protected internal virtual void DrawColumnCell ([In] Borland.Vcl.TRect Rect, int DataCol, TXColumn Column, Borland.Vcl.TGridDrawState State)
 		{
-			if (OnDrawColumnCell != null)
-				OnDrawColumnCell (this, Rect, DataCol, Column, State);
+			if (FOnDrawColumnCell != null)
+				FOnDrawColumnCell (this, Rect, DataCol, Column, State);
 		}
 
 		protected internal virtual void EditButtonClick ()
@@ -353,6 +353,20 @@ namespace XDBGrids
 				FOnEditButtonClick (this);
 			else
 				ShowPopupEditor (Columns[SelectedIndex], int.MinValue, int.MinValue);
+		}
+
+		protected internal virtual void ShowPopupEditor (TXColumn Column, int X, int Y)
+		{
+			if (Column == null || !FDataLink.Active)
+				return;
+			if (RawToDataColumn(Col) != Column.Index)
+				SelectedIndex = Column.Index;
+			ShowEditor();
+			TXDBGridInplaceEdit editor = InplaceEditor as TXDBGridInplaceEdit;
+			if (editor != null) {
+				editor.UpdateContents();
+				editor.DropDown(X, Y);
+			}
 		}
 
 		protected internal void EndLayout ()
@@ -440,8 +454,8 @@ namespace XDBGrids
 				if (rect.Right - rect.Left < MasterCol.Width)
 					rect.Right = rect.Left + MasterCol.Width;
 			}
-			if (rect.Bottom - rect.Top < RowHeights[ARow])
-				rect.Bottom = rect.Top + RowHeights[ARow];
+			if (rect.Bottom - rect.Top < get_RowHeights(ARow))
+				rect.Bottom = rect.Top + get_RowHeights(ARow);
 			return rect;
 		}
 
@@ -590,7 +604,7 @@ namespace XDBGrids
 		protected internal virtual THotButtons HotButtonsStyle ()
 		{
 			THotButtons result;
-			if (FHotButtons != THotButtons.hbNone)
+			if (FHotButtons != THotButtons.hbAuto)
 				result = FHotButtons;
 			else
 				result = XDBGrids.Units.XDBGrids.AutoHotButtons[(int)FFixedStyle];
@@ -659,8 +673,8 @@ namespace XDBGrids
 		{
 			bool result = false;
 			for (int i = 0; i <= FVisibleColumns.Count - 1; i++) {
-				TImageDraw imageDraw = (FVisibleColumns.Items[i] as TXColumn).ImageDraw;
-				if (imageDraw == TImageDraw.imStretch || imageDraw == Tile) {
+				TImageDraw imageDraw = (FVisibleColumns[i] as TXColumn).ImageDraw;
+				if (imageDraw == TImageDraw.idStretch || imageDraw == Tile) {
 					Invalidate();
 					result = true;
 					break;

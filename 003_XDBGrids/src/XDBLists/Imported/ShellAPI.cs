@@ -28,6 +28,9 @@ namespace Borland.Vcl.Units
 
 	sealed internal class CommCtrl
 	{
+		internal const int WSB_PROP_VBKGCOLOR = 0x40, WSB_PROP_HBKGCOLOR = 0x80, WSB_PROP_VSTYLE = 0x100, WSB_PROP_HSTYLE = 0x200;
+		internal const int FSB_REGULAR_MODE = 0, FSB_ENCARTA_MODE = 1, FSB_FLAT_MODE = 2;
+
 		private class TypeAliases
 		{
 			private Borland.Vcl.tagNMSELCHANGE TNMSelChange = default(Borland.Vcl.tagNMSELCHANGE);

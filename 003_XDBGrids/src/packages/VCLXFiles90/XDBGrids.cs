@@ -67,6 +67,199 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
     internal TDataSet FLookupDataSet;
     internal string FLookupKeyField;
     internal string FLookupListFields;
+    internal TXColumnTitle FTitle;
+    internal TXColumnReport FReport;
+    internal bool Disposed_;
+
+    internal static class ExpandConsts
+    {
+        internal static readonly int[] Direction = {-1, 1};
+    }
+
+    internal static class ImagesThemes
+    {
+        internal static readonly TThemedButton[,] Elements = {
+            {TThemedButton.tbCheckBoxUncheckedNormal, TThemedButton.tbCheckBoxCheckedNormal, TThemedButton.tbCheckBoxMixedNormal, TThemedButton.tbCheckBoxUncheckedNormal, TThemedButton.tbCheckBoxCheckedNormal, TThemedButton.tbCheckBoxMixedNormal, TThemedButton.tbCheckBoxUncheckedNormal, TThemedButton.tbCheckBoxCheckedNormal, TThemedButton.tbCheckBoxMixedNormal},
+            {TThemedButton.tbCheckBoxUncheckedPressed, TThemedButton.tbCheckBoxCheckedPressed, TThemedButton.tbCheckBoxMixedPressed, TThemedButton.tbCheckBoxUncheckedPressed, TThemedButton.tbCheckBoxCheckedPressed, TThemedButton.tbCheckBoxMixedPressed, TThemedButton.tbCheckBoxUncheckedPressed, TThemedButton.tbCheckBoxCheckedPressed, TThemedButton.tbCheckBoxMixedPressed},
+            {TThemedButton.tbCheckBoxUncheckedHot, TThemedButton.tbCheckBoxCheckedHot, TThemedButton.tbCheckBoxMixedHot, TThemedButton.tbCheckBoxUncheckedHot, TThemedButton.tbCheckBoxCheckedHot, TThemedButton.tbCheckBoxMixedHot, TThemedButton.tbCheckBoxUncheckedHot, TThemedButton.tbCheckBoxCheckedHot, TThemedButton.tbCheckBoxMixedHot},
+            {TThemedButton.tbCheckBoxUncheckedDisabled, TThemedButton.tbCheckBoxCheckedDisabled, TThemedButton.tbCheckBoxMixedDisabled, TThemedButton.tbCheckBoxUncheckedDisabled, TThemedButton.tbCheckBoxCheckedDisabled, TThemedButton.tbCheckBoxMixedDisabled, TThemedButton.tbCheckBoxUncheckedDisabled, TThemedButton.tbCheckBoxCheckedDisabled, TThemedButton.tbCheckBoxMixedDisabled}};
+    }
+
+    internal static class CheckBoxConsts
+    {
+        internal static readonly TCheckBoxStyle[] AutoCheckBoxes = {TCheckBoxStyle.cbDefault, TCheckBoxStyle.cbSoft, TCheckBoxStyle.cbLoweredMild, TCheckBoxStyle.cbFlat, TCheckBoxStyle.cbLoweredGray, TCheckBoxStyle.cbMild, TCheckBoxStyle.cbDefault, TCheckBoxStyle.cbDefault, TCheckBoxStyle.cbLoweredDark, TCheckBoxStyle.cbDefault, TCheckBoxStyle.cbFlat, TCheckBoxStyle.cbFlat, TCheckBoxStyle.cbFlat, TCheckBoxStyle.cbDefault, TCheckBoxStyle.cbDefault};
+        internal static readonly TCheckBoxStyle[] AutoGrayCheckBoxes = {TCheckBoxStyle.cbLoweredGray, TCheckBoxStyle.cbLoweredGray, TCheckBoxStyle.cbLoweredGray, TCheckBoxStyle.cbGray, TCheckBoxStyle.cbLoweredGray, TCheckBoxStyle.cbGray, TCheckBoxStyle.cbLoweredGray, TCheckBoxStyle.cbLoweredGray, TCheckBoxStyle.cbLoweredGray, TCheckBoxStyle.cbLoweredGray, TCheckBoxStyle.cbGray, TCheckBoxStyle.cbGray, TCheckBoxStyle.cbGray, TCheckBoxStyle.cbLoweredGray, TCheckBoxStyle.cbLoweredGray};
+    }
+
+    /// <summary>
+    /// The column metaclass (TXColumnClass): creates a column in a collection.
+    /// </summary>
+    [System.CLSCompliant(false)]
+    [System.Runtime.InteropServices.ComVisible(false)]
+    public class __n6871f7e902590d288c8f4580 : TCollectionItemClass
+    {
+        public static new __n6871f7e902590d288c8f4580 __nb235c1e93c71e7796b98d39c = new __n6871f7e902590d288c8f4580();
+
+        public __n6871f7e902590d288c8f4580()
+        {
+            FInstanceTypeHandle = typeof(TXColumn).TypeHandle;
+        }
+
+        public override object Create(TCollection Collection)
+        {
+            return new TXColumn(Collection);
+        }
+    }
+
+    public TXColumn(TCollection Collection) : base(BeginGridLayout(Collection))
+    {
+        try
+        {
+            this.FFont = new Borland.Vcl.TFont();
+            this.FFont.Assign(this.DefaultFont());
+            this.FFont.OnChange = this.FontChanged;
+            this.FImeMode = TImeMode.imDontCare;
+            this.FImeName = Borland.Vcl.Units.Forms.Screen.DefaultIme;
+            this.FTitle = this.CreateTitle();
+            this.FReport = this.CreateReport();
+            this.FVisible = true;
+            this.FExpanded = true;
+            this.FStored = true;
+            this.RestoreDefaults();
+        }
+        finally
+        {
+            (Collection as TXDBGridColumns)?.Grid?.EndLayout();
+        }
+    }
+
+    private static TCollection BeginGridLayout(TCollection Collection)
+    {
+        (Collection as TXDBGridColumns)?.Grid?.BeginLayout();
+        return Collection;
+    }
+
+    internal void SetAlignment(TAlignment Value)
+    {
+        if (this.IsStored)
+        {
+            if ((this.FAssignedValues & TColumnValues.cvAlignment) != 0 && Value == this.FAlignment)
+            {
+                return;
+            }
+            this.FAlignment = Value;
+            this.FAssignedValues = this.FAssignedValues | TColumnValues.cvAlignment;
+            this.Changed(false);
+        }
+        else
+        {
+            TXCustomDBGrid tcGrid = this.GetGrid();
+            if (tcGrid != null && tcGrid.DataLink.Active && this.Field != null)
+            {
+                this.Field.Alignment = Value;
+            }
+        }
+    }
+
+    internal void SetColor(TColor Value)
+    {
+        if ((this.FAssignedValues & TColumnValues.cvColor) != 0 && Value == this.FColor)
+        {
+            return;
+        }
+        this.FColor = Value;
+        this.FAssignedValues = this.FAssignedValues | TColumnValues.cvColor;
+        this.Changed(false);
+    }
+
+    internal void SetImeMode(TImeMode Value)
+    {
+        if ((this.FAssignedValues & TColumnValues.cvImeMode) != 0 || Value != this.DefaultImeMode())
+        {
+            this.FImeMode = Value;
+            this.FAssignedValues = this.FAssignedValues | TColumnValues.cvImeMode;
+        }
+        this.Changed(false);
+    }
+
+    internal void SetImeName(string Value)
+    {
+        if ((this.FAssignedValues & TColumnValues.cvImeName) != 0 || Value != this.DefaultImeName())
+        {
+            this.FImeName = Value;
+            this.FAssignedValues = this.FAssignedValues | TColumnValues.cvImeName;
+        }
+        this.Changed(false);
+    }
+
+    internal void SetReadOnly(bool Value)
+    {
+        TXCustomDBGrid tcGrid = this.GetGrid();
+        if (!this.IsStored && tcGrid != null && tcGrid.DataLink.Active && this.Field != null)
+        {
+            this.Field.ReadOnly = Value;
+        }
+        else
+        {
+            if ((this.FAssignedValues & TColumnValues.cvReadOnly) != 0 && Value == this.FReadonly)
+            {
+                return;
+            }
+            this.FReadonly = Value;
+            this.FAssignedValues = this.FAssignedValues | TColumnValues.cvReadOnly;
+            this.Changed(false);
+        }
+    }
+
+    internal void SetWidth(int Value)
+    {
+        TXCustomDBGrid tcGrid = this.GetGrid();
+        bool tcDoSetWidth = this.IsStored;
+        if (Value != -1)
+        {
+            if (this.FWidthMin > -1 && Value < this.FWidthMin)
+            {
+                Value = this.FWidthMin;
+            }
+            if (this.FWidthMax > -1 && Value > this.FWidthMax)
+            {
+                Value = this.FWidthMax;
+            }
+        }
+        if (!tcDoSetWidth)
+        {
+            if (tcGrid != null)
+            {
+                if (tcGrid.HandleAllocated() && this.Field != null && tcGrid.FUpdateFields)
+                {
+                    tcGrid.Canvas.Font = this.Font;
+                    Borland.Vcl.Units.Windows.GetTextMetrics(tcGrid.Canvas.Handle, out var tcMetrics);
+                    this.Field.DisplayWidth = (Value + (tcMetrics.tmAveCharWidth / 2) - tcMetrics.tmOverhang - 3) / tcMetrics.tmAveCharWidth;
+                }
+                if (!tcGrid.FLayoutFromDataset || (this.FAssignedValues & TColumnValues.cvWidth) != 0)
+                {
+                    tcDoSetWidth = true;
+                }
+            }
+            else
+            {
+                tcDoSetWidth = true;
+            }
+        }
+        if (tcDoSetWidth)
+        {
+            if (((this.FAssignedValues & TColumnValues.cvWidth) != 0 || Value != this.DefaultWidth()) && Value != -1)
+            {
+                this.FWidth = Value;
+                if (tcGrid == null || !tcGrid.FStretchActive)
+                {
+                    this.FBaseWidth = Value;
+                }
+                this.FAssignedValues = this.FAssignedValues | TColumnValues.cvWidth;
+            }
+            this.Changed(false);
+        }
+    }
 
     internal void FontChanged(object Sender)
     {
@@ -262,7 +455,7 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
     internal int GetWidth()
     {
         TXCustomDBGrid tcGrid = this.GetGrid();
-        bool tcStretching = tcGrid != null && ((TComponentHelper.get_ComponentState(tcGrid) & TComponentState.csWriting) != 0 || (tcGrid.FColumnsState & TGridDrawState.gdsInitializing) != 0);
+        bool tcStretching = tcGrid != null && ((TComponentHelper.get_ComponentState(tcGrid) & TComponentState.csWriting) != 0 || (tcGrid.FColumnsState & TComponentState.csWriting) != 0);
         int result1;
         if (!this.Showing && !tcStretching)
         {
@@ -1002,7 +1195,7 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
 
     internal void SetImageDraw(TImageDraw Value)
     {
-        if (this.CheckBox && Value >= TImageDraw.idLeft)
+        if (this.CheckBox && Value >= TImageDraw.idScaled)
         {
             Value = TImageDraw.idCenter;
         }
@@ -1832,7 +2025,7 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
                     if (tcGrid.EditorMode && tcGrid.InplaceEditor != null)
                     {
                         var tcInplaceEdit = tcGrid.InplaceEditor as TXDBGridInplaceEdit;
-                        if (tcInplaceEdit.EditStyle != TInplaceEditStyle.iedsMinimal)
+                        if (tcInplaceEdit.EditStyle != TXEditStyle.esSimple)
                         {
                             result1 = result1 + tcInplaceEdit.ButtonWidth;
                         }

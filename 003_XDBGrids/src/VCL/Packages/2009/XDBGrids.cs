@@ -15,7 +15,10 @@ namespace XDBGrids
     {
         private const ushort fmOpenRead = 0x0000;
         private const ushort fmCreate = 0xFFFF;
-        public TXDBGridColumns(TXCustomDBGrid Grid, TXColumn.z ColumnClass) : base(ColumnClass)
+        internal TXCustomDBGrid FGrid;
+        internal TList FOrder;
+        internal bool Disposed_;
+        public TXDBGridColumns(TXCustomDBGrid Grid, TXColumn.__n6871f7e902590d288c8f4580 ColumnClass) : base(ColumnClass)
         {
             FGrid = Grid;
             FOrder = new TList();
@@ -327,11 +330,12 @@ namespace XDBGrids
                 this.FInstanceTypeHandle = typeof(TXDBGridColumns).TypeHandle;
                 this.FClassParent = TCollection.__n9b6f30f05d18bef4c68d63d9.__nb235c1e93c71e7796b98d39c;
             }
+            public static ad dr;
             static ad()
             {
                 dr = new ad();
             }
-            public override object __n44d8890f883820620ec58307(TXCustomDBGrid Grid, TXColumn.z ColumnClass)
+            public virtual object __n44d8890f883820620ec58307(TXCustomDBGrid Grid, TXColumn.__n6871f7e902590d288c8f4580 ColumnClass)
             {
                 object Result = new TXDBGridColumns(Grid, ColumnClass);
                 return Result;
@@ -339,9 +343,26 @@ namespace XDBGrids
         }
     }
     [TUnitName("XDBGrids")]
-    public partial class TXScrollProp : MarshalByRefObject, __n529e580687b6b2426e710764
+    public partial class TXScrollProp : MarshalByRefObject, TPersistent
     {
         private static readonly LongBool boolTrue = unchecked((LongBool)(-1));
+        internal TXCustomDBGrid FGrid;
+        internal TScrollStyle FAutoHidden;
+        internal bool FAutoStretch;
+        internal TColor FColor;
+        internal bool FParentColor;
+        internal bool FParentStyle;
+        internal TScrollBarStyle FStyle;
+        internal TScrollStyle FThumbBar;
+        internal bool FWinXPMode;
+        internal static class b
+        {
+            internal static readonly TScrollBarStyle[] DefaultStyle = {TScrollBarStyle.ssRegular, TScrollBarStyle.ssRegular, TScrollBarStyle.ssFlat, TScrollBarStyle.ssFlat, TScrollBarStyle.ssFlat, TScrollBarStyle.ssFlat, TScrollBarStyle.ssRegular, TScrollBarStyle.ssRegular, TScrollBarStyle.ssRegular, TScrollBarStyle.ssRegular, TScrollBarStyle.ssFlat, TScrollBarStyle.ssFlat, TScrollBarStyle.ssHotTrack, TScrollBarStyle.ssRegular, TScrollBarStyle.ssRegular};
+        }
+        internal static class c
+        {
+            internal static readonly int[] Styles = {FSB_REGULAR_MODE, FSB_FLAT_MODE, FSB_ENCARTA_MODE};
+        }
         public TXScrollProp(TXCustomDBGrid AGrid)
         {
             TPersistentHelper.Create(this);
@@ -598,7 +619,7 @@ namespace XDBGrids
         {
             TPersistentHelper.AssignTo(this, Dest);
         }
-        void __n529e580687b6b2426e710764.AssignTo(MarshalByRefObject Dest)
+        void TPersistent.AssignTo(MarshalByRefObject Dest)
         {
             this.AssignTo(Dest);
         }
@@ -606,7 +627,7 @@ namespace XDBGrids
         {
             TPersistentHelper.DefineProperties(this, Filer);
         }
-        void __n529e580687b6b2426e710764.DefineProperties(TFiler Filer)
+        void TPersistent.DefineProperties(TFiler Filer)
         {
             this.DefineProperties(Filer);
         }
@@ -614,7 +635,7 @@ namespace XDBGrids
         {
             return TPersistentHelper.GetOwner(this);
         }
-        MarshalByRefObject __n529e580687b6b2426e710764.GetOwner()
+        MarshalByRefObject TPersistent.GetOwner()
         {
             return this.GetOwner();
         }
@@ -691,6 +712,7 @@ namespace XDBGrids
             {
                 this.FInstanceTypeHandle = typeof(TXScrollProp).TypeHandle;
             }
+            public static ag du;
             static ag()
             {
                 du = new ag();

@@ -1,22 +1,8 @@
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 using System.Reflection;
-using Borland.Vcl.Design.DesignEditors;
-using static Borland.Vcl.Design.DesignEditors.Consts;
-using Borland.Vcl.Design.DesignIntf;
-using static Borland.Vcl.Design.DesignIntf.DesignIntf;
-using Borland.Vcl.Design.Windows;
-using static Borland.Vcl.Design.Windows.Windows;
-using Borland.Vcl.Forms.Design;
-using static Borland.Vcl.Forms.Design.Consts;
 using Borland.Delphi;
-using Borland.Delphi.Third;
-using Borland.Vcl.DbCtrls;
 using Borland.Vcl;
-using Borland.Vcl.Controls;
-using Borland.Vcl.DbGrids;
-using Borland.Vcl.Mask;
-using static Borland.Vcl.Menus.Consts;
 #pragma warning disable CS0109 // Das Member verdeckt zwar kein zugriffbaren Member, enthält aber das Schlüsselwort "new".
 #pragma warning disable CS9113 // Der unused-Parameter ist nicht lesbar.
 
@@ -346,6 +332,15 @@ namespace XDBGrids
 			}
 		}
 
+		public void BeginOrderUpdate()
+		{
+			if (FOrderChangeLock == 0) {
+				FLockOrderFields = OrderFields;
+				BeginUpdate();
+			}
+			FOrderChangeLock++;
+		}
+
 		public void EndOrderUpdate()
 		{
 			if (FOrderChangeLock != 0) {
@@ -368,7 +363,7 @@ namespace XDBGrids
 			return Result;
 		}
 
-		public TXColumn FindColumn([In] string FieldName, [DefaultParameterValue(0)] int FromIndex /* = 0 */)
+		public TXColumn FindColumn([In] string FieldName, [Optional][DefaultParameterValue(0)] int FromIndex /* = 0 */)
 		{
 			TXColumn Result;
 			int I = FromIndex;

@@ -39,6 +39,64 @@ namespace XDBGrids {
     ///  </summary>
     [Borland.Delphi.TUnitName("XDBGrids")]
     public partial class TXColumnTitle : MarshalByRefObject, IDisposable, Borland.Vcl.TPersistent {
+        internal TXColumn FColumn;
+        internal TFont FFont;
+        internal TAlignment FAlignment;
+        internal TColor FColor;
+        internal string FCaption;
+        internal string FHeader;
+        internal bool FButton;
+        internal bool FEllipsis;
+        internal int FImageIndex;
+        internal TMarker FMarker;
+        internal int FMarkerIndex;
+        internal TVAlignment FVAlignment;
+        internal bool FWordWrap;
+        internal string FHint;
+        internal string FHeaderHint;
+        internal bool FAutoToggle;
+        internal TPopupMenu FPopupMenu;
+        internal TPopupMenu FDropDownMenu;
+        internal bool Disposed_;
+
+        internal void SetAlignment(TAlignment Value) {
+            if (((FColumn.FAssignedValues & TColumnValues.cvTitleAlignment) != 0) 
+                        && (Value == FAlignment)) {
+                return;
+            }
+            FAlignment = Value;
+            FColumn.FAssignedValues |= TColumnValues.cvTitleAlignment;
+            FColumn.Changed(false);
+        }
+
+        internal void SetCaption(string Value) {
+            if (!FColumn.IsStored) {
+                TXCustomDBGrid Grid = FColumn.GetGrid();
+                if ((Grid != null) && Grid.DataLink.Active && (FColumn.Field != null)) {
+                    FColumn.Field.DisplayLabel = Value;
+                }
+            }
+            else {
+                if (((FColumn.FAssignedValues & TColumnValues.cvTitleCaption) != 0) 
+                            && (Value == FCaption)) {
+                    return;
+                }
+                FCaption = Value;
+                FColumn.FAssignedValues |= TColumnValues.cvTitleCaption;
+                FColumn.Changed(false);
+            }
+        }
+
+        internal void SetColor(TColor Value) {
+            if (((FColumn.FAssignedValues & TColumnValues.cvTitleColor) != 0) 
+                        && (Value == FColor)) {
+                return;
+            }
+            FColor = Value;
+            FColumn.FAssignedValues |= TColumnValues.cvTitleColor;
+            FColumn.Changed(false);
+        }
+
         internal void FontChanged(object Sender) {
             TXCustomDBGrid dbGrid;
             FColumn.FAssignedValues |= TColumnValues.cvTitleFont;
@@ -1224,6 +1282,7 @@ namespace XDBGrids {
         [System.CLSCompliant(false)]
         [System.Runtime.InteropServices.ComVisible(false)]
         public class MetaTXColumnTitle : TClass {
+            public static MetaTXColumnTitle Instance = new MetaTXColumnTitle();
             
             public MetaTXColumnTitle() {
                 FInstanceTypeHandle = typeof(TXColumnTitle).TypeHandle;
