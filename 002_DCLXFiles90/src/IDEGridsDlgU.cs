@@ -49,6 +49,7 @@ namespace IDEGridsDlg
 
 		internal XDBGrids.TXDBGrid FDBGrid;
 		internal bool FLockSelection;
+		internal bool Disposed_;
 
 		public void FormClose(System.Object Sender, ref TCloseAction Action)
 		{

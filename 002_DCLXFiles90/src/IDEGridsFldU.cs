@@ -7,6 +7,7 @@ using Borland.Vcl.Design;
 
 namespace IDEGridsDlg
 {
+	[TUnitName("IDEGridsDlg")]
 	public class TXDBGridMasterGridProperty : TComponentProperty
 	{
 		internal TGetStrProc FSourceProc;
@@ -41,8 +42,21 @@ namespace IDEGridsDlg
 			: base(ADesigner, APropCount)
 		{
 		}
+
+		[System.CLSCompliant(false)]
+		[System.Runtime.InteropServices.ComVisible(false)]
+		public class i : TBasePropertyEditor.__n7e25d1b963997990cda65bb0
+		{
+			public static i ae = new i();
+
+			public i()
+			{
+				FInstanceTypeHandle = typeof(TXDBGridMasterGridProperty).TypeHandle;
+			}
+		}
 	}
 
+	[TUnitName("IDEGridsDlg")]
 	public class TXDBGridFieldNameProperty : TStringProperty
 	{
 		public override TPropertyAttributes GetAttributes()
@@ -101,6 +115,18 @@ namespace IDEGridsDlg
 		{
 		}
 
+		[System.CLSCompliant(false)]
+		[System.Runtime.InteropServices.ComVisible(false)]
+		public class j : TBasePropertyEditor.__n7e25d1b963997990cda65bb0
+		{
+			public static j af = new j();
+
+			public j()
+			{
+				FInstanceTypeHandle = typeof(TXDBGridFieldNameProperty).TypeHandle;
+			}
+		}
+
 		private static void AddField(TGetStrProc Proc, TField Field)
 		{
 			int I;
@@ -120,6 +146,7 @@ namespace IDEGridsDlg
 		}
 	}
 
+	[TUnitName("IDEGridsDlg")]
 	public class TXDBGridLookupKeyFieldProperty : TXDBGridFieldNameProperty
 	{
 		public override Borland.Vcl.TDataSet GetDataSet()
@@ -133,6 +160,18 @@ namespace IDEGridsDlg
 		public TXDBGridLookupKeyFieldProperty([In] IDesigner ADesigner, Int32 APropCount)
 			: base(ADesigner, APropCount)
 		{
+		}
+
+		[System.CLSCompliant(false)]
+		[System.Runtime.InteropServices.ComVisible(false)]
+		public class k : TBasePropertyEditor.__n7e25d1b963997990cda65bb0
+		{
+			public static k ag = new k();
+
+			public k()
+			{
+				FInstanceTypeHandle = typeof(TXDBGridLookupKeyFieldProperty).TypeHandle;
+			}
 		}
 	}
 }

@@ -55,12 +55,12 @@ namespace XDBGridsReg.Units
 			(Borland.Vcl.Design.TBasePropertyEditor.__n7e25d1b963997990cda65bb0)IDEGridsDlg.TXDBGridImageIndexProperty.m.ai);
 			
 			Borland.Vcl.Design.Units.DesignIntf.RegisterPropertyEditor(typeof(int), 
-			(Borland.Delphi.__na21253d601aa31a4612b438b)XDBGrids.TXColumnTitle.__n00b9bf349e8adf1db2a1ced6.__nb235c1e93c71e7796b98d39c, 
+			(Borland.Delphi.__na21253d601aa31a4612b438b)XDBGrids.TXColumnTitle.MetaTXColumnTitle.Instance, 
 			"ImageIndex", 
 			(Borland.Vcl.Design.TBasePropertyEditor.__n7e25d1b963997990cda65bb0)IDEGridsDlg.TXDBGridImageIndexProperty.m.ai);
 			
 			Borland.Vcl.Design.Units.DesignIntf.RegisterPropertyEditor(typeof(int), 
-			(Borland.Delphi.__na21253d601aa31a4612b438b)XDBGrids.TXColumnTitle.__n00b9bf349e8adf1db2a1ced6.__nb235c1e93c71e7796b98d39c, 
+			(Borland.Delphi.__na21253d601aa31a4612b438b)XDBGrids.TXColumnTitle.MetaTXColumnTitle.Instance, 
 			"MarkerIndex", 
 			(Borland.Vcl.Design.TBasePropertyEditor.__n7e25d1b963997990cda65bb0)IDEGridsDlg.TXDBGridImageIndexProperty.m.ai);
             
@@ -90,22 +90,22 @@ namespace XDBGridsReg.Units
 			(Borland.Vcl.Design.TBasePropertyEditor.__n7e25d1b963997990cda65bb0)IDELinesDlg.TXStringProperty.d.z);
 			
 			Borland.Vcl.Design.Units.DesignIntf.RegisterPropertyEditor(typeof(string), 
-			(Borland.Delphi.__na21253d601aa31a4612b438b)XDBGrids.TXColumnTitle.__n00b9bf349e8adf1db2a1ced6.__nb235c1e93c71e7796b98d39c, 
+			(Borland.Delphi.__na21253d601aa31a4612b438b)XDBGrids.TXColumnTitle.MetaTXColumnTitle.Instance, 
 			"Hint", 
 			(Borland.Vcl.Design.TBasePropertyEditor.__n7e25d1b963997990cda65bb0)IDELinesDlg.TXStringProperty.d.z);
 			
 			Borland.Vcl.Design.Units.DesignIntf.RegisterPropertyEditor(typeof(string), 
-			(Borland.Delphi.__na21253d601aa31a4612b438b)XDBGrids.TXColumnTitle.__n00b9bf349e8adf1db2a1ced6.__nb235c1e93c71e7796b98d39c, 
+			(Borland.Delphi.__na21253d601aa31a4612b438b)XDBGrids.TXColumnTitle.MetaTXColumnTitle.Instance, 
 			"Caption", 
 			(Borland.Vcl.Design.TBasePropertyEditor.__n7e25d1b963997990cda65bb0)IDELinesDlg.TXStringProperty.d.z);
 			
 			Borland.Vcl.Design.Units.DesignIntf.RegisterPropertyEditor(typeof(string), 
-			(Borland.Delphi.__na21253d601aa31a4612b438b)XDBGrids.TXColumnTitle.__n00b9bf349e8adf1db2a1ced6.__nb235c1e93c71e7796b98d39c, 
+			(Borland.Delphi.__na21253d601aa31a4612b438b)XDBGrids.TXColumnTitle.MetaTXColumnTitle.Instance, 
 			"Header", 
 			(Borland.Vcl.Design.TBasePropertyEditor.__n7e25d1b963997990cda65bb0)IDELinesDlg.TXHeaderProperty.f.ab);
 			
 			Borland.Vcl.Design.Units.DesignIntf.RegisterPropertyEditor(typeof(string), 
-			(Borland.Delphi.__na21253d601aa31a4612b438b)XDBGrids.TXColumnTitle.__n00b9bf349e8adf1db2a1ced6.__nb235c1e93c71e7796b98d39c, 
+			(Borland.Delphi.__na21253d601aa31a4612b438b)XDBGrids.TXColumnTitle.MetaTXColumnTitle.Instance, 
 			"HeaderHint", 
 			(Borland.Vcl.Design.TBasePropertyEditor.__n7e25d1b963997990cda65bb0)IDELinesDlg.TXHeaderProperty.f.ab);
 			

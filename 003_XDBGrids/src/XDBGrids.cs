@@ -2515,6 +2515,11 @@ namespace XDBGrids
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Units.XDBGrids).TypeHandle);
 		}
 		
+		/// <summary>
+		/// The spacing of the header rows that the grid style starts with
+		/// </summary>
+		public const int DefaultHeaderSpacing = 8;
+
 		public TXDBGrid(System.ComponentModel.Component AOwner) : 
 				base(AOwner)
 		{

@@ -1,6 +1,6 @@
 namespace IDEGridsDlg {
     [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto)]
     internal struct GetStrProcHolder {
-        public Borland.Vcl.Classes.TGetStrProc Proc;
+        public Borland.Vcl.TGetStrProc Proc;
     }
 }

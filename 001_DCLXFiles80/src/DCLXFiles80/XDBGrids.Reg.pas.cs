@@ -1,40 +1,40 @@
 namespace XDBGridsReg {
     public class Unit {
         static Unit() {
-            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Delphi.System.Unit).TypeHandle);
-            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Design.DesignIntf.Unit).TypeHandle);
-            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Design.DesignEditors.Unit).TypeHandle);
-            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.SysUtils.Unit).TypeHandle);
-            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Classes.Unit).TypeHandle);
-            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBGrids.Unit).TypeHandle);
-            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(IDEAboutDlg.Unit).TypeHandle);
-            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(IDEGridsDlg.Unit).TypeHandle);
-            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(IDELinesDlg.Unit).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Delphi.Units.System).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Design.Units.DesignIntf).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Design.Units.DesignEditors).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.SysUtils).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Classes).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBGrids.Units.XDBGrids).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(IDEAboutDlg.Units.IDEAboutDlg).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(IDEGridsDlg.Units.IDEGridsDlg).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(IDELinesDlg.Units.IDELinesDlg).TypeHandle);
             XDBGridsReg();
         }
         public static void Register() {
             string paletteName = "Data Controls";
-            Borland.Delphi.System.__na21253d601aa31a4612b438b[] componentClasses = new Borland.Delphi.System.__na21253d601aa31a4612b438b[1];
+            Borland.Delphi.__na21253d601aa31a4612b438b[] componentClasses = new Borland.Delphi.__na21253d601aa31a4612b438b[1];
             componentClasses[0] = XDBGrids.TXDBGrid.__n1186b9a4b1b51d8301a81344.__nb235c1e93c71e7796b98d39c;
-            Borland.Vcl.Classes.Unit.RegisterComponents(paletteName, componentClasses);
-            Borland.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor((Borland.Delphi.System.__na21253d601aa31a4612b438b)XDBGrids.TXDBGrid.__n1186b9a4b1b51d8301a81344.__nb235c1e93c71e7796b98d39c, (Borland.Vcl.Design.DesignIntf.TBaseComponentEditor.__nd90f3e8f90aea02431a8bd96)TXDBGridEditor.n.ac);
-            Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(XDBGrids.TXDBGridColumns), (Borland.Delphi.System.__na21253d601aa31a4612b438b)XDBGrids.TXDBGrid.__n1186b9a4b1b51d8301a81344.__nb235c1e93c71e7796b98d39c, "Columns", (Borland.Vcl.Design.DesignIntf.TBasePropertyEditor.__n7e25d1b963997990cda65bb0)IDEGridsDlg.TXDBGridColumnsProperty.g.v);
-            Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(XDBGrids.TXCustomDBGrid), (Borland.Delphi.System.__na21253d601aa31a4612b438b)XDBGrids.TXDBGrid.__n1186b9a4b1b51d8301a81344.__nb235c1e93c71e7796b98d39c, "MasterGrid", (Borland.Vcl.Design.DesignIntf.TBasePropertyEditor.__n7e25d1b963997990cda65bb0)IDEGridsDlg.TXDBGridMasterGridProperty.i.x);
-            Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), (Borland.Delphi.System.__na21253d601aa31a4612b438b)XDBGrids.TXColumn.__n6871f7e902590d288c8f4580.__nb235c1e93c71e7796b98d39c, "FieldName", (Borland.Vcl.Design.DesignIntf.TBasePropertyEditor.__n7e25d1b963997990cda65bb0)IDEGridsDlg.TXDBGridFieldNameProperty.j.y);
-            Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), (Borland.Delphi.System.__na21253d601aa31a4612b438b)XDBGrids.TXColumn.__n6871f7e902590d288c8f4580.__nb235c1e93c71e7796b98d39c, "LookupKeyField", (Borland.Vcl.Design.DesignIntf.TBasePropertyEditor.__n7e25d1b963997990cda65bb0)IDEGridsDlg.TXDBGridLookupKeyFieldProperty.k.z);
-            Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), (Borland.Delphi.System.__na21253d601aa31a4612b438b)XDBGrids.TXColumn.__n6871f7e902590d288c8f4580.__nb235c1e93c71e7796b98d39c, "LookupListFields", (Borland.Vcl.Design.DesignIntf.TBasePropertyEditor.__n7e25d1b963997990cda65bb0)IDEGridsDlg.TXDBGridLookupListFieldProperty.l.aa);
-            Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(int), (Borland.Delphi.System.__na21253d601aa31a4612b438b)XDBGrids.TXDBGrid.__n1186b9a4b1b51d8301a81344.__nb235c1e93c71e7796b98d39c, "FillerIndex", (Borland.Vcl.Design.DesignIntf.TBasePropertyEditor.__n7e25d1b963997990cda65bb0)IDEGridsDlg.TXDBGridImageIndexProperty.m.ab);
-            Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(int), (Borland.Delphi.System.__na21253d601aa31a4612b438b)XDBGrids.TXColumnTitle.__n00b9bf349e8adf1db2a1ced6.__nb235c1e93c71e7796b98d39c, "ImageIndex", (Borland.Vcl.Design.DesignIntf.TBasePropertyEditor.__n7e25d1b963997990cda65bb0)IDEGridsDlg.TXDBGridImageIndexProperty.m.ab);
-            Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(int), (Borland.Delphi.System.__na21253d601aa31a4612b438b)XDBGrids.TXColumnTitle.__n00b9bf349e8adf1db2a1ced6.__nb235c1e93c71e7796b98d39c, "MarkerIndex", (Borland.Vcl.Design.DesignIntf.TBasePropertyEditor.__n7e25d1b963997990cda65bb0)IDEGridsDlg.TXDBGridImageIndexProperty.m.ab);
-            Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), (Borland.Delphi.System.__na21253d601aa31a4612b438b)XDBGrids.TXDBGrid.__n1186b9a4b1b51d8301a81344.__nb235c1e93c71e7796b98d39c, "Hint", (Borland.Vcl.Design.DesignIntf.TBasePropertyEditor.__n7e25d1b963997990cda65bb0)IDELinesDlg.TXStringProperty.d.s);
-            Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), (Borland.Delphi.System.__na21253d601aa31a4612b438b)XDBGrids.TXDBGrid.__n1186b9a4b1b51d8301a81344.__nb235c1e93c71e7796b98d39c, "FillerHint", (Borland.Vcl.Design.DesignIntf.TBasePropertyEditor.__n7e25d1b963997990cda65bb0)IDELinesDlg.TXStringProperty.d.s);
-            Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), (Borland.Delphi.System.__na21253d601aa31a4612b438b)XDBGrids.TXDBGrid.__n1186b9a4b1b51d8301a81344.__nb235c1e93c71e7796b98d39c, "IndicatorHint", (Borland.Vcl.Design.DesignIntf.TBasePropertyEditor.__n7e25d1b963997990cda65bb0)IDELinesDlg.TXStringProperty.d.s);
-            Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), (Borland.Delphi.System.__na21253d601aa31a4612b438b)XDBGrids.TXColumn.__n6871f7e902590d288c8f4580.__nb235c1e93c71e7796b98d39c, "EditorHint", (Borland.Vcl.Design.DesignIntf.TBasePropertyEditor.__n7e25d1b963997990cda65bb0)IDELinesDlg.TXStringProperty.d.s);
-            Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), (Borland.Delphi.System.__na21253d601aa31a4612b438b)XDBGrids.TXColumn.__n6871f7e902590d288c8f4580.__nb235c1e93c71e7796b98d39c, "Hint", (Borland.Vcl.Design.DesignIntf.TBasePropertyEditor.__n7e25d1b963997990cda65bb0)IDELinesDlg.TXStringProperty.d.s);
-            Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), (Borland.Delphi.System.__na21253d601aa31a4612b438b)XDBGrids.TXColumnTitle.__n00b9bf349e8adf1db2a1ced6.__nb235c1e93c71e7796b98d39c, "Hint", (Borland.Vcl.Design.DesignIntf.TBasePropertyEditor.__n7e25d1b963997990cda65bb0)IDELinesDlg.TXStringProperty.d.s);
-            Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), (Borland.Delphi.System.__na21253d601aa31a4612b438b)XDBGrids.TXColumnTitle.__n00b9bf349e8adf1db2a1ced6.__nb235c1e93c71e7796b98d39c, "Caption", (Borland.Vcl.Design.DesignIntf.TBasePropertyEditor.__n7e25d1b963997990cda65bb0)IDELinesDlg.TXStringProperty.d.s);
-            Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), (Borland.Delphi.System.__na21253d601aa31a4612b438b)XDBGrids.TXColumnTitle.__n00b9bf349e8adf1db2a1ced6.__nb235c1e93c71e7796b98d39c, "Header", (Borland.Vcl.Design.DesignIntf.TBasePropertyEditor.__n7e25d1b963997990cda65bb0)IDELinesDlg.TXHeaderProperty.f.u);
-            Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), (Borland.Delphi.System.__na21253d601aa31a4612b438b)XDBGrids.TXColumnTitle.__n00b9bf349e8adf1db2a1ced6.__nb235c1e93c71e7796b98d39c, "HeaderHint", (Borland.Vcl.Design.DesignIntf.TBasePropertyEditor.__n7e25d1b963997990cda65bb0)IDELinesDlg.TXHeaderProperty.f.u);
+            Borland.Vcl.Units.Classes.RegisterComponents(paletteName, componentClasses);
+            Borland.Vcl.Design.Units.DesignIntf.RegisterComponentEditor((Borland.Delphi.__na21253d601aa31a4612b438b)XDBGrids.TXDBGrid.__n1186b9a4b1b51d8301a81344.__nb235c1e93c71e7796b98d39c, (Borland.Vcl.Design.TBaseComponentEditor.__nd90f3e8f90aea02431a8bd96)TXDBGridEditor.n.aj);
+            Borland.Vcl.Design.Units.DesignIntf.RegisterPropertyEditor(typeof(XDBGrids.TXDBGridColumns), (Borland.Delphi.__na21253d601aa31a4612b438b)XDBGrids.TXDBGrid.__n1186b9a4b1b51d8301a81344.__nb235c1e93c71e7796b98d39c, "Columns", (Borland.Vcl.Design.TBasePropertyEditor.__n7e25d1b963997990cda65bb0)IDEGridsDlg.TXDBGridColumnsProperty.g.ac);
+            Borland.Vcl.Design.Units.DesignIntf.RegisterPropertyEditor(typeof(XDBGrids.TXCustomDBGrid), (Borland.Delphi.__na21253d601aa31a4612b438b)XDBGrids.TXDBGrid.__n1186b9a4b1b51d8301a81344.__nb235c1e93c71e7796b98d39c, "MasterGrid", (Borland.Vcl.Design.TBasePropertyEditor.__n7e25d1b963997990cda65bb0)IDEGridsDlg.TXDBGridMasterGridProperty.i.ae);
+            Borland.Vcl.Design.Units.DesignIntf.RegisterPropertyEditor(typeof(string), (Borland.Delphi.__na21253d601aa31a4612b438b)XDBGrids.TXColumn.__n6871f7e902590d288c8f4580.__nb235c1e93c71e7796b98d39c, "FieldName", (Borland.Vcl.Design.TBasePropertyEditor.__n7e25d1b963997990cda65bb0)IDEGridsDlg.TXDBGridFieldNameProperty.j.af);
+            Borland.Vcl.Design.Units.DesignIntf.RegisterPropertyEditor(typeof(string), (Borland.Delphi.__na21253d601aa31a4612b438b)XDBGrids.TXColumn.__n6871f7e902590d288c8f4580.__nb235c1e93c71e7796b98d39c, "LookupKeyField", (Borland.Vcl.Design.TBasePropertyEditor.__n7e25d1b963997990cda65bb0)IDEGridsDlg.TXDBGridLookupKeyFieldProperty.k.ag);
+            Borland.Vcl.Design.Units.DesignIntf.RegisterPropertyEditor(typeof(string), (Borland.Delphi.__na21253d601aa31a4612b438b)XDBGrids.TXColumn.__n6871f7e902590d288c8f4580.__nb235c1e93c71e7796b98d39c, "LookupListFields", (Borland.Vcl.Design.TBasePropertyEditor.__n7e25d1b963997990cda65bb0)IDEGridsDlg.TXDBGridLookupListFieldProperty.l.ah);
+            Borland.Vcl.Design.Units.DesignIntf.RegisterPropertyEditor(typeof(int), (Borland.Delphi.__na21253d601aa31a4612b438b)XDBGrids.TXDBGrid.__n1186b9a4b1b51d8301a81344.__nb235c1e93c71e7796b98d39c, "FillerIndex", (Borland.Vcl.Design.TBasePropertyEditor.__n7e25d1b963997990cda65bb0)IDEGridsDlg.TXDBGridImageIndexProperty.m.ai);
+            Borland.Vcl.Design.Units.DesignIntf.RegisterPropertyEditor(typeof(int), (Borland.Delphi.__na21253d601aa31a4612b438b)XDBGrids.TXColumnTitle.MetaTXColumnTitle.Instance, "ImageIndex", (Borland.Vcl.Design.TBasePropertyEditor.__n7e25d1b963997990cda65bb0)IDEGridsDlg.TXDBGridImageIndexProperty.m.ai);
+            Borland.Vcl.Design.Units.DesignIntf.RegisterPropertyEditor(typeof(int), (Borland.Delphi.__na21253d601aa31a4612b438b)XDBGrids.TXColumnTitle.MetaTXColumnTitle.Instance, "MarkerIndex", (Borland.Vcl.Design.TBasePropertyEditor.__n7e25d1b963997990cda65bb0)IDEGridsDlg.TXDBGridImageIndexProperty.m.ai);
+            Borland.Vcl.Design.Units.DesignIntf.RegisterPropertyEditor(typeof(string), (Borland.Delphi.__na21253d601aa31a4612b438b)XDBGrids.TXDBGrid.__n1186b9a4b1b51d8301a81344.__nb235c1e93c71e7796b98d39c, "Hint", (Borland.Vcl.Design.TBasePropertyEditor.__n7e25d1b963997990cda65bb0)IDELinesDlg.TXStringProperty.d.z);
+            Borland.Vcl.Design.Units.DesignIntf.RegisterPropertyEditor(typeof(string), (Borland.Delphi.__na21253d601aa31a4612b438b)XDBGrids.TXDBGrid.__n1186b9a4b1b51d8301a81344.__nb235c1e93c71e7796b98d39c, "FillerHint", (Borland.Vcl.Design.TBasePropertyEditor.__n7e25d1b963997990cda65bb0)IDELinesDlg.TXStringProperty.d.z);
+            Borland.Vcl.Design.Units.DesignIntf.RegisterPropertyEditor(typeof(string), (Borland.Delphi.__na21253d601aa31a4612b438b)XDBGrids.TXDBGrid.__n1186b9a4b1b51d8301a81344.__nb235c1e93c71e7796b98d39c, "IndicatorHint", (Borland.Vcl.Design.TBasePropertyEditor.__n7e25d1b963997990cda65bb0)IDELinesDlg.TXStringProperty.d.z);
+            Borland.Vcl.Design.Units.DesignIntf.RegisterPropertyEditor(typeof(string), (Borland.Delphi.__na21253d601aa31a4612b438b)XDBGrids.TXColumn.__n6871f7e902590d288c8f4580.__nb235c1e93c71e7796b98d39c, "EditorHint", (Borland.Vcl.Design.TBasePropertyEditor.__n7e25d1b963997990cda65bb0)IDELinesDlg.TXStringProperty.d.z);
+            Borland.Vcl.Design.Units.DesignIntf.RegisterPropertyEditor(typeof(string), (Borland.Delphi.__na21253d601aa31a4612b438b)XDBGrids.TXColumn.__n6871f7e902590d288c8f4580.__nb235c1e93c71e7796b98d39c, "Hint", (Borland.Vcl.Design.TBasePropertyEditor.__n7e25d1b963997990cda65bb0)IDELinesDlg.TXStringProperty.d.z);
+            Borland.Vcl.Design.Units.DesignIntf.RegisterPropertyEditor(typeof(string), (Borland.Delphi.__na21253d601aa31a4612b438b)XDBGrids.TXColumnTitle.MetaTXColumnTitle.Instance, "Hint", (Borland.Vcl.Design.TBasePropertyEditor.__n7e25d1b963997990cda65bb0)IDELinesDlg.TXStringProperty.d.z);
+            Borland.Vcl.Design.Units.DesignIntf.RegisterPropertyEditor(typeof(string), (Borland.Delphi.__na21253d601aa31a4612b438b)XDBGrids.TXColumnTitle.MetaTXColumnTitle.Instance, "Caption", (Borland.Vcl.Design.TBasePropertyEditor.__n7e25d1b963997990cda65bb0)IDELinesDlg.TXStringProperty.d.z);
+            Borland.Vcl.Design.Units.DesignIntf.RegisterPropertyEditor(typeof(string), (Borland.Delphi.__na21253d601aa31a4612b438b)XDBGrids.TXColumnTitle.MetaTXColumnTitle.Instance, "Header", (Borland.Vcl.Design.TBasePropertyEditor.__n7e25d1b963997990cda65bb0)IDELinesDlg.TXHeaderProperty.f.ab);
+            Borland.Vcl.Design.Units.DesignIntf.RegisterPropertyEditor(typeof(string), (Borland.Delphi.__na21253d601aa31a4612b438b)XDBGrids.TXColumnTitle.MetaTXColumnTitle.Instance, "HeaderHint", (Borland.Vcl.Design.TBasePropertyEditor.__n7e25d1b963997990cda65bb0)IDELinesDlg.TXHeaderProperty.f.ab);
             string columnDatabaseCategory = "Database";
             XDBGrids.TXColumn.__n6871f7e902590d288c8f4580 columnDatabaseClass = XDBGrids.TXColumn.__n6871f7e902590d288c8f4580.__nb235c1e93c71e7796b98d39c;
             string[] columnDatabaseProperties = new string[4];
@@ -42,13 +42,13 @@ namespace XDBGridsReg {
             columnDatabaseProperties[1] = "LookupDataSet";
             columnDatabaseProperties[2] = "LookupKeyField";
             columnDatabaseProperties[3] = "LookupListFields";
-            Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory(columnDatabaseCategory, (Borland.Delphi.System.__na21253d601aa31a4612b438b)columnDatabaseClass, columnDatabaseProperties);
+            Borland.Vcl.Design.Units.DesignIntf.RegisterPropertiesInCategory(columnDatabaseCategory, (Borland.Delphi.__na21253d601aa31a4612b438b)columnDatabaseClass, columnDatabaseProperties);
             string columnHintsCategory = "Help and Hints";
             XDBGrids.TXColumn.__n6871f7e902590d288c8f4580 columnHintsClass = XDBGrids.TXColumn.__n6871f7e902590d288c8f4580.__nb235c1e93c71e7796b98d39c;
             string[] columnHintsProperties = new string[2];
             columnHintsProperties[0] = "ToolTips";
             columnHintsProperties[1] = "ToolTipsWidth";
-            Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory(columnHintsCategory, (Borland.Delphi.System.__na21253d601aa31a4612b438b)columnHintsClass, columnHintsProperties);
+            Borland.Vcl.Design.Units.DesignIntf.RegisterPropertiesInCategory(columnHintsCategory, (Borland.Delphi.__na21253d601aa31a4612b438b)columnHintsClass, columnHintsProperties);
             string columnImageCategory = "Image";
             XDBGrids.TXColumn.__n6871f7e902590d288c8f4580 columnImageClass = XDBGrids.TXColumn.__n6871f7e902590d288c8f4580.__nb235c1e93c71e7796b98d39c;
             string[] columnImageProperties = new string[13];
@@ -65,12 +65,12 @@ namespace XDBGridsReg {
             columnImageProperties[10] = "TransparentColor";
             columnImageProperties[11] = "VAlignment";
             columnImageProperties[12] = "Wallpaper";
-            Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory(columnImageCategory, (Borland.Delphi.System.__na21253d601aa31a4612b438b)columnImageClass, columnImageProperties);
+            Borland.Vcl.Design.Units.DesignIntf.RegisterPropertiesInCategory(columnImageCategory, (Borland.Delphi.__na21253d601aa31a4612b438b)columnImageClass, columnImageProperties);
             string columnInputCategory = "Input";
             XDBGrids.TXColumn.__n6871f7e902590d288c8f4580 columnInputClass = XDBGrids.TXColumn.__n6871f7e902590d288c8f4580.__nb235c1e93c71e7796b98d39c;
             string[] columnInputProperties = new string[1];
             columnInputProperties[0] = "ShowEdit";
-            Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory(columnInputCategory, (Borland.Delphi.System.__na21253d601aa31a4612b438b)columnInputClass, columnInputProperties);
+            Borland.Vcl.Design.Units.DesignIntf.RegisterPropertiesInCategory(columnInputCategory, (Borland.Delphi.__na21253d601aa31a4612b438b)columnInputClass, columnInputProperties);
             string columnLayoutCategory = "Layout";
             XDBGrids.TXColumn.__n6871f7e902590d288c8f4580 columnLayoutClass = XDBGrids.TXColumn.__n6871f7e902590d288c8f4580.__nb235c1e93c71e7796b98d39c;
             string[] columnLayoutProperties = new string[5];
@@ -79,7 +79,7 @@ namespace XDBGridsReg {
             columnLayoutProperties[2] = "WidthBase";
             columnLayoutProperties[3] = "WidthMax";
             columnLayoutProperties[4] = "WidthMin";
-            Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory(columnLayoutCategory, (Borland.Delphi.System.__na21253d601aa31a4612b438b)columnLayoutClass, columnLayoutProperties);
+            Borland.Vcl.Design.Units.DesignIntf.RegisterPropertiesInCategory(columnLayoutCategory, (Borland.Delphi.__na21253d601aa31a4612b438b)columnLayoutClass, columnLayoutProperties);
             string columnLocalizableCategory = "Localizable";
             XDBGrids.TXColumn.__n6871f7e902590d288c8f4580 columnLocalizableClass = XDBGrids.TXColumn.__n6871f7e902590d288c8f4580.__nb235c1e93c71e7796b98d39c;
             string[] columnLocalizableProperties = new string[5];
@@ -88,7 +88,7 @@ namespace XDBGridsReg {
             columnLocalizableProperties[2] = "PickText";
             columnLocalizableProperties[3] = "SuppressRTL";
             columnLocalizableProperties[4] = "Title";
-            Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory(columnLocalizableCategory, (Borland.Delphi.System.__na21253d601aa31a4612b438b)columnLocalizableClass, columnLocalizableProperties);
+            Borland.Vcl.Design.Units.DesignIntf.RegisterPropertiesInCategory(columnLocalizableCategory, (Borland.Delphi.__na21253d601aa31a4612b438b)columnLocalizableClass, columnLocalizableProperties);
             string columnVisualCategory = "Visual";
             XDBGrids.TXColumn.__n6871f7e902590d288c8f4580 columnVisualClass = XDBGrids.TXColumn.__n6871f7e902590d288c8f4580.__nb235c1e93c71e7796b98d39c;
             string[] columnVisualProperties = new string[11];
@@ -103,7 +103,7 @@ namespace XDBGridsReg {
             columnVisualProperties[8] = "VAlignment";
             columnVisualProperties[9] = "WidthBase";
             columnVisualProperties[10] = "WordWrap";
-            Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory(columnVisualCategory, (Borland.Delphi.System.__na21253d601aa31a4612b438b)columnVisualClass, columnVisualProperties);
+            Borland.Vcl.Design.Units.DesignIntf.RegisterPropertiesInCategory(columnVisualCategory, (Borland.Delphi.__na21253d601aa31a4612b438b)columnVisualClass, columnVisualProperties);
             string columnGridCategory = "XDBGrid";
             XDBGrids.TXColumn.__n6871f7e902590d288c8f4580 columnGridClass = XDBGrids.TXColumn.__n6871f7e902590d288c8f4580.__nb235c1e93c71e7796b98d39c;
             string[] columnGridProperties = new string[40];
@@ -147,19 +147,19 @@ namespace XDBGridsReg {
             columnGridProperties[37] = "WidthMax";
             columnGridProperties[38] = "WidthMin";
             columnGridProperties[39] = "WordWrap";
-            Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory(columnGridCategory, (Borland.Delphi.System.__na21253d601aa31a4612b438b)columnGridClass, columnGridProperties);
+            Borland.Vcl.Design.Units.DesignIntf.RegisterPropertiesInCategory(columnGridCategory, (Borland.Delphi.__na21253d601aa31a4612b438b)columnGridClass, columnGridProperties);
             string gridActionCategory = "Action";
             XDBGrids.TXCustomDBGrid.__n027c17223a710436566ee75f gridActionClass = XDBGrids.TXCustomDBGrid.__n027c17223a710436566ee75f.__nb235c1e93c71e7796b98d39c;
             string[] gridActionProperties = new string[1];
             gridActionProperties[0] = "StretchMode";
-            Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory(gridActionCategory, (Borland.Delphi.System.__na21253d601aa31a4612b438b)gridActionClass, gridActionProperties);
+            Borland.Vcl.Design.Units.DesignIntf.RegisterPropertiesInCategory(gridActionCategory, (Borland.Delphi.__na21253d601aa31a4612b438b)gridActionClass, gridActionProperties);
             string gridDatabaseCategory = "Database";
             XDBGrids.TXCustomDBGrid.__n027c17223a710436566ee75f gridDatabaseClass = XDBGrids.TXCustomDBGrid.__n027c17223a710436566ee75f.__nb235c1e93c71e7796b98d39c;
             string[] gridDatabaseProperties = new string[3];
             gridDatabaseProperties[0] = "Columns";
             gridDatabaseProperties[1] = "OrderFields";
             gridDatabaseProperties[2] = "OnOrderChanged";
-            Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory(gridDatabaseCategory, (Borland.Delphi.System.__na21253d601aa31a4612b438b)gridDatabaseClass, gridDatabaseProperties);
+            Borland.Vcl.Design.Units.DesignIntf.RegisterPropertiesInCategory(gridDatabaseCategory, (Borland.Delphi.__na21253d601aa31a4612b438b)gridDatabaseClass, gridDatabaseProperties);
             string gridImageCategory = "Image";
             XDBGrids.TXCustomDBGrid.__n027c17223a710436566ee75f gridImageClass = XDBGrids.TXCustomDBGrid.__n027c17223a710436566ee75f.__nb235c1e93c71e7796b98d39c;
             string[] gridImageProperties = new string[5];
@@ -168,7 +168,7 @@ namespace XDBGridsReg {
             gridImageProperties[2] = "TitleImages";
             gridImageProperties[3] = "TitleMarkers";
             gridImageProperties[4] = "OnCalcImageIndex";
-            Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory(gridImageCategory, (Borland.Delphi.System.__na21253d601aa31a4612b438b)gridImageClass, gridImageProperties);
+            Borland.Vcl.Design.Units.DesignIntf.RegisterPropertiesInCategory(gridImageCategory, (Borland.Delphi.__na21253d601aa31a4612b438b)gridImageClass, gridImageProperties);
             string gridLayoutCategory = "Layout";
             XDBGrids.TXCustomDBGrid.__n027c17223a710436566ee75f gridLayoutClass = XDBGrids.TXCustomDBGrid.__n027c17223a710436566ee75f.__nb235c1e93c71e7796b98d39c;
             string[] gridLayoutProperties = new string[11];
@@ -183,17 +183,17 @@ namespace XDBGridsReg {
             gridLayoutProperties[8] = "StretchWidthMin";
             gridLayoutProperties[9] = "TitleLinesCount";
             gridLayoutProperties[10] = "OnLayout";
-            Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory(gridLayoutCategory, (Borland.Delphi.System.__na21253d601aa31a4612b438b)gridLayoutClass, gridLayoutProperties);
+            Borland.Vcl.Design.Units.DesignIntf.RegisterPropertiesInCategory(gridLayoutCategory, (Borland.Delphi.__na21253d601aa31a4612b438b)gridLayoutClass, gridLayoutProperties);
             string gridLegacyCategory = "Legacy";
             XDBGrids.TXCustomDBGrid.__n027c17223a710436566ee75f gridLegacyClass = XDBGrids.TXCustomDBGrid.__n027c17223a710436566ee75f.__nb235c1e93c71e7796b98d39c;
             string[] gridLegacyProperties = new string[1];
             gridLegacyProperties[0] = "Ctl3DAuto";
-            Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory(gridLegacyCategory, (Borland.Delphi.System.__na21253d601aa31a4612b438b)gridLegacyClass, gridLegacyProperties);
+            Borland.Vcl.Design.Units.DesignIntf.RegisterPropertiesInCategory(gridLegacyCategory, (Borland.Delphi.__na21253d601aa31a4612b438b)gridLegacyClass, gridLegacyProperties);
             string gridLocalizableCategory = "Localizable";
             XDBGrids.TXCustomDBGrid.__n027c17223a710436566ee75f gridLocalizableClass = XDBGrids.TXCustomDBGrid.__n027c17223a710436566ee75f.__nb235c1e93c71e7796b98d39c;
             string[] gridLocalizableProperties = new string[1];
             gridLocalizableProperties[0] = "FillerHint";
-            Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory(gridLocalizableCategory, (Borland.Delphi.System.__na21253d601aa31a4612b438b)gridLocalizableClass, gridLocalizableProperties);
+            Borland.Vcl.Design.Units.DesignIntf.RegisterPropertiesInCategory(gridLocalizableCategory, (Borland.Delphi.__na21253d601aa31a4612b438b)gridLocalizableClass, gridLocalizableProperties);
             string gridVisualCategory = "Visual";
             XDBGrids.TXCustomDBGrid.__n027c17223a710436566ee75f gridVisualClass = XDBGrids.TXCustomDBGrid.__n027c17223a710436566ee75f.__nb235c1e93c71e7796b98d39c;
             string[] gridVisualProperties = new string[14];
@@ -211,7 +211,7 @@ namespace XDBGridsReg {
             gridVisualProperties[11] = "ScrollProp";
             gridVisualProperties[12] = "StretchMode";
             gridVisualProperties[13] = "TitleLinesCount";
-            Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory(gridVisualCategory, (Borland.Delphi.System.__na21253d601aa31a4612b438b)gridVisualClass, gridVisualProperties);
+            Borland.Vcl.Design.Units.DesignIntf.RegisterPropertiesInCategory(gridVisualCategory, (Borland.Delphi.__na21253d601aa31a4612b438b)gridVisualClass, gridVisualProperties);
             string gridOwnCategory = "XDBGrid";
             XDBGrids.TXCustomDBGrid.__n027c17223a710436566ee75f gridOwnClass = XDBGrids.TXCustomDBGrid.__n027c17223a710436566ee75f.__nb235c1e93c71e7796b98d39c;
             string[] gridOwnProperties = new string[47];
@@ -262,7 +262,7 @@ namespace XDBGridsReg {
             gridOwnProperties[44] = "TitleLinesCount";
             gridOwnProperties[45] = "TitleMarkers";
             gridOwnProperties[46] = "WheelScrollRows";
-            Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory(gridOwnCategory, (Borland.Delphi.System.__na21253d601aa31a4612b438b)gridOwnClass, gridOwnProperties);
+            Borland.Vcl.Design.Units.DesignIntf.RegisterPropertiesInCategory(gridOwnCategory, (Borland.Delphi.__na21253d601aa31a4612b438b)gridOwnClass, gridOwnProperties);
             string gridEventsCategory = "XDBGrid";
             XDBGrids.TXCustomDBGrid.__n027c17223a710436566ee75f gridEventsClass = XDBGrids.TXCustomDBGrid.__n027c17223a710436566ee75f.__nb235c1e93c71e7796b98d39c;
             string[] gridEvents = new string[21];
@@ -287,7 +287,7 @@ namespace XDBGridsReg {
             gridEvents[18] = "OnMouseWheel";
             gridEvents[19] = "OnMouseWheelDown";
             gridEvents[20] = "OnMouseWheelUp";
-            Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory(gridEventsCategory, (Borland.Delphi.System.__na21253d601aa31a4612b438b)gridEventsClass, gridEvents);
+            Borland.Vcl.Design.Units.DesignIntf.RegisterPropertiesInCategory(gridEventsCategory, (Borland.Delphi.__na21253d601aa31a4612b438b)gridEventsClass, gridEvents);
         }
         public static void XDBGridsReg() {
         }

@@ -25,50 +25,18 @@ namespace IDEGridsDlg
 		{
 		}
 
-	}
-
-	[TUnitName("IDEGridsDlg")]
-	public class TXDBGridMasterGridProperty : TComponentProperty
-	{
-		public TXDBGridMasterGridProperty(IDesigner ADesigner, int APropCount)
-							: base(ADesigner, APropCount)
+		[System.CLSCompliant(false)]
+		[System.Runtime.InteropServices.ComVisible(false)]
+		public class g : TBasePropertyEditor.__n7e25d1b963997990cda65bb0
 		{
-		}
+			public static g ac = new g();
 
-	}
-
-	[TUnitName("IDEGridsDlg")]
-	public class TXDBGridFieldNameProperty : TFieldNameProperty
-	{
-		public override TDataSet
-		GetDataSet()
-		{
-			TDataSet Result;
-			if(((TXColumn)GetComponent(0)).Field != null)
+			public g()
 			{
-				Result = ((TXColumn)GetComponent(0)).Field.LookupDataSet;
+				FInstanceTypeHandle = typeof(TXDBGridColumnsProperty).TypeHandle;
 			}
-			else
-			{
-				Result = ((TXColumn)GetComponent(0)).LookupDataSet;
-			}
-			return(Result);
 		}
 
-		public TXDBGridFieldNameProperty(IDesigner ADesigner, int APropCount)
-							: base(ADesigner, APropCount)
-		{
-		}
-
-	}
-
-	[TUnitName("IDEGridsDlg")]
-	public class TXDBGridLookupKeyFieldProperty : TXDBGridFieldNameProperty
-	{
-		public TXDBGridLookupKeyFieldProperty(IDesigner ADesigner, int APropCount)
-							: base(ADesigner, APropCount)
-		{
-		}
 	}
 
 	[TUnitName("IDEGridsDlg")]
@@ -93,6 +61,18 @@ namespace IDEGridsDlg
 		public TXDBGridLookupListFieldProperty(IDesigner ADesigner, int APropCount)
 							: base(ADesigner, APropCount)
 		{
+		}
+
+		[System.CLSCompliant(false)]
+		[System.Runtime.InteropServices.ComVisible(false)]
+		public class l : TBasePropertyEditor.__n7e25d1b963997990cda65bb0
+		{
+			public static l ah = new l();
+
+			public l()
+			{
+				FInstanceTypeHandle = typeof(TXDBGridLookupListFieldProperty).TypeHandle;
+			}
 		}
 
 	}
@@ -271,6 +251,18 @@ namespace IDEGridsDlg
 		public TXDBGridImageIndexProperty(IDesigner ADesigner, int APropCount)
 							: base(ADesigner, APropCount)
 		{
+		}
+
+		[System.CLSCompliant(false)]
+		[System.Runtime.InteropServices.ComVisible(false)]
+		public class m : TBasePropertyEditor.__n7e25d1b963997990cda65bb0
+		{
+			public static m ai = new m();
+
+			public m()
+			{
+				FInstanceTypeHandle = typeof(TXDBGridImageIndexProperty).TypeHandle;
+			}
 		}
 
 	}

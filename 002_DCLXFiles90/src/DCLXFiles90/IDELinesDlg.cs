@@ -21,6 +21,18 @@ namespace IDELinesDlg
 							: base(ADesigner, APropCount)
 		{
 		}
+
+		[System.CLSCompliant(false)]
+		[System.Runtime.InteropServices.ComVisible(false)]
+		public class d : TBasePropertyEditor.__n7e25d1b963997990cda65bb0
+		{
+			public static d z = new d();
+
+			public d()
+			{
+				FInstanceTypeHandle = typeof(TXStringProperty).TypeHandle;
+			}
+		}
 	}
 
 	[TUnitName("IDELinesDlg")]
@@ -65,6 +77,23 @@ namespace IDELinesDlg
 		public TXHeaderProperty(TPropertyEditor Parent)
 							: base(Parent)
 		{
+		}
+
+		[System.CLSCompliant(false)]
+		[System.Runtime.InteropServices.ComVisible(false)]
+		public class f : TBasePropertyEditor.__n7e25d1b963997990cda65bb0
+		{
+			public static f ab = new f();
+
+			public f()
+			{
+				FInstanceTypeHandle = typeof(TXHeaderProperty).TypeHandle;
+			}
+
+			public override TBasePropertyEditor Create(IDesigner ADesigner, int APropCount)
+			{
+				return new TXHeaderProperty(new TStringProperty(ADesigner, APropCount));
+			}
 		}
 
 	}

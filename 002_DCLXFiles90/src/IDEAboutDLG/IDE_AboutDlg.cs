@@ -4,6 +4,31 @@ using Borland.Delphi;
 using Borland.Vcl;
 using Borland.Vcl.Units;
 
+namespace IDEAboutDlg
+{
+	[TUnitName("IDEAboutDlg")]
+	public class TXFCAboutForm : TForm
+	{
+		public TPanel AboutPanel;
+		public TLabel ProductLabel;
+		public TLabel WebLabel;
+		public TLabel MailLabel;
+		public TButton OKButton;
+
+		public TXFCAboutForm(System.ComponentModel.Component AOwner)
+						: base(AOwner)
+		{
+			ProductLabel.Caption = IDEAboutDlg.Units.IDEAboutDlg.ProductName;
+		}
+
+		public void
+		LinkClick(object Sender)
+		{
+			Borland.Vcl.Units.ShellAPI.ShellExecute(Borland.Vcl.Units.Windows.GetDesktopWindow(), "open", ((TLabel)Sender).Hint, "", "", 1);
+		}
+	}
+}
+
 namespace IDEAboutDlg.Units
 {
 	public sealed class IDEAboutDlg

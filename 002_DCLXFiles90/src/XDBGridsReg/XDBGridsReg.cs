@@ -34,6 +34,18 @@ namespace XDBGridsReg
 		{
 		}
 
+		[System.CLSCompliant(false)]
+		[System.Runtime.InteropServices.ComVisible(false)]
+		public class n : TBaseComponentEditor.__nd90f3e8f90aea02431a8bd96
+		{
+			public static n aj = new n();
+
+			public n()
+			{
+				FInstanceTypeHandle = typeof(TXDBGridEditor).TypeHandle;
+			}
+		}
+
 		public override int
 		GetVerbCount()
 		{

@@ -34,6 +34,18 @@ namespace XDBListsReg
 		{
 		}
 
+		[System.CLSCompliant(false)]
+		[System.Runtime.InteropServices.ComVisible(false)]
+		public class o : TBaseComponentEditor.__nd90f3e8f90aea02431a8bd96
+		{
+			public static o ak = new o();
+
+			public o()
+			{
+				FInstanceTypeHandle = typeof(TXDBColumnsDialogEditor).TypeHandle;
+			}
+		}
+
 		public override int
 		GetVerbCount()
 		{
