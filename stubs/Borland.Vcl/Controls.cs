@@ -154,7 +154,9 @@ namespace Borland.Vcl
             DoConstrainedResize(ref AWidth, ref AHeight);
             if (ALeft == FLeft && ATop == FTop && AWidth == FWidth && AHeight == FHeight) return;
             bool sized = AWidth != FWidth || AHeight != FHeight;
+            int dw = AWidth - FWidth, dh = AHeight - FHeight;
             FLeft = ALeft; FTop = ATop; FWidth = AWidth; FHeight = AHeight;
+            if (sized && this is TWinControl w) foreach (var c in w.FControls.ToArray()) if (c.FAlign == TAlign.alNone) c.Anchor(dw, dh);
             if (sized) BoundsChanged();
             FParent?.AlignControls();
         }
@@ -165,6 +167,14 @@ namespace Borland.Vcl
             if (Constraints.MaxWidth > 0 && NewWidth > Constraints.MaxWidth) NewWidth = Constraints.MaxWidth;
             if (Constraints.MinHeight > 0 && NewHeight < Constraints.MinHeight) NewHeight = Constraints.MinHeight;
             if (Constraints.MaxHeight > 0 && NewHeight > Constraints.MaxHeight) NewHeight = Constraints.MaxHeight;
+        }
+        /// <summary>Keeps the anchored sides at their distance from the parent's sides when the parent's size changes by (DW, DH).</summary>
+        void Anchor(int DW, int DH)
+        {
+            int l = FLeft, t = FTop, w = FWidth, h = FHeight;
+            if ((FAnchors & TAnchors.akRight) != 0) { if ((FAnchors & TAnchors.akLeft) != 0) w += DW; else l += DW; }
+            if ((FAnchors & TAnchors.akBottom) != 0) { if ((FAnchors & TAnchors.akTop) != 0) h += DH; else t += DH; }
+            SetBounds(l, t, w, h);
         }
         internal void ConstraintsChanged() { SetBounds(FLeft, FTop, FWidth, FHeight); }
         /// <summary>After a size change: a windowed control gets WM_SIZE, every control its OnResize.</summary>

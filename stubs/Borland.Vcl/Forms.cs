@@ -58,6 +58,7 @@ namespace Borland.Vcl
         {
             Visible = false;
             Color = TColor.clBtnFace;
+            Width = 320; Height = 240;
             if (!TFormText.Load(this)) throw new EResNotFound(string.Format("Resource {0} not found", GetType().Name));
             DoCreate();
         }

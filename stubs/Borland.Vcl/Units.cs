@@ -85,6 +85,7 @@ namespace Borland.Vcl.Units
 
         public static string StringReplace(string S, string OldPattern, string NewPattern, TReplaceFlags Flags)
         {
+            S = S ?? string.Empty;
             if (string.IsNullOrEmpty(OldPattern)) return S;
             var cmp = (Flags & TReplaceFlags.rfIgnoreCase) != 0 ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal;
             var sb = new StringBuilder(); int i = 0;
