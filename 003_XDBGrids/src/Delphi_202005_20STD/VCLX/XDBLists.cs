@@ -195,7 +195,7 @@ namespace XDBLists
                 ColumnsForm.OnDestroy = DoClose;
                 FSaveOnShow = ColumnsForm.OnShow;
                 ColumnsForm.OnShow = DoShow;
-                if ((ColumnsForm.DBGrid != null) && ColumnsForm.DBGrid.Columns[ColumnsForm.DBGrid.SelectedIndex].Showing)
+                if ((ColumnsForm.DBGrid != null) && (ColumnsForm.DBGrid.Columns.Count > 0) && ColumnsForm.DBGrid.Columns[ColumnsForm.DBGrid.SelectedIndex].Showing)
                     ColAvailable = true;
                 else
                     ColAvailable = false;
