@@ -530,6 +530,31 @@ namespace IDEGridsDlg
 
 		public override void SelectionChanged([In] IDesigner ADesigner, [In] IDesignerSelections ASelection)
 		{
+			int I, J;
+			TListItem VListItem;
+			bool VSelected;
+
+			if (ADesigner == Designer && !this.FLockSelection && DBGrid != null)
+			{
+				this.FLockSelection = true;
+				try
+				{
+					for (I = 0; I <= FormListView.Items.Count - 1; I++)
+					{
+						VListItem = FormListView.Items[I];
+						VSelected = false;
+						for (J = 0; J <= ASelection.GetCount() - 1; J++)
+							if (object.Equals(ASelection.Get(J), VListItem.Data))
+								VSelected = true;
+						VListItem.Selected = VSelected;
+					}
+				}
+				finally
+				{
+					this.FLockSelection = false;
+				}
+				this.UpdateActionList();
+			}
 		}
 
 		#endregion
@@ -623,8 +648,8 @@ namespace IDEGridsDlg
 					for (I = 0; I <= DBGrid.Columns.Count - 1; I++)
 					{
 						VListItem = FormListView.Items.Add();
-						VListItem.Caption = SysUtils.Format("%d - %s", new System.Object[]{I, DBGrid.Columns.get_Items(I).DisplayName});
-						VListItem.Data = DBGrid.Columns.get_Items(I);
+						VListItem.Caption = SysUtils.Format("%d - %s", new System.Object[]{I, DBGrid.Columns[I].DisplayName});
+						VListItem.Data = DBGrid.Columns[I];
 					}
 				}
 				FormListView.Items.EndUpdate();

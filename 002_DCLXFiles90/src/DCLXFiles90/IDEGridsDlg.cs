@@ -20,6 +20,13 @@ namespace IDEGridsDlg
 			return(Result);
 		}
 
+		public override void
+		Edit()
+		{
+			TXDBGridColumnsEditor Editor = new TXDBGridColumnsEditor(Designer, (TXDBGrid)GetComponent(0));
+			Editor.Show();
+		}
+
 		public TXDBGridColumnsProperty(IDesigner ADesigner, int APropCount)
 							: base(ADesigner, APropCount)
 		{
