@@ -92,12 +92,14 @@ namespace XFiles.Tests
         [Fact]
         public void TestDialogRunsTheDialogWithoutItsHelpContext()
         {
-            var dialog = new TTestedDialog(F.Form) { DBGrid = F.Grid, HelpContext = 7 };
+            var dialog = new TXDBColumnsDialog(F.Form) { DBGrid = F.Grid, HelpContext = 7 };
+            var seen = new List<int>();
+            dialog.OnShow += s => { seen.Add((int)((TXDBColumnsForm)s).HelpContext); ((TXDBColumnsForm)s).CancelButton.Click(); };
             var ed = DesignEditors.GetComponentEditor(dialog, Designer);
             Assert.Equal(new[] { "X-Files Components", "-", "Test Dialog" }, Enumerable.Range(0, ed.GetVerbCount()).Select(ed.GetVerb));
             ed.ExecuteVerb(2);
             ed.Edit();
-            Assert.Equal(new[] { 0, 0 }, dialog.Seen);
+            Assert.Equal(new[] { 0, 0 }, seen);
             Assert.Equal(7, (int)dialog.HelpContext);
         }
 
@@ -110,14 +112,6 @@ namespace XFiles.Tests
             Assert.NotSame(before, about);
             Assert.Equal("X-Files Components", about.ProductLabel.Caption);
             Assert.Equal(TModalResult.mrCancel, about.ModalResult);
-        }
-
-        /// <summary>A columns dialog that notes the help context it is executed with.</summary>
-        class TTestedDialog : TXDBColumnsDialog
-        {
-            public readonly List<int> Seen = new List<int>();
-            public TTestedDialog(Component AOwner) : base(AOwner) { }
-            public override bool Execute() { Seen.Add((int)HelpContext); return false; }
         }
     }
 }

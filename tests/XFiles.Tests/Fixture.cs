@@ -3,6 +3,8 @@ using System.Linq;
 using Borland.Vcl;
 using XDBGrids;
 
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace XFiles.Tests
 {
     /// <summary>What a program does to show a dataset: a form, a memory dataset, a data source and a grid bound to it.</summary>
