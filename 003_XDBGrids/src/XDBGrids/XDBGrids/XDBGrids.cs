@@ -428,7 +428,7 @@ namespace XDBGrids
 		protected internal virtual TFocusRect FocusRectStyle ()
 		{
 			TFocusRect result;
-			if (FFocusRect != TFocusRect.frDefault)
+			if (FFocusRect != TFocusRect.frAuto)
 				result = FFocusRect;
 			else
 				result = TFocusRect.frDefault;
