@@ -1,0 +1,64 @@
+using System;
+using System.Linq;
+using Borland.Vcl;
+using XDBGrids;
+
+/// <summary>X-Files Components at work: part 1 shows a dataset in a TXDBGrid as an application does.</summary>
+static class Program
+{
+    static void Main()
+    {
+        Part1();
+    }
+
+    /// <summary>A form with a dataset, a data source and a grid bound to it: default columns, then custom ones.</summary>
+    static void Part1()
+    {
+        Console.WriteLine("== Part 1: a dataset in the grid");
+        var form = new TForm(null, 0) { Width = 520, Height = 300 };
+        var data = new TClientDataSet(form);
+        data.FieldDefs.Add("Name", TFieldType.ftString, 20);
+        data.FieldDefs.Add("Born", TFieldType.ftDate);
+        data.FieldDefs.Add("Salary", TFieldType.ftFloat);
+        data.FieldDefs.Add("Active", TFieldType.ftBoolean);
+        data.CreateDataSet();
+        foreach (var (who, born, pay, on) in new[] { ("Ann", new DateTime(1990, 5, 1), 4200.5, true), ("Bob", new DateTime(1985, 11, 23), 3900.0, false), ("Cid", default(DateTime), 0.0, true) })
+        {
+            data.Append();
+            data.FieldByName("Name").AsString = who;
+            if (born != default(DateTime)) data.FieldByName("Born").AsDateTime = Borland.Delphi.TDateTime.FromDateTime(born);
+            if (pay != 0) data.FieldByName("Salary").AsFloat = pay;
+            data.FieldByName("Active").AsBoolean = on;
+            data.Post();
+        }
+        data.First();
+        var source = new TDataSource(form) { DataSet = data };
+        var grid = new TXDBGrid(form) { Parent = form, Width = 500, Height = 200 };
+        grid.DataSource = source;
+        form.Show();
+        Console.WriteLine("Grid.Enabled as the trial check leaves it: " + grid.Enabled);
+        Show("default columns, from the fields", grid);
+
+        grid.Columns.Clear();
+        var name = grid.Columns.Add(); name.FieldName = "Name"; name.Title.Caption = "Who"; name.Width = 60;
+        var hidden = grid.Columns.Add(); hidden.FieldName = "Born"; hidden.Visible = false;
+        var active = grid.Columns.Add(); active.FieldName = "Active"; active.Alignment = TAlignment.taRightJustify; active.Width = 60;
+        var salary = grid.Columns.Add(); salary.FieldName = "Salary"; salary.Title.Caption = "Pay";
+        Show("custom columns: a caption, a width, Born hidden, Active right-aligned", grid);
+    }
+
+    /// <summary>Paints the grid and prints what it drew, a line a grid row: each text at its place, [n] for image n.</summary>
+    static void Show(string What, TXDBGrid Grid)
+    {
+        Grid.Repaint();
+        Console.WriteLine("-- " + What + ": " + Grid.Columns.Count + " columns, " + Grid.Columns.State);
+        var drawn = Grid.Canvas.Records.Where(r => r.Kind == "Text" || r.Kind == "Image").Select(r => (r.Rect, Text: r.Text ?? "[" + r.Index + "]")).Distinct();
+        foreach (var row in drawn.GroupBy(d => Grid.MouseCoord(d.Rect.Left, d.Rect.Top).Y).OrderBy(g => g.Key))
+        {
+            var line = new string(' ', 90).ToCharArray();
+            foreach (var d in row)
+                d.Text.CopyTo(0, line, Math.Min(d.Rect.Left / 6, 90 - d.Text.Length), d.Text.Length);
+            Console.WriteLine(("row " + row.Key + ": " + new string(line)).TrimEnd());
+        }
+    }
+}
