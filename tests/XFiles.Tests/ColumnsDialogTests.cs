@@ -62,14 +62,14 @@ namespace XFiles.Tests
         }
 
         [Fact]
-        public void AGridWithoutColumnsGivesAnEmptyListAndAFreedGridIsForgotten()
+        public void AGridOverAClosedDataSetListsItsBlankColumnAndAFreedGridIsForgotten()
         {
             var f = Fixture.Three();
-            f.Grid.Columns.Clear();
+            f.DataSet.Close();
             var dlg = new TXDBColumnsDialog(f.Form);
             int count = -1;
             Assert.True(Run(dlg, f.Grid, c => { count = c.ColumnsList.Items.Count; c.OKButton.Click(); }));
-            Assert.Equal(0, count);
+            Assert.Equal(f.Grid.Columns.Count, count);
             f.Grid.Free();
             Assert.Null(dlg.DBGrid);
         }
