@@ -150,7 +150,7 @@ namespace XDBGrids
 				try
 				{
 					if (ManageGrid != null)
-						ManageGrid.LeftCol = LeftCol;
+						ManageGrid.LeftCol = ManageGrid.DataToRawColumn(RawToDataColumn(LeftCol));
 				}
 				finally
 				{

@@ -359,6 +359,24 @@ namespace XDBGrids
                 FManagement = false;
             }
         }
+        protected internal override void ColWidthsChanged()
+        {
+            base.ColWidthsChanged();
+            if ((FDataLink.Active || (Columns.State == TDBGridColumnsState.csCustomized)) && AcquireLayoutLock())
+            {
+                try
+                {
+                    for (Int32 I = FIndicatorOffset; I < ColCount; I++)
+                    {
+                        Columns[RawToDataColumn(I)].Width = get_ColWidths(I);
+                    }
+                }
+                finally
+                {
+                    EndLayout();
+                }
+            }
+        }
         protected internal TRect CalcTitleRect(TXColumn Col, Int32 ARow,
           ref TXColumn MasterCol)
         {

@@ -722,7 +722,7 @@ namespace XDBGrids
 					ManageGrid.IndicatorWidth = IndicatorWidth;
 					ManageGrid.FixedCols = FixedCols;
 					ManageGrid.BiDiMode = BiDiMode;
-					ManageGrid.LeftCol = LeftCol;
+					ManageGrid.LeftCol = ManageGrid.DataToRawColumn(RawToDataColumn(LeftCol));
 					ManageGrid.Synchronize();
 				} finally {
 					ManageGrid.FManagement = false;
