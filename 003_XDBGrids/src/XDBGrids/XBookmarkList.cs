@@ -275,7 +275,7 @@ namespace XDBGrids
           if ((Column.PickOptions & TXPickOptions.poSelectPickText) != 0 && Column.PickText != null && Column.PickList != null && (List as TXPopupListBox).ItemIndex < Column.PickList.Count && (Column.PickOptions & TXPickOptions.poAcceptPickList) != 0)
             Value = Column.PickList.get_Strings((List as TXPopupListBox).ItemIndex);
         }
-        if (Value != null && DBGrid.DataLink.Edit())
+        if (Value != null && DBGrid.CanEditModify())
         {
           Text = Value;
           DBGrid.SetEditText(Grid.Col, Grid.Row, Value);
