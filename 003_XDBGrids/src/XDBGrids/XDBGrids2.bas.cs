@@ -594,6 +594,40 @@ public partial class TXCustomDBGrid : Borland.Vcl.TCustomGrid {
   public virtual void CMEnabledChanged(ref Borland.Vcl.TMessage Message) 
     {Invalidate();}
 
+  [MessageMethod(Borland.Vcl.Units.Messages.CM_HINTSHOW)]
+  public override void CMHintShow(ref Borland.Vcl.TCMHintInfo Msg) {
+    hHintInfo AData = new hHintInfo();
+    AData.Continue = true;
+    AData.HintInfo = Msg.HintInfo;
+    TGridCoord Cell = MouseCoord(AData.HintInfo.CursorPos.X, AData.HintInfo.CursorPos.Y);
+    FHintPause = 0;
+    base.Hint = FMainHint;
+    AData.HintInfo.HintStr = FMainHint;
+    if (Cell.X < 0 || Cell.Y < 0) return;
+    bool Editor = InplaceEditor != null && InplaceEditor.Visible() && Cell.X == Col && Cell.Y == Row;
+    if (Cell.Y >= FTitleOffset && !Editor) {
+      if (Cell.X >= FIndicatorOffset && (HintOptions & TXHintOptions.hoShowToolTips) != 0) ShowToolTip(ref AData, this, ref Msg, Cell);
+      if (AData.Continue && (HintOptions & TXHintOptions.hoDataHints) != 0) ShowCellHint(ref Msg, this, ref AData, Cell);
+      return;
+    }
+    if ((HintOptions & (Editor ? TXHintOptions.hoEditorHints : TXHintOptions.hoTitleHints)) == 0) return;
+    TXColumn Column = Cell.X < FIndicatorOffset ? null : ColumnAtDepth(Columns[RawToDataColumn(Cell.X)], Cell.Y);
+    int Index = Editor ? -1 : HeaderRow(AData.HintInfo.CursorPos.Y, Column);
+    THintCell HintCell = Editor ? THintCell.hcEditor : Column == null ? THintCell.hcFiller : Index >= 0 ? THintCell.hcHeader : THintCell.hcTitle;
+    string[] Hints = {Column?.Title.Hint, Index >= 0 ? Column?.Title[Index] : "", FillerHint, Column?.EditorHint};
+    AData.HintInfo.HintStr = Hints[(int)HintCell];
+    AData.HintInfo.CursorRect = CellRect(Cell.X, Cell.Y);
+    if (HintCell == THintCell.hcHeader) {
+      AData.HintInfo.CursorRect.Top = CellRect(DataToRawColumn(Column.Index), Column.Depth()).Top + Index * HeaderRowHeight;
+      AData.HintInfo.CursorRect.Bottom = AData.HintInfo.CursorRect.Top + HeaderRowHeight;
+    }
+    CellHint(Column, Index < 0 ? 0 : Index, HintCell, ref AData.HintInfo.HintStr);
+    bool Show = (HintOptions & (Editor ? TXHintOptions.hoShowEditorHints : TXHintOptions.hoShowTitleHints)) != 0;
+    Msg.Result = Show ? 0 : 1;
+    FHintPause = Show ? 2 : 1;
+    base.Hint = AData.HintInfo.HintStr;
+  }
+
   [MessageMethod(Borland.Vcl.Units.Messages.CM_HINTSHOWPAUSE)]
   public virtual void CMHintShowPause(ref Borland.Vcl.TCMHintShowPause Msg) {
     if ((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) == 0 && XHintData.Color != Borland.Vcl.TColor.clInfoBk &&
