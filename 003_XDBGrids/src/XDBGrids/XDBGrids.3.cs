@@ -265,7 +265,7 @@ namespace XDBGrids
 			}
 		}
 
-		public void EraseLayout([System.Runtime.InteropServices.DefaultParameterValue(null)] Borland.Vcl.TCustomIniFile IniFile)
+		public void EraseLayout([System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(null)] Borland.Vcl.TCustomIniFile IniFile)
 		{
 			bool @as;
 
@@ -316,7 +316,7 @@ namespace XDBGrids
 			return @as;
 		}
 
-		public bool LayoutExists([System.Runtime.InteropServices.DefaultParameterValue(null)] Borland.Vcl.TCustomIniFile IniFile)
+		public bool LayoutExists([System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(null)] Borland.Vcl.TCustomIniFile IniFile)
 		{
 			bool @as;
 
@@ -334,13 +334,13 @@ namespace XDBGrids
 			}
 		}
 
-		public void LoadLayout([System.Runtime.InteropServices.DefaultParameterValue(null)] Borland.Vcl.TCustomIniFile IniFile)
+		public void LoadLayout([System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(null)] Borland.Vcl.TCustomIniFile IniFile)
 		{
 			ReadLayout(IniFile);
 			ApplyLayout();
 		}
 
-		public Borland.Vcl.TStrings ReadLayout([System.Runtime.InteropServices.DefaultParameterValue(null)] Borland.Vcl.TCustomIniFile IniFile)
+		public Borland.Vcl.TStrings ReadLayout([System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(null)] Borland.Vcl.TCustomIniFile IniFile)
 		{
 			bool @as;
 			Borland.Vcl.TStrings by;
@@ -365,7 +365,7 @@ namespace XDBGrids
 			return by;
 		}
 
-		public void SaveLayout([System.Runtime.InteropServices.DefaultParameterValue(null)] Borland.Vcl.TCustomIniFile IniFile)
+		public void SaveLayout([System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(null)] Borland.Vcl.TCustomIniFile IniFile)
 		{
 			int @as;
 			Borland.Vcl.TStrings by;

@@ -260,7 +260,7 @@ namespace XDBGrids
         {
             if (!Disposed_)
             {
-                if ((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) == 0)
+                if (FSettings.Active && (TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) == 0)
                     FSettings.AutoSaveLayout();
                 FColumns.Free();
                 FColumns = null;
