@@ -79,5 +79,26 @@ namespace XFiles.Tests
             f.Form.Free();
             Assert.False(new TRegistry().KeyExists(Units.DefaultRegistryKey + "\\Missing.Grid1"));
         }
+
+        [Fact]
+        public void ColumnsSavedToAStreamLoadIntoASecondGrid()
+        {
+            var f = Fixture.Three();
+            f.Grid.Columns.State = TDBGridColumnsState.csCustomized;
+            f.Grid.Columns[1].Index = 0;
+            f.Grid.Columns[0].Width = 55;
+            f.Grid.Columns[0].Title.Caption = "Town";
+            f.Grid.Columns[2].Visible = false;
+            f.Grid.OrderFields = "Age";
+            var stream = new TMemoryStream();
+            f.Grid.Columns.SaveToStream(stream);
+            var g = Fixture.Three();
+            stream.Position = 0;
+            g.Grid.Columns.LoadFromStream(stream);
+            Assert.Equal(Widths(f.Grid), Widths(g.Grid));
+            Assert.Equal("Town", g.Grid.Columns[0].Title.Caption);
+            Assert.Equal("Age", g.Grid.OrderFields);
+            Assert.Equal(TDBGridColumnsState.csCustomized, g.Grid.Columns.State);
+        }
     }
 }
