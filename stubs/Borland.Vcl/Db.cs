@@ -1049,6 +1049,15 @@ namespace Borland.Vcl
             SetData(b.Length == 0 ? null : b);
         }
         public void SaveToStream(TStream Stream) { var b = GetBytes(); if (b != null) Stream.WriteBuffer(b, b.Length); }
+        /// <summary>A picture gets the blob as a bitmap, past the graphic header (Count 1, HType $0100) if there is one.</summary>
+        protected internal override void AssignTo(MarshalByRefObject Dest)
+        {
+            if (!(Dest is TPicture p)) { base.AssignTo(Dest); return; }
+            var b = GetBytes() ?? new byte[0];
+            int skip = b.Length >= 8 && b[0] == 1 && b[1] == 0 && b[2] == 0 && b[3] == 1 ? 8 : 0;
+            var s = new TMemoryStream(); s.Write(b, skip, b.Length - skip); s.Position = 0;
+            p.Bitmap.LoadFromStream(s);
+        }
     }
     /// <summary>TMemoField: text kept as UTF-8 bytes.</summary>
     public class TMemoField : TBlobField

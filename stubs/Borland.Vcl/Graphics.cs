@@ -416,12 +416,12 @@ namespace Borland.Vcl
     public enum TThemedScrollBar { tsScrollBarDontCare, tsScrollBarRoot, tsArrowBtnUpNormal, tsArrowBtnUpHot, tsArrowBtnUpPressed, tsArrowBtnUpDisabled, tsArrowBtnDownNormal, tsArrowBtnDownHot, tsArrowBtnDownPressed, tsArrowBtnDownDisabled, tsArrowBtnLeftNormal, tsArrowBtnLeftHot, tsArrowBtnLeftPressed, tsArrowBtnLeftDisabled, tsArrowBtnRightNormal, tsArrowBtnRightHot, tsArrowBtnRightPressed, tsArrowBtnRightDisabled }
     public enum TThemedTreeview { ttTreeviewDontCare, ttTreeviewRoot, ttItemNormal, ttItemHot, ttItemSelected, ttItemDisabled, ttItemSelectedNotFocus, ttGlyphClosed, ttGlyphOpened, ttBranch }
 
-    /// <summary>The theme engine: says whether themes are on, and draws theme parts (recorded on the canvas of the device context).</summary>
+    /// <summary>The theme engine: says whether themes are on, and draws theme parts (plainly: nothing).</summary>
     public class TThemeServices
     {
-        /// <summary>Visual styles are off: there is no theme engine on this host.</summary>
-        public bool ThemesEnabled => false;
-        public bool ThemesAvailable => false;
+        /// <summary>Visual styles are on, as for a program with common controls 6.0 on Windows XP (the host this stand-in reports); theme parts draw nothing.</summary>
+        public bool ThemesEnabled => true;
+        public bool ThemesAvailable => true;
         static TThemedElementDetails D(int Element, int Value) { return new TThemedElementDetails { Element = Element, Part = Value, State = Value }; }
         public TThemedElementDetails GetElementDetails(TThemedHeader Detail) { return D(1, (int)Detail); }
         public TThemedElementDetails GetElementDetails(TThemedButton Detail) { return D(2, (int)Detail); }

@@ -19,8 +19,7 @@ namespace XDBGrids
 		ftNone,
 		ftDefault,
 		ftButtons,
-		ftTabs,
-		ftClassicThemes
+		ftTabs
 	}
 	public enum TFixedStyle : byte
 	{

@@ -16,8 +16,8 @@ namespace XDBGrids {
 public partial class TXCustomDBGrid : Borland.Vcl.TCustomGrid {
   internal void SetFixedTheme(TFixedTheme Value) {
     if (Value != FFixedTheme) {
-      bool SavedThemesFixed = Value == TFixedTheme.ftClassicThemes || FFixedTheme == TFixedTheme.ftClassicThemes;
-      if (Value != TFixedTheme.ftClassicThemes && FFixedTheme != TFixedTheme.ftClassicThemes) FFixedTheme = Value;
+      bool SavedThemesFixed = Value == TFixedTheme.ftNone || FFixedTheme == TFixedTheme.ftNone;
+      if (Value != TFixedTheme.ftNone && FFixedTheme != TFixedTheme.ftNone) FFixedTheme = Value;
       else {
         if (GridStyle.VisualStyle == TVisualStyle.vsDefault) {
           FFixedTheme = Value;

@@ -481,7 +481,7 @@ namespace XDBGrids
 
 		public bool IsGridThemed()
 		{
-			bool Result = ThemesEnabled() && FixedTheme != TFixedTheme.ftDefault;
+			bool Result = ThemesEnabled() && FixedTheme != TFixedTheme.ftNone;
 			return Result;
 		}
 
