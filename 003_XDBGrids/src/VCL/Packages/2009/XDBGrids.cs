@@ -292,19 +292,6 @@ namespace XDBGrids
             MarshalByRefObject Result = FGrid;
             return Result;
         }
-        protected internal override void Update(TCollectionItem Item)
-        {
-            if (FGrid == null || (TComponentHelper.get_ComponentState(FGrid) & TComponentState.csLoading) != 0)
-                return;
-            if (Item == null)
-                FGrid.LayoutChanged();
-            else
-            {
-                int Raw = FGrid.DataToRawColumn(Item.Index);
-                FGrid.InvalidateCol(Raw);
-                FGrid.set_ColWidths(Raw, ((TXColumn)Item).Width);
-            }
-        }
         [Browsable(false)]
         public TXCustomDBGrid Grid
         {
