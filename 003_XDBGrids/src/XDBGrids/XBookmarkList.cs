@@ -362,19 +362,6 @@ namespace XDBGrids
       FActiveList = null;
     }
 
-    /// <summary>
-    ///  The edit's button: an ellipsis runs the edit button click, a list drops down or closes
-    ///  </summary>
-    public void ButtonClick()
-    {
-      if (FEditStyle == TXEditStyle.esEllipsis) DoEditButtonClick();
-      else if (FEditStyle != TXEditStyle.esSimple)
-      {
-        if (FListVisible) CloseUp(false);
-        else DropDown();
-      }
-    }
-
     protected internal override void KeyDown(ref ushort Key, TShiftState Shift)
     {
       if (FEditStyle == TXEditStyle.esEllipsis && Key == 13 && (Shift & TShiftState.ssCtrl) != 0)
