@@ -22,6 +22,18 @@ namespace XFiles.Tests
         }
 
         [Fact]
+        public void StretchModeOffGivesTheBaseWidthsBack()
+        {
+            var g = Fixture.Three().Grid;
+            g.Columns[0].Width = 90;
+            var widths = Enumerable.Range(0, g.Columns.Count).Select(i => g.Columns[i].Width).ToArray();
+            g.StretchMode = true;
+            g.Width = 300;
+            g.StretchMode = false;
+            Assert.Equal(widths, Enumerable.Range(0, g.Columns.Count).Select(i => g.Columns[i].Width));
+        }
+
+        [Fact]
         public void TheImageIndexThatOnCalcImageIndexGivesIsDrawnInTheCell()
         {
             var f = Fixture.Three();

@@ -24,11 +24,16 @@ namespace XFiles.Tests
             var g = f.Grid;
             var m = Managed(f);
             g.Options &= ~TXDBGridOptions.dgTitleButtons;
+            int resized = 0;
+            g.OnColumnResize += Sender => resized++;
+            g.Columns[1].Width = 55;
+            Assert.Equal(55, m.Columns[1].Width);
+            Assert.Equal(0, resized);
             TRect r = g.CellRect(1, 0);
             g.MouseDown(TMouseButton.mbLeft, TShiftState.ssLeft, r.Right, 5);
             g.MouseMove(TShiftState.ssLeft, r.Right - 30, 5);
             g.MouseUp(TMouseButton.mbLeft, TShiftState.ssLeft, r.Right - 30, 5);
-            g.Synchronize();
+            Assert.Equal(1, resized);
             Assert.Equal(r.Right - r.Left - 30, m.Columns[0].Width);
             Assert.Equal(m.Columns[0].Width, m.get_ColWidths(1));
 
@@ -38,6 +43,17 @@ namespace XFiles.Tests
             g.MouseUp(TMouseButton.mbLeft, TShiftState.ssLeft, r.Left + 20, 5);
             Assert.Equal(new[] { "City", "Age", "Name" }, Names(g));
             Assert.Equal(Names(g), Names(m));
+        }
+
+        [Fact]
+        public void AFreedManagedGridLeavesItsMaster()
+        {
+            var f = Fixture.Three();
+            var m = Managed(f);
+            m.Free();
+            Assert.Null(f.Grid.ManageGrid);
+            f.Grid.Synchronize();
+            f.Grid.Columns[1].Visible = false;
         }
 
         [Fact]

@@ -260,6 +260,7 @@ namespace XDBGrids
         {
             if (!Disposed_)
             {
+                MasterGrid = null;
                 if (FSettings.Active && (TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) == 0)
                     FSettings.AutoSaveLayout();
                 FColumns.Free();

@@ -325,12 +325,12 @@ public partial class TXCustomDBGrid : Borland.Vcl.TCustomGrid {
 
   internal void SetStretchActive() {
     if (FStretchActive != (StretchMode && FDataLink.Active)) {
-      FStretchActive = StretchMode && FDataLink.Active;
       for (int i = 0; i <= Columns.Count - 1; ++i) {
         TXColumn Column = Columns[i];         
-        if (FStretchActive) Column.FBaseWidth = Column.TrueWidth;
+        if (!FStretchActive) Column.FBaseWidth = Column.TrueWidth;
         else Column.Width = Column.FBaseWidth;
       }
+      FStretchActive = StretchMode && FDataLink.Active;
       StretchGrid();
     }
   }

@@ -376,6 +376,10 @@ namespace XDBGrids
                     EndLayout();
                 }
             }
+            if (FGridState == TGridState.gsColSizing && FOnColumnResize != null)
+            {
+                FOnColumnResize(this);
+            }
         }
         protected internal TRect CalcTitleRect(TXColumn Col, Int32 ARow,
           ref TXColumn MasterCol)

@@ -257,6 +257,7 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
                 }
                 this.FAssignedValues = this.FAssignedValues | TColumnValues.cvWidth;
             }
+            this.Synchronize();
             this.Changed(false);
         }
     }
