@@ -419,8 +419,10 @@ namespace Borland.Vcl
     /// <summary>The theme engine: says whether themes are on, and draws theme parts (plainly: nothing).</summary>
     public class TThemeServices
     {
-        /// <summary>Visual styles are on, as for a program with common controls 6.0 on Windows XP (the host this stand-in reports); theme parts draw nothing.</summary>
-        public bool ThemesEnabled => true;
+        /// <summary>The host: visual styles on, as for a program with common controls 6.0 on Windows XP (the default); false is a program without the common controls 6 manifest: themes off, common controls 5.81.</summary>
+        public static bool VisualStyles { get; set; } = true;
+        /// <summary>Whether visual styles are on (see VisualStyles); theme parts draw nothing.</summary>
+        public bool ThemesEnabled => VisualStyles;
         public bool ThemesAvailable => true;
         static TThemedElementDetails D(int Element, int Value) { return new TThemedElementDetails { Element = Element, Part = Value, State = Value }; }
         public TThemedElementDetails GetElementDetails(TThemedHeader Detail) { return D(1, (int)Detail); }

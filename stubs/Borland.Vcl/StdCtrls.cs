@@ -83,7 +83,12 @@ namespace Borland.Vcl
     public class TListBoxStrings : TStringList
     {
         internal TCustomListBox ListBox;
-        protected internal override void Changed() { base.Changed(); ListBox?.ItemsChanged(); }
+        bool FMoving;
+        protected internal override void Changed() { base.Changed(); if (!FMoving) ListBox?.ItemsChanged(); }
+        /// <summary>An item's data (a check list box's states) travels with it: a new one's comes from the end, a deleted one's goes there and is dropped, a moved one's waits there.</summary>
+        public override void Insert(int Index, string S) { base.Insert(Index, S); ListBox?.ItemMoved(Count - 1, Index); }
+        public override void Delete(int Index) { ListBox?.ItemMoved(Index, Count - 1); base.Delete(Index); }
+        public override void Move(int CurIndex, int NewIndex) { FMoving = true; try { base.Move(CurIndex, NewIndex); } finally { FMoving = false; } ListBox?.ItemsChanged(); }
     }
 
     /// <summary>TCustomListBox: a list of items, one or more selected.</summary>
@@ -112,6 +117,7 @@ namespace Borland.Vcl
             if (FItemIndex >= FItems.Count) FItemIndex = FItems.Count - 1;
             Invalidate();
         }
+        internal virtual void ItemMoved(int CurIndex, int NewIndex) { }
         public int ItemIndex
         {
             get { return FItemIndex; }
@@ -176,6 +182,12 @@ namespace Borland.Vcl
             while (FStates.Count > Items.Count) { FStates.RemoveAt(FStates.Count - 1); FEnabled.RemoveAt(FEnabled.Count - 1); }
         }
         public override void Clear() { base.Clear(); FStates.Clear(); FEnabled.Clear(); }
+        internal override void ItemMoved(int CurIndex, int NewIndex)
+        {
+            CheckIndex(CurIndex);
+            var s = FStates[CurIndex]; var e = FEnabled[CurIndex];
+            FStates.RemoveAt(CurIndex); FEnabled.RemoveAt(CurIndex); FStates.Insert(NewIndex, s); FEnabled.Insert(NewIndex, e);
+        }
         public bool get_Checked(int Index) { CheckIndex(Index); return FStates[Index] == TCheckBoxState.cbChecked; }
         public void set_Checked(int Index, bool Value) { CheckIndex(Index); FStates[Index] = Value ? TCheckBoxState.cbChecked : TCheckBoxState.cbUnchecked; Invalidate(); }
         public TCheckBoxState get_State(int Index) { CheckIndex(Index); return FStates[Index]; }

@@ -287,10 +287,10 @@ namespace Borland.Vcl.Units
         }
     }
 
-    /// <summary>The ComCtrls unit's version check: common controls 6.0.</summary>
+    /// <summary>The ComCtrls unit's version check: common controls 6.0, or 5.81 on the host without visual styles (TThemeServices.VisualStyles).</summary>
     public sealed partial class ComCtrls
     {
-        public static int GetComCtlVersion() { return 0x00060000; }
+        public static int GetComCtlVersion() { return TThemeServices.VisualStyles ? 0x00060000 : 0x00050051; }
     }
 
     // units that the project's unit initialization names and that hold nothing the project calls

@@ -56,6 +56,25 @@ namespace XFiles.Tests
         }
 
         [Fact]
+        public void OnAHostWithoutVisualStylesScrollPropReachesTheFlatScrollBar()
+        {
+            TThemeServices.VisualStyles = false;
+            try
+            {
+                var g = Fixture.Three().Grid;
+                Assert.True(g.FlatSBMode);
+                g.ScrollProp.Style = TScrollBarStyle.ssFlat;
+                g.ScrollProp.Color = TColor.clRed;
+                int style, color;
+                Borland.Vcl.Units.FlatSB.FlatSB_GetScrollProp(g.Handle, 0x100, out style); // WSB_PROP_VSTYLE
+                Borland.Vcl.Units.FlatSB.FlatSB_GetScrollProp(g.Handle, 0x40, out color); // WSB_PROP_VBKGCOLOR
+                Assert.Equal(2, style); // FSB_FLAT_MODE
+                Assert.Equal(0x0000FF, color);
+            }
+            finally { TThemeServices.VisualStyles = true; }
+        }
+
+        [Fact]
         public void AShowBlobColumnDrawsThePictureOfAGraphicField()
         {
             var form = new TForm(null, 0);

@@ -51,6 +51,7 @@ namespace XFiles.Tests
             var dlg = new TXDBColumnsDialog(f.Form) { Options = TXDBColumnsOptions.coAllowMoving | TXDBColumnsOptions.coMarkVisibleCols };
             Assert.True(Run(dlg, f.Grid, c => { c.ColumnsList.ItemIndex = 0; c.ColumnsList.SendKey(40, TShiftState.ssShift); c.OKButton.Click(); }));
             Assert.Equal(new[] { "City", "Name", "Age" }, Names(f.Grid));
+            Assert.True(f.Grid.Columns[0].Visible && f.Grid.Columns[1].Visible && f.Grid.Columns[2].Visible);
         }
 
         [Fact]

@@ -6,6 +6,11 @@ namespace XDBFields
   [TUnitNameAttribute("XDBFields")]
   public class TXBlobField : Borland.Vcl.TBlobField
   {
+    static TXBlobField()
+    {
+      System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBFields.Units.XDBFields).TypeHandle);
+    }
+
     public TXBlobField(System.ComponentModel.Component AOwner) : base(AOwner)
     {
     }

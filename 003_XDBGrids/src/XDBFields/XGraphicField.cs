@@ -6,6 +6,11 @@ namespace XDBFields
   [TUnitNameAttribute("XDBFields")]
   public class TXGraphicField : TXBlobField
   {
+    static TXGraphicField()
+    {
+      System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBFields.Units.XDBFields).TypeHandle);
+    }
+
     public TXGraphicField(System.ComponentModel.Component AOwner) : base(AOwner)
     {
       SetDataType(TFieldType.ftGraphic);
