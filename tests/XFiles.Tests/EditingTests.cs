@@ -113,5 +113,83 @@ namespace XFiles.Tests
             ChooseFromPickList(f.Grid, 0);
             Assert.Equal(("Oslo", TDataSetState.dsBrowse), (f.DataSet.FieldByName("City").AsString, f.DataSet.State));
         }
+
+        [Fact]
+        public void AClickOnTheEditorsButtonOpensThePickListOrRaisesTheEllipsisClick()
+        {
+            var f = Focused();
+            f.Grid.Columns[1].PickList.Add("Kiev");
+            Key(f.Grid, 39);
+            Key(f.Grid, 113);
+            var editor = (TXDBGridInplaceEdit)f.Grid.InplaceEditor;
+            editor.MouseDown(TMouseButton.mbLeft, 0, editor.Width - 2, 2);
+            Assert.True(editor.ListVisible);
+            f.Grid.Repaint();
+            Assert.Contains(editor.FCanvas.Records, r => r.Rect.Left == editor.Width - editor.ButtonWidth);
+            editor.MouseDown(TMouseButton.mbLeft, 0, editor.Width - 2, 2);
+            Assert.False(editor.ListVisible);
+            int clicks = 0;
+            f.Grid.OnEditButtonClick += s => clicks++;
+            f.Grid.Columns[2].ButtonStyle = TXColumnButtonStyle.cbsEllipsis;
+            Key(f.Grid, 39);
+            Key(f.Grid, 113);
+            editor.MouseDown(TMouseButton.mbLeft, 0, 2, 2);
+            editor.MouseDown(TMouseButton.mbLeft, 0, editor.Width - 2, 2);
+            Assert.Equal(1, clicks);
+        }
+
+        /// <summary>The focused fixture showing one book instead: a float Price of 9.5, an AuthorId of 1 and its lookup Author from a dataset of two authors.</summary>
+        static Fixture Books()
+        {
+            var f = Focused();
+            var authors = new TClientDataSet(f.Form);
+            authors.FieldDefs.Add("Id", TFieldType.ftInteger);
+            authors.FieldDefs.Add("Name", TFieldType.ftString, 20);
+            authors.CreateDataSet();
+            foreach (var name in new[] { "Ann", "Bob" })
+            {
+                authors.Append();
+                authors.FieldByName("Id").AsInteger = authors.RecordCount + 1;
+                authors.FieldByName("Name").AsString = name;
+                authors.Post();
+            }
+            var books = new TClientDataSet(f.Form);
+            new TFloatField(books) { FieldName = "Price", DataSet = books };
+            new TIntegerField(books) { FieldName = "AuthorId", DataSet = books };
+            new TStringField(books) { FieldName = "Author", FieldKind = TFieldKind.fkLookup, KeyFields = "AuthorId", LookupDataSet = authors, LookupKeyFields = "Id", LookupResultField = "Name", DataSet = books };
+            books.CreateDataSet();
+            books.Append();
+            books.FieldByName("Price").AsFloat = 9.5;
+            books.FieldByName("AuthorId").AsInteger = 1;
+            books.Post();
+            f.Source.DataSet = books;
+            return f;
+        }
+
+        [Fact]
+        public void TheCalculatorFinishesItsOperationBeforeTheValueGoesToTheField()
+        {
+            var f = Books();
+            f.Grid.Columns[0].ButtonStyle = TXColumnButtonStyle.cbsCalculator;
+            void Press(params (ushort Key, char Char)[] Keys) { f.Grid.EditButtonClick(); foreach (var k in Keys) f.Grid.InplaceEditor.SendKey(k.Key, 0, k.Char); }
+            Press((106, '*'), (98, '2'), (13, '\r'));
+            Assert.Equal(19, f.Source.DataSet.FieldByName("Price").AsFloat);
+            Press((107, '+'), (49, '1'), (187, '='), (13, '\r'));
+            Assert.Equal(20, f.Source.DataSet.FieldByName("Price").AsFloat);
+        }
+
+        [Fact]
+        public void TheLookupListOfAReadOnlyGridLeavesTheKeyFieldAndAWritableOneSetsIt()
+        {
+            var f = Books();
+            f.Grid.ReadOnly = true;
+            Key(f.Grid, 39);
+            Key(f.Grid, 39);
+            ChooseFromPickList(f.Grid, 1);
+            Assert.Equal((1, TDataSetState.dsBrowse), (f.Source.DataSet.FieldByName("AuthorId").AsInteger, f.Source.DataSet.State));
+            f.Grid.ReadOnly = false;
+            ChooseFromPickList(f.Grid, 1);
+            Assert.Equal(2, f.Source.DataSet.FieldByName("AuthorId").AsInteger);
+        }
     }
 }

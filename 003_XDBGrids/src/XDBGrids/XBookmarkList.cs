@@ -263,7 +263,7 @@ namespace XDBGrids
         {
           object Key = (List as TXPopupDataList).KeyValue;
           TField Field = Column.Field;
-          if (Key != null && Field != null && DBGrid.DataLink.Edit())
+          if (Key != null && Field != null && (Field.FieldKind == TFieldKind.fkLookup ? !DBGrid.ReadOnly && !Column.ReadOnly : DBGrid.CanEditModify()) && DBGrid.DataLink.Edit())
           {
             if (Field.FieldKind == TFieldKind.fkLookup) Field.DataSet.FieldByName(Field.KeyFields).Value = Key;
             else Field.Value = Key;
@@ -293,9 +293,12 @@ namespace XDBGrids
     internal TXEditStyle FEditStyle;
     internal TWinControl FActiveList;
     internal bool FListVisible;
+    internal TControlCanvas FCanvas;
 
     public TXInplaceEditList(System.ComponentModel.Component AOwner) : base(AOwner)
     {
+      FCanvas = new TControlCanvas();
+      FCanvas.Control = this;
     }
 
     public TXEditStyle EditStyle
@@ -377,6 +380,7 @@ namespace XDBGrids
       }
       else if (FListVisible && (Key == 13 || Key == 27))
       {
+        if (Key == 13 && FActiveList is TXPopupCalculator) (FActiveList as TXPopupCalculator).Press(Key);
         CloseUp(Key == 13);
         Key = 0;
       }
@@ -388,10 +392,52 @@ namespace XDBGrids
       }
       else if (FListVisible && FActiveList is TXPopupCalculator)
       {
-        (FActiveList as TXPopupCalculator).Press(Key);
         Key = 0;
       }
       if (Key != 0) base.KeyDown(ref Key, Shift);
+    }
+
+    protected internal override void KeyPress(ref char Key)
+    {
+      if (FListVisible && FActiveList is TXPopupCalculator)
+      {
+        (FActiveList as TXPopupCalculator).Press(Key);
+        Key = '\0';
+      }
+      if (Key != '\0') base.KeyPress(ref Key);
+    }
+
+    /// <summary>
+    ///  A left click on the button: an ellipsis runs the edit button click, a list drops down or closes
+    ///  </summary>
+    protected internal override void MouseDown(TMouseButton Button, TShiftState Shift, int X, int Y)
+    {
+      if (Button == TMouseButton.mbLeft && FEditStyle != TXEditStyle.esSimple && X >= Width - ButtonWidth)
+      {
+        if (FEditStyle == TXEditStyle.esEllipsis) DoEditButtonClick();
+        else if (FListVisible) CloseUp(false);
+        else DropDown();
+      }
+      base.MouseDown(Button, Shift, X, Y);
+    }
+
+    /// <summary>
+    ///  The button at the edit's right edge: a drop-down arrow, or the ellipsis' three dots
+    ///  </summary>
+    protected internal override void PaintWindow()
+    {
+      base.PaintWindow();
+      if (FEditStyle == TXEditStyle.esSimple) return;
+      TRect R = Borland.Vcl.Units.Types.Rect(Width - ButtonWidth, 0, Width, Height);
+      int X = (R.Left + R.Right) / 2;
+      int Y = (R.Top + R.Bottom) / 2;
+      FCanvas.Brush.Color = TColor.clBtnFace;
+      FCanvas.FillRect(R);
+      Borland.Vcl.Units.Windows.DrawEdge(FCanvas.Handle, ref R, Borland.Vcl.Units.Windows.EDGE_RAISED, Borland.Vcl.Units.Windows.BF_RECT);
+      FCanvas.Brush.Color = TColor.clBtnText;
+      if (FEditStyle == TXEditStyle.esEllipsis)
+        for (int I = -1; I <= 1; I++) FCanvas.FillRect(Borland.Vcl.Units.Types.Rect(X + I * 4 - 1, Y - 1, X + I * 4 + 1, Y + 1));
+      else FCanvas.Polygon(new TPoint[] { Borland.Vcl.Units.Types.Point(X - 3, Y - 1), Borland.Vcl.Units.Types.Point(X + 3, Y - 1), Borland.Vcl.Units.Types.Point(X, Y + 2) });
     }
   }
   
