@@ -73,7 +73,7 @@ namespace XDBGrids.Units
 
         internal static int[] RTL = new int[]{0, 131072};
 
-        internal static byte[][] MarkerColorIndexes = new byte[][]{new byte[]{0, 1, 2, 4}, new byte[]{0, 1, 2, 3}, new byte[]{1, 5, 5, 4}, new byte[]{1, 5, 5, 3}, new byte[]{1, 5, 5, 2}, new byte[]{4, 5, 5, 1}, new byte[]{3, 5, 5, 1}, new byte[]{2, 5, 5, 1}, new byte[]{4, 5, 5, 4}, new byte[]{3, 5, 5, 3}, new byte[]{2, 5, 5, 2}};
+        internal static byte[][] MarkerColorIndexes = new byte[][]{new byte[]{0, 1, 2, 4}, new byte[]{0, 1, 2, 3}, new byte[]{1, 5, 5, 4}, new byte[]{1, 5, 5, 3}, new byte[]{1, 5, 5, 2}, new byte[]{4, 5, 5, 1}, new byte[]{3, 5, 5, 1}, new byte[]{2, 5, 5, 1}, new byte[]{4, 5, 5, 4}, new byte[]{3, 5, 5, 3}, new byte[]{2, 5, 5, 2}, new byte[]{4, 4, 4, 4}, new byte[]{1, 4, 4, 1}, new byte[]{4, 1, 1, 4}};
 
         internal static Borland.Vcl.TScrollStyle[] HStyle = new Borland.Vcl.TScrollStyle[]{Borland.Vcl.TScrollStyle.ssNone, Borland.Vcl.TScrollStyle.ssHorizontal};
 
