@@ -110,16 +110,15 @@ namespace XFiles.Tests
         {
             var f = Fixture.Three();
             f.Grid.OrderFields = "Name DESC, City";
-            f.Paint();
-            var markers = f.Grid.Canvas.Records.Where(r => r.Kind == "Image").Select(r => r.Index + "@" + r.Rect.Left).ToList();
+            List<string> Images() { f.Paint(); return f.Grid.Canvas.Records.Where(r => r.Kind == "Image").Select(r => r.Index + "@" + r.Rect.Left).ToList(); }
+            var markers = Images();
             Assert.Equal(new[] { "3@51", "4@176" }, markers.Where(m => m[0] == '3' || m[0] == '4'));
             foreach (TMarkerStyle Style in System.Enum.GetValues(typeof(TMarkerStyle)))
                 foreach (TMarkerTransparent Transparent in System.Enum.GetValues(typeof(TMarkerTransparent)))
                 {
                     f.Grid.MarkerStyle = Style;
                     f.Grid.MarkerTransparent = Transparent;
-                    f.Paint();
-                    Assert.Equal(markers, f.Grid.Canvas.Records.Where(r => r.Kind == "Image").Select(r => r.Index + "@" + r.Rect.Left));
+                    Assert.Equal(markers, Images());
                 }
         }
 
