@@ -77,8 +77,12 @@ static class Program
         Console.WriteLine("FieldName values of column 0: " + string.Join(", ", fields));
 
         var gridEditor = DesignEditors.GetComponentEditor(grid, designer);
+        var screen = Borland.Vcl.Units.Forms.Screen;
+        string about = null;
+        screen.OnActiveFormChange = s => about = about ?? (screen.ActiveForm as IDEAboutDlg.TXFCAboutForm)?.ProductLabel.Caption;
         gridEditor.ExecuteVerb(0);
-        Console.WriteLine("About box: " + Owned<IDEAboutDlg.TXFCAboutForm>().ProductLabel.Caption);
+        screen.OnActiveFormChange = null;
+        Console.WriteLine("About box: " + about);
         gridEditor.ExecuteVerb(2);
         var window = Owned<TDesignWindow>();
         ((TAction)TComponentHelper.FindComponent(window, "AddAll")).Execute();

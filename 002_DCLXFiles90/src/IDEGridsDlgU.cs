@@ -476,7 +476,12 @@ namespace IDEGridsDlg
 
 		public override void ItemsModified([In] IDesigner ADesigner)
 		{
-			this.UpdateListText();
+			IDesignerSelections VSelections;
+
+			this.UpdateListView();
+			VSelections = Borland.Vcl.Design.Units.DesignIntf.CreateSelectionList();
+			((IDesigner60)(this.Designer)).GetSelections(VSelections);
+			this.SelectionChanged(this.Designer, VSelections);
 			this.UpdateActionList();
 		}
 
@@ -493,7 +498,9 @@ namespace IDEGridsDlg
 		{
 			TEditState Result;
 
-			Result = TEditState.esCanCopy | TEditState.esCanCut | TEditState.esCanDelete;
+			Result = 0;
+			if (FormListView.SelCount > 0)
+				Result = TEditState.esCanCopy | TEditState.esCanCut | TEditState.esCanDelete;
 			if (this.ClipboardComponents())
 				Result |= TEditState.esCanPaste;
 			return Result;

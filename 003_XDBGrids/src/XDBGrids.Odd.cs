@@ -566,7 +566,7 @@ namespace XDBGrids
         internal int GetScrollBarHeight()
         {
             int Result = 0;
-            if (ScrollBars == TScrollStyle.ssHorizontal)
+            if (ScrollBars == TScrollStyle.ssHorizontal || ScrollBars == TScrollStyle.ssBoth)
             {
                 int Min = default(int), Max = default(int);
                 FlatSB.FlatSB_GetScrollRange(Handle, 0, out Min, out Max);

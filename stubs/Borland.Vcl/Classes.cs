@@ -642,6 +642,7 @@ namespace Borland.Vcl
         [Browsable(false)]
         public TCollection Collection { get { return FCollection; } set { SetCollection(value); } }
         public int ID => FID;
+        [Browsable(false)]
         public int Index { get { return GetIndex(); } set { SetIndex(value); } }
         public string DisplayName { get { return GetDisplayName(); } set { SetDisplayName(value); } }
         protected internal virtual void SetCollection(TCollection Value)

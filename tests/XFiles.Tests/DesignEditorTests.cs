@@ -60,6 +60,12 @@ namespace XFiles.Tests
             w.Delete.Execute();
             Assert.Equal(new[] { "Name", "Age" }, Enumerable.Range(0, F.Grid.Columns.Count).Select(i => F.Grid.Columns[i].FieldName));
             Assert.Equal(new[] { "0 - Name", "1 - Age" }, Listed(w));
+            Designer.CopySelection();
+            Designer.PasteSelection();
+            Assert.Equal(new[] { "0 - Name", "1 - Age", "2 - Age" }, Listed(w));
+            Assert.Equal("2 - Age", w.FormListView.Selected.Caption);
+            Designer.DeleteSelection();
+            Assert.Equal(new[] { "0 - Name", "1 - Age" }, Listed(w));
             F.Grid.Columns[0].Title.Caption = "Who";
             w.FormListView.Items[0].Selected = true;
             w.Restore.Execute();
@@ -106,12 +112,13 @@ namespace XFiles.Tests
         [Fact]
         public void FirstVerbShowsTheAboutBox()
         {
-            var before = Last<IDEAboutDlg.TXFCAboutForm>();
+            IDEAboutDlg.TXFCAboutForm about = null;
+            Forms.Screen.OnActiveFormChange = s => about = about ?? Forms.Screen.ActiveForm as IDEAboutDlg.TXFCAboutForm;
             DesignEditors.GetComponentEditor(F.Grid, Designer).ExecuteVerb(0);
-            var about = Last<IDEAboutDlg.TXFCAboutForm>();
-            Assert.NotSame(before, about);
+            Forms.Screen.OnActiveFormChange = null;
             Assert.Equal("X-Files Components", about.ProductLabel.Caption);
             Assert.Equal(TModalResult.mrCancel, about.ModalResult);
+            Assert.Null(Last<IDEAboutDlg.TXFCAboutForm>());
         }
     }
 }

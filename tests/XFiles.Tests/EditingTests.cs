@@ -58,6 +58,11 @@ namespace XFiles.Tests
             g.WheelScrollRows = 2;
             g.DoMouseWheelDown(0, new TPoint(10, 10));
             Assert.Equal("Cid", f.DataSet.FieldByName("Name").AsString);
+            g.Options &= ~TXDBGridOptions.dgIndicator;
+            g.Columns[1].Visible = true;
+            g.Columns[2].Visible = false;
+            Key(g, 9, TShiftState.ssShift);
+            Assert.Equal(("Bob", 1), (f.DataSet.FieldByName("Name").AsString, g.SelectedIndex));
         }
 
         /// <summary>Opens the column's popup through the edit button and clicks its item Index.</summary>

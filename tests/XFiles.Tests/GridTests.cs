@@ -16,6 +16,8 @@ namespace XFiles.Tests
             Assert.Equal(TDBGridColumnsState.csDefault, f.Grid.Columns.State);
             Assert.Equal(new[] { "Name", "City", "Age", "Ann", "Oslo", "31", "Bob" }, f.Paint());
             Assert.False(f.Grid.Enabled);
+            f.Grid.OnColGetText += (TXColumn Column, ref string Text, TTextKind Kind) => Text = Column.FieldName + ":" + Text;
+            Assert.Equal("City:Oslo", f.Grid.GetFieldValue(1));
         }
     }
 }

@@ -39,7 +39,14 @@ namespace IDEAboutDlg.Units
 		ShowAboutForm()
 		{
 			TXFCAboutForm AboutForm = new TXFCAboutForm(Forms.Application);
-			AboutForm.ShowModal();
+			try
+			{
+				AboutForm.ShowModal();
+			}
+			finally
+			{
+				AboutForm.Free();
+			}
 		}
 
 		static

@@ -25,28 +25,34 @@ namespace XDBFields
       {
         TGraphic.__n74807abc91a3f6f35d8a4ebf GraphicClass = XDBFields.Units.XDBFields.FieldGraphicClass(this);
         TGraphic Graphic = GraphicClass == null ? null : GraphicClass.Create();
-        if (Graphic != null)
+        try
         {
-          TStream Stream = DataSet.CreateBlobStream(this, TBlobStreamMode.bmRead);
-          try
+          if (Graphic != null)
           {
-            TGraphicHeader Header = default(TGraphicHeader);
-            Stream.Read(ref Header.Count, 2);
-            Stream.Read(ref Header.HType, 2);
-            Stream.Read(ref Header.Size, 4);
-            if (Header.Count != 1 || Header.HType != 256)
+            TStream Stream = DataSet.CreateBlobStream(this, TBlobStreamMode.bmRead);
+            try
             {
-              Stream.Position = 0;
+              TGraphicHeader Header = default(TGraphicHeader);
+              Stream.Read(ref Header.Count, 2);
+              Stream.Read(ref Header.HType, 2);
+              Stream.Read(ref Header.Size, 4);
+              if (Header.Count != 1 || Header.HType != 256)
+              {
+                Stream.Position = 0;
+              }
+              Graphic.LoadFromStream(Stream);
             }
-            Graphic.LoadFromStream(Stream);
+            finally
+            {
+              Stream.Free();
+            }
           }
-          finally
-          {
-            Stream.Free();
-          }
+          (Dest as TPicture).Graphic = Graphic;
         }
-        (Dest as TPicture).Graphic = Graphic;
-        Graphic.Free();
+        finally
+        {
+          Graphic.Free();
+        }
         return;
       }
       base.AssignTo(Dest);

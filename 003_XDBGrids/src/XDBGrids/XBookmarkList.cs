@@ -478,7 +478,9 @@ namespace XDBGrids
     {
       TXCustomDBGrid Grid = (Owner as TXDBGridInplaceEdit)?.DBGrid;
       if (Grid == null || Grid.FOnCalcBoldDays == null) return;
-      DateTime First = new DateTime(Date.ToDateTime().Year, (int)Month, 1);
+      // the month shown nearest the selected date: December's neighbour January is next year's
+      int Shift = (int)Month - Date.ToDateTime().Month;
+      DateTime First = new DateTime(Date.ToDateTime().Year + (Shift > 6 ? -1 : Shift < -6 ? 1 : 0), (int)Month, 1);
       for (int Day = 1; Day <= DateTime.DaysInMonth(First.Year, First.Month); Day++)
       {
         bool BoldDay = false;

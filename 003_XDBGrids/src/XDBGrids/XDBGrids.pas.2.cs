@@ -919,7 +919,7 @@ namespace XDBGrids
 						if (Col < Grid.FIndicatorOffset + Grid.FFixedCols)
 						{
 							PriorRow(ref Frame, Grid, false);
-							Col = Grid.ColCount - Grid.FIndicatorOffset;
+							Col = Grid.ColCount - 1;
 						}
 					}
 					if (Col == OldCol)

@@ -907,7 +907,7 @@ namespace XDBGrids
                     }
 
                     if (OldRowCount != RowCount
-                        || !DoubleBuffered && (Options & TXDBGridOptions.dgRowLines) != 0 && (RowCount - FixedCols) * RowHeight + 1 == ClientHeight - TitleHeight)
+                        || !DoubleBuffered && (Options & TXDBGridOptions.dgRowLines) != 0 && (RowCount - FixedRows) * RowHeight + 1 == ClientHeight - TitleHeight)
                         Invalidate();
                 }
             }

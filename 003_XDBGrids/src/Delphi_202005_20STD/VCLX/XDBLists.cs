@@ -227,9 +227,9 @@ namespace XDBLists
             }
             finally
             {
+                ColumnsForm.Free();
                 FSaveOnClose = null;
                 FSaveOnShow = null;
-                ColumnsForm.Free();
             }
 
             return result;
@@ -238,8 +238,8 @@ namespace XDBLists
         private static string CutCaption(ref string S)
         {
             int P = S.IndexOf(';');
-            string result = P < 0 ? "" : S.Substring(0, P);
-            S = S.Substring(P + 1);
+            string result = P < 0 ? S : S.Substring(0, P);
+            S = P < 0 ? "" : S.Substring(P + 1);
             return result;
         }
 

@@ -816,15 +816,15 @@ namespace XDBGrids
                             {
                                 LColumn_1.Title.DropDownMenu = null;
                             }
-                            else if (Object.Equals(LColumn_1.Title.PopupMenu, AComponent))
+                            if (Object.Equals(LColumn_1.Title.PopupMenu, AComponent))
                             {
                                 LColumn_1.Title.PopupMenu = null;
                             }
-                            else if (Object.Equals(LColumn_1.DropDownMenu, AComponent))
+                            if (Object.Equals(LColumn_1.DropDownMenu, AComponent))
                             {
                                 LColumn_1.DropDownMenu = null;
                             }
-                            else if (Object.Equals(LColumn_1.PopupMenu, AComponent))
+                            if (Object.Equals(LColumn_1.PopupMenu, AComponent))
                             {
                                 LColumn_1.PopupMenu = null;
                             }

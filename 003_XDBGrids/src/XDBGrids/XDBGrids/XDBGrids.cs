@@ -575,7 +575,7 @@ namespace XDBGrids
 			string result = "";
 			field = GetColField(ACol);
 			if (field != null)
-				result = ColGetText(Columns[RawToDataColumn(ACol)], field.DisplayText, TTextKind.tkDisplay);
+				result = ColGetText(Columns[ACol], field.DisplayText, TTextKind.tkDisplay);
 			return result;
 		}
 

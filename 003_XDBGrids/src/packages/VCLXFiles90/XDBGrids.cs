@@ -682,7 +682,7 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
         else
         {
             this.PickList.Assign(Value);
-            if ((((TXPickOptions.poSelectPickList | TXPickOptions.poAcceptPickList | TXPickOptions.poListValueOnly) & this.PickOptions) & (TXPickOptions.poSelectPickText | TXPickOptions.poAcceptPickText | TXPickOptions.poListValueOnly)) != 0)
+            if ((((TXPickOptions.poSelectPickList | TXPickOptions.poAcceptPickList | TXPickOptions.poListValueOnly) | (TXPickOptions.poSelectPickText | TXPickOptions.poAcceptPickText | TXPickOptions.poListValueOnly)) & this.PickOptions) != 0)
             {
                 this.Changed(false);
             }
@@ -1271,7 +1271,7 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
         else
         {
             this.PickText.Assign(Value);
-            if ((((TXPickOptions.poSelectPickList | TXPickOptions.poAcceptPickList | TXPickOptions.poListValueOnly) & this.PickOptions) & (TXPickOptions.poSelectPickText | TXPickOptions.poAcceptPickText | TXPickOptions.poListValueOnly)) != 0)
+            if ((((TXPickOptions.poSelectPickList | TXPickOptions.poAcceptPickList | TXPickOptions.poListValueOnly) | (TXPickOptions.poSelectPickText | TXPickOptions.poAcceptPickText | TXPickOptions.poListValueOnly)) & this.PickOptions) != 0)
             {
                 this.Changed(false);
             }
