@@ -45,11 +45,11 @@ namespace IDEGridsDlg
 
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
-		public class i : TBasePropertyEditor.__n7e25d1b963997990cda65bb0
+		public class MetaTXDBGridMasterGridProperty : TBasePropertyEditor.MetaTBasePropertyEditor
 		{
-			public static i ae = new i();
+			public static MetaTXDBGridMasterGridProperty Instance = new MetaTXDBGridMasterGridProperty();
 
-			public i()
+			public MetaTXDBGridMasterGridProperty()
 			{
 				FInstanceTypeHandle = typeof(TXDBGridMasterGridProperty).TypeHandle;
 			}
@@ -117,11 +117,11 @@ namespace IDEGridsDlg
 
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
-		public class j : TBasePropertyEditor.__n7e25d1b963997990cda65bb0
+		public class MetaTXDBGridFieldNameProperty : TBasePropertyEditor.MetaTBasePropertyEditor
 		{
-			public static j af = new j();
+			public static MetaTXDBGridFieldNameProperty Instance = new MetaTXDBGridFieldNameProperty();
 
-			public j()
+			public MetaTXDBGridFieldNameProperty()
 			{
 				FInstanceTypeHandle = typeof(TXDBGridFieldNameProperty).TypeHandle;
 			}
@@ -164,11 +164,11 @@ namespace IDEGridsDlg
 
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
-		public class k : TBasePropertyEditor.__n7e25d1b963997990cda65bb0
+		public class MetaTXDBGridLookupKeyFieldProperty : TBasePropertyEditor.MetaTBasePropertyEditor
 		{
-			public static k ag = new k();
+			public static MetaTXDBGridLookupKeyFieldProperty Instance = new MetaTXDBGridLookupKeyFieldProperty();
 
-			public k()
+			public MetaTXDBGridLookupKeyFieldProperty()
 			{
 				FInstanceTypeHandle = typeof(TXDBGridLookupKeyFieldProperty).TypeHandle;
 			}

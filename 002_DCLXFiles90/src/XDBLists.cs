@@ -16,20 +16,20 @@ namespace XDBListsReg.Units
 		public static void Register()
 		{
 			Borland.Vcl.Units.Classes.RegisterComponents("Data Controls", 
-            new Borland.Delphi.__na21253d601aa31a4612b438b[] { XDBLists.TXDBColumnsDialog.__n482e46092100bd6196ceb36a.__nb235c1e93c71e7796b98d39c, XDBLists.TXDBPrintColumnsDialog.__n14c7642ec669c462b74e43bb.__nb235c1e93c71e7796b98d39c });
+            new Borland.Delphi.TClass[] { XDBLists.TXDBColumnsDialog.MetaTXDBColumnsDialog.Instance, XDBLists.TXDBPrintColumnsDialog.MetaTXDBPrintColumnsDialog.Instance });
 			
-            Borland.Vcl.Design.Units.DesignIntf.RegisterComponentEditor((Borland.Delphi.__na21253d601aa31a4612b438b)XDBLists.TXDBColumnsDialog.__n482e46092100bd6196ceb36a.__nb235c1e93c71e7796b98d39c, 
-            (Borland.Vcl.Design.TBaseComponentEditor.__nd90f3e8f90aea02431a8bd96)TXDBColumnsDialogEditor.o.ak);
+            Borland.Vcl.Design.Units.DesignIntf.RegisterComponentEditor((Borland.Delphi.TClass)XDBLists.TXDBColumnsDialog.MetaTXDBColumnsDialog.Instance, 
+            (Borland.Vcl.Design.TBaseComponentEditor.MetaTBaseComponentEditor)TXDBColumnsDialogEditor.MetaTXDBColumnsDialogEditor.Instance);
 
-			Borland.Vcl.Design.Units.DesignIntf.RegisterPropertiesInCategory("Linkage", (Borland.Delphi.__na21253d601aa31a4612b438b)XDBLists.TXDBColumnsDialog.__n482e46092100bd6196ceb36a.__nb235c1e93c71e7796b98d39c, new string[] { "DBGrid" });
+			Borland.Vcl.Design.Units.DesignIntf.RegisterPropertiesInCategory("Linkage", (Borland.Delphi.TClass)XDBLists.TXDBColumnsDialog.MetaTXDBColumnsDialog.Instance, new string[] { "DBGrid" });
 
-			Borland.Vcl.Design.Units.DesignIntf.RegisterPropertiesInCategory("Localizable", (Borland.Delphi.__na21253d601aa31a4612b438b)XDBLists.TXDBColumnsDialog.__n482e46092100bd6196ceb36a.__nb235c1e93c71e7796b98d39c, new string[] { "ButtonsTitles", "ColumnsTitle", "Title" });
+			Borland.Vcl.Design.Units.DesignIntf.RegisterPropertiesInCategory("Localizable", (Borland.Delphi.TClass)XDBLists.TXDBColumnsDialog.MetaTXDBColumnsDialog.Instance, new string[] { "ButtonsTitles", "ColumnsTitle", "Title" });
 
-			Borland.Vcl.Design.Units.DesignIntf.RegisterPropertiesInCategory("Visual", (Borland.Delphi.__na21253d601aa31a4612b438b)XDBLists.TXDBColumnsDialog.__n482e46092100bd6196ceb36a.__nb235c1e93c71e7796b98d39c, new string[] { "ButtonsTitles", "ColumnsTitle", "DefaultCount", "DefaultWidth", "MinimumCount", "MinimumWidth", "Title" });
+			Borland.Vcl.Design.Units.DesignIntf.RegisterPropertiesInCategory("Visual", (Borland.Delphi.TClass)XDBLists.TXDBColumnsDialog.MetaTXDBColumnsDialog.Instance, new string[] { "ButtonsTitles", "ColumnsTitle", "DefaultCount", "DefaultWidth", "MinimumCount", "MinimumWidth", "Title" });
 
-			Borland.Vcl.Design.Units.DesignIntf.RegisterPropertiesInCategory("XDBColumnsDialog", (Borland.Delphi.__na21253d601aa31a4612b438b)XDBLists.TXDBColumnsDialog.__n482e46092100bd6196ceb36a.__nb235c1e93c71e7796b98d39c, new string[] { "BorderStyle", "ButtonsTitles", "ColumnsTitle", "DBGrid", "DefaultCount", "DefaultWidth", "HelpContext", "MinimumCount", "MinimumWidth", "Options", "Title" });
+			Borland.Vcl.Design.Units.DesignIntf.RegisterPropertiesInCategory("XDBColumnsDialog", (Borland.Delphi.TClass)XDBLists.TXDBColumnsDialog.MetaTXDBColumnsDialog.Instance, new string[] { "BorderStyle", "ButtonsTitles", "ColumnsTitle", "DBGrid", "DefaultCount", "DefaultWidth", "HelpContext", "MinimumCount", "MinimumWidth", "Options", "Title" });
 
-			Borland.Vcl.Design.Units.DesignIntf.RegisterPropertiesInCategory("XDBColumnsDialog", (Borland.Delphi.__na21253d601aa31a4612b438b)XDBLists.TXDBColumnsDialog.__n482e46092100bd6196ceb36a.__nb235c1e93c71e7796b98d39c, new string[] { "OnApply", "OnClose", "OnCreate", "onShow" });
+			Borland.Vcl.Design.Units.DesignIntf.RegisterPropertiesInCategory("XDBColumnsDialog", (Borland.Delphi.TClass)XDBLists.TXDBColumnsDialog.MetaTXDBColumnsDialog.Instance, new string[] { "OnApply", "OnClose", "OnCreate", "onShow" });
 		}
 		public static void InitializeUnit()
 		{

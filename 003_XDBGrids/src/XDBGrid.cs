@@ -205,7 +205,7 @@ namespace XDBGrids.Units
                     I = I + 1;
                     Width = Width - ACanvas.TextWidth(Text[I - 1].ToString());
                 }
-                Text = Borland.Delphi.Units.System.__n96faef23f3f411bd0cf79c45(Text, 1, Max(1, I - 1)) + "...";
+                Text = Borland.Delphi.Units.System.Copy(Text, 1, Max(1, I - 1)) + "...";
             }
         }
 
@@ -216,12 +216,12 @@ namespace XDBGrids.Units
             {
                 I = I + 1;
             }
-            string __result = Borland.Delphi.Units.System.__n96faef23f3f411bd0cf79c45(Text, 1, I - 1);
+            string __result = Borland.Delphi.Units.System.Copy(Text, 1, I - 1);
             if (I < (Text?.Length ?? 0) && Text[I - 1] == '\r' && Text[I + 1 - 1] == '\n')
             {
                 I = I + 1;
             }
-            Text = Borland.Delphi.Units.System.__n96faef23f3f411bd0cf79c45(Text, I + 1, (Text?.Length ?? 0) - I);
+            Text = Borland.Delphi.Units.System.Copy(Text, I + 1, (Text?.Length ?? 0) - I);
             return __result;
         }
 
@@ -259,7 +259,7 @@ namespace XDBGrids.Units
             {
                 Count = Count - 1;
                 J = I;
-                for (L = 0; I <= K && Text[I - 1] != '\r' && Text[I - 1] != '\n' && (L == 0 || ACanvas.TextWidth(Borland.Delphi.Units.System.__n96faef23f3f411bd0cf79c45(Text, J, I - J + 1)) <= Width); I++)
+                for (L = 0; I <= K && Text[I - 1] != '\r' && Text[I - 1] != '\n' && (L == 0 || ACanvas.TextWidth(Borland.Delphi.Units.System.Copy(Text, J, I - J + 1)) <= Width); I++)
                 {
                     if (Text[I - 1] == ' ')
                     {
@@ -272,7 +272,7 @@ namespace XDBGrids.Units
                 }
                 if (I <= K && Text[I - 1] != '\r' && Text[I - 1] != '\n')
                 {
-                    Borland.Delphi.Units.System.__ncafe2d68e7e29d260da0ace1(ref Text, L - 1, '\r');
+                    Borland.Delphi.Units.System.SetStringChar(ref Text, L - 1, '\r');
                     I = L;
                 }
                 if (I < K && Text[I - 1] == '\r' && Text[I + 1 - 1] == '\n')
@@ -301,7 +301,7 @@ namespace XDBGrids.Units
             string __result = S;
             for (I = 1; I <= (S?.Length ?? 0); I++)
             {
-                Borland.Delphi.Units.System.__ncafe2d68e7e29d260da0ace1(ref __result, I - 1, (char)(S[I - 1] ^ 66 - I));
+                Borland.Delphi.Units.System.SetStringChar(ref __result, I - 1, (char)(S[I - 1] ^ 66 - I));
             }
             return __result;
         }
@@ -742,8 +742,8 @@ namespace XDBGrids.Units
             {
                 I = (S?.Length ?? 0) + 1;
             }
-            __result = Borland.Delphi.Units.System.__n96faef23f3f411bd0cf79c45(S, 1, I - 1);
-            S = Borland.Delphi.Units.System.__n96faef23f3f411bd0cf79c45(S, I + (Delimiter?.Length ?? 0), (S?.Length ?? 0));
+            __result = Borland.Delphi.Units.System.Copy(S, 1, I - 1);
+            S = Borland.Delphi.Units.System.Copy(S, I + (Delimiter?.Length ?? 0), (S?.Length ?? 0));
             return __result;
         }
 
@@ -773,11 +773,11 @@ namespace XDBGrids.Units
                         S = SQL.get_Strings(I);
                         if (string.IsNullOrEmpty(OrderFields))
                         {
-                            SQL.set_Strings(I, Borland.Delphi.Units.System.__n96faef23f3f411bd0cf79c45(S, 1, J - 1));
+                            SQL.set_Strings(I, Borland.Delphi.Units.System.Copy(S, 1, J - 1));
                         }
                         else
                         {
-                            SQL.set_Strings(I, Borland.Delphi.Units.System.__n96faef23f3f411bd0cf79c45(S, 1, J - 1 + 9) + OrderFields);
+                            SQL.set_Strings(I, Borland.Delphi.Units.System.Copy(S, 1, J - 1 + 9) + OrderFields);
                         }
                         S = Borland.Vcl.Units.SysUtils.TrimRight(S);
                         if (S[(S?.Length ?? 0) - 1] != ';')
@@ -799,7 +799,7 @@ namespace XDBGrids.Units
                         S = Borland.Vcl.Units.SysUtils.TrimRight(SQL.get_Strings(SQL.Count - 1));
                         if (S[(S?.Length ?? 0) - 1] == ';')
                         {
-                            SQL.set_Strings(SQL.Count - 1, Borland.Delphi.Units.System.__n96faef23f3f411bd0cf79c45(S, 1, (S?.Length ?? 0) - 1));
+                            SQL.set_Strings(SQL.Count - 1, Borland.Delphi.Units.System.Copy(S, 1, (S?.Length ?? 0) - 1));
                         }
                         SQL.Add("ORDER BY " + OrderFields + ";");
                     }
@@ -819,7 +819,7 @@ namespace XDBGrids.Units
                     J = Borland.Delphi.Units.System.Pos("ORDER BY ", Borland.Vcl.Units.SysUtils.UpperCase(SQL.get_Strings(I)));
                     if (J > 0)
                     {
-                        __result = Borland.Vcl.Units.SysUtils.Trim(Borland.Delphi.Units.System.__n96faef23f3f411bd0cf79c45(SQL.get_Strings(I), J + 9, (SQL.get_Strings(I)?.Length ?? 0)));
+                        __result = Borland.Vcl.Units.SysUtils.Trim(Borland.Delphi.Units.System.Copy(SQL.get_Strings(I), J + 9, (SQL.get_Strings(I)?.Length ?? 0)));
                         if (string.IsNullOrEmpty(__result))
                         {
                             break;
@@ -828,7 +828,7 @@ namespace XDBGrids.Units
                         {
                             break;
                         }
-                        __result = Borland.Vcl.Units.SysUtils.Trim(Borland.Delphi.Units.System.__n96faef23f3f411bd0cf79c45(__result, 1, (__result?.Length ?? 0) - 1));
+                        __result = Borland.Vcl.Units.SysUtils.Trim(Borland.Delphi.Units.System.Copy(__result, 1, (__result?.Length ?? 0) - 1));
                         break;
                     }
                 }
@@ -844,7 +844,7 @@ namespace XDBGrids.Units
             {
                 if (__result[I - 1] == ',')
                 {
-                    Borland.Delphi.Units.System.__ncafe2d68e7e29d260da0ace1(ref __result, I - 1, ';');
+                    Borland.Delphi.Units.System.SetStringChar(ref __result, I - 1, ';');
                 }
             }
             return __result;
@@ -858,7 +858,7 @@ namespace XDBGrids.Units
             {
                 if (__result[I - 1] == ';')
                 {
-                    Borland.Delphi.Units.System.__ncafe2d68e7e29d260da0ace1(ref __result, I - 1, ',');
+                    Borland.Delphi.Units.System.SetStringChar(ref __result, I - 1, ',');
                 }
             }
             return __result;

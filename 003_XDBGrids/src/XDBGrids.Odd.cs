@@ -737,7 +737,7 @@ namespace XDBGrids
                 }
                 else
                 {
-                    MS = g.AutoMarkerStyle[(int)FixedStyle];
+                    MS = AutoMarkerStyles.AutoMarkerStyle[(int)FixedStyle];
                 }
             }
             else if (MarkerStyle == TMarkerStyle.msAutoGray)
@@ -748,7 +748,7 @@ namespace XDBGrids
                 }
                 else
                 {
-                    MS = g.AutoGrayMarkerStyle[(int)FixedStyle];
+                    MS = AutoMarkerStyles.AutoGrayMarkerStyle[(int)FixedStyle];
                 }
             }
             else

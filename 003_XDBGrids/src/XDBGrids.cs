@@ -2527,14 +2527,14 @@ namespace XDBGrids
 
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
-		public class __n1186b9a4b1b51d8301a81344 : TXCustomDBGrid.__n027c17223a710436566ee75f
+		public class MetaTXDBGrid : TXCustomDBGrid.MetaTXCustomDBGrid
 		{
-			public static new __n1186b9a4b1b51d8301a81344 __nb235c1e93c71e7796b98d39c = new __n1186b9a4b1b51d8301a81344();
+			public static new MetaTXDBGrid Instance = new MetaTXDBGrid();
 			
-			public __n1186b9a4b1b51d8301a81344()
+			public MetaTXDBGrid()
 			{
 				FInstanceTypeHandle = typeof(TXDBGrid).TypeHandle;
-				FClassParent = TXCustomDBGrid.__n027c17223a710436566ee75f.__nb235c1e93c71e7796b98d39c;
+				FClassParent = TXCustomDBGrid.MetaTXCustomDBGrid.Instance;
 			}
 			
 			public override object Create(System.ComponentModel.Component AOwner)

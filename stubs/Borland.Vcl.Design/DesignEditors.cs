@@ -225,7 +225,7 @@ namespace Borland.Vcl.Design.Units
         /// <summary>The editor registered for the component's class or its nearest ancestor, else a TDefaultEditor.</summary>
         public static IComponentEditor GetComponentEditor(Component Component, IDesigner Designer)
         {
-            var cls = DesignIntf.GetComponentEditorClass(Component.GetType()) ?? new TBaseComponentEditor.__nd90f3e8f90aea02431a8bd96(typeof(TDefaultEditor));
+            var cls = DesignIntf.GetComponentEditorClass(Component.GetType()) ?? new TBaseComponentEditor.MetaTBaseComponentEditor(typeof(TDefaultEditor));
             return (IComponentEditor)cls.Create(Component, Designer);
         }
         /// <summary>The editor for the published property of the instances (all having it), pointed at them; nil when there is none or it is hidden.</summary>

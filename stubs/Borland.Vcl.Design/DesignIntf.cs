@@ -7,7 +7,7 @@ using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Text.RegularExpressions;
 using Borland.Vcl.Design.Units;
-using TClass = Borland.Delphi.__na21253d601aa31a4612b438b;
+using Borland.Delphi;
 
 namespace Borland.Vcl.Design
 {
@@ -118,11 +118,11 @@ namespace Borland.Vcl.Design
         public TBaseComponentEditor(Component AComponent, IDesigner ADesigner) { }
 
         /// <summary>TComponentEditorClass: its Create makes an editor of its class for a component.</summary>
-        public class __nd90f3e8f90aea02431a8bd96 : TClass
+        public class MetaTBaseComponentEditor : TClass
         {
-            public __nd90f3e8f90aea02431a8bd96() { FInstanceTypeHandle = typeof(TBaseComponentEditor).TypeHandle; }
-            public __nd90f3e8f90aea02431a8bd96(Type InstanceType) : base(InstanceType) { }
-            public static __nd90f3e8f90aea02431a8bd96 __nb235c1e93c71e7796b98d39c = new __nd90f3e8f90aea02431a8bd96();
+            public MetaTBaseComponentEditor() { FInstanceTypeHandle = typeof(TBaseComponentEditor).TypeHandle; }
+            public MetaTBaseComponentEditor(Type InstanceType) : base(InstanceType) { }
+            public static MetaTBaseComponentEditor Instance = new MetaTBaseComponentEditor();
             public virtual TBaseComponentEditor Create(Component AComponent, IDesigner ADesigner) { return (TBaseComponentEditor)DesignIntf.New(InstanceType.GetConstructor(DesignIntf.AnyCtor, null, new[] { typeof(Component), typeof(IDesigner) }, null), AComponent, ADesigner); }
         }
     }
@@ -135,11 +135,11 @@ namespace Borland.Vcl.Design
         protected internal abstract void SetPropEntry(int Index, MarshalByRefObject AInstance, PropertyInfo APropInfo);
 
         /// <summary>TPropertyEditorClass: its Create makes an editor of its class for PropCount instances.</summary>
-        public class __n7e25d1b963997990cda65bb0 : TClass
+        public class MetaTBasePropertyEditor : TClass
         {
-            public __n7e25d1b963997990cda65bb0() { FInstanceTypeHandle = typeof(TBasePropertyEditor).TypeHandle; }
-            public __n7e25d1b963997990cda65bb0(Type InstanceType) : base(InstanceType) { }
-            public static __n7e25d1b963997990cda65bb0 __nb235c1e93c71e7796b98d39c = new __n7e25d1b963997990cda65bb0();
+            public MetaTBasePropertyEditor() { FInstanceTypeHandle = typeof(TBasePropertyEditor).TypeHandle; }
+            public MetaTBasePropertyEditor(Type InstanceType) : base(InstanceType) { }
+            public static MetaTBasePropertyEditor Instance = new MetaTBasePropertyEditor();
             /// <summary>A class with only a nested editor's constructor (TPropertyEditor Parent) is made over a plain editor of the same instances.</summary>
             public virtual TBasePropertyEditor Create(IDesigner ADesigner, int APropCount)
             {
@@ -166,18 +166,18 @@ namespace Borland.Vcl.Design.Units
             catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
         }
 
-        sealed class TPropertyEditorRec { public Type PropertyType, ComponentClass; public string PropertyName; public TBasePropertyEditor.__n7e25d1b963997990cda65bb0 EditorClass; }
-        static readonly List<(Type ComponentClass, TBaseComponentEditor.__nd90f3e8f90aea02431a8bd96 EditorClass)> ComponentEditors = new List<(Type, TBaseComponentEditor.__nd90f3e8f90aea02431a8bd96)>();
+        sealed class TPropertyEditorRec { public Type PropertyType, ComponentClass; public string PropertyName; public TBasePropertyEditor.MetaTBasePropertyEditor EditorClass; }
+        static readonly List<(Type ComponentClass, TBaseComponentEditor.MetaTBaseComponentEditor EditorClass)> ComponentEditors = new List<(Type, TBaseComponentEditor.MetaTBaseComponentEditor)>();
         static readonly List<TPropertyEditorRec> PropertyEditors = new List<TPropertyEditorRec>();
         static readonly List<(string Category, Type ComponentClass, Regex[] Filters)> Categories = new List<(string, Type, Regex[])>();
         static readonly List<IDesignNotification> Notifications = new List<IDesignNotification>();
 
-        public static void RegisterComponentEditor(TClass ComponentClass, TBaseComponentEditor.__nd90f3e8f90aea02431a8bd96 ComponentEditor)
+        public static void RegisterComponentEditor(TClass ComponentClass, TBaseComponentEditor.MetaTBaseComponentEditor ComponentEditor)
         {
             lock (ComponentEditors) ComponentEditors.Add((ComponentClass.InstanceType, ComponentEditor));
         }
         /// <summary>An editor for the properties of PropertyType, narrowed to ComponentClass (nil: any) and PropertyName ('': any); a nil editor hides them.</summary>
-        public static void RegisterPropertyEditor(Type PropertyType, TClass ComponentClass, string PropertyName, TBasePropertyEditor.__n7e25d1b963997990cda65bb0 EditorClass)
+        public static void RegisterPropertyEditor(Type PropertyType, TClass ComponentClass, string PropertyName, TBasePropertyEditor.MetaTBasePropertyEditor EditorClass)
         {
             lock (PropertyEditors) PropertyEditors.Add(new TPropertyEditorRec { PropertyType = PropertyType, ComponentClass = ComponentClass?.InstanceType, PropertyName = PropertyName ?? string.Empty, EditorClass = EditorClass });
         }
@@ -194,7 +194,7 @@ namespace Borland.Vcl.Design.Units
         public static void Notify(Action<IDesignNotification> Tell) { IDesignNotification[] all; lock (Notifications) all = Notifications.ToArray(); foreach (var n in all) Tell(n); }
 
         /// <summary>The component editor class registered for the class or its nearest ancestor (the latest registration first), else nil.</summary>
-        public static TBaseComponentEditor.__nd90f3e8f90aea02431a8bd96 GetComponentEditorClass(Type ComponentType)
+        public static TBaseComponentEditor.MetaTBaseComponentEditor GetComponentEditorClass(Type ComponentType)
         {
             lock (ComponentEditors)
                 for (var t = ComponentType; t != null; t = t.BaseType)
@@ -206,7 +206,7 @@ namespace Borland.Vcl.Design.Units
         /// Delphi's GetEditorClass: of the registrations that fit the property (its type or an ancestor class, the object's class
         /// or an ancestor, its name or any), the most specific; else the standard editor of the property's type. Nil: hidden.
         /// </summary>
-        public static TBasePropertyEditor.__n7e25d1b963997990cda65bb0 GetEditorClass(PropertyInfo PropInfo, object Obj)
+        public static TBasePropertyEditor.MetaTBasePropertyEditor GetEditorClass(PropertyInfo PropInfo, object Obj)
         {
             var pt = PropInfo.PropertyType;
             bool Fits(Type T) { return T == pt || !T.IsValueType && T != typeof(string) && T != typeof(object) && T.IsAssignableFrom(pt); }
@@ -226,7 +226,7 @@ namespace Borland.Vcl.Design.Units
                 : pt.IsEnum || pt == typeof(bool) ? typeof(TOrdinalProperty)
                 : typeof(Component).IsAssignableFrom(pt) ? typeof(TComponentProperty)
                 : typeof(TCollection).IsAssignableFrom(pt) ? typeof(TCollectionProperty) : typeof(TPropertyEditor);
-            return new TBasePropertyEditor.__n7e25d1b963997990cda65bb0(e);
+            return new TBasePropertyEditor.MetaTBasePropertyEditor(e);
         }
 
         /// <summary>The categories that the property of the class (or a descendant) was registered in.</summary>

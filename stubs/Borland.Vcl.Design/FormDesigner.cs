@@ -6,7 +6,6 @@ using System.Linq;
 using Borland.Delphi;
 using Borland.Vcl;
 using Borland.Vcl.Design.Units;
-using TClass = Borland.Delphi.__na21253d601aa31a4612b438b;
 
 namespace Borland.Vcl.Design
 {

@@ -6,7 +6,6 @@ using System.ComponentModel;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using Borland.Delphi;
-using TClass = Borland.Delphi.__na21253d601aa31a4612b438b;
 
 namespace Borland.Vcl
 {
@@ -683,7 +682,7 @@ namespace Borland.Vcl
     public class TCollectionItemClass : TClass
     {
         public TCollectionItemClass() { FInstanceTypeHandle = typeof(TCollectionItem).TypeHandle; }
-        public static TCollectionItemClass __nb235c1e93c71e7796b98d39c = new TCollectionItemClass();
+        public static TCollectionItemClass Instance = new TCollectionItemClass();
         public virtual object Create(TCollection Collection) { return Activator.CreateInstance(InstanceType, Collection); }
     }
 
@@ -763,10 +762,10 @@ namespace Borland.Vcl
         public IEnumerator GetEnumerator() { return FItems.GetEnumerator(); }
 
         /// <summary>TCollectionClass.</summary>
-        public class __n9b6f30f05d18bef4c68d63d9 : TClass
+        public class MetaTCollection : TClass
         {
-            public __n9b6f30f05d18bef4c68d63d9() { FInstanceTypeHandle = typeof(TCollection).TypeHandle; }
-            public static __n9b6f30f05d18bef4c68d63d9 __nb235c1e93c71e7796b98d39c = new __n9b6f30f05d18bef4c68d63d9();
+            public MetaTCollection() { FInstanceTypeHandle = typeof(TCollection).TypeHandle; }
+            public static MetaTCollection Instance = new MetaTCollection();
         }
     }
 

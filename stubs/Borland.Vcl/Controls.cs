@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using Borland.Delphi;
 using Borland.Vcl.Units;
-using TClass = Borland.Delphi.__na21253d601aa31a4612b438b;
 
 namespace Borland.Vcl
 {

@@ -653,10 +653,10 @@ namespace Borland.Vcl
     public class TField : TComponent
     {
         /// <summary>TFieldClass, with the class function IsBlob.</summary>
-        public class __n0a334d9a714ffb93c2afa89e : __na21253d601aa31a4612b438b
+        public class MetaTField : TClass
         {
-            public __n0a334d9a714ffb93c2afa89e() { FInstanceTypeHandle = typeof(TField).TypeHandle; }
-            public static __n0a334d9a714ffb93c2afa89e __nb235c1e93c71e7796b98d39c = new __n0a334d9a714ffb93c2afa89e();
+            public MetaTField() { FInstanceTypeHandle = typeof(TField).TypeHandle; }
+            public static MetaTField Instance = new MetaTField();
             public virtual bool IsBlob() { return typeof(TBlobField).IsAssignableFrom(InstanceType); }
         }
 

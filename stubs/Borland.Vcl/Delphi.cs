@@ -44,44 +44,44 @@ namespace Borland.Delphi
     public sealed class MessageMethodAttribute : Attribute { public MessageMethodAttribute(int ID) { this.ID = ID; } public MessageMethodAttribute(uint ID) { this.ID = (int)ID; } public int ID; }
 
     /// <summary>TClass: the Delphi metaclass. Each class's nested metaclass sets FInstanceTypeHandle and holds a singleton.</summary>
-    public class __na21253d601aa31a4612b438b
+    public class TClass
     {
         protected internal RuntimeTypeHandle FInstanceTypeHandle;
-        protected internal __na21253d601aa31a4612b438b FClassParent;
-        public static __na21253d601aa31a4612b438b __nb235c1e93c71e7796b98d39c = new __na21253d601aa31a4612b438b(typeof(object));
-        public __na21253d601aa31a4612b438b() { }
-        public __na21253d601aa31a4612b438b(Type InstanceType) { FInstanceTypeHandle = InstanceType.TypeHandle; }
+        protected internal TClass FClassParent;
+        public static TClass Instance = new TClass(typeof(object));
+        public TClass() { }
+        public TClass(Type InstanceType) { FInstanceTypeHandle = InstanceType.TypeHandle; }
         public Type InstanceType { get { return Type.GetTypeFromHandle(FInstanceTypeHandle); } }
         /// <summary>Creates an instance the way the class's constructor with these arguments does.</summary>
         public object CreateInstance(params object[] Args) { return Activator.CreateInstance(InstanceType, Args); }
-        public override bool Equals(object obj) { return obj is __na21253d601aa31a4612b438b c && c.FInstanceTypeHandle.Equals(FInstanceTypeHandle); }
+        public override bool Equals(object obj) { return obj is TClass c && c.FInstanceTypeHandle.Equals(FInstanceTypeHandle); }
         public override int GetHashCode() { return FInstanceTypeHandle.GetHashCode(); }
     }
 
     /// <summary>The TObject class helper: class information and message dispatch for any object.</summary>
     public static class TObjectHelper
     {
-        static readonly Dictionary<Type, __na21253d601aa31a4612b438b> Metas = new Dictionary<Type, __na21253d601aa31a4612b438b>();
+        static readonly Dictionary<Type, TClass> Metas = new Dictionary<Type, TClass>();
 
         /// <summary>The metaclass of a type: its nested metaclass's singleton where it has one.</summary>
-        public static __na21253d601aa31a4612b438b GetMetaClass(Type T)
+        public static TClass GetMetaClass(Type T)
         {
             lock (Metas)
             {
                 if (Metas.TryGetValue(T, out var m)) return m;
                 foreach (var nested in T.GetNestedTypes(BindingFlags.Public | BindingFlags.NonPublic))
                 {
-                    if (!typeof(__na21253d601aa31a4612b438b).IsAssignableFrom(nested) || nested.IsAbstract) continue;
+                    if (!typeof(TClass).IsAssignableFrom(nested) || nested.IsAbstract) continue;
                     System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(nested.TypeHandle);
                     foreach (var f in nested.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if (f.GetValue(null) is __na21253d601aa31a4612b438b c && c.InstanceType == T) { m = c; break; }
+                        if (f.GetValue(null) is TClass c && c.InstanceType == T) { m = c; break; }
                     if (m != null) break;
                 }
                 if (m == null)
                 {
                     // no metaclass of its own: the nearest ancestor's kind of metaclass, for this type
-                    var kind = T.BaseType == null ? typeof(__na21253d601aa31a4612b438b) : GetMetaClass(T.BaseType).GetType();
-                    m = (__na21253d601aa31a4612b438b)Activator.CreateInstance(kind, true);
+                    var kind = T.BaseType == null ? typeof(TClass) : GetMetaClass(T.BaseType).GetType();
+                    m = (TClass)Activator.CreateInstance(kind, true);
                     m.FInstanceTypeHandle = T.TypeHandle;
                     m.FClassParent = T.BaseType == null ? null : GetMetaClass(T.BaseType);
                 }
@@ -92,7 +92,7 @@ namespace Borland.Delphi
 
         static Type TypeOf(object SelfOrMeta)
         {
-            if (SelfOrMeta is __na21253d601aa31a4612b438b m) return m.InstanceType;
+            if (SelfOrMeta is TClass m) return m.InstanceType;
             if (SelfOrMeta is Type t) return t;
             return SelfOrMeta.GetType();
         }
@@ -103,12 +103,12 @@ namespace Borland.Delphi
             if (Self is System.ComponentModel.Component c && !(c is Borland.Vcl.TComponent)) Borland.Vcl.TComponentHelper.Destroy(c);
             if (Self is IDisposable d) d.Dispose();
         }
-        public static __na21253d601aa31a4612b438b ClassType(object Self) { return GetMetaClass(Self.GetType()); }
+        public static TClass ClassType(object Self) { return GetMetaClass(Self.GetType()); }
         public static string ClassName(object Self) { return TypeOf(Self).Name; }
         public static bool ClassNameIs(object Self, string Name) { return string.Equals(ClassName(Self), Name, StringComparison.OrdinalIgnoreCase); }
-        public static __na21253d601aa31a4612b438b ClassParent(object Self) { var b = TypeOf(Self).BaseType; return b == null ? null : GetMetaClass(b); }
+        public static TClass ClassParent(object Self) { var b = TypeOf(Self).BaseType; return b == null ? null : GetMetaClass(b); }
         public static Type ClassInfo(object Self) { return TypeOf(Self); }
-        public static bool InheritsFrom(object Self, __na21253d601aa31a4612b438b AClass) { return AClass != null && AClass.InstanceType.IsAssignableFrom(TypeOf(Self)); }
+        public static bool InheritsFrom(object Self, TClass AClass) { return AClass != null && AClass.InstanceType.IsAssignableFrom(TypeOf(Self)); }
         public static MemberInfo MethodAddress(object Self, string AName)
         {
             return TypeOf(Self).GetMethod(AName, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.IgnoreCase);
@@ -210,10 +210,9 @@ namespace Borland.Delphi.Units
             if (Count > S.Length - Index + 1) Count = S.Length - Index + 1;
             return S.Substring(Index - 1, Count);
         }
-        public static string __n96faef23f3f411bd0cf79c45(string S, int Index, int Count) { return Copy(S, Index, Count); }
 
         /// <summary>S[Index + 1] := C, Index 0-based.</summary>
-        public static void __ncafe2d68e7e29d260da0ace1(ref string S, int Index, char C)
+        public static void SetStringChar(ref string S, int Index, char C)
         {
             var a = (S ?? string.Empty).ToCharArray();
             if (Index >= 0 && Index < a.Length) { a[Index] = C; S = new string(a); }
@@ -226,13 +225,9 @@ namespace Borland.Delphi.Units
             var f = UnitType.GetField(name, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
             return f?.GetValue(null) as string ?? name;
         }
-        public static string __n1ed976cf218efd4876055e6d(Type UnitType, string Id) { return ResString(UnitType, Id); }
-
-        /// <summary>The object's metaclass (ClassType of any object).</summary>
-        public static Borland.Delphi.__na21253d601aa31a4612b438b __nef0726f7190bd53527b35cfc(object Self) { return Borland.Delphi.TObjectHelper.ClassType(Self); }
 
         /// <summary>AddFinalization: run when the process ends.</summary>
-        public static void __na72c6c8fc57917a5275fac75(_FinalizeHandler Handler)
+        public static void AddFinalization(_FinalizeHandler Handler)
         {
             lock (Finalizers)
             {

@@ -8,7 +8,6 @@ using System.Reflection;
 using System.Text;
 using Borland.Delphi;
 using Borland.Vcl.Units;
-using TClass = Borland.Delphi.__na21253d601aa31a4612b438b;
 
 namespace Borland.Vcl
 {
@@ -19,7 +18,7 @@ namespace Borland.Vcl
     public enum TWindowState { wsNormal, wsMinimized, wsMaximized }
     [Flags] public enum TBorderIcons { biSystemMenu = 1, biMinimize = 2, biMaximize = 4, biHelp = 8 }
     /// <summary>The kind of CreateNew's dummy third argument.</summary>
-    public enum __n42ae3995bb5a27f8201ec102 { }
+    public enum TCreateNewReserved { }
 
     public delegate void TCloseEvent(object Sender, ref TCloseAction Action);
     public delegate void TCloseQueryEvent(object Sender, ref bool CanClose);
@@ -64,7 +63,7 @@ namespace Borland.Vcl
         }
         /// <summary>CreateNew: an empty form, without a view.</summary>
         [TIdentifier("CreateNew")]
-        public TCustomForm(Component AOwner, int Dummy = 0, __n42ae3995bb5a27f8201ec102 AType = 0) : base(AOwner)
+        public TCustomForm(Component AOwner, int Dummy = 0, TCreateNewReserved AType = 0) : base(AOwner)
         {
             Visible = false;
             Color = TColor.clBtnFace;
@@ -163,12 +162,12 @@ namespace Borland.Vcl
         }
 
         /// <summary>TCustomFormClass: creates a form of the class.</summary>
-        public class __n26bf162959209fe75a5608a7 : TClass
+        public class MetaTCustomForm : TClass
         {
-            public __n26bf162959209fe75a5608a7() { FInstanceTypeHandle = typeof(TCustomForm).TypeHandle; }
-            public static __n26bf162959209fe75a5608a7 __nb235c1e93c71e7796b98d39c = new __n26bf162959209fe75a5608a7();
-            public virtual object __n44d8890f883820620ec58307(Component AOwner) { return Activator.CreateInstance(InstanceType, AOwner); }
-            public virtual object __n031d950c2947446590b0e203(Component AOwner, int Dummy = 0, __n42ae3995bb5a27f8201ec102 AType = 0) { return Activator.CreateInstance(InstanceType, AOwner, Dummy, AType); }
+            public MetaTCustomForm() { FInstanceTypeHandle = typeof(TCustomForm).TypeHandle; }
+            public static MetaTCustomForm Instance = new MetaTCustomForm();
+            public virtual object Create(Component AOwner) { return Activator.CreateInstance(InstanceType, AOwner); }
+            public virtual object CreateNew(Component AOwner, int Dummy = 0, TCreateNewReserved AType = 0) { return Activator.CreateInstance(InstanceType, AOwner, Dummy, AType); }
         }
     }
 
@@ -176,7 +175,7 @@ namespace Borland.Vcl
     {
         public TForm(Component AOwner) : base(AOwner) { }
         [TIdentifier("CreateNew")]
-        public TForm(Component AOwner, int Dummy = 0, __n42ae3995bb5a27f8201ec102 AType = 0) : base(AOwner, Dummy, AType) { }
+        public TForm(Component AOwner, int Dummy = 0, TCreateNewReserved AType = 0) : base(AOwner, Dummy, AType) { }
     }
 
     public class EResNotFound : Exception { public EResNotFound(string Msg) : base(Msg) { } }
@@ -436,7 +435,7 @@ namespace Borland.Vcl
         public class THintWindowClass : TClass
         {
             public THintWindowClass() { FInstanceTypeHandle = typeof(THintWindow).TypeHandle; }
-            public static THintWindowClass __nb235c1e93c71e7796b98d39c = new THintWindowClass();
+            public static THintWindowClass Instance = new THintWindowClass();
             public virtual object Create(Component AOwner) { return Activator.CreateInstance(InstanceType, AOwner); }
         }
     }

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.ComponentModel;
 using Borland.Delphi;
-using TClass = Borland.Delphi.__na21253d601aa31a4612b438b;
 
 namespace Borland.Vcl
 {
@@ -214,10 +213,10 @@ namespace Borland.Vcl
         public void SaveToFile(string FileName) { var s = new TFileStream(FileName, 0xFFFF); try { SaveToStream(s); } finally { s.Free(); } }
 
         /// <summary>TGraphicClass: a graphic class, able to create an empty graphic.</summary>
-        public class __n74807abc91a3f6f35d8a4ebf : TClass
+        public class MetaTGraphic : TClass
         {
-            public __n74807abc91a3f6f35d8a4ebf() { }
-            public __n74807abc91a3f6f35d8a4ebf(Type T) : base(T) { }
+            public MetaTGraphic() { }
+            public MetaTGraphic(Type T) : base(T) { }
             public virtual TGraphic Create() { return (TGraphic)Activator.CreateInstance(InstanceType); }
         }
     }
@@ -260,10 +259,10 @@ namespace Borland.Vcl
             if (Source is TBitmap b2) ImageIndex = b2.ImageIndex;
         }
         /// <summary>TBitmap's metaclass.</summary>
-        public class __n9f8f9c3004f0a7bd20f55826 : TGraphic.__n74807abc91a3f6f35d8a4ebf
+        public class MetaTBitmap : TGraphic.MetaTGraphic
         {
-            public __n9f8f9c3004f0a7bd20f55826() : base(typeof(TBitmap)) { }
-            public static __n9f8f9c3004f0a7bd20f55826 __nb235c1e93c71e7796b98d39c = new __n9f8f9c3004f0a7bd20f55826();
+            public MetaTBitmap() : base(typeof(TBitmap)) { }
+            public static MetaTBitmap Instance = new MetaTBitmap();
         }
         public TCanvas Canvas
         {
@@ -298,10 +297,10 @@ namespace Borland.Vcl
     public class TIcon : TStreamedGraphic
     {
         /// <summary>TIcon's metaclass.</summary>
-        public class __nee5da6cc2efa902135a82dee : TGraphic.__n74807abc91a3f6f35d8a4ebf
+        public class MetaTIcon : TGraphic.MetaTGraphic
         {
-            public __nee5da6cc2efa902135a82dee() : base(typeof(TIcon)) { }
-            public static __nee5da6cc2efa902135a82dee __nb235c1e93c71e7796b98d39c = new __nee5da6cc2efa902135a82dee();
+            public MetaTIcon() : base(typeof(TIcon)) { }
+            public static MetaTIcon Instance = new MetaTIcon();
         }
         protected override void ReadSize(byte[] D)
         {
@@ -313,10 +312,10 @@ namespace Borland.Vcl
     public class TMetafile : TStreamedGraphic
     {
         /// <summary>TMetafile's metaclass.</summary>
-        public class __n31696f90d98d769ee051e86d : TGraphic.__n74807abc91a3f6f35d8a4ebf
+        public class MetaTMetafile : TGraphic.MetaTGraphic
         {
-            public __n31696f90d98d769ee051e86d() : base(typeof(TMetafile)) { }
-            public static __n31696f90d98d769ee051e86d __nb235c1e93c71e7796b98d39c = new __n31696f90d98d769ee051e86d();
+            public MetaTMetafile() : base(typeof(TMetafile)) { }
+            public static MetaTMetafile Instance = new MetaTMetafile();
         }
         protected override void ReadSize(byte[] D)
         {

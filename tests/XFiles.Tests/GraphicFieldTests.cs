@@ -28,7 +28,7 @@ namespace XFiles.Tests
         [Fact]
         public void APictureGetsTheBlobsGraphicOfTheClassItsBytesTell()
         {
-            Assert.Same(TXGraphicField.w.dj.InstanceType, Classes.GetClass("TXGraphicField").InstanceType);
+            Assert.Same(TXGraphicField.MetaTXGraphicField.Instance.InstanceType, Classes.GetClass("TXGraphicField").InstanceType);
             var picture = new TPicture();
             picture.Assign(Field(Header.Concat(Bmp).ToArray()));
             Assert.IsType<TBitmap>(picture.Graphic);

@@ -34,11 +34,11 @@ namespace IDEGridsDlg
 
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
-		public class g : TBasePropertyEditor.__n7e25d1b963997990cda65bb0
+		public class MetaTXDBGridColumnsProperty : TBasePropertyEditor.MetaTBasePropertyEditor
 		{
-			public static g ac = new g();
+			public static MetaTXDBGridColumnsProperty Instance = new MetaTXDBGridColumnsProperty();
 
-			public g()
+			public MetaTXDBGridColumnsProperty()
 			{
 				FInstanceTypeHandle = typeof(TXDBGridColumnsProperty).TypeHandle;
 			}
@@ -72,11 +72,11 @@ namespace IDEGridsDlg
 
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
-		public class l : TBasePropertyEditor.__n7e25d1b963997990cda65bb0
+		public class MetaTXDBGridLookupListFieldProperty : TBasePropertyEditor.MetaTBasePropertyEditor
 		{
-			public static l ah = new l();
+			public static MetaTXDBGridLookupListFieldProperty Instance = new MetaTXDBGridLookupListFieldProperty();
 
-			public l()
+			public MetaTXDBGridLookupListFieldProperty()
 			{
 				FInstanceTypeHandle = typeof(TXDBGridLookupListFieldProperty).TypeHandle;
 			}
@@ -262,11 +262,11 @@ namespace IDEGridsDlg
 
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
-		public class m : TBasePropertyEditor.__n7e25d1b963997990cda65bb0
+		public class MetaTXDBGridImageIndexProperty : TBasePropertyEditor.MetaTBasePropertyEditor
 		{
-			public static m ai = new m();
+			public static MetaTXDBGridImageIndexProperty Instance = new MetaTXDBGridImageIndexProperty();
 
-			public m()
+			public MetaTXDBGridImageIndexProperty()
 			{
 				FInstanceTypeHandle = typeof(TXDBGridImageIndexProperty).TypeHandle;
 			}

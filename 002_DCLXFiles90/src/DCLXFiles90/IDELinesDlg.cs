@@ -24,11 +24,11 @@ namespace IDELinesDlg
 
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
-		public class d : TBasePropertyEditor.__n7e25d1b963997990cda65bb0
+		public class MetaTXStringProperty : TBasePropertyEditor.MetaTBasePropertyEditor
 		{
-			public static d z = new d();
+			public static MetaTXStringProperty Instance = new MetaTXStringProperty();
 
-			public d()
+			public MetaTXStringProperty()
 			{
 				FInstanceTypeHandle = typeof(TXStringProperty).TypeHandle;
 			}
@@ -81,11 +81,11 @@ namespace IDELinesDlg
 
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
-		public class f : TBasePropertyEditor.__n7e25d1b963997990cda65bb0
+		public class MetaTXHeaderProperty : TBasePropertyEditor.MetaTBasePropertyEditor
 		{
-			public static f ab = new f();
+			public static MetaTXHeaderProperty Instance = new MetaTXHeaderProperty();
 
-			public f()
+			public MetaTXHeaderProperty()
 			{
 				FInstanceTypeHandle = typeof(TXHeaderProperty).TypeHandle;
 			}

@@ -36,11 +36,11 @@ namespace XDBGridsReg
 
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
-		public class n : TBaseComponentEditor.__nd90f3e8f90aea02431a8bd96
+		public class MetaTXDBGridEditor : TBaseComponentEditor.MetaTBaseComponentEditor
 		{
-			public static n aj = new n();
+			public static MetaTXDBGridEditor Instance = new MetaTXDBGridEditor();
 
-			public n()
+			public MetaTXDBGridEditor()
 			{
 				FInstanceTypeHandle = typeof(TXDBGridEditor).TypeHandle;
 			}

@@ -36,11 +36,11 @@ namespace XDBListsReg
 
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
-		public class o : TBaseComponentEditor.__nd90f3e8f90aea02431a8bd96
+		public class MetaTXDBColumnsDialogEditor : TBaseComponentEditor.MetaTBaseComponentEditor
 		{
-			public static o ak = new o();
+			public static MetaTXDBColumnsDialogEditor Instance = new MetaTXDBColumnsDialogEditor();
 
-			public o()
+			public MetaTXDBColumnsDialogEditor()
 			{
 				FInstanceTypeHandle = typeof(TXDBColumnsDialogEditor).TypeHandle;
 			}

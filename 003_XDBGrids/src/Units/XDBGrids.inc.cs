@@ -505,12 +505,12 @@ namespace XDBGrids
 
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class TXColumnReportClass : Borland.Delphi.__na21253d601aa31a4612b438b
+		public class TXColumnReportClass : Borland.Delphi.TClass
 		{
-			public static XDBGrids.TXColumnReport.TXColumnReportClass dl;
+			public static XDBGrids.TXColumnReport.TXColumnReportClass Instance;
 			static TXColumnReportClass()
 			{
-				XDBGrids.TXColumnReport.TXColumnReportClass.dl = new XDBGrids.TXColumnReport.TXColumnReportClass();
+				XDBGrids.TXColumnReport.TXColumnReportClass.Instance = new XDBGrids.TXColumnReport.TXColumnReportClass();
 				RuntimeHelpers.RunClassConstructor(typeof(XDBGrids.TXColumnReport).TypeHandle);
 			}
 			public TXColumnReportClass()
@@ -693,8 +693,8 @@ namespace XDBGrids
 		{
 			Borland.Delphi.TObjectHelper.Free(this);
 		}
-		[return: TAliasType(typeof(Borland.Delphi.__na21253d601aa31a4612b438b))]
-		public Borland.Delphi.__na21253d601aa31a4612b438b ClassType()
+		[return: TAliasType(typeof(Borland.Delphi.TClass))]
+		public Borland.Delphi.TClass ClassType()
 		{
 			return Borland.Delphi.TObjectHelper.ClassType(this);
 		}
@@ -709,8 +709,8 @@ namespace XDBGrids
 			return Borland.Delphi.TObjectHelper.ClassNameIs(Self, Name);
 		}
 		[TMethod(4u)]
-		[return: TAliasType(typeof(Borland.Delphi.__na21253d601aa31a4612b438b))]
-		public static Borland.Delphi.__na21253d601aa31a4612b438b ClassParent(XDBGrids.TXColumnReport.TXColumnReportClass Self)
+		[return: TAliasType(typeof(Borland.Delphi.TClass))]
+		public static Borland.Delphi.TClass ClassParent(XDBGrids.TXColumnReport.TXColumnReportClass Self)
 		{
 			return Borland.Delphi.TObjectHelper.ClassParent(Self);
 		}
@@ -720,7 +720,7 @@ namespace XDBGrids
 			return Borland.Delphi.TObjectHelper.ClassInfo(Self);
 		}
 		[TMethod(4u)]
-		public static bool InheritsFrom(XDBGrids.TXColumnReport.TXColumnReportClass Self, Borland.Delphi.__na21253d601aa31a4612b438b AClass)
+		public static bool InheritsFrom(XDBGrids.TXColumnReport.TXColumnReportClass Self, Borland.Delphi.TClass AClass)
 		{
 			return Borland.Delphi.TObjectHelper.InheritsFrom(Self, AClass);
 		}

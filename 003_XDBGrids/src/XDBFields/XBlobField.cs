@@ -17,11 +17,11 @@ namespace XDBFields
 
     [System.CLSCompliant(false)]
     [System.Runtime.InteropServices.ComVisible(false)]
-    public class x : TField.__n0a334d9a714ffb93c2afa89e
+    public class MetaTXBlobField : TField.MetaTField
     {
-      public static x dk = new x();
+      public static MetaTXBlobField Instance = new MetaTXBlobField();
 
-      public x()
+      public MetaTXBlobField()
       {
         FInstanceTypeHandle = typeof(TXBlobField).TypeHandle;
       }

@@ -23,7 +23,7 @@ namespace XDBFields
     {
       if (Dest is TPicture)
       {
-        TGraphic.__n74807abc91a3f6f35d8a4ebf GraphicClass = XDBFields.Units.XDBFields.FieldGraphicClass(this);
+        TGraphic.MetaTGraphic GraphicClass = XDBFields.Units.XDBFields.FieldGraphicClass(this);
         TGraphic Graphic = GraphicClass == null ? null : GraphicClass.Create();
         try
         {
@@ -60,11 +60,11 @@ namespace XDBFields
 
     [System.CLSCompliant(false)]
     [System.Runtime.InteropServices.ComVisible(false)]
-    public class w : TXBlobField.x
+    public class MetaTXGraphicField : TXBlobField.MetaTXBlobField
     {
-      public static w dj = new w();
+      public static MetaTXGraphicField Instance = new MetaTXGraphicField();
 
-      public w()
+      public MetaTXGraphicField()
       {
         FInstanceTypeHandle = typeof(TXGraphicField).TypeHandle;
       }

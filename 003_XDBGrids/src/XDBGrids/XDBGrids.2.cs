@@ -741,7 +741,7 @@ namespace XDBGrids
 		}
 		public System.Type GetOriginalType()
 		{
-			System.Type result = typeof(TXColumn.__n6871f7e902590d288c8f4580);
+			System.Type result = typeof(TXColumn.MetaTXColumn);
 			return result;
 		}
 	}

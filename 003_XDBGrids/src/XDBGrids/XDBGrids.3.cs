@@ -291,10 +291,10 @@ namespace XDBGrids
             Borland.Delphi.TObjectHelper.Free(this);
 		}
 
-		[return : TAliasTypeAttribute(typeof(Borland.Delphi.__na21253d601aa31a4612b438b))]
-		public Borland.Delphi.__na21253d601aa31a4612b438b ClassType()
+		[return : TAliasTypeAttribute(typeof(Borland.Delphi.TClass))]
+		public Borland.Delphi.TClass ClassType()
 		{
-			Borland.Delphi.__na21253d601aa31a4612b438b @as;
+			Borland.Delphi.TClass @as;
 
 			@as = Borland.Delphi.TObjectHelper.ClassType(this);
 			return @as;
@@ -438,14 +438,14 @@ namespace XDBGrids
 
 		[System.Runtime.InteropServices.ComVisible(false)]
 		[System.CLSCompliant(false)]
-		public class MetaClass : Borland.Delphi.__na21253d601aa31a4612b438b
+		public class MetaClass : Borland.Delphi.TClass
 		{
 			public MetaClass()
 			{
 				FInstanceTypeHandle = typeof(TXDBGridSettings).TypeHandle;
 			}
 
-			public virtual System.Object __n44d8890f883820620ec58307(TXCustomDBGrid AGrid)
+			public virtual System.Object Create(TXCustomDBGrid AGrid)
 			{
 				System.Object @as;
 
@@ -473,10 +473,10 @@ namespace XDBGrids
 		}
 
 		[TMethodAttribute(4u)]
-        [return : TAliasTypeAttribute(typeof(Borland.Delphi.__na21253d601aa31a4612b438b))]
-        public static Borland.Delphi.__na21253d601aa31a4612b438b ClassParent(TXDBGridSettings.MetaClass Self)
+        [return : TAliasTypeAttribute(typeof(Borland.Delphi.TClass))]
+        public static Borland.Delphi.TClass ClassParent(TXDBGridSettings.MetaClass Self)
 		{
-            Borland.Delphi.__na21253d601aa31a4612b438b @as;
+            Borland.Delphi.TClass @as;
 
 			@as = Borland.Delphi.TObjectHelper.ClassParent(Self);
 			return @as;
@@ -492,7 +492,7 @@ namespace XDBGrids
 		}
 
 		[TMethodAttribute(4u)]
-        public static bool InheritsFrom(TXDBGridSettings.MetaClass Self, Borland.Delphi.__na21253d601aa31a4612b438b AClass)
+        public static bool InheritsFrom(TXDBGridSettings.MetaClass Self, Borland.Delphi.TClass AClass)
 		{
 			bool @as;
 
@@ -688,15 +688,15 @@ namespace XDBGrids
     {
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
-		protected internal class MetaClass : Borland.Vcl.TCustomForm.__n26bf162959209fe75a5608a7
+		protected internal class MetaClass : Borland.Vcl.TCustomForm.MetaTCustomForm
 		{
 			public MetaClass()
 			{
 				FInstanceTypeHandle = typeof(TXHintListBox).TypeHandle;
-				FClassParent = Borland.Vcl.TCustomForm.__n26bf162959209fe75a5608a7.__nb235c1e93c71e7796b98d39c;
+				FClassParent = Borland.Vcl.TCustomForm.MetaTCustomForm.Instance;
 			}
 
-			public override System.Object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner)
+			public override System.Object Create(System.ComponentModel.Component AOwner)
 			{
 				System.Object @as;
 
@@ -704,7 +704,7 @@ namespace XDBGrids
 				return @as;
 			}
 
-			public override System.Object __n031d950c2947446590b0e203(System.ComponentModel.Component AOwner, [System.Runtime.InteropServices.DefaultParameterValue(0)] System.Int32 Dummy, [System.Runtime.InteropServices.DefaultParameterValue((Borland.Vcl.__n42ae3995bb5a27f8201ec102)0)][System.Runtime.InteropServices.In] Borland.Vcl.__n42ae3995bb5a27f8201ec102 AType)
+			public override System.Object CreateNew(System.ComponentModel.Component AOwner, [System.Runtime.InteropServices.DefaultParameterValue(0)] System.Int32 Dummy, [System.Runtime.InteropServices.DefaultParameterValue((Borland.Vcl.TCreateNewReserved)0)][System.Runtime.InteropServices.In] Borland.Vcl.TCreateNewReserved AType)
 			{
 				System.Object @as;
 
@@ -720,7 +720,7 @@ namespace XDBGrids
         }
 
         [TIdentifierAttribute("CreateNew")]
-        public TXHintListBox(System.ComponentModel.Component AOwner, [System.Runtime.InteropServices.DefaultParameterValue(0)] System.Int32 Dummy, [System.Runtime.InteropServices.DefaultParameterValue((Borland.Vcl.__n42ae3995bb5a27f8201ec102)0)][System.Runtime.InteropServices.In] Borland.Vcl.__n42ae3995bb5a27f8201ec102 AType) : base(AOwner, Dummy, AType)
+        public TXHintListBox(System.ComponentModel.Component AOwner, [System.Runtime.InteropServices.DefaultParameterValue(0)] System.Int32 Dummy, [System.Runtime.InteropServices.DefaultParameterValue((Borland.Vcl.TCreateNewReserved)0)][System.Runtime.InteropServices.In] Borland.Vcl.TCreateNewReserved AType) : base(AOwner, Dummy, AType)
         {
         }
 

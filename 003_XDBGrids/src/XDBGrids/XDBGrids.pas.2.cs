@@ -35,7 +35,7 @@ namespace XDBGrids
 		private const byte FixedCellState = 4;
 		private const int ShiftKeyState = 1;
 
-		internal static class g
+		internal static class AutoMarkerStyles
 		{
 			internal static readonly TMarkerStyle[] AutoMarkerStyle = {TMarkerStyle.msDefault, TMarkerStyle.msSoft, TMarkerStyle.msRaisedMild, TMarkerStyle.msFlat, TMarkerStyle.msLoweredMild, TMarkerStyle.msMild, TMarkerStyle.msDefault, TMarkerStyle.msDefault, TMarkerStyle.msRaisedDark, TMarkerStyle.msRaisedDark, TMarkerStyle.msFlat, TMarkerStyle.msFlat, TMarkerStyle.msFlat, TMarkerStyle.msDefault, TMarkerStyle.msDefault};
 			internal static readonly TMarkerStyle[] AutoGrayMarkerStyle = {TMarkerStyle.msRaisedGray, TMarkerStyle.msRaisedGray, TMarkerStyle.msRaisedGray, TMarkerStyle.msGray, TMarkerStyle.msLoweredGray, TMarkerStyle.msGray, TMarkerStyle.msRaisedGray, TMarkerStyle.msRaisedGray, TMarkerStyle.msRaisedGray, TMarkerStyle.msRaisedGray, TMarkerStyle.msGray, TMarkerStyle.msGray, TMarkerStyle.msGray, TMarkerStyle.msRaisedGray, TMarkerStyle.msRaisedGray};
@@ -942,11 +942,11 @@ namespace XDBGrids
 			string Text;
 			if (Self.FBookmarks.Count > 1)
 			{
-				Text = Borland.Delphi.Units.System.__n1ed976cf218efd4876055e6d(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SDeleteMultipleRecordsQuestion");
+				Text = Borland.Delphi.Units.System.ResString(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SDeleteMultipleRecordsQuestion");
 			}
 			else
 			{
-				Text = Borland.Delphi.Units.System.__n1ed976cf218efd4876055e6d(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SDeleteRecordQuestion");
+				Text = Borland.Delphi.Units.System.ResString(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SDeleteRecordQuestion");
 			}
 			if ((Self.Options & TXDBGridOptions.dgConfirmDelete) != 0)
 			{

@@ -175,11 +175,11 @@ namespace XDBGrids
 
         [System.CLSCompliant(false)]
         [System.Runtime.InteropServices.ComVisible(false)]
-        public class __n027c17223a710436566ee75f : TClass
+        public class MetaTXCustomDBGrid : TClass
         {
-            public static __n027c17223a710436566ee75f __nb235c1e93c71e7796b98d39c = new __n027c17223a710436566ee75f();
+            public static MetaTXCustomDBGrid Instance = new MetaTXCustomDBGrid();
 
-            public __n027c17223a710436566ee75f()
+            public MetaTXCustomDBGrid()
             {
                 FInstanceTypeHandle = typeof(TXCustomDBGrid).TypeHandle;
             }
@@ -683,7 +683,7 @@ namespace XDBGrids
             if (!object.Equals(Value, FDataLink.DataSource))
             {
                 if (Value != null && Value.DataSet != null && Value.DataSet.IsUniDirectional)
-                    Db.DatabaseError(Borland.Delphi.Units.System.__n1ed976cf218efd4876055e6d(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SDataSetUnidirectional"), null);
+                    Db.DatabaseError(Borland.Delphi.Units.System.ResString(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SDataSetUnidirectional"), null);
 
                 FBookmarks.Clear();
                 FDataLink.DataSource = Value;

@@ -409,7 +409,7 @@ namespace XDBLists
 		}
 
 		[Borland.Delphi.TIdentifier("CreateNew")]
-		public TXDBColumnsForm(System.ComponentModel.Component AOwner, [System.Runtime.InteropServices.DefaultParameterValue(0)]  int Dummy, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.DefaultParameterValue(default(Borland.Vcl.__n42ae3995bb5a27f8201ec102))]  Borland.Vcl.__n42ae3995bb5a27f8201ec102 Reserved) : base(AOwner, Dummy, Reserved)
+		public TXDBColumnsForm(System.ComponentModel.Component AOwner, [System.Runtime.InteropServices.DefaultParameterValue(0)]  int Dummy, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.DefaultParameterValue(default(Borland.Vcl.TCreateNewReserved))]  Borland.Vcl.TCreateNewReserved Reserved) : base(AOwner, Dummy, Reserved)
 		{
 		}
 		#endregion

@@ -46,11 +46,11 @@ namespace XDBLists
 
     [System.CLSCompliant(false)]
     [System.Runtime.InteropServices.ComVisible(false)]
-    public class __n14c7642ec669c462b74e43bb : TXDBColumnsDialog.__n482e46092100bd6196ceb36a
+    public class MetaTXDBPrintColumnsDialog : TXDBColumnsDialog.MetaTXDBColumnsDialog
     {
-      public static new __n14c7642ec669c462b74e43bb __nb235c1e93c71e7796b98d39c = new __n14c7642ec669c462b74e43bb();
+      public static new MetaTXDBPrintColumnsDialog Instance = new MetaTXDBPrintColumnsDialog();
 
-      public __n14c7642ec669c462b74e43bb()
+      public MetaTXDBPrintColumnsDialog()
       {
         FInstanceTypeHandle = typeof(TXDBPrintColumnsDialog).TypeHandle;
       }

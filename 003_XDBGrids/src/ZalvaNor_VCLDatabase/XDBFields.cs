@@ -7,12 +7,12 @@ namespace XDBFields.Units
     public sealed class XDBFields
     {
         internal static string Copyright;
-        public static unsafe TGraphic.__n74807abc91a3f6f35d8a4ebf FieldGraphicClass(TField Field)
+        public static unsafe TGraphic.MetaTGraphic FieldGraphicClass(TField Field)
         {
             TGraphicHeader header = default(TGraphicHeader);
             TStream stream;
-            TGraphic.__n74807abc91a3f6f35d8a4ebf result = null;
-            if (Field != null && (Borland.Delphi.Units.System.__nef0726f7190bd53527b35cfc(Field) as TField.__n0a334d9a714ffb93c2afa89e).IsBlob() && !string.IsNullOrEmpty(Copyright))
+            TGraphic.MetaTGraphic result = null;
+            if (Field != null && (Borland.Delphi.TObjectHelper.ClassType(Field) as TField.MetaTField).IsBlob() && !string.IsNullOrEmpty(Copyright))
             {
                 stream = Field.DataSet.CreateBlobStream(Field, TBlobStreamMode.bmRead);
                 try
@@ -39,35 +39,35 @@ namespace XDBFields.Units
                         }
                         if (header.Count == 19778)
                         {
-                            result = TBitmap.__n9f8f9c3004f0a7bd20f55826.__nb235c1e93c71e7796b98d39c;
+                            result = TBitmap.MetaTBitmap.Instance;
                         }
                         else
                         {
                             switch (((uint)header.HType << 16) + header.Count)
                             {
                                 case 65536u:
-                                    result = TIcon.__nee5da6cc2efa902135a82dee.__nb235c1e93c71e7796b98d39c;
+                                    result = TIcon.MetaTIcon.Instance;
                                     break;
                                 case 1196314761u:
-                                    result = TBitmap.__n9f8f9c3004f0a7bd20f55826.__nb235c1e93c71e7796b98d39c;
+                                    result = TBitmap.MetaTBitmap.Instance;
                                     break;
                                 case 2596720087u:
-                                    result = TMetafile.__n31696f90d98d769ee051e86d.__nb235c1e93c71e7796b98d39c;
+                                    result = TMetafile.MetaTMetafile.Instance;
                                     break;
                                 case 3774863615u:
-                                    result = TBitmap.__n9f8f9c3004f0a7bd20f55826.__nb235c1e93c71e7796b98d39c;
+                                    result = TBitmap.MetaTBitmap.Instance;
                                     break;
                                 case 3791640831u:
-                                    result = TBitmap.__n9f8f9c3004f0a7bd20f55826.__nb235c1e93c71e7796b98d39c;
+                                    result = TBitmap.MetaTBitmap.Instance;
                                     break;
                                 case 2771273u:
-                                    result = TBitmap.__n9f8f9c3004f0a7bd20f55826.__nb235c1e93c71e7796b98d39c;
+                                    result = TBitmap.MetaTBitmap.Instance;
                                     break;
                                 case 944130375u:
-                                    result = TBitmap.__n9f8f9c3004f0a7bd20f55826.__nb235c1e93c71e7796b98d39c;
+                                    result = TBitmap.MetaTBitmap.Instance;
                                     break;
                                 case 704662861u:
-                                    result = TBitmap.__n9f8f9c3004f0a7bd20f55826.__nb235c1e93c71e7796b98d39c;
+                                    result = TBitmap.MetaTBitmap.Instance;
                                     break;
                             }
                         }
@@ -83,8 +83,8 @@ namespace XDBFields.Units
 
         public static void Finalization()
         {
-            Classes.UnRegisterClass(TXBlobField.x.dk);
-            Classes.UnRegisterClass(TXGraphicField.w.dj);
+            Classes.UnRegisterClass(TXBlobField.MetaTXBlobField.Instance);
+            Classes.UnRegisterClass(TXGraphicField.MetaTXGraphicField.Instance);
         }
         static XDBFields()
         {
@@ -93,13 +93,13 @@ namespace XDBFields.Units
             RuntimeHelpers.RunClassConstructor(typeof(Classes).TypeHandle);
             RuntimeHelpers.RunClassConstructor(typeof(Db).TypeHandle);
             RuntimeHelpers.RunClassConstructor(typeof(Graphics).TypeHandle);
-            Borland.Delphi.Units.System.__na72c6c8fc57917a5275fac75(new _FinalizeHandler(Finalization));
+            Borland.Delphi.Units.System.AddFinalization(new _FinalizeHandler(Finalization));
             Initialization();
         }
         public static void Initialization()
         {
-            Classes.RegisterClass(TXBlobField.x.dk);
-            Classes.RegisterClass(TXGraphicField.w.dj);
+            Classes.RegisterClass(TXBlobField.MetaTXBlobField.Instance);
+            Classes.RegisterClass(TXGraphicField.MetaTXGraphicField.Instance);
         }
     }
 }

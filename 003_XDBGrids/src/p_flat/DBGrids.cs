@@ -470,7 +470,7 @@ namespace XDBGrids
         protected internal virtual TXDBGridColumns CreateColumns()
         {
             TXDBGridColumns Result =
-              new TXDBGridColumns(this, TXColumn.__n6871f7e902590d288c8f4580.__nb235c1e93c71e7796b98d39c);
+              new TXDBGridColumns(this, TXColumn.MetaTXColumn.Instance);
             return Result;
         }
         protected internal override TInplaceEdit CreateEditor()

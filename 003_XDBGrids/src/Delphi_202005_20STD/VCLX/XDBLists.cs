@@ -603,11 +603,11 @@ namespace XDBLists
 
         [CLSCompliant(false)]
         [System.Runtime.InteropServices.ComVisible(false)]
-        public class __n482e46092100bd6196ceb36a : TClass
+        public class MetaTXDBColumnsDialog : TClass
         {
-            public static __n482e46092100bd6196ceb36a __nb235c1e93c71e7796b98d39c = new __n482e46092100bd6196ceb36a();
+            public static MetaTXDBColumnsDialog Instance = new MetaTXDBColumnsDialog();
 
-            public __n482e46092100bd6196ceb36a()
+            public MetaTXDBColumnsDialog()
             {
                 FInstanceTypeHandle = typeof(TXDBColumnsDialog).TypeHandle;
             }

@@ -278,8 +278,8 @@ namespace XDBGrids
 			TObjectHelper.Free(this);
 		}
 		
-		[return: TAliasTypeAttribute(typeof(TAliasType))]
-		public TAliasType ClassType()
+		[return: TAliasTypeAttribute(typeof(TClass))]
+		public TClass ClassType()
 		{
 			return TObjectHelper.ClassType(this);
 		}
@@ -294,8 +294,8 @@ namespace XDBGrids
 			return TObjectHelper.ClassNameIs(Self, Name);
 		}
 		[TMethodAttribute(4u)]
-		[return: TAliasTypeAttribute(typeof(TAliasType))]
-		public static TAliasType ClassParent(MetaTXGridStyle Self)
+		[return: TAliasTypeAttribute(typeof(TClass))]
+		public static TClass ClassParent(MetaTXGridStyle Self)
 		{
 			return TObjectHelper.ClassParent(Self);
 		}
@@ -305,7 +305,7 @@ namespace XDBGrids
 			return TObjectHelper.ClassInfo(Self);
 		}
 		[TMethodAttribute(4u)]
-		public static bool InheritsFrom(MetaTXGridStyle Self, TAliasType AClass)
+		public static bool InheritsFrom(MetaTXGridStyle Self, TClass AClass)
 		{
 			return TObjectHelper.InheritsFrom(Self, AClass);
 		}
@@ -332,7 +332,7 @@ namespace XDBGrids
 		
 		[CLSCompliant(false)]
 		[ComVisible(false)]
-		public partial class MetaTXGridStyle : TAliasType
+		public partial class MetaTXGridStyle : TClass
 		{
 			public static MetaTXGridStyle Instance;
 
@@ -776,8 +776,8 @@ namespace XDBGrids
 			TObjectHelper.Free(this);
 		}
 		
-		[return: TAliasTypeAttribute(typeof(TAliasType))]
-		public TAliasType ClassType()
+		[return: TAliasTypeAttribute(typeof(TClass))]
+		public TClass ClassType()
 		{
 			return TObjectHelper.ClassType(this);
 		}
@@ -792,8 +792,8 @@ namespace XDBGrids
 			return TObjectHelper.ClassNameIs(Self, Name);
 		}
 		[TMethodAttribute(4u)]
-		[return: TAliasTypeAttribute(typeof(TAliasType))]
-		public static TAliasType ClassParent(MetaTXColumnsWrapper Self)
+		[return: TAliasTypeAttribute(typeof(TClass))]
+		public static TClass ClassParent(MetaTXColumnsWrapper Self)
 		{
 			return TObjectHelper.ClassParent(Self);
 		}
@@ -803,7 +803,7 @@ namespace XDBGrids
 			return TObjectHelper.ClassInfo(Self);
 		}
 		[TMethodAttribute(4u)]
-		public static bool InheritsFrom(MetaTXColumnsWrapper Self, TAliasType AClass)
+		public static bool InheritsFrom(MetaTXColumnsWrapper Self, TClass AClass)
 		{
 			return TObjectHelper.InheritsFrom(Self, AClass);
 		}
@@ -839,7 +839,7 @@ namespace XDBGrids
 		
 		[CLSCompliant(false)]
 		[ComVisible(false)]
-		protected internal partial class MetaTXColumnsWrapper : TAliasType
+		protected internal partial class MetaTXColumnsWrapper : TClass
 		{
 			public static MetaTXColumnsWrapper Instance;
 

@@ -96,11 +96,11 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
     /// </summary>
     [System.CLSCompliant(false)]
     [System.Runtime.InteropServices.ComVisible(false)]
-    public class __n6871f7e902590d288c8f4580 : TCollectionItemClass
+    public class MetaTXColumn : TCollectionItemClass
     {
-        public static new __n6871f7e902590d288c8f4580 __nb235c1e93c71e7796b98d39c = new __n6871f7e902590d288c8f4580();
+        public static new MetaTXColumn Instance = new MetaTXColumn();
 
-        public __n6871f7e902590d288c8f4580()
+        public MetaTXColumn()
         {
             FInstanceTypeHandle = typeof(TXColumn).TypeHandle;
         }

@@ -18,7 +18,7 @@ namespace XDBGrids
         internal TXCustomDBGrid FGrid;
         internal TList FOrder;
         internal bool Disposed_;
-        public TXDBGridColumns(TXCustomDBGrid Grid, TXColumn.__n6871f7e902590d288c8f4580 ColumnClass) : base(ColumnClass)
+        public TXDBGridColumns(TXCustomDBGrid Grid, TXColumn.MetaTXColumn ColumnClass) : base(ColumnClass)
         {
             FGrid = Grid;
             FOrder = new TList();
@@ -336,19 +336,19 @@ namespace XDBGrids
         }
         [CLSCompliant(false)]
         [ComVisible(false)]
-        public class ad : TCollection.__n9b6f30f05d18bef4c68d63d9
+        public class MetaTXDBGridColumns : TCollection.MetaTCollection
         {
-            public ad()
+            public MetaTXDBGridColumns()
             {
                 this.FInstanceTypeHandle = typeof(TXDBGridColumns).TypeHandle;
-                this.FClassParent = TCollection.__n9b6f30f05d18bef4c68d63d9.__nb235c1e93c71e7796b98d39c;
+                this.FClassParent = TCollection.MetaTCollection.Instance;
             }
-            public static ad dr;
-            static ad()
+            public static MetaTXDBGridColumns Instance;
+            static MetaTXDBGridColumns()
             {
-                dr = new ad();
+                Instance = new MetaTXDBGridColumns();
             }
-            public virtual object __n44d8890f883820620ec58307(TXCustomDBGrid Grid, TXColumn.__n6871f7e902590d288c8f4580 ColumnClass)
+            public virtual object Create(TXCustomDBGrid Grid, TXColumn.MetaTXColumn ColumnClass)
             {
                 object Result = new TXDBGridColumns(Grid, ColumnClass);
                 return Result;
@@ -368,11 +368,11 @@ namespace XDBGrids
         internal TScrollBarStyle FStyle;
         internal TScrollStyle FThumbBar;
         internal bool FWinXPMode;
-        internal static class b
+        internal static class FixedScrollStyles
         {
             internal static readonly TScrollBarStyle[] DefaultStyle = {TScrollBarStyle.ssRegular, TScrollBarStyle.ssRegular, TScrollBarStyle.ssFlat, TScrollBarStyle.ssFlat, TScrollBarStyle.ssFlat, TScrollBarStyle.ssFlat, TScrollBarStyle.ssRegular, TScrollBarStyle.ssRegular, TScrollBarStyle.ssRegular, TScrollBarStyle.ssRegular, TScrollBarStyle.ssFlat, TScrollBarStyle.ssFlat, TScrollBarStyle.ssHotTrack, TScrollBarStyle.ssRegular, TScrollBarStyle.ssRegular};
         }
-        internal static class c
+        internal static class FlatScrollStyles
         {
             internal static readonly int[] Styles = {FSB_REGULAR_MODE, FSB_FLAT_MODE, FSB_ENCARTA_MODE};
         }
@@ -602,7 +602,7 @@ namespace XDBGrids
         }
         protected internal void AdjustStyle()
         {
-            var Style = b.DefaultStyle[(int)Grid.FFixedStyle];
+            var Style = FixedScrollStyles.DefaultStyle[(int)Grid.FFixedStyle];
             if (Style != FStyle)
             {
                 FStyle = Style;
@@ -617,8 +617,8 @@ namespace XDBGrids
                 {
                     FlatSB.FlatSB_SetScrollProp(Control.Handle, WSB_PROP_HBKGCOLOR, ColorToRGB(Color), boolTrue);
                     FlatSB.FlatSB_SetScrollProp(Control.Handle, WSB_PROP_VBKGCOLOR, ColorToRGB(Color), boolTrue);
-                    FlatSB.FlatSB_SetScrollProp(Control.Handle, WSB_PROP_HSTYLE, c.Styles[(int)Style], boolTrue);
-                    FlatSB.FlatSB_SetScrollProp(Control.Handle, WSB_PROP_VSTYLE, c.Styles[(int)Style], boolTrue);
+                    FlatSB.FlatSB_SetScrollProp(Control.Handle, WSB_PROP_HSTYLE, FlatScrollStyles.Styles[(int)Style], boolTrue);
+                    FlatSB.FlatSB_SetScrollProp(Control.Handle, WSB_PROP_VSTYLE, FlatScrollStyles.Styles[(int)Style], boolTrue);
                 }
             }
         }
@@ -668,44 +668,44 @@ namespace XDBGrids
         {
             TObjectHelper.Free(this);
         }
-        [return: TAliasType(typeof(__na21253d601aa31a4612b438b))]
-        public __na21253d601aa31a4612b438b ClassType()
+        [return: TAliasType(typeof(TClass))]
+        public TClass ClassType()
         {
             return TObjectHelper.ClassType(this);
         }
         [TMethod(4u)]
-        public static string ClassName(TXScrollProp.ag Self)
+        public static string ClassName(TXScrollProp.MetaTXScrollProp Self)
         {
             return TObjectHelper.ClassName(Self);
         }
         [TMethod(4u)]
-        public static bool ClassNameIs(TXScrollProp.ag Self, [In] string Name)
+        public static bool ClassNameIs(TXScrollProp.MetaTXScrollProp Self, [In] string Name)
         {
             return TObjectHelper.ClassNameIs(Self, Name);
         }
         [TMethod(4u)]
-        [return: TAliasType(typeof(__na21253d601aa31a4612b438b))]
-        public static __na21253d601aa31a4612b438b ClassParent(TXScrollProp.ag Self)
+        [return: TAliasType(typeof(TClass))]
+        public static TClass ClassParent(TXScrollProp.MetaTXScrollProp Self)
         {
             return TObjectHelper.ClassParent(Self);
         }
         [TMethod(4u)]
-        public static Type ClassInfo(TXScrollProp.ag Self)
+        public static Type ClassInfo(TXScrollProp.MetaTXScrollProp Self)
         {
             return TObjectHelper.ClassInfo(Self);
         }
         [TMethod(4u)]
-        public static bool InheritsFrom(TXScrollProp.ag Self, __na21253d601aa31a4612b438b AClass)
+        public static bool InheritsFrom(TXScrollProp.MetaTXScrollProp Self, TClass AClass)
         {
             return TObjectHelper.InheritsFrom(Self, AClass);
         }
         [TMethod(4u)]
-        public static MemberInfo MethodAddress(TXScrollProp.ag Self, [In] string AName)
+        public static MemberInfo MethodAddress(TXScrollProp.MetaTXScrollProp Self, [In] string AName)
         {
             return TObjectHelper.MethodAddress(Self, AName);
         }
         [TMethod(4u)]
-        public static string MethodName(TXScrollProp.ag Self, MemberInfo ACode)
+        public static string MethodName(TXScrollProp.MetaTXScrollProp Self, MemberInfo ACode)
         {
             return TObjectHelper.MethodName(Self, ACode);
         }
@@ -719,18 +719,18 @@ namespace XDBGrids
         }
         [CLSCompliant(false)]
         [ComVisible(false)]
-        public class ag : __na21253d601aa31a4612b438b
+        public class MetaTXScrollProp : TClass
         {
-            public ag()
+            public MetaTXScrollProp()
             {
                 this.FInstanceTypeHandle = typeof(TXScrollProp).TypeHandle;
             }
-            public static ag du;
-            static ag()
+            public static MetaTXScrollProp Instance;
+            static MetaTXScrollProp()
             {
-                du = new ag();
+                Instance = new MetaTXScrollProp();
             }
-            public virtual object __n44d8890f883820620ec58307(TXCustomDBGrid AGrid)
+            public virtual object Create(TXCustomDBGrid AGrid)
             {
                 object Result = new TXScrollProp(AGrid);
                 return Result;
