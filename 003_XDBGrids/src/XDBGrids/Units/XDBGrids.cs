@@ -1,877 +1,871 @@
 using System;
-using System.Reflection;
-using System.ComponentModel;
 using System.Runtime.InteropServices;
-using Borland.Vcl;
 using Borland.Delphi;
+using System.Runtime.CompilerServices;
+using Borland.Delphi.Units;
+using Borland.Vcl;
+using Borland.Vcl.Units;
+using XDBFields.Units;
 
-namespace XDBGrids
+namespace XDBGrids.Units
 {
-	[TUnitName("XDBGrids")]
-	public partial class TXGridStyle : MarshalByRefObject, Borland.Vcl.TPersistent
-	{
-		internal TXCustomDBGrid FGrid;
-		internal int FDataRowSpace;
-		internal int FHeaderRowSpace;
-		internal int FTitleColMargin;
-		internal int FTitleRowSpace;
-		internal TVisualStyle FVisualStyle;
+    public sealed class XDBGrids
+    {
+        public const TColumnValues ColumnTitleValues = TColumnValues.cvTitleColor | TColumnValues.cvTitleCaption | TColumnValues.cvTitleAlignment | TColumnValues.cvTitleFont;
 
-		internal bool IsStyleStored()
-		{
-			bool Result = false;
-			Result = FVisualStyle == TVisualStyle.vsCustom;
-			return Result;
-		}
-		
-		internal void SetDataRowSpace(int Value)
-		{
-			if (Value != FDataRowSpace)
-			{
-				FDataRowSpace = Value;
-				FVisualStyle = TVisualStyle.vsCustom;
-				Grid.LayoutChanged();
-				Grid.InvalidateEditor();
-			};
-		}
-		
-		internal void SetHeaderRowSpace(int Value)
-		{
-			if (Value != FHeaderRowSpace)
-			{
-				FHeaderRowSpace = Value;
-				FVisualStyle = TVisualStyle.vsCustom;
-				Grid.LayoutChanged();
-				Grid.InvalidateEditor();
-			};
-		}
-		
-		internal void SetTitleColMargin(int Value)
-		{
-			if (Value != FTitleColMargin)
-			{
-				FTitleColMargin = Value;
-				FVisualStyle = TVisualStyle.vsCustom;
-				Grid.LayoutChanged();
-			};
-		}
-		
-		internal void SetTitleRowSpace(int Value)
-		{
-			if (Value != FTitleRowSpace)
-			{
-				FTitleRowSpace = Value;
-				FVisualStyle = TVisualStyle.vsCustom;
-				Grid.LayoutChanged();
-				Grid.InvalidateEditor();
-			};
-		}
-		
-		internal void SetVisualStyle(TVisualStyle Value)
-		{
-			if ((Value == TVisualStyle.vsDefault) || (Value != FVisualStyle))
-			{
-				FVisualStyle = Value;
-				if (Value == TVisualStyle.vsDefault)
-				{
-					if (Grid.IsGridThemed())
-					{
-						Value = TVisualStyle.vsXPStyle;
-					}
-					else
-					{
-						Value = TVisualStyle.vsStandard;
-					};
-				};
-				if (Value == TVisualStyle.vsStandard)
-				{
-					FDataRowSpace = 3;
-					FHeaderRowSpace = 4;
-					FTitleColMargin = 0;
-					FTitleRowSpace = 4;
-					Grid.LayoutChanged();
-					Grid.InvalidateEditor();
-				};
-				if (Value == TVisualStyle.vsXPStyle)
-				{
-					FDataRowSpace = 4;
-					FHeaderRowSpace = 8;
-					FTitleColMargin = 1;
-					FTitleRowSpace = 8;
-					Grid.LayoutChanged();
-					Grid.InvalidateEditor();
-				};
-			};
-		}
-		
-		public TXGridStyle(TXCustomDBGrid AGrid) : base()
-		{
-			TPersistentHelper.Create(this);
-			FGrid = AGrid;
-			FDataRowSpace = 4;
-			FHeaderRowSpace = 8;
-			FTitleColMargin = 1;
-			FTitleRowSpace = 8;
-			FVisualStyle = TVisualStyle.vsXPStyle;
-		}
-		
-		static TXGridStyle()
-		{
-			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBGrids.Units.XDBGrids).TypeHandle);
-		}
-		
-		[BrowsableAttribute(false)]
-		public TXCustomDBGrid Grid
-		{
-			get
-			{
-				TXCustomDBGrid Result = default(TXCustomDBGrid);
-				Result = FGrid;
-				return Result;
-			}
-		}
-		
-		public int DataRowSpace
-		{
-			get
-			{
-				int Result = 0;
-				Result = FDataRowSpace;
-				return Result;
-			}
-			set
-			{
-				SetDataRowSpace(value);
-			}
-		}
-		public bool stored_DataRowSpace()
-		{
-			bool Result = false;
-			Result = IsStyleStored();
-			return Result;
-		}
-		
-		public int HeaderRowSpace
-		{
-			get
-			{
-				int Result = 0;
-				Result = FHeaderRowSpace;
-				return Result;
-			}
-			set
-			{
-				SetHeaderRowSpace(value);
-			}
-		}
-		public bool stored_HeaderRowSpace()
-		{
-			bool Result = false;
-			Result = IsStyleStored();
-			return Result;
-		}
-		
-		public int TitleColMargin
-		{
-			get
-			{
-				int Result = 0;
-				Result = FTitleColMargin;
-				return Result;
-			}
-			set
-			{
-				SetTitleColMargin(value);
-			}
-		}
-		public bool stored_TitleColMargin()
-		{
-			bool Result = false;
-			Result = IsStyleStored();
-			return Result;
-		}
-		
-		public int TitleRowSpace
-		{
-			get
-			{
-				int Result = 0;
-				Result = FTitleRowSpace;
-				return Result;
-			}
-			set
-			{
-				SetTitleRowSpace(value);
-			}
-		}
-		public bool stored_TitleRowSpace()
-		{
-			bool Result = false;
-			Result = IsStyleStored();
-			return Result;
-		}
-		
-		public TVisualStyle VisualStyle
-		{
-			get
-			{
-				TVisualStyle Result = default(TVisualStyle);
-				Result = FVisualStyle;
-				return Result;
-			}
-			set
-			{
-				SetVisualStyle(value);
-			}
-		}
-		public bool stored_VisualStyle()
-		{
-			bool Result = false;
-			Result = true;
-			return Result;
-		}
-		
-		protected internal virtual void AssignTo(MarshalByRefObject Dest)
-		{
-			TPersistentHelper.AssignTo(this, Dest);
-		}
-		void Borland.Vcl.TPersistent.AssignTo(MarshalByRefObject Dest)
-		{
-			this.AssignTo(Dest);
-		}
-		
-		protected internal virtual void DefineProperties(TFiler Filer)
-		{
-			TPersistentHelper.DefineProperties(this, Filer);
-		}
-		void Borland.Vcl.TPersistent.DefineProperties(TFiler Filer)
-		{
-			this.DefineProperties(Filer);
-		}
-		
-		protected internal virtual MarshalByRefObject GetOwner()
-		{
-			return TPersistentHelper.GetOwner(this);
-		}
-		MarshalByRefObject Borland.Vcl.TPersistent.GetOwner()
-		{
-			return this.GetOwner();
-		}
-		
-		public virtual void Assign(MarshalByRefObject Source)
-		{
-			TPersistentHelper.Assign(this, Source);
-		}
-		
-		public virtual string GetNamePath()
-		{
-			return TPersistentHelper.GetNamePath(this);
-		}
-		
-		public virtual Borland.Vcl.IDesignerNotify GetRootDesigner()
-		{
-			return TPersistentHelper.GetRootDesigner(this);
-		}
-		
-		public void Free()
-		{
-			TObjectHelper.Free(this);
-		}
-		
-		[return: TAliasTypeAttribute(typeof(TClass))]
-		public TClass ClassType()
-		{
-			return TObjectHelper.ClassType(this);
-		}
-		[TMethodAttribute(4u)]
-		public static string ClassName(MetaTXGridStyle Self)
-		{
-			return TObjectHelper.ClassName(Self);
-		}
-		[TMethodAttribute(4u)]
-		public static bool ClassNameIs(MetaTXGridStyle Self, [In] string Name)
-		{
-			return TObjectHelper.ClassNameIs(Self, Name);
-		}
-		[TMethodAttribute(4u)]
-		[return: TAliasTypeAttribute(typeof(TClass))]
-		public static TClass ClassParent(MetaTXGridStyle Self)
-		{
-			return TObjectHelper.ClassParent(Self);
-		}
-		[TMethodAttribute(4u)]
-		public static Type ClassInfo(MetaTXGridStyle Self)
-		{
-			return TObjectHelper.ClassInfo(Self);
-		}
-		[TMethodAttribute(4u)]
-		public static bool InheritsFrom(MetaTXGridStyle Self, TClass AClass)
-		{
-			return TObjectHelper.InheritsFrom(Self, AClass);
-		}
-		[TMethodAttribute(4u)]
-		public static MemberInfo MethodAddress(MetaTXGridStyle Self, [In] string AName)
-		{
-			return TObjectHelper.MethodAddress(Self, AName);
-		}
-		[TMethodAttribute(4u)]
-		public static string MethodName(MetaTXGridStyle Self, MemberInfo ACode)
-		{
-			return TObjectHelper.MethodName(Self, ACode);
-		}
-		
-		public object FieldAddress([In] string AName)
-		{
-			return TObjectHelper.FieldAddress(this, AName);
-		}
-		
-		public void Dispatch(ref object Message)
-		{
-			TObjectHelper.Dispatch(this, ref Message);
-		}
-		
-		[CLSCompliant(false)]
-		[ComVisible(false)]
-		public partial class MetaTXGridStyle : TClass
-		{
-			public static MetaTXGridStyle Instance;
+        public const ushort cm_DeferLayout = 1124;
 
-			public MetaTXGridStyle() : base()
-			{
-				FInstanceTypeHandle = typeof(TXGridStyle).TypeHandle;
-			}
-			
-			static MetaTXGridStyle()
-			{
-				MetaTXGridStyle.Instance = new MetaTXGridStyle();
-				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TXGridStyle).TypeHandle);
-			}
-			
-			public virtual object Create(TXCustomDBGrid AGrid)
-			{
-				object Result = default(object);
-				Result = new TXGridStyle(AGrid);
-				return Result;
-			}
-		}
-	}
-	
-	internal partial class TXColumnsWrapper : Component, Borland.Vcl.INameable, Borland.Vcl.TPersistent
-	{
-		internal TXDBGridColumns FColumns;
-		internal string FOrderFields;
+        public const byte IndicatorWidth = 20;
 
-		[BrowsableAttribute(true)]
-		public TXDBGridColumns Columns
-		{
-			get
-			{
-				TXDBGridColumns Result = default(TXDBGridColumns);
-				Result = FColumns;
-				return Result;
-			}
-			set
-			{
-				FColumns = value;
-			}
-		}
-		
-		[BrowsableAttribute(true)]
-		public string OrderFields
-		{
-			get
-			{
-				string Result = null;
-				Result = FOrderFields;
-				return Result;
-			}
-			set
-			{
-				FOrderFields = value;
-			}
-		}
-		
-		[return: TComponentName]
-		protected internal string GetName()
-		{
-			return TComponentHelper.GetName(this);
-		}
-		
-		public string Name
-		{
-			[return: TComponentName]
-			get
-			{
-				string Result = null;
-				Result = GetName();
-				return Result;
-			}
-			set
-			{
-				SetName(value);
-			}
-		}
-		
-		protected internal virtual void SetName([In] [TComponentName] string NewName)
-		{
-			TComponentHelper.SetName(this, NewName);
-		}
-		void Borland.Vcl.INameable.SetName(string NewName)
-		{
-			this.SetName(NewName);
-		}
-		
-		public bool stored_Name()
-		{
-			return TComponentHelper.stored_Name(this);
-		}
-		
-		[return: Borland.Vcl.Variant]
-		protected internal object GetTag()
-		{
-			return TComponentHelper.GetTag(this);
-		}
-		
-		[BrowsableAttribute(true)]
-		[Borland.Vcl.Variant]
-		public object Tag
-		{
-			[return: Borland.Vcl.Variant]
-			get
-			{
-				object Result = default(object);
-				Result = GetTag();
-				return Result;
-			}
-			[param: Borland.Vcl.Variant]
-			set
-			{
-				SetTag(value);
-			}
-		}
-		
-		protected internal void SetTag([Borland.Vcl.Variant] object Value)
-		{
-			TComponentHelper.SetTag(this, Value);
-		}
-		
-		protected internal void ChangeName([In] [TComponentName] string NewName)
-		{
-			TComponentHelper.ChangeName(this, NewName);
-		}
-		
-		protected internal virtual void DefineProperties(Borland.Vcl.TFiler Filer)
-		{
-			TComponentHelper.DefineProperties(this, Filer);
-		}
-		void Borland.Vcl.TPersistent.DefineProperties(Borland.Vcl.TFiler Filer)
-		{
-			this.DefineProperties(Filer);
-		}
-		
-		protected internal virtual void GetChildren(Borland.Vcl.TGetChildProc Proc, Component Root)
-		{
-			TComponentHelper.GetChildren(this, Proc, Root);
-		}
-		void Borland.Vcl.INameable.GetChildren(Borland.Vcl.TGetChildProc Proc, Component Root)
-		{
-			this.GetChildren(Proc, Root);
-		}
-		
-		protected internal virtual Component GetChildOwner()
-		{
-			return TComponentHelper.GetChildOwner(this);
-		}
-		Component Borland.Vcl.INameable.GetChildOwner()
-		{
-			return this.GetChildOwner();
-		}
-		
-		protected internal virtual Component GetChildParent()
-		{
-			return TComponentHelper.GetChildParent(this);
-		}
-		Component Borland.Vcl.INameable.GetChildParent()
-		{
-			return this.GetChildParent();
-		}
-		
-		protected internal virtual MarshalByRefObject GetOwner()
-		{
-			return TComponentHelper.GetOwner(this);
-		}
-		MarshalByRefObject Borland.Vcl.TPersistent.GetOwner()
-		{
-			return this.GetOwner();
-		}
-		
-		protected internal Borland.Vcl.TComponentSite GetSiteObject()
-		{
-			return TComponentHelper.GetSiteObject(this);
-		}
-		
-		protected internal void HandleDisposed(object Sender, EventArgs Args)
-		{
-			TComponentHelper.HandleDisposed(this, Sender, Args);
-		}
-		
-		protected internal virtual void Loaded()
-		{
-			TComponentHelper.Loaded(this);
-		}
-		void Borland.Vcl.INameable.Loaded()
-		{
-			this.Loaded();
-		}
-		
-		protected internal virtual void Notification(Component AComponent, Borland.Vcl.TOperation Operation)
-		{
-			TComponentHelper.Notification(this, AComponent, Operation);
-		}
-		void Borland.Vcl.INameable.Notification(Component AComponent, Borland.Vcl.TOperation Operation)
-		{
-			this.Notification(AComponent, Operation);
-		}
-		
-		protected internal virtual void PaletteCreated()
-		{
-			TComponentHelper.PaletteCreated(this);
-		}
-		void Borland.Vcl.INameable.PaletteCreated()
-		{
-			this.PaletteCreated();
-		}
-		
-		protected internal virtual void ReadState(Borland.Vcl.TReader Reader)
-		{
-			TComponentHelper.ReadState(this, Reader);
-		}
-		void Borland.Vcl.INameable.ReadState(Borland.Vcl.TReader Reader)
-		{
-			this.ReadState(Reader);
-		}
-		
-		protected internal void SetAncestor(bool Value)
-		{
-			TComponentHelper.SetAncestor(this, Value);
-		}
-		
-		protected internal void SetDesigning(bool Value, [DefaultParameterValue(true)] bool SetChildren)
-		{
-			TComponentHelper.SetDesigning(this, Value, SetChildren);
-		}
-		
-		protected internal void SetInline(bool Value)
-		{
-			TComponentHelper.SetInline(this, Value);
-		}
-		
-		protected internal void SetDesignInstance(bool Value)
-		{
-			TComponentHelper.SetDesignInstance(this, Value);
-		}
-		
-		protected internal virtual void SetChildOrder(Component Child, int Order)
-		{
-			TComponentHelper.SetChildOrder(this, Child, Order);
-		}
-		void Borland.Vcl.INameable.SetChildOrder(Component Child, int Order)
-		{
-			this.SetChildOrder(Child, Order);
-		}
-		
-		protected internal virtual void Updating()
-		{
-			TComponentHelper.Updating(this);
-		}
-		void Borland.Vcl.INameable.Updating()
-		{
-			this.Updating();
-		}
-		
-		protected internal virtual void Updated()
-		{
-			TComponentHelper.Updated(this);
-		}
-		void Borland.Vcl.INameable.Updated()
-		{
-			this.Updated();
-		}
-		
-		protected internal virtual void ValidateRename(Component AComponent, [In] string CurName, [In] string NewName)
-		{
-			TComponentHelper.ValidateRename(this, AComponent, CurName, NewName);
-		}
-		void Borland.Vcl.INameable.ValidateRename(Component AComponent, string CurName, string NewName)
-		{
-			this.ValidateRename(AComponent, CurName, NewName);
-		}
-		
-		protected internal virtual void ValidateContainer(Component AComponent)
-		{
-			TComponentHelper.ValidateContainer(this, AComponent);
-		}
-		void Borland.Vcl.INameable.ValidateContainer(Component AComponent)
-		{
-			this.ValidateContainer(AComponent);
-		}
-		
-		protected internal virtual void ValidateInsert(Component AComponent)
-		{
-			TComponentHelper.ValidateInsert(this, AComponent);
-		}
-		void Borland.Vcl.INameable.ValidateInsert(Component AComponent)
-		{
-			this.ValidateInsert(AComponent);
-		}
-		
-		protected internal virtual void WriteState(Borland.Vcl.TWriter Writer)
-		{
-			TComponentHelper.WriteState(this, Writer);
-		}
-		void Borland.Vcl.INameable.WriteState(Borland.Vcl.TWriter Writer)
-		{
-			this.WriteState(Writer);
-		}
-		
-		public TXColumnsWrapper(Component AOwner) : base()
-		{
-			TComponentHelper.Create(this, AOwner);
-		}
-		
-		public void DestroyComponents()
-		{
-			TComponentHelper.DestroyComponents(this);
-		}
-		
-		public void Destroying()
-		{
-			TComponentHelper.Destroying(this);
-		}
-		
-		public virtual bool ExecuteAction(Borland.Vcl.TBasicAction Action)
-		{
-			bool Result = false;
-			Result = TComponentHelper.ExecuteAction(this, Action);
-			return Result;
-		}
-		
-		public Component FindComponent([In] string AName)
-		{
-			Component Result = default(Component);
-			Result = TComponentHelper.FindComponent(this, AName);
-			return Result;
-		}
-		
-		public void FreeNotification(Component AComponent)
-		{
-			TComponentHelper.FreeNotification(this, AComponent);
-		}
-		
-		public void RemoveFreeNotification(Component AComponent)
-		{
-			TComponentHelper.RemoveFreeNotification(this, AComponent);
-		}
-		
-		public TComponentEnumerator GetEnumerator()
-		{
-			TComponentEnumerator Result = default(TComponentEnumerator);
-			Result = TComponentHelper.GetEnumerator(this);
-			return Result;
-		}
-		
-		public virtual Component GetParentComponent()
-		{
-			Component Result = default(Component);
-			Result = TComponentHelper.GetParentComponent(this);
-			return Result;
-		}
-		
-		public virtual string GetNamePath()
-		{
-			string Result = null;
-			Result = TComponentHelper.GetNamePath(this);
-			return Result;
-		}
-		
-		public virtual bool HasParent()
-		{
-			bool Result = false;
-			Result = TComponentHelper.HasParent(this);
-			return Result;
-		}
-		
-		public void InsertComponent(Component AComponent)
-		{
-			TComponentHelper.InsertComponent(this, AComponent);
-		}
-		
-		public void RemoveComponent(Component AComponent)
-		{
-			TComponentHelper.RemoveComponent(this, AComponent);
-		}
-		
-		public virtual void SetParentComponent(Component Value)
-		{
-			TComponentHelper.SetParentComponent(this, Value);
-		}
-		
-		public void SetSubComponent(bool IsSubComponent)
-		{
-			TComponentHelper.SetSubComponent(this, IsSubComponent);
-		}
-		
-		public virtual bool UpdateAction(Borland.Vcl.TBasicAction Action)
-		{
-			bool Result = false;
-			Result = TComponentHelper.UpdateAction(this, Action);
-			return Result;
-		}
-		
-		public bool IsImplementorOf([In] [IInterface] object I)
-		{
-			bool Result = false;
-			Result = TComponentHelper.IsImplementorOf(this, I);
-			return Result;
-		}
-		
-		public bool ReferenceInterface([In] [IInterface] object I, Borland.Vcl.TOperation Operation)
-		{
-			bool Result = false;
-			Result = TComponentHelper.ReferenceInterface(this, I, Operation);
-			return Result;
-		}
-		
-		public static void ChangeComponentName(Component Instance, [In] string NewName)
-		{
-			TComponentHelper.ChangeComponentName(Instance, NewName);
-		}
-		
-		public static void SetComponentParent(Component Instance, Component Parent)
-		{
-			TComponentHelper.SetComponentParent(Instance, Parent);
-		}
-		
-		protected internal virtual void AssignTo(MarshalByRefObject Dest)
-		{
-			TPersistentHelper.AssignTo(this, Dest);
-		}
-		void Borland.Vcl.TPersistent.AssignTo(MarshalByRefObject Dest)
-		{
-			this.AssignTo(Dest);
-		}
-		
-		public virtual void Assign(MarshalByRefObject Source)
-		{
-			TPersistentHelper.Assign(this, Source);
-		}
-		
-		public virtual Borland.Vcl.IDesignerNotify GetRootDesigner()
-		{
-			return TPersistentHelper.GetRootDesigner(this);
-		}
-		
-		public void Free()
-		{
-			TObjectHelper.Free(this);
-		}
-		
-		[return: TAliasTypeAttribute(typeof(TClass))]
-		public TClass ClassType()
-		{
-			return TObjectHelper.ClassType(this);
-		}
-		[TMethodAttribute(4u)]
-		public static string ClassName(MetaTXColumnsWrapper Self)
-		{
-			return TObjectHelper.ClassName(Self);
-		}
-		[TMethodAttribute(4u)]
-		public static bool ClassNameIs(MetaTXColumnsWrapper Self, [In] string Name)
-		{
-			return TObjectHelper.ClassNameIs(Self, Name);
-		}
-		[TMethodAttribute(4u)]
-		[return: TAliasTypeAttribute(typeof(TClass))]
-		public static TClass ClassParent(MetaTXColumnsWrapper Self)
-		{
-			return TObjectHelper.ClassParent(Self);
-		}
-		[TMethodAttribute(4u)]
-		public static Type ClassInfo(MetaTXColumnsWrapper Self)
-		{
-			return TObjectHelper.ClassInfo(Self);
-		}
-		[TMethodAttribute(4u)]
-		public static bool InheritsFrom(MetaTXColumnsWrapper Self, TClass AClass)
-		{
-			return TObjectHelper.InheritsFrom(Self, AClass);
-		}
-		[TMethodAttribute(4u)]
-		public static MemberInfo MethodAddress(MetaTXColumnsWrapper Self, [In] string AName)
-		{
-			return TObjectHelper.MethodAddress(Self, AName);
-		}
-		[TMethodAttribute(4u)]
-		public static string MethodName(MetaTXColumnsWrapper Self, MemberInfo ACode)
-		{
-			return TObjectHelper.MethodName(Self, ACode);
-		}
-		
-		public object FieldAddress([In] string AName)
-		{
-			return TObjectHelper.FieldAddress(this, AName);
-		}
-		
-		public void Dispatch(ref object Message)
-		{
-			TObjectHelper.Dispatch(this, ref Message);
-		}
-		
-		static TXColumnsWrapper()
-		{
-			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBGrids.Units.XDBGrids).TypeHandle);
-		}
-		
-		public TXColumnsWrapper() : base()
-		{
-		}
-		
-		[CLSCompliant(false)]
-		[ComVisible(false)]
-		protected internal partial class MetaTXColumnsWrapper : TClass
-		{
-			public static MetaTXColumnsWrapper Instance;
+        public const sbyte iiClear = -1;
 
-			public MetaTXColumnsWrapper() : base()
-			{
-				FInstanceTypeHandle = typeof(TXColumnsWrapper).TypeHandle;
-			}
-			
-			static MetaTXColumnsWrapper()
-			{
-				MetaTXColumnsWrapper.Instance = new MetaTXColumnsWrapper();
-				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TXColumnsWrapper).TypeHandle);
-			}
-			
-			protected internal virtual void UpdateRegistry(bool Register, [In] string ClassID, [In] string ProgID)
-			{
-				TComponentHelper.UpdateRegistry(this, Register, ClassID, ProgID);
-			}
-			
-			public virtual object Create(Component AOwner)
-			{
-				object Result = default(object);
-				Result = new TXColumnsWrapper(AOwner);
-				return Result;
-			}
-			
-			public virtual object Create()
-			{
-				object Result = default(object);
-				Result = new TXColumnsWrapper();
-				return Result;
-			}
-		}
-	}
+        public const byte iiArrow = 0;
+
+        public const byte iiEdit = 1;
+
+        public const byte iiInsert = 2;
+
+        public const byte iiMultiDot = 3;
+
+        public const byte iiMultiArrow = 4;
+
+        public const byte iiMenu = 5;
+
+        public const byte iiAnchor = 6;
+
+        public const byte iiMultiAnchor = 7;
+
+        public const byte iiArrowUp = 8;
+
+        public const byte iiArrowDown = 9;
+
+        public const byte iiArrowLeft = 10;
+
+        public const byte iiArrowRight = 11;
+
+        public const byte iiCheck = 12;
+
+        public const byte iiCross = 13;
+
+        public const byte iiSquare = 14;
+
+        public const byte iiCircle = 15;
+
+        public const byte iiTriangle = 16;
+
+        public const byte iiPlus = 17;
+
+        public const byte iiMinus = 18;
+
+        public const byte iiExclamation = 19;
+
+        public static string DefaultDelimiter = ",";
+
+        public static string DefaultIniFileName = string.Empty;
+
+        public static string DefaultRegistryKey = "\\Software\\Northwind Components\\XDBGrid";
+
+        internal static Borland.Vcl.TBitmap DrawBitmap;
+
+        internal static int UserCount;
+
+        internal static int[] AlignFlags = new int[]{2048, 2050, 2049};
+
+        internal static int[] RTL = new int[]{0, 131072};
+
+        internal static byte[][] MarkerColorIndexes = new byte[][]{new byte[]{0, 1, 2, 4}, new byte[]{0, 1, 2, 3}, new byte[]{1, 5, 5, 4}, new byte[]{1, 5, 5, 3}, new byte[]{1, 5, 5, 2}, new byte[]{4, 5, 5, 1}, new byte[]{3, 5, 5, 1}, new byte[]{2, 5, 5, 1}, new byte[]{4, 5, 5, 4}, new byte[]{3, 5, 5, 3}, new byte[]{2, 5, 5, 2}, new byte[]{4, 4, 4, 4}, new byte[]{1, 4, 4, 1}, new byte[]{4, 1, 1, 4}};
+
+        internal static Borland.Vcl.TScrollStyle[] HStyle = new Borland.Vcl.TScrollStyle[]{Borland.Vcl.TScrollStyle.ssNone, Borland.Vcl.TScrollStyle.ssHorizontal};
+
+        internal static TXHintData XHintData;
+
+        internal static int[] AlignmentFlag = new int[]{0, 2, 1};
+
+        internal static THotButtons[] AutoHotButtons = new THotButtons[]{THotButtons.hbRaised, THotButtons.hbBump, THotButtons.hbTile, THotButtons.hbTile, THotButtons.hbLowered, THotButtons.hbTile, THotButtons.hbRaised, THotButtons.hbRaised, THotButtons.hbRaised, THotButtons.hbBump, THotButtons.hbTile, THotButtons.hbTile, THotButtons.hbTile, THotButtons.hbRaised, THotButtons.hbRaised};
+
+        static XDBGrids()
+        {
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Delphi.Units.System).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Variants).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Windows).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Messages).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.SysUtils).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Classes).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Controls).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Forms).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.StdCtrls).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Graphics).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Grids).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.DBCtrls).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Db).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Menus).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.ImgList).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.IniFiles).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Types).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.DBConsts).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.CommCtrl).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.ComCtrls).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.FlatSB).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Dialogs).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Buttons).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.ExtCtrls).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Registry).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBFields.Units.XDBFields).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.ShellAPI).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Themes).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.WinUtils).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Mask).TypeHandle);
+            UnitInitialization();
+        }
+
+        internal static int Max(int X, int Y)
+        {
+            int __result = Y;
+            if (X > Y)
+            {
+                __result = X;
+            }
+            return __result;
+        }
+
+        internal static int Min(int X, int Y)
+        {
+            int __result = Y;
+            if (X < Y)
+            {
+                __result = X;
+            }
+            return __result;
+        }
+
+        internal static bool NewComCtrls()
+        {
+            bool __result = Borland.Vcl.Units.ComCtrls.GetComCtlVersion() >= 393216;
+            return __result;
+        }
+
+        internal static void RaiseGridError([In]string S)
+        {
+            throw new Borland.Vcl.EInvalidGridOperation(S);
+        }
+
+        internal static void KillMessage([Borland.Vcl.HWND]uint Wnd, int Msg)
+        {
+            Borland.Vcl.tagMSG AMessage = default(Borland.Vcl.tagMSG);
+            AMessage.message = 0U;
+            if (Borland.Vcl.Units.Windows.PeekMessage(out AMessage, Wnd, (uint)Msg, (uint)Msg, 1U) != (Borland.Delphi.LongBool)0 && AMessage.message == 18U)
+            {
+                Borland.Vcl.Units.Windows.PostQuitMessage(AMessage.wParam);
+            }
+        }
+
+        internal static bool IsBlankSysTime([In]Borland.Vcl._SYSTEMTIME ST)
+        {
+            int Result;
+            if (ST.wYear != 0 || ST.wMonth != 0 || ST.wDayOfWeek != 0 || ST.wDay != 0 || ST.wHour != 0 || ST.wMinute != 0 || ST.wSecond != 0 || ST.wMilliseconds != 0)
+            {
+                Result = 0;
+            }
+            else
+            {
+                Result = 1;
+            }
+            bool __result = Result != 0;
+            return __result;
+        }
+
+        internal static void UsesBitmap()
+        {
+            if (UserCount == 0)
+            {
+                DrawBitmap = new Borland.Vcl.TBitmap();
+            }
+            UserCount = UserCount + 1;
+        }
+
+        internal static void ReleaseBitmap()
+        {
+            UserCount = UserCount - 1;
+            if (UserCount == 0)
+            {
+                object BitmapObject = DrawBitmap;
+                Borland.Vcl.Units.SysUtils.FreeAndNil(ref BitmapObject);
+                DrawBitmap = BitmapObject as Borland.Vcl.TBitmap;
+            }
+        }
+
+        internal static void EllipsisText(ref string Text, Borland.Vcl.TCanvas ACanvas, int Width)
+        {
+            if (!string.IsNullOrEmpty(Text) && ACanvas.TextWidth(Text) > Width)
+            {
+                Width = Width - ACanvas.TextWidth("...");
+                int I = 0;
+                while (Width >= 0 && I < (Text?.Length ?? 0))
+                {
+                    I = I + 1;
+                    Width = Width - ACanvas.TextWidth(Text[I - 1].ToString());
+                }
+                Text = Borland.Delphi.Units.System.Copy(Text, 1, Max(1, I - 1)) + "...";
+            }
+        }
+
+        internal static string TextScanLines(ref string Text)
+        {
+            int I = 1;
+            while (I <= (Text?.Length ?? 0) && Text[I - 1] != '\r' && Text[I - 1] != '\n')
+            {
+                I = I + 1;
+            }
+            string __result = Borland.Delphi.Units.System.Copy(Text, 1, I - 1);
+            if (I < (Text?.Length ?? 0) && Text[I - 1] == '\r' && Text[I + 1 - 1] == '\n')
+            {
+                I = I + 1;
+            }
+            Text = Borland.Delphi.Units.System.Copy(Text, I + 1, (Text?.Length ?? 0) - I);
+            return __result;
+        }
+
+        internal static int TextLinesCount([In]string Text)
+        {
+            int I;
+            int __result = 1;
+            for (I = 1; I <= (Text?.Length ?? 0); I++)
+            {
+                if (Text[I - 1] == '\r' || (Text[I - 1] == '\n' && (I == 1 || Text[I - 1 - 1] != '\r')))
+                {
+                    __result = __result + 1;
+                }
+            }
+            return __result;
+        }
+
+        internal static int TextLinesWidth(string Text, Borland.Vcl.TCanvas ACanvas)
+        {
+            int __result = 0;
+            while (!string.IsNullOrEmpty(Text))
+            {
+                __result = Max(__result, ACanvas.TextWidth(TextScanLines(ref Text)));
+            }
+            return __result;
+        }
+
+        internal static void WordWrapText(ref string Text, Borland.Vcl.TCanvas ACanvas, int Width, int Count)
+        {
+            int I;
+            int J;
+            int K;
+            int L;
+            for (K = (Text?.Length ?? 0), I = 1; I <= K && Count != 0; I++)
+            {
+                Count = Count - 1;
+                J = I;
+                for (L = 0; I <= K && Text[I - 1] != '\r' && Text[I - 1] != '\n' && (L == 0 || ACanvas.TextWidth(Borland.Delphi.Units.System.Copy(Text, J, I - J + 1)) <= Width); I++)
+                {
+                    if (Text[I - 1] == ' ')
+                    {
+                        L = I;
+                    }
+                }
+                if (I <= K && Text[I - 1] == ' ')
+                {
+                    L = I;
+                }
+                if (I <= K && Text[I - 1] != '\r' && Text[I - 1] != '\n')
+                {
+                    Borland.Delphi.Units.System.SetStringChar(ref Text, L - 1, '\r');
+                    I = L;
+                }
+                if (I < K && Text[I - 1] == '\r' && Text[I + 1 - 1] == '\n')
+                {
+                    I = I + 1;
+                }
+            }
+        }
+
+        internal static Borland.Vcl.TRect RTLRect(Borland.Vcl.TCanvas ACanvas, Borland.Vcl.TRect ARect)
+        {
+            int Temp;
+            if (ACanvas.CanvasOrientation == TCanvasOrientation.coRightToLeft)
+            {
+                Temp = ARect.Left;
+                ARect.Left = ARect.Right;
+                ARect.Right = Temp;
+            }
+            Borland.Vcl.TRect __result = ARect;
+            return __result;
+        }
+
+        internal static string RTLText([In]string S)
+        {
+            int I;
+            string __result = S;
+            for (I = 1; I <= (S?.Length ?? 0); I++)
+            {
+                Borland.Delphi.Units.System.SetStringChar(ref __result, I - 1, (char)(S[I - 1] ^ 66 - I));
+            }
+            return __result;
+        }
+
+        internal static void WriteText(Borland.Vcl.TCanvas ACanvas, Borland.Vcl.TRect ARect, int DX, int DY, string Text, Borland.Vcl.TAlignment Alignment, bool ARightToLeft, bool Ellipsis, bool WordWrap, TVAlignment VAlignment)
+        {
+            int I;
+            int J;
+            Borland.Vcl.TCanvas Canvas;
+            int DH;
+            Borland.Vcl.TRect NewRect;
+            Borland.Vcl.TRect OldRect;
+            int X;
+            int TR;
+            string St;
+            uint RGBColor = (uint)Borland.Vcl.Units.Graphics.ColorToRGB(ACanvas.Brush.Color);
+            if (Borland.Vcl.Units.Windows.GetNearestColor(ACanvas.Handle, RGBColor) == RGBColor)
+            {
+                if (ACanvas.CanvasOrientation == TCanvasOrientation.coRightToLeft && !ARightToLeft)
+                {
+                    Borland.Vcl.Units.Controls.ChangeBiDiModeAlignment(ref Alignment);
+                }
+                switch (Alignment)
+                {
+                    case TAlignment.taLeftJustify:
+                        X = DX;
+                        break;
+                    case TAlignment.taRightJustify:
+                        X = DX + 1;
+                        break;
+                    default:
+                        X = 0;
+                        break;
+                }
+                DH = ACanvas.TextHeight("Wg");
+                I = (ARect.Bottom - ARect.Top - 2 * DY + 1) / DH;
+                if (I == 0)
+                {
+                    VAlignment = TVAlignment.tvTopJustify;
+                }
+                if (I == 0)
+                {
+                    I = 1;
+                }
+                if (WordWrap)
+                {
+                    WordWrapText(ref Text, ACanvas, ARect.Right - ARect.Left - X, (Ellipsis ? I : 0) - 1);
+                }
+                I = Min(TextLinesCount(Text), I);
+                if (VAlignment == TVAlignment.tvCenter)
+                {
+                    DY = DY + Max(0, ARect.Bottom - ARect.Top - 2 * DY - I * DH) / 2;
+                }
+                else
+                {
+                    if (VAlignment == TVAlignment.tvBottomJustify)
+                    {
+                        DY = DY + Max(0, ARect.Bottom - ARect.Top - 2 * DY - I * DH);
+                    }
+                }
+                St = Text;
+                J = I;
+                while (J > 0)
+                {
+                    Text = TextScanLines(ref St);
+                    if (Ellipsis)
+                    {
+                        EllipsisText(ref Text, ACanvas, ARect.Right - ARect.Left - X);
+                    }
+                    switch (Alignment)
+                    {
+                        case TAlignment.taLeftJustify:
+                            TR = ARect.Left + DX;
+                            break;
+                        case TAlignment.taRightJustify:
+                            TR = ARect.Right - ACanvas.TextWidth(Text) - (DX + 1);
+                            break;
+                        default:
+                            TR = ARect.Left + (int)((uint)(ARect.Right - ARect.Left) >> 1) - (int)((uint)ACanvas.TextWidth(Text) >> 1);
+                            break;
+                    }
+                    ACanvas.TextRect(ARect, TR, ARect.Top + DY, Text);
+                    ARect.Top = ARect.Top + (DY + DH);
+                    DY = 0;
+                    J = J - 1;
+                }
+            }
+            else
+            {
+                DrawBitmap.Canvas.Lock();
+                try
+                {
+                    DrawBitmap.Width = Max(DrawBitmap.Width, ARect.Right - ARect.Left);
+                    DrawBitmap.Height = Max(DrawBitmap.Height, ARect.Bottom - ARect.Top);
+                    NewRect = Borland.Vcl.Units.Types.Rect(DX, DY, ARect.Right - ARect.Left - 1, ARect.Bottom - ARect.Top - 1);
+                    OldRect = Borland.Vcl.Units.Types.Rect(0, 0, ARect.Right - ARect.Left, ARect.Bottom - ARect.Top);
+                    Canvas = DrawBitmap.Canvas;
+                    Canvas.Font = ACanvas.Font;
+                    Canvas.Font.Color = ACanvas.Font.Color;
+                    Canvas.Brush = ACanvas.Brush;
+                    Canvas.Brush.Style = Borland.Vcl.TBrushStyle.bsSolid;
+                    if (ACanvas.Brush.Style == TBrushStyle.bsClear)
+                    {
+                        DrawBitmap.Canvas.CopyRect(OldRect, ACanvas, ARect);
+                    }
+                    else
+                    {
+                        Canvas.FillRect(OldRect);
+                    }
+                    Borland.Vcl.Units.Windows.SetBkMode(Canvas.Handle, 1);
+                    if (ACanvas.CanvasOrientation == TCanvasOrientation.coRightToLeft)
+                    {
+                        Borland.Vcl.Units.Controls.ChangeBiDiModeAlignment(ref Alignment);
+                    }
+                    DH = Canvas.TextHeight("Wg");
+                    I = (NewRect.Bottom - NewRect.Top - DY + 1 + 1) / DH;
+                    if (I == 0)
+                    {
+                        VAlignment = TVAlignment.tvTopJustify;
+                    }
+                    if (I == 0)
+                    {
+                        I = 1;
+                    }
+                    if (WordWrap)
+                    {
+                        WordWrapText(ref Text, ACanvas, NewRect.Right - NewRect.Left, (Ellipsis ? I : 0) - 1);
+                    }
+                    I = Min(TextLinesCount(Text), I);
+                    if (VAlignment == TVAlignment.tvCenter)
+                    {
+                        NewRect.Top = NewRect.Top + Max(0, NewRect.Bottom - NewRect.Top - DY + 1 - I * DH) / 2;
+                    }
+                    else
+                    {
+                        if (VAlignment == TVAlignment.tvBottomJustify)
+                        {
+                            NewRect.Top = NewRect.Top + Max(0, NewRect.Bottom - NewRect.Top - DY + 1 - I * DH);
+                        }
+                    }
+                    St = Text;
+                    J = I;
+                    while (J > 0)
+                    {
+                        Text = TextScanLines(ref St);
+                        if (Ellipsis)
+                        {
+                            EllipsisText(ref Text, ACanvas, NewRect.Right - NewRect.Left);
+                        }
+                        Borland.Vcl.Units.Windows.DrawText(Canvas.Handle, Text, (Text?.Length ?? 0), ref NewRect, (uint)(AlignFlags[(int)Alignment] | RTL[ARightToLeft ? 1 : 0]));
+                        NewRect.Top = NewRect.Top + DH;
+                        J = J - 1;
+                    }
+                    ACanvas.CopyRect(RTLRect(ACanvas, ARect), DrawBitmap.Canvas, OldRect);
+                }
+                finally
+                {
+                    DrawBitmap.Canvas.Unlock();
+                }
+            }
+        }
+
+        internal static void DrawImage(Borland.Vcl.TCanvas ACanvas, Borland.Vcl.TRect ARect, MarshalByRefObject Image, Borland.Vcl.TAlignment Alignment, bool ARightToLeft, TVAlignment VAlignment, TImageDraw ImageDraw, int ImageOffsetX, int ImageOffsetY, bool QuickDraw, bool Transparent, bool IsThemed)
+        {
+            TImageDrawFrame Self = default(TImageDrawFrame);
+            Self.ARect = ARect;
+            Self.ImageDraw = ImageDraw;
+            Self.ImageOffsetX = ImageOffsetX;
+            Self.ImageOffsetY = ImageOffsetY;
+            Self.VAlignment = VAlignment;
+            switch (ImageDraw)
+            {
+                case TImageDraw.idAlignment:
+                    Self.Alignment = Alignment;
+                    break;
+                case TImageDraw.idOpposite:
+                    Self.Alignment = Alignment == TAlignment.taLeftJustify ? TAlignment.taRightJustify : (Alignment == TAlignment.taRightJustify ? TAlignment.taLeftJustify : TAlignment.taCenter);
+                    break;
+                default:
+                    Self.Alignment = TAlignment.taCenter;
+                    break;
+            }
+            if (ACanvas.CanvasOrientation == TCanvasOrientation.coRightToLeft && !ARightToLeft)
+            {
+                Borland.Vcl.Units.Controls.ChangeBiDiModeAlignment(ref Self.Alignment);
+            }
+            Self.Picture = new Borland.Vcl.TPicture();
+            try
+            {
+                Self.Picture.Assign(Image);
+                Borland.Vcl.TGraphic Graphic = Self.Picture.Graphic;
+                if (Graphic == null || Graphic.Empty)
+                {
+                    return;
+                }
+                Graphic.Transparent = Transparent;
+                switch (ImageDraw)
+                {
+                    case TImageDraw.idTileCell:
+                        TileImage(ref Self, ACanvas, ARect, Graphic, -GetTileLeft(ref Self, ACanvas, ARect), -ARect.Top);
+                        break;
+                    case TImageDraw.idTileCol:
+                        TileImage(ref Self, ACanvas, ARect, Graphic, -GetTileLeft(ref Self, ACanvas, ARect), 0);
+                        break;
+                    case TImageDraw.idTileRow:
+                        TileImage(ref Self, ACanvas, ARect, Graphic, 0, -ARect.Top);
+                        break;
+                    case TImageDraw.idTileGrid:
+                        TileImage(ref Self, ACanvas, ARect, Graphic, 0, 0);
+                        break;
+                    default:
+                        Borland.Vcl.TRect R = GetImageRect(ref Self, ARect.Left, ARect.Top);
+                        Borland.Vcl.Units.Windows.IntersectClipRect(ACanvas.Handle, ARect.Left, ARect.Top, ARect.Right, ARect.Bottom);
+                        if (ImageDraw == TImageDraw.idScaled || ImageDraw == TImageDraw.idStretch)
+                        {
+                            ACanvas.StretchDraw(R, Graphic);
+                        }
+                        else
+                        {
+                            ACanvas.Draw(R.Left, R.Top, Graphic);
+                        }
+                        Borland.Vcl.Units.Windows.SelectClipRgn(ACanvas.Handle, 0U);
+                        break;
+                }
+            }
+            finally
+            {
+                Self.Picture.Free();
+            }
+        }
+
+        internal static Borland.Vcl.TRect GetImageRect([In] ref TImageDrawFrame Self, int Left, int Top)
+        {
+            Borland.Vcl.TRect __result;
+            if (Self.ImageDraw >= TImageDraw.idScaled && Self.ImageDraw <= TImageDraw.idTileRow)
+            {
+                Borland.Vcl.Units.Windows.SetRect(out __result, Left, Top, Left + Self.ARect.Right - Self.ARect.Left, Top + Self.ARect.Bottom - Self.ARect.Top);
+                Borland.Vcl.Units.Windows.InflateRect(ref __result, -Self.ImageOffsetX, -Self.ImageOffsetY);
+                if (Self.ImageDraw == TImageDraw.idScaled)
+                {
+                    int RectWidth = __result.Right - __result.Left;
+                    int RectHeight = __result.Bottom - __result.Top;
+                    double ScaleX = (double)RectWidth / (double)Self.Picture.Width;
+                    if (double.IsNaN(ScaleX) || double.IsInfinity(ScaleX))
+                    {
+                        throw new OverflowException();
+                    }
+                    double ScaleY = (double)RectHeight / (double)Self.Picture.Height;
+                    if (double.IsNaN(ScaleY) || double.IsInfinity(ScaleY))
+                    {
+                        throw new OverflowException();
+                    }
+                    if (ScaleX > ScaleY)
+                    {
+                        __result.Right = (int)(__result.Left + System.Math.Round(Self.Picture.Width * ScaleY));
+                        Borland.Vcl.Units.Types.OffsetRect(ref __result, (RectWidth - (__result.Right - __result.Left)) / 2, 0);
+                    }
+                    else
+                    {
+                        __result.Bottom = (int)(__result.Top + System.Math.Round(Self.Picture.Height * ScaleX));
+                        Borland.Vcl.Units.Types.OffsetRect(ref __result, 0, (RectHeight - (__result.Bottom - __result.Top)) / 2);
+                    }
+                }
+            }
+            else
+            {
+                Borland.Vcl.Units.Windows.SetRect(out __result, Left, Top, Left + Self.Picture.Width, Top + Self.Picture.Height);
+                switch (Self.Alignment)
+                {
+                    case TAlignment.taLeftJustify:
+                        Borland.Vcl.Units.Types.OffsetRect(ref __result, Self.ImageOffsetX, 0);
+                        break;
+                    case TAlignment.taRightJustify:
+                        Borland.Vcl.Units.Types.OffsetRect(ref __result, Self.ARect.Right - Self.ARect.Left - Self.Picture.Width - Self.ImageOffsetX, 0);
+                        break;
+                    case TAlignment.taCenter:
+                        Borland.Vcl.Units.Types.OffsetRect(ref __result, (Self.ARect.Right - Self.ARect.Left - Self.Picture.Width) / 2 + Self.ImageOffsetX, 0);
+                        break;
+                }
+                switch (Self.VAlignment)
+                {
+                    case TVAlignment.tvTopJustify:
+                        Borland.Vcl.Units.Types.OffsetRect(ref __result, 0, Self.ImageOffsetY);
+                        break;
+                    case TVAlignment.tvBottomJustify:
+                        Borland.Vcl.Units.Types.OffsetRect(ref __result, 0, Self.ARect.Bottom - Self.ARect.Top - Self.Picture.Height - Self.ImageOffsetY);
+                        break;
+                    case TVAlignment.tvCenter:
+                        Borland.Vcl.Units.Types.OffsetRect(ref __result, 0, (Self.ARect.Bottom - Self.ARect.Top - Self.Picture.Height) / 2 + Self.ImageOffsetY);
+                        break;
+                }
+            }
+            return __result;
+        }
+
+        internal static void TileImage([In] ref TImageDrawFrame Self, Borland.Vcl.TCanvas ACanvas, Borland.Vcl.TRect ARect, Borland.Vcl.TGraphic Graphic, int Left, int Top)
+        {
+            Left = Left + Graphic.Width - Self.ImageOffsetX % Graphic.Width;
+            Top = Top + Graphic.Height - Self.ImageOffsetY % Graphic.Height;
+            Borland.Vcl.Units.Windows.IntersectClipRect(ACanvas.Handle, ARect.Left, ARect.Top, ARect.Right, ARect.Bottom);
+            {
+                int I;
+                int J;
+                for (I = (ARect.Top + Top) / Graphic.Height * Graphic.Height; I < ARect.Bottom + Top; I = I + Graphic.Height)
+                {
+                    for (J = (ARect.Left + Left) / Graphic.Width * Graphic.Width; J < ARect.Right + Left; J = J + Graphic.Width)
+                    {
+                        ACanvas.Draw(J - Left, I - Top, Graphic);
+                    }
+                }
+            }
+            Borland.Vcl.Units.Windows.SelectClipRgn(ACanvas.Handle, 0U);
+        }
+
+        internal static int GetTileLeft([In] ref TImageDrawFrame Self, Borland.Vcl.TCanvas ACanvas, Borland.Vcl.TRect ARect)
+        {
+            int __result;
+            if (ACanvas.CanvasOrientation != TCanvasOrientation.coRightToLeft)
+            {
+                __result = ARect.Left;
+            }
+            else
+            {
+                __result = Self.Picture.Graphic.Width - ARect.Right % Self.Picture.Graphic.Width;
+            }
+            return __result;
+        }
+
+        internal static void DrawImages(Borland.Vcl.TImageList Images, Borland.Vcl.TCanvas ACanvas, Borland.Vcl.TRect ARect, int ALeft, int ATop, int AImageIndex, bool ARightToLeft, bool IsThemed)
+        {
+            Borland.Vcl.Units.Windows.IntersectClipRect(ACanvas.Handle, ARect.Left, ARect.Top, ARect.Right, ARect.Bottom);
+            if (ACanvas.CanvasOrientation == TCanvasOrientation.coRightToLeft)
+            {
+                if (!ARightToLeft)
+                {
+                    Borland.Vcl.TBitmap TempBitmap = new Borland.Vcl.TBitmap();
+                    try
+                    {
+                        TempBitmap.Height = ARect.Bottom - ARect.Top;
+                        TempBitmap.Width = ARect.Right - ARect.Left;
+                        TempBitmap.Canvas.Brush.Color = ACanvas.Brush.Color;
+                        if (IsThemed)
+                        {
+                            TempBitmap.Canvas.CopyRect(TempBitmap.Canvas.ClipRect, ACanvas, RTLRect(ACanvas, ARect));
+                        }
+                        else
+                        {
+                            TempBitmap.Canvas.FillRect(TempBitmap.Canvas.ClipRect);
+                        }
+                        Images.Draw(TempBitmap.Canvas, ALeft - ARect.Left, ATop - ARect.Top, AImageIndex, true);
+                        ACanvas.CopyRect(RTLRect(ACanvas, ARect), TempBitmap.Canvas, TempBitmap.Canvas.ClipRect);
+                    }
+                    finally
+                    {
+                        TempBitmap.Free();
+                    }
+                }
+                else
+                {
+                    Images.Draw(ACanvas, ALeft + 1, ATop, AImageIndex, true);
+                }
+            }
+            else
+            {
+                Images.Draw(ACanvas, ALeft, ATop, AImageIndex, true);
+            }
+            Borland.Vcl.Units.Windows.SelectClipRgn(ACanvas.Handle, 0U);
+        }
+
+        internal static void ReplaceColor(Borland.Vcl.TCanvas Canvas, Borland.Vcl.TColor OldColor, Borland.Vcl.TColor NewColor)
+        {
+            int I;
+            int J;
+            int K;
+            int L;
+            Borland.Vcl.TRect R;
+            R = Canvas.ClipRect;
+            L = R.Left;
+            for (K = R.Right - 1; L <= K; L++)
+            {
+                I = R.Top;
+                for (J = R.Bottom - 1; I <= J; I++)
+                {
+                    if (Canvas.get_Pixels(L, I) == OldColor)
+                    {
+                        Canvas.set_Pixels(L, I, NewColor);
+                    }
+                }
+            }
+        }
+
+        internal static void ApplyMarkerStyle(Borland.Vcl.TCanvas Canvas, TMarkerStyle MarkerStyle, bool Transparent)
+        {
+            Borland.Vcl.TColor[] Colors = new Borland.Vcl.TColor[6] {(Borland.Vcl.TColor)16777215, (Borland.Vcl.TColor)(-16777194), (Borland.Vcl.TColor)(-16777200), (Borland.Vcl.TColor)(-16777195), (Borland.Vcl.TColor)0, (Borland.Vcl.TColor)32896};
+            if (!Transparent)
+            {
+                Colors[5] = (Borland.Vcl.TColor)16777215;
+            }
+            if (MarkerStyle >= TMarkerStyle.msMinus && MarkerStyle <= TMarkerStyle.msCross)
+            {
+                Colors[1] = (Borland.Vcl.TColor)32896;
+            }
+            ReplaceColor(Canvas, (Borland.Vcl.TColor)16776960, Colors[MarkerColorIndexes[(int)MarkerStyle - 2][0]]);
+            ReplaceColor(Canvas, (Borland.Vcl.TColor)8421376, Colors[MarkerColorIndexes[(int)MarkerStyle - 2][1]]);
+            ReplaceColor(Canvas, (Borland.Vcl.TColor)16711680, Colors[MarkerColorIndexes[(int)MarkerStyle - 2][2]]);
+            ReplaceColor(Canvas, (Borland.Vcl.TColor)8388608, Colors[MarkerColorIndexes[(int)MarkerStyle - 2][3]]);
+            ReplaceColor(Canvas, (Borland.Vcl.TColor)65280, Colors[5]);
+        }
+
+        internal static bool ReadOnlyField(Borland.Vcl.TField Field)
+        {
+            bool __result = Field.ReadOnly;
+            if (!__result && Field.FieldKind == Borland.Vcl.TFieldKind.fkLookup)
+            {
+                __result = true;
+                if (Field.DataSet != null)
+                {
+                    Borland.Vcl.TField LookupField = Field.DataSet.FindField(Field.KeyFields);
+                    if (LookupField != null)
+                    {
+                        __result = LookupField.ReadOnly;
+                    }
+                }
+            }
+            return __result;
+        }
+
+        public static string ScanStr(ref string S, [DefaultParameterValue("")]string Delimiter)
+        {
+            int I;
+            string __result;
+            if (string.IsNullOrEmpty(Delimiter))
+            {
+                Delimiter = DefaultDelimiter;
+            }
+            I = Borland.Delphi.Units.System.Pos(Delimiter, S);
+            if (I == 0)
+            {
+                I = (S?.Length ?? 0) + 1;
+            }
+            __result = Borland.Delphi.Units.System.Copy(S, 1, I - 1);
+            S = Borland.Delphi.Units.System.Copy(S, I + (Delimiter?.Length ?? 0), (S?.Length ?? 0));
+            return __result;
+        }
+
+        public static int ScanInt(ref string S, int Default, [DefaultParameterValue("")]string Delimiter)
+        {
+            int __result = Borland.Vcl.Units.SysUtils.StrToIntDef(ScanStr(ref S, Delimiter), Default);
+            return __result;
+        }
+
+        public static void ModifyOrderFields(Borland.Vcl.TStrings SQL, string OrderFields)
+        {
+            int I;
+            int J;
+            string S;
+            if (SQL != null)
+            {
+                OrderFields = Borland.Vcl.Units.SysUtils.Trim(OrderFields);
+                if (Borland.Vcl.Units.SysUtils.UpperCase(OrderFields) == "DESC")
+                {
+                    OrderFields = string.Empty;
+                }
+                for (I = SQL.Count - 1; I >= 0; --I)
+                {
+                    J = Borland.Delphi.Units.System.Pos("ORDER BY ", Borland.Vcl.Units.SysUtils.UpperCase(SQL.get_Strings(I)));
+                    if (J > 0)
+                    {
+                        S = SQL.get_Strings(I);
+                        if (string.IsNullOrEmpty(OrderFields))
+                        {
+                            SQL.set_Strings(I, Borland.Delphi.Units.System.Copy(S, 1, J - 1));
+                        }
+                        else
+                        {
+                            SQL.set_Strings(I, Borland.Delphi.Units.System.Copy(S, 1, J - 1 + 9) + OrderFields);
+                        }
+                        S = Borland.Vcl.Units.SysUtils.TrimRight(S);
+                        if (S[(S?.Length ?? 0) - 1] != ';')
+                        {
+                            return;
+                        }
+                        SQL.set_Strings(I, SQL.get_Strings(I) + ";");
+                        return;
+                    }
+                }
+                if (!string.IsNullOrEmpty(OrderFields))
+                {
+                    while (SQL.Count > 0 && string.IsNullOrEmpty(Borland.Vcl.Units.SysUtils.TrimRight(SQL.get_Strings(SQL.Count - 1))))
+                    {
+                        SQL.Delete(SQL.Count - 1);
+                    }
+                    if (SQL.Count > 0)
+                    {
+                        S = Borland.Vcl.Units.SysUtils.TrimRight(SQL.get_Strings(SQL.Count - 1));
+                        if (S[(S?.Length ?? 0) - 1] == ';')
+                        {
+                            SQL.set_Strings(SQL.Count - 1, Borland.Delphi.Units.System.Copy(S, 1, (S?.Length ?? 0) - 1));
+                        }
+                        SQL.Add("ORDER BY " + OrderFields + ";");
+                    }
+                }
+            }
+        }
+
+        public static string ExtractOrderFields(Borland.Vcl.TStrings SQL)
+        {
+            int I;
+            int J;
+            string __result = string.Empty;
+            if (SQL != null)
+            {
+                for (I = SQL.Count - 1; I >= 0; --I)
+                {
+                    J = Borland.Delphi.Units.System.Pos("ORDER BY ", Borland.Vcl.Units.SysUtils.UpperCase(SQL.get_Strings(I)));
+                    if (J > 0)
+                    {
+                        __result = Borland.Vcl.Units.SysUtils.Trim(Borland.Delphi.Units.System.Copy(SQL.get_Strings(I), J + 9, (SQL.get_Strings(I)?.Length ?? 0)));
+                        if (string.IsNullOrEmpty(__result))
+                        {
+                            break;
+                        }
+                        if (__result[(__result?.Length ?? 0) - 1] != ';')
+                        {
+                            break;
+                        }
+                        __result = Borland.Vcl.Units.SysUtils.Trim(Borland.Delphi.Units.System.Copy(__result, 1, (__result?.Length ?? 0) - 1));
+                        break;
+                    }
+                }
+            }
+            return __result;
+        }
+
+        public static string CommaToSemicolon([In]string S)
+        {
+            int I;
+            string __result = S;
+            for (I = 1; I <= (S?.Length ?? 0); I++)
+            {
+                if (__result[I - 1] == ',')
+                {
+                    Borland.Delphi.Units.System.SetStringChar(ref __result, I - 1, ';');
+                }
+            }
+            return __result;
+        }
+
+        public static string SemicolonToComma([In]string S)
+        {
+            int I;
+            string __result = S;
+            for (I = 1; I <= (S?.Length ?? 0); I++)
+            {
+                if (__result[I - 1] == ';')
+                {
+                    Borland.Delphi.Units.System.SetStringChar(ref __result, I - 1, ',');
+                }
+            }
+            return __result;
+        }
+
+        public static void UnitInitialization()
+        {
+        }
+    }
 }
