@@ -5,7 +5,7 @@ using Xunit;
 
 namespace XFiles.Tests
 {
-    /// <summary>G11: the grid's appearance: stretch mode, images in cells, check boxes, styles.</summary>
+    /// <summary>The grid's appearance: stretch mode, images in cells, check boxes, styles.</summary>
     public class AppearanceTests
     {
         [Fact]

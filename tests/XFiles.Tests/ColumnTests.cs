@@ -5,7 +5,7 @@ using Xunit;
 
 namespace XFiles.Tests
 {
-    /// <summary>G2: custom columns, found by name; the nested columns of an ADT field.</summary>
+    /// <summary>Custom columns, found by name; the nested columns of an ADT field.</summary>
     public class ColumnTests
     {
         [Fact]

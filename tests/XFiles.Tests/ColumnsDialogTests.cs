@@ -6,7 +6,7 @@ using Xunit;
 
 namespace XFiles.Tests
 {
-    /// <summary>G12, G13: the columns dialogs list the grid's columns; the user, played in OnShow, checks them and closes with OK or Cancel.</summary>
+    /// <summary>The columns dialogs list the grid's columns; the user, played in OnShow, checks them and closes with OK or Cancel.</summary>
     public class ColumnsDialogTests
     {
         static bool Run(TXDBColumnsDialog Dialog, TXDBGrid Grid, System.Action<TXDBColumnsForm> User)

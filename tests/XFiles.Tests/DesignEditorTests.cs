@@ -12,7 +12,7 @@ using Xunit;
 
 namespace XFiles.Tests
 {
-    /// <summary>D2-D6: what the IDE opens from the registered editors for a grid (and a columns dialog) on a form in design state.</summary>
+    /// <summary>What the IDE opens from the registered editors for a grid (and a columns dialog) on a form in design state.</summary>
     public class DesignEditorTests
     {
         readonly Fixture F = Fixture.Three();

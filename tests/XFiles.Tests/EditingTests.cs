@@ -5,7 +5,7 @@ using Xunit;
 
 namespace XFiles.Tests
 {
-    /// <summary>G6: keys move the current cell; the in-place editor, its pick list and check boxes edit the fields.</summary>
+    /// <summary>Keys move the current cell; the in-place editor, its pick list and check boxes edit the fields.</summary>
     public class EditingTests
     {
         /// <summary>The three-row fixture with the grid focused on its form (the editor shows only in the active control).</summary>

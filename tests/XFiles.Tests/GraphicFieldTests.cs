@@ -7,7 +7,7 @@ using Unit = XDBFields.Units.XDBFields;
 
 namespace XFiles.Tests
 {
-    /// <summary>G14: the blob and graphic field classes, and the picture class a blob's bytes tell.</summary>
+    /// <summary>The blob and graphic field classes, and the picture class a blob's bytes tell.</summary>
     public class GraphicFieldTests
     {
         static readonly byte[] Header = { 1, 0, 0, 1, 0, 0, 0, 0 };

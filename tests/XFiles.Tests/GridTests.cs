@@ -5,7 +5,7 @@ using Xunit;
 
 namespace XFiles.Tests
 {
-    /// <summary>G1, G2: a grid shows a dataset through its default or custom columns.</summary>
+    /// <summary>A grid shows a dataset through its default or custom columns.</summary>
     public class GridTests
     {
         [Fact]

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace XFiles.Tests
 {
-    /// <summary>G7: cell, title and header hints, tool tips for clipped texts, OnCellHint, and the trial notice on hint pause.</summary>
+    /// <summary>Cell, title and header hints, tool tips for clipped texts, OnCellHint, and the trial notice on hint pause.</summary>
     public class HintTests
     {
         /// <summary>What the application asks the control under the mouse (CM_HINTSHOW): the hint shows if the answer is 0.</summary>

@@ -7,7 +7,7 @@ using Units = XDBGrids.Units.XDBGrids;
 
 namespace XFiles.Tests
 {
-    /// <summary>G9, G10: the grid's layout saved to and loaded from an ini file or the registry; its columns streamed.</summary>
+    /// <summary>The grid's layout saved to and loaded from an ini file or the registry; its columns streamed.</summary>
     public class LayoutTests
     {
         static Fixture Named(string FormName)

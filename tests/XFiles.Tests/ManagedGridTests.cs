@@ -5,7 +5,7 @@ using Xunit;
 
 namespace XFiles.Tests
 {
-    /// <summary>G8: a managed grid follows its master grid's widths, column moves and scrolling.</summary>
+    /// <summary>A managed grid follows its master grid's widths, column moves and scrolling.</summary>
     public class ManagedGridTests
     {
         static TXDBGrid Managed(Fixture f)

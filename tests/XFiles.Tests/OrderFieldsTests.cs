@@ -4,7 +4,7 @@ using Unit = XDBGrids.Units.XDBGrids;
 
 namespace XFiles.Tests
 {
-    /// <summary>G4: the unit's order-field helpers rewrite and read the ORDER BY of a SQL text.</summary>
+    /// <summary>The unit's order-field helpers rewrite and read the ORDER BY of a SQL text.</summary>
     public class OrderFieldsTests
     {
         static TStringList Sql(params string[] Lines)

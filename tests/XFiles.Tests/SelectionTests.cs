@@ -6,7 +6,7 @@ using Xunit;
 
 namespace XFiles.Tests
 {
-    /// <summary>G5: rows selected, unselected and inverted through the bookmark list; Ctrl+Del deletes them after the prompt.</summary>
+    /// <summary>Rows selected, unselected and inverted through the bookmark list; Ctrl+Del deletes them after the prompt.</summary>
     public class SelectionTests
     {
         static Fixture MultiSelect()

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace XFiles.Tests
 {
-    /// <summary>G3, G4: clicks on titles, headers, filler and indicator; order markers set from OrderFields and toggled by clicks.</summary>
+    /// <summary>Clicks on titles, headers, filler and indicator; order markers set from OrderFields and toggled by clicks.</summary>
     public class TitleTests
     {
         /// <summary>A left click at (X, Y): the grid is disabled by its trial check, so its own mouse methods are called.</summary>
