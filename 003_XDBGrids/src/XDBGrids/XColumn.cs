@@ -271,41 +271,39 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
 
     internal TAlignment GetAlignment()
     {
-        TAlignment result1;
+        TAlignment Result;
         if ((this.FAssignedValues & TColumnValues.cvAlignment) != 0)
         {
-            result1 = this.FAlignment;
+            Result = this.FAlignment;
         }
         else
         {
-            result1 = this.DefaultAlignment();
+            Result = this.DefaultAlignment();
         }
-        return result1;
+        return Result;
     }
 
     internal TColor GetColor()
     {
-        TColor result1;
+        TColor Result;
         if ((this.FAssignedValues & TColumnValues.cvColor) != 0)
         {
-            result1 = this.FColor;
+            Result = this.FColor;
         }
         else
         {
-            result1 = this.DefaultColor();
+            Result = this.DefaultColor();
         }
-        return result1;
+        return Result;
     }
 
     internal bool GetExpanded()
     {
-        bool result1 = this.FExpanded && this.Expandable;
-        return result1;
+        return this.FExpanded && this.Expandable;
     }
 
     internal TField GetField()
     {
-        TField result1;
         TDataSet tcDataSet;
         TXCustomDBGrid tcGrid = this.GetGrid();
         if (this.FField == null)
@@ -320,8 +318,7 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
                 }
             }
         }
-        result1 = this.FField;
-        return result1;
+        return this.FField;
     }
 
     internal TFont GetFont()
@@ -334,44 +331,43 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
             this.FFont.Assign(this.DefaultFont());
             this.FFont.OnChange = tcOnChange;
         }
-        TFont result1 = this.FFont;
-        return result1;
+        return this.FFont;
     }
 
     internal TImeMode GetImeMode()
     {
-        TImeMode result1;
+        TImeMode Result;
         if ((this.FAssignedValues & TColumnValues.cvImeMode) != 0)
         {
-            result1 = this.FImeMode;
+            Result = this.FImeMode;
         }
         else
         {
-            result1 = this.DefaultImeMode();
+            Result = this.DefaultImeMode();
         }
-        return result1;
+        return Result;
     }
 
     [return: TImeName]
     internal string GetImeName()
     {
-        string result1;
+        string Result;
         if ((this.FAssignedValues & TColumnValues.cvImeName) != 0)
         {
-            result1 = this.FImeName;
+            Result = this.FImeName;
         }
         else
         {
-            result1 = this.DefaultImeName();
+            Result = this.DefaultImeName();
         }
-        return result1;
+        return Result;
     }
 
     internal TXColumn GetParentColumn()
     {
         int tcIndexInternal;
         TXColumn tcColumn;
-        TXColumn result1 = null;
+        TXColumn Result = null;
         TField tcColumnField = this.Field;
         if (tcColumnField != null && tcColumnField.ParentField != null && this.Collection != null)
         {
@@ -383,7 +379,7 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
                     tcColumn = this.Collection[tcIndexInternal] as TXColumn;
                     if (System.Object.Equals(tcColumnField.ParentField, tcColumn.Field))
                     {
-                        result1 = tcColumn;
+                        Result = tcColumn;
                         break;
                     }
                     tcIndexInternal = tcIndexInternal - 1;
@@ -401,7 +397,7 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
                     tcColumn = this.Collection[tcIndexInternal] as TXColumn;
                     if (tcColumn.ExpandCols >= this.Index - tcIndexInternal)
                     {
-                        result1 = tcColumn;
+                        Result = tcColumn;
                         break;
                     }
                     tcIndexInternal = tcIndexInternal - 1;
@@ -409,7 +405,7 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
                 while (tcIndexInternal != -1);
             }
         }
-        return result1;
+        return Result;
     }
 
     internal TStrings GetPickList()
@@ -418,29 +414,28 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
         {
             this.FPickList = new TStringList();
         }
-        TStrings result1 = this.FPickList;
-        return result1;
+        return this.FPickList;
     }
 
     internal bool GetReadOnly()
     {
-        bool result1;
+        bool Result;
         if ((this.FAssignedValues & TColumnValues.cvReadOnly) != 0)
         {
-            result1 = this.FReadonly;
+            Result = this.FReadonly;
         }
         else
         {
-            result1 = this.DefaultReadOnly();
+            Result = this.DefaultReadOnly();
         }
-        return result1;
+        return Result;
     }
 
     internal bool GetShowing()
     {
         TXColumn tcColumn;
-        bool result1 = !this.Expanded && this.Visible;
-        if (result1)
+        bool Result = !this.Expanded && this.Visible;
+        if (Result)
         {
             tcColumn = this;
             do
@@ -448,105 +443,99 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
                 tcColumn = tcColumn.ParentColumn;
             }
             while (tcColumn != null && tcColumn.Expanded);
-            result1 = tcColumn == null;
+            Result = tcColumn == null;
         }
-        return result1;
+        return Result;
     }
 
     internal int GetWidth()
     {
         TXCustomDBGrid tcGrid = this.GetGrid();
         bool tcStretching = tcGrid != null && ((TComponentHelper.get_ComponentState(tcGrid) & TComponentState.csWriting) != 0 || (tcGrid.FColumnsState & TComponentState.csWriting) != 0);
-        int result1;
+        int Result;
         if (!this.Showing && !tcStretching)
         {
             if (tcGrid != null && (tcGrid.Options & TXDBGridOptions.dgColLines) == 0)
             {
-                result1 = 0;
+                Result = 0;
             }
             else
             {
-                result1 = -1;
+                Result = -1;
             }
         }
         else if ((this.FAssignedValues & TColumnValues.cvWidth) != 0)
         {
             if (tcGrid != null && tcGrid.FStretchActive && tcStretching)
             {
-                result1 = this.FBaseWidth;
+                Result = this.FBaseWidth;
             }
             else
             {
-                result1 = this.FWidth;
+                Result = this.FWidth;
             }
         }
         else
         {
-            result1 = this.DefaultWidth();
+            Result = this.DefaultWidth();
         }
-        return result1;
+        return Result;
     }
 
     internal bool GetVisible()
     {
-        bool result1 = this.FVisible;
-        if (result1)
+        bool Result = this.FVisible;
+        if (Result)
         {
             TXColumn tcParentColumn = this.ParentColumn;
-            result1 = result1 && tcParentColumn?.Visible != false;
+            Result = Result && tcParentColumn?.Visible != false;
         }
-        return result1;
+        return Result;
     }
 
     internal bool IsAlignmentStored()
     {
-        bool result1 = (this.FAssignedValues & TColumnValues.cvAlignment) != 0 && this.FAlignment != this.DefaultAlignment();
-        return result1;
+        return (this.FAssignedValues & TColumnValues.cvAlignment) != 0 && this.FAlignment != this.DefaultAlignment();
     }
 
     internal bool IsColorStored()
     {
-        bool result1 = (this.FAssignedValues & TColumnValues.cvColor) != 0 && this.FColor != this.DefaultColor();
-        return result1;
+        return (this.FAssignedValues & TColumnValues.cvColor) != 0 && this.FColor != this.DefaultColor();
     }
 
     internal bool IsFontStored()
     {
-        bool result1 = (this.FAssignedValues & TColumnValues.cvFont) != 0;
-        return result1;
+        return (this.FAssignedValues & TColumnValues.cvFont) != 0;
     }
 
     internal bool IsImeModeStored()
     {
-        bool result1 = (this.FAssignedValues & TColumnValues.cvImeMode) != 0 && this.FImeMode != this.DefaultImeMode();
-        return result1;
+        return (this.FAssignedValues & TColumnValues.cvImeMode) != 0 && this.FImeMode != this.DefaultImeMode();
     }
 
     internal bool IsImeNameStored()
     {
-        bool result1 = (this.FAssignedValues & TColumnValues.cvImeName) != 0 && string.CompareOrdinal(this.FImeName ?? "", this.DefaultImeName() ?? "") != 0;
-        return result1;
+        return (this.FAssignedValues & TColumnValues.cvImeName) != 0 && string.CompareOrdinal(this.FImeName ?? "", this.DefaultImeName() ?? "") != 0;
     }
 
     internal bool IsReadOnlyStored()
     {
-        bool result1 = (this.FAssignedValues & TColumnValues.cvReadOnly) != 0 && this.FReadonly != this.DefaultReadOnly();
-        return result1;
+        return (this.FAssignedValues & TColumnValues.cvReadOnly) != 0 && this.FReadonly != this.DefaultReadOnly();
     }
 
     internal bool IsWidthStored()
     {
         TXCustomDBGrid tcGrid = this.GetGrid();
-        bool result1;
+        bool Result;
         if (tcGrid != null && tcGrid.FStretchActive)
         {
-            result1 = (this.FAssignedValues & TColumnValues.cvWidth) != 0 && !(this.FBaseWidth == this.DefaultWidth() && this.FBaseWidth != 64);
+            Result = (this.FAssignedValues & TColumnValues.cvWidth) != 0 && !(this.FBaseWidth == this.DefaultWidth() && this.FBaseWidth != 64);
         }
         else
         {
-            result1 = (this.FAssignedValues & TColumnValues.cvWidth) != 0 && !(this.FWidth == this.DefaultWidth() && this.FWidth != 64);
+            Result = (this.FAssignedValues & TColumnValues.cvWidth) != 0 && !(this.FWidth == this.DefaultWidth() && this.FWidth != 64);
         }
-        return result1;
+        return Result;
     }
 
     internal void SetButtonStyle(TXColumnButtonStyle Value)
@@ -730,23 +719,23 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
     internal bool GetExpandable()
     {
         TField tcField = this.Field;
-        bool result1;
+        bool Result;
         if (tcField != null && (tcField.DataType == TFieldType.ftADT || tcField.DataType == TFieldType.ftArray))
         {
-            result1 = true;
+            Result = true;
         }
         else
         {
-            result1 = this.FExpandCols > 0;
+            Result = this.FExpandCols > 0;
         }
-        return result1;
+        return Result;
     }
 
     internal int GetExpandIndex()
     {
         int tcMax, tcIndex;
         TXCustomDBGrid tcGrid;
-        int result1 = this.Index;
+        int Result = this.Index;
         tcGrid = this.GetGrid();
         if (this.Expandable)
         {
@@ -760,21 +749,21 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
                 {
                     if (System.Object.Equals(tcGrid.Columns[tcIndex].ParentColumn, this))
                     {
-                        result1 = XDBGrids.Units.XDBGrids.Max(result1, tcGrid.Columns[tcIndex].ExpandIndex);
+                        Result = XDBGrids.Units.XDBGrids.Max(Result, tcGrid.Columns[tcIndex].ExpandIndex);
                     }
                     tcIndex = tcIndex + 1;
                 }
                 while (tcIndex != tcMax);
             }
         }
-        return result1;
+        return Result;
     }
 
     internal int GetExpandWidth()
     {
         int tcMax, tcIndex;
         TXCustomDBGrid tcGrid;
-        int result1 = 0;
+        int Result = 0;
         if (this.Visible)
         {
             tcGrid = this.GetGrid();
@@ -790,7 +779,7 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
                     {
                         if (System.Object.Equals(tcGrid.Columns[tcIndex].ParentColumn, this))
                         {
-                            result1 = result1 + tcGrid.Columns[tcIndex].ExpandWidth;
+                            Result = Result + tcGrid.Columns[tcIndex].ExpandWidth;
                         }
                         tcIndex = tcIndex + 1;
                     }
@@ -799,44 +788,44 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
             }
             else
             {
-                result1 = this.Width + tcGrid.ColLineWidth;
+                Result = this.Width + tcGrid.ColLineWidth;
             }
         }
-        return result1;
+        return Result;
     }
 
     internal int GetCheckBoxImageIndex()
     {
-        int result1;
+        int Result;
         if (this.IsCheckBoxValue(true))
         {
-            result1 = 1;
+            Result = 1;
         }
         else if (this.IsCheckBoxValue(false))
         {
-            result1 = 0;
+            Result = 0;
         }
         else
         {
-            result1 = 2;
+            Result = 2;
         }
-        result1 = result1 + (3 * (int)this.CheckBoxKind);
+        Result = Result + (3 * (int)this.CheckBoxKind);
         TXCustomDBGrid tcGrid = this.GetGrid();
         if (tcGrid != null)
         {
-            if ((!tcGrid.IsGridThemed() && this.Images != null && result1 >= this.Images.Count) || (tcGrid.IsGridThemed() && (this.Images == null || result1 >= this.Images.Count)))
+            if ((!tcGrid.IsGridThemed() && this.Images != null && Result >= this.Images.Count) || (tcGrid.IsGridThemed() && (this.Images == null || Result >= this.Images.Count)))
             {
-                result1 = result1 % 3;
+                Result = Result % 3;
             }
         }
-        return result1;
+        return Result;
     }
 
     internal MarshalByRefObject GetCheckBoxImage(ref TBitmap Bitmap)
     {
         TXCustomDBGrid tcGrid;
         TImageList tcImageList;
-        MarshalByRefObject result1 = null;
+        MarshalByRefObject Result = null;
         tcGrid = this.GetGrid();
         if (tcGrid != null)
         {
@@ -912,18 +901,18 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
             }
             Bitmap.TransparentMode = TTransparentMode.tmFixed;
             Bitmap.TransparentColor = Borland.Vcl.Units.Graphics.clWhite;
-            result1 = Bitmap;
+            Result = Bitmap;
         }
-        return result1;
+        return Result;
     }
 
     internal MarshalByRefObject GetGraphicImage(ref TGraphic Graphic)
     {
-        MarshalByRefObject result1 = null;
+        MarshalByRefObject Result = null;
         TGraphicHeader tcGraphicHeader = default;
         if (this.Field != null && this.Field.DataType == TFieldType.ftGraphic)
         {
-            result1 = this.Field;
+            Result = this.Field;
             if (string.CompareOrdinal(this.Field.GetType().Name, "TXGraphicField") != 0)
             {
                 var tcGraphicFieldClass = XDBFields.Units.XDBFields.FieldGraphicClass(this.Field);
@@ -942,7 +931,7 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
                             tcStream.Position = 0;
                         }
                         Graphic.LoadFromStream(tcStream);
-                        result1 = Graphic;
+                        Result = Graphic;
                     }
                     finally
                     {
@@ -951,39 +940,39 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
                 }
             }
         }
-        return result1;
+        return Result;
     }
 
     internal int GetImageIndex()
     {
-        int result1;
+        int Result;
         if (this.CheckBox)
         {
-            result1 = this.GetCheckBoxImageIndex();
+            Result = this.GetCheckBoxImageIndex();
         }
         else if (this.Field != null)
         {
             if (this.Field.DataType == TFieldType.ftBoolean)
             {
-                result1 = this.Field.AsBoolean ? 1 : 0;
+                Result = this.Field.AsBoolean ? 1 : 0;
             }
             else
             {
-                result1 = Borland.Vcl.Units.SysUtils.StrToIntDef(this.Field.AsString, -1);
+                Result = Borland.Vcl.Units.SysUtils.StrToIntDef(this.Field.AsString, -1);
             }
         }
         else
         {
-            result1 = -1;
+            Result = -1;
         }
-        return result1;
+        return Result;
     }
 
     internal MarshalByRefObject GetImage(int Index, ref TBitmap Bitmap)
     {
         TImageList tcImageList;
         TXCustomDBGrid tcGrid;
-        MarshalByRefObject result1 = null;
+        MarshalByRefObject Result = null;
         tcGrid = this.GetGrid();
         if (tcGrid != null && this.Images != null && Index >= 0 && Index < this.Images.Count)
         {
@@ -1014,9 +1003,9 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
                 Bitmap.TransparentMode = TTransparentMode.tmFixed;
                 Bitmap.TransparentColor = this.FTransparentColor;
             }
-            result1 = Bitmap;
+            Result = Bitmap;
         }
-        return result1;
+        return Result;
     }
 
     internal TStrings GetPickText()
@@ -1025,49 +1014,46 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
         {
             this.FPickText = new TStringList();
         }
-        TStrings result1 = this.FPickText;
-        return result1;
+        return this.FPickText;
     }
 
     internal int GetTrueWidth()
     {
-        int result1;
+        int Result;
         if ((this.FAssignedValues & TColumnValues.cvWidth) != 0)
         {
-            result1 = this.FWidth;
+            Result = this.FWidth;
         }
         else
         {
-            result1 = this.DefaultWidth();
+            Result = this.DefaultWidth();
         }
-        return result1;
+        return Result;
     }
 
     internal bool GetVisibility()
     {
-        bool result1 = this.FVisible;
-        return result1;
+        return this.FVisible;
     }
 
     internal int GetWidthBase()
     {
         TXCustomDBGrid tcGrid = this.GetGrid();
-        int result1;
+        int Result;
         if (tcGrid != null && tcGrid.FStretchActive)
         {
-            result1 = this.FBaseWidth;
+            Result = this.FBaseWidth;
         }
         else
         {
-            result1 = this.TrueWidth;
+            Result = this.TrueWidth;
         }
-        return result1;
+        return Result;
     }
 
     internal bool IsCheckBoxValuesStored()
     {
-        bool result1 = string.CompareOrdinal(this.FCheckBoxValues ?? "", string.Concat(Borland.Delphi.Units.System.ResString(typeof(Borland.Vcl.Units.DBConsts), @"Borland.Vcl.DBConsts:STextTrue"), @";", Borland.Delphi.Units.System.ResString(typeof(Borland.Vcl.Units.DBConsts), @"Borland.Vcl.DBConsts:STextFalse"))) != 0;
-        return result1;
+        return string.CompareOrdinal(this.FCheckBoxValues ?? "", string.Concat(Borland.Delphi.Units.System.ResString(typeof(Borland.Vcl.Units.DBConsts), @"Borland.Vcl.DBConsts:STextTrue"), @";", Borland.Delphi.Units.System.ResString(typeof(Borland.Vcl.Units.DBConsts), @"Borland.Vcl.DBConsts:STextFalse"))) != 0;
     }
 
     internal void SetAutoNumber(bool Value)
@@ -1441,14 +1427,12 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
 
     protected internal virtual bool CanEditShow()
     {
-        bool result1 = this.ShowEdit && !this.CheckBox && !this.AutoNumber;
-        return result1;
+        return this.ShowEdit && !this.CheckBox && !this.AutoNumber;
     }
 
     protected internal virtual bool CanCellTrack()
     {
-        bool result1 = this.CheckBox;
-        return result1;
+        return this.CheckBox;
     }
 
     protected internal void Changed(bool AllItems)
@@ -1458,28 +1442,26 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
 
     protected internal virtual TXColumnReport CreateReport()
     {
-        TXColumnReport result1 = new TXColumnReport(this);
-        return result1;
+        return new TXColumnReport(this);
     }
 
     protected internal virtual TXColumnTitle CreateTitle()
     {
-        TXColumnTitle result1 = new TXColumnTitle(this);
-        return result1;
+        return new TXColumnTitle(this);
     }
 
     protected internal TXCustomDBGrid GetGrid()
     {
-        TXCustomDBGrid result1;
+        TXCustomDBGrid Result;
         if (this.Collection != null && this.Collection is TXDBGridColumns)
         {
-            result1 = (this.Collection as TXDBGridColumns).Grid;
+            Result = (this.Collection as TXDBGridColumns).Grid;
         }
         else
         {
-            result1 = null;
+            Result = null;
         }
-        return result1;
+        return Result;
     }
 
     protected internal override string GetDisplayName()
@@ -1761,97 +1743,96 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
 
     public TAlignment DefaultAlignment()
     {
-        TAlignment result1;
+        TAlignment Result;
         if (this.Field != null)
         {
-            result1 = this.FField.Alignment;
+            Result = this.FField.Alignment;
         }
         else
         {
-            result1 = TAlignment.taLeftJustify;
+            Result = TAlignment.taLeftJustify;
         }
-        return result1;
+        return Result;
     }
 
     public TColor DefaultColor()
     {
         TXCustomDBGrid tcGrid;
-        TColor result1;
+        TColor Result;
         tcGrid = this.GetGrid();
         if (tcGrid != null)
         {
-            result1 = tcGrid.Color;
+            Result = tcGrid.Color;
         }
         else
         {
-            result1 = Borland.Vcl.Units.Graphics.clWindow;
+            Result = Borland.Vcl.Units.Graphics.clWindow;
         }
-        return result1;
+        return Result;
     }
 
     public TFont DefaultFont()
     {
         TXCustomDBGrid tcGrid;
-        TFont result1;
+        TFont Result;
         tcGrid = this.GetGrid();
         if (tcGrid != null)
         {
-            result1 = tcGrid.Font;
+            Result = tcGrid.Font;
         }
         else
         {
-            result1 = this.FFont;
+            Result = this.FFont;
         }
-        return result1;
+        return Result;
     }
 
     public TImeMode DefaultImeMode()
     {
         TXCustomDBGrid tcGrid;
-        TImeMode result1;
+        TImeMode Result;
         tcGrid = this.GetGrid();
         if (tcGrid != null)
         {
-            result1 = tcGrid.ImeMode;
+            Result = tcGrid.ImeMode;
         }
         else
         {
-            result1 = this.FImeMode;
+            Result = this.FImeMode;
         }
-        return result1;
+        return Result;
     }
 
     [return: TImeName]
     public string DefaultImeName()
     {
         TXCustomDBGrid tcGrid;
-        string result1;
+        string Result;
         tcGrid = this.GetGrid();
         if (tcGrid != null)
         {
-            result1 = tcGrid.ImeName;
+            Result = tcGrid.ImeName;
         }
         else
         {
-            result1 = this.FImeName;
+            Result = this.FImeName;
         }
-        return result1;
+        return Result;
     }
 
     public bool DefaultReadOnly()
     {
         TXCustomDBGrid tcGrid = this.GetGrid();
-        bool result1 = tcGrid?.ReadOnly == true || (this.Field != null && this.FField.ReadOnly);
-        return result1;
+        return tcGrid?.ReadOnly == true || (this.Field != null && this.FField.ReadOnly);
     }
 
     public int DefaultWidth()
     {
         TXCustomDBGrid tcGrid;
-        int result1;
+        int Result;
         if (this.GetGrid() == null)
         {
-            result1 = 64;
+            Result = 64;
         }
         else
         {
@@ -1869,14 +1850,14 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
                 {
                     tcGrid.Canvas.Font.Assign(this.Font);
                     Borland.Vcl.Units.Windows.GetTextMetrics(tcGrid.Canvas.Handle, out var tcMetrics);
-                    result1 = this.Field.DisplayWidth * (tcGrid.Canvas.TextWidth("0") - tcMetrics.tmOverhang) + tcMetrics.tmOverhang + 4;
+                    Result = this.Field.DisplayWidth * (tcGrid.Canvas.TextWidth("0") - tcMetrics.tmOverhang) + tcMetrics.tmOverhang + 4;
                     if ((tcGrid.Options & TXDBGridOptions.dgTitles) != 0 && (tcGrid.Options & TXDBGridOptions.dgTitleWidthOff) == 0)
                     {
                         tcGrid.Canvas.Font.Assign(this.Title.Font);
                         int tcTitleW = XDBGrids.Units.XDBGrids.TextLinesWidth(this.Title.Caption, tcGrid.Canvas) + 4;
-                        if (result1 < tcTitleW)
+                        if (Result < tcTitleW)
                         {
-                            result1 = tcTitleW;
+                            Result = tcTitleW;
                         }
                     }
                 }
@@ -1892,32 +1873,32 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
             }
             else
             {
-                result1 = tcGrid.DefaultColWidth;
+                Result = tcGrid.DefaultColWidth;
             }
         }
-        return result1;
+        return Result;
     }
 
     public int Depth()
     {
         TXColumn tcColumn;
-        int result1 = 0;
+        int Result = 0;
         tcColumn = this.ParentColumn;
         if (tcColumn != null)
         {
-            result1 = tcColumn.Depth() + 1;
+            Result = tcColumn.Depth() + 1;
         }
-        return result1;
+        return Result;
     }
 
     public bool IsCheckBoxValue(bool Checked)
     {
         int tcDelimPos;
         TXCustomDBGrid tcGrid = this.GetGrid();
-        bool result1;
+        bool Result;
         if (this.Field == null)
         {
-            result1 = (((tcGrid?.DataLink.Active == true && tcGrid.SelectedRows.CurrentRowSelected) ? 1 : 0) == (Checked ? 1 : 0));
+            Result = (((tcGrid?.DataLink.Active == true && tcGrid.SelectedRows.CurrentRowSelected) ? 1 : 0) == (Checked ? 1 : 0));
         }
         else
         {
@@ -1937,14 +1918,14 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
             }
             if (Checked)
             {
-                result1 = Borland.Vcl.Units.SysUtils.AnsiCompareText(tcText, CopyText(this.CheckBoxValues, 1, tcDelimPos - 1)) == 0;
+                Result = Borland.Vcl.Units.SysUtils.AnsiCompareText(tcText, CopyText(this.CheckBoxValues, 1, tcDelimPos - 1)) == 0;
             }
             else
             {
-                result1 = Borland.Vcl.Units.SysUtils.AnsiCompareText(tcText, CopyText(this.CheckBoxValues, tcDelimPos + 1, 255)) == 0;
+                Result = Borland.Vcl.Units.SysUtils.AnsiCompareText(tcText, CopyText(this.CheckBoxValues, tcDelimPos + 1, 255)) == 0;
             }
         }
-        return result1;
+        return Result;
     }
 
     public void MoveTo(int ToIndex)
@@ -1974,7 +1955,7 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
     {
         TXCustomDBGrid tcGrid = this.GetGrid();
         int tcIndex, tcMax;
-        int result1;
+        int Result;
         if (tcGrid != null && tcGrid.DataLink != null && tcGrid.DataLink.Active)
         {
             int tcSavedRecord;
@@ -1988,7 +1969,7 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
             uint tcCanvasHandle;
             try
             {
-                result1 = 0;
+                Result = 0;
                 tcGrid.Canvas.Font.Assign(this.Font);
                 tcSavedRecord = tcGrid.FDataLink.ActiveRecord;
                 try
@@ -2018,7 +1999,7 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
                             {
                                 tcText = tcGrid.ColGetText(this, "", TTextKind.tkDisplay);
                             }
-                            result1 = XDBGrids.Units.XDBGrids.Max(result1, XDBGrids.Units.XDBGrids.TextLinesWidth(tcText, tcGrid.Canvas) + 4);
+                            Result = XDBGrids.Units.XDBGrids.Max(Result, XDBGrids.Units.XDBGrids.TextLinesWidth(tcText, tcGrid.Canvas) + 4);
                             tcIndex = tcIndex + 1;
                         }
                         while (tcIndex != tcMax);
@@ -2028,7 +2009,7 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
                         var tcInplaceEdit = tcGrid.InplaceEditor as TXDBGridInplaceEdit;
                         if (tcInplaceEdit.EditStyle != TXEditStyle.esSimple)
                         {
-                            result1 = result1 + tcInplaceEdit.ButtonWidth;
+                            Result = Result + tcInplaceEdit.ButtonWidth;
                         }
                     }
                 }
@@ -2050,9 +2031,9 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
         }
         else
         {
-            result1 = this.WidthBase;
+            Result = this.WidthBase;
         }
-        return result1;
+        return Result;
     }
 
     public virtual void RestoreDefaults()
