@@ -308,8 +308,7 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
         TXCustomDBGrid tcGrid = this.GetGrid();
         if (this.FField == null)
         {
-            string text1 = this.FFieldName;
-            if (((text1 != null) ? text1.Length : 0) > 0 && tcGrid != null && tcGrid.DataLink.DataSet != null)
+            if (!string.IsNullOrEmpty(this.FFieldName) && tcGrid != null && tcGrid.DataLink.DataSet != null)
             {
                 tcDataSet = tcGrid.DataLink.DataSet;
                 if (tcDataSet.Active || !tcDataSet.DefaultFields)
@@ -654,11 +653,9 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
     internal void SetFont(TFont Value)
     {
         this.FFont.Assign(Value);
-        TXCustomDBGrid tcGrid;
         this.FAssignedValues = this.FAssignedValues | TColumnValues.cvFont;
         this.Changed(false);
-        tcGrid = this.GetGrid();
-        tcGrid?.InvalidateEditor();
+        this.GetGrid()?.InvalidateEditor();
     }
 
     internal void SetPickList(TStrings Value)
@@ -739,9 +736,8 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
         tcGrid = this.GetGrid();
         if (this.Expandable)
         {
-            int tcDownTo_ = this.Index + 1;
             tcMax = tcGrid.Columns.Count - 1;
-            tcIndex = tcDownTo_;
+            tcIndex = this.Index + 1;
             if (tcMax >= tcIndex)
             {
                 tcMax = tcMax + 1;
@@ -769,9 +765,8 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
             tcGrid = this.GetGrid();
             if (this.Expanded)
             {
-                int tcDownTo_ = this.Index + 1;
                 tcMax = tcGrid.Columns.Count - 1;
-                tcIndex = tcDownTo_;
+                tcIndex = this.Index + 1;
                 if (tcMax >= tcIndex)
                 {
                     tcMax = tcMax + 1;
@@ -1974,9 +1969,8 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
                 tcSavedRecord = tcGrid.FDataLink.ActiveRecord;
                 try
                 {
-                    int tcDownTo_ = 0;
                     tcMax = tcGrid.FDataLink.RecordCount - 1;
-                    tcIndex = tcDownTo_;
+                    tcIndex = 0;
                     if (tcMax >= tcIndex)
                     {
                         tcMax = tcMax + 1;
