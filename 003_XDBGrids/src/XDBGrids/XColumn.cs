@@ -1461,32 +1461,32 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
 
     protected internal override string GetDisplayName()
     {
-        string text1 = this.FFieldName;
-        if (string.IsNullOrEmpty(text1))
+        string Result = this.FFieldName;
+        if (string.IsNullOrEmpty(Result))
         {
-            text1 = this.Title.Caption;
-            if (string.IsNullOrEmpty(text1))
+            Result = this.Title.Caption;
+            if (string.IsNullOrEmpty(Result))
             {
-                text1 = base.GetDisplayName();
+                Result = base.GetDisplayName();
             }
             else
             {
-                if (((text1 != null) ? text1.Length : 0) > 20)
+                if (((Result != null) ? Result.Length : 0) > 20)
                 {
-                    text1 = text1.Substring(0, 20) + @"...";
+                    Result = Result.Substring(0, 20) + @"...";
                 }
-                text1 = "(" + text1 + ")";
+                Result = "(" + Result + ")";
             }
         }
         if (this.ParentColumn != null)
         {
             if (this.Field != null && this.Field.ParentField != null)
             {
-                text1 = this.Field.FieldName;
+                Result = this.Field.FieldName;
             }
-            text1 = this.ParentColumn.DisplayName + "." + text1;
+            Result = this.ParentColumn.DisplayName + "." + Result;
         }
-        return text1;
+        return Result;
     }
 
     protected internal void RefreshDefaultFont()
