@@ -1607,13 +1607,13 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
     {
         if (!this.Disposed_)
         {
-            TXDBGridColumns tcOrder;
+            TXDBGridColumns tcColumns;
             if (this.Collection is TXDBGridColumns)
             {
-                tcOrder = this.Collection as TXDBGridColumns;
-                if (tcOrder.Order != null)
+                tcColumns = this.Collection as TXDBGridColumns;
+                if (tcColumns.Order != null)
                 {
-                    tcOrder.Order.Remove(this);
+                    tcColumns.Order.Remove(this);
                 }
             }
             object tcReport = this.FReport;
