@@ -226,8 +226,7 @@ namespace XDBGrids {
         }
 
         internal string GetHeaderHintRows(int Index) {
-            string HeaderHintRowsRet = GetHeaderText(HeaderHint, Index);
-            return HeaderHintRowsRet;
+            return GetHeaderText(HeaderHint, Index);
         }
 
         internal int GetHeaderRowCount() {
@@ -255,8 +254,7 @@ namespace XDBGrids {
         }
 
         internal string GetHeaderRows(int Index) {
-            string HeaderRowsRet = GetHeaderText(Header, Index);
-            return HeaderRowsRet;
+            return GetHeaderText(Header, Index);
         }
 
         internal string GetHeaderText([System.Runtime.InteropServices.In()] string S, int Index) {
@@ -624,9 +622,7 @@ namespace XDBGrids {
         ///  Default Alignment title
         ///  </summary>
         public Borland.Vcl.TAlignment DefaultAlignment() {
-            Borland.Vcl.TAlignment DefaultAlignmentRet = 
-                Borland.Vcl.TAlignment.taLeftJustify;
-            return DefaultAlignmentRet;
+            return Borland.Vcl.TAlignment.taLeftJustify;
         }
         
         /// <summary>
@@ -843,8 +839,7 @@ namespace XDBGrids {
         [System.ComponentModel.Browsable(false)]
         public XDBGrids.TXColumn Column {
             get {
-                XDBGrids.TXColumn ColumnRet = FColumn;
-                return ColumnRet;
+                return FColumn;
             }
         }
         
@@ -855,8 +850,7 @@ namespace XDBGrids {
         [System.ComponentModel.Browsable(false)]
         public string this[int Index] {
             get {
-                string _pthis = GetHeaderHintRows(Index);
-                return _pthis;
+                return GetHeaderHintRows(Index);
             }
         }
         
@@ -866,15 +860,13 @@ namespace XDBGrids {
         [System.ComponentModel.Browsable(false)]
         public int HeaderRowCount {
             get {
-                int _pthis = GetHeaderRowCount();
-                return _pthis;
+                return GetHeaderRowCount();
             }
         }
         
         [System.Runtime.CompilerServices.SpecialName()]
         public string get_HeaderRows(int Index) {
-            string _pthis = GetHeaderRows(Index);
-            return _pthis;
+            return GetHeaderRows(Index);
         }
         
         /// <summary>
@@ -882,8 +874,7 @@ namespace XDBGrids {
         ///  </summary>
         public Borland.Vcl.TAlignment Alignment {
             get {
-                Borland.Vcl.TAlignment _pthis = GetAlignment();
-                return _pthis;
+                return GetAlignment();
             }
             set {
                 SetAlignment(value);
@@ -894,16 +885,14 @@ namespace XDBGrids {
         ///  Alignment of the title
         ///  </summary>
         public bool stored_Alignment() {
-            bool _pthis = IsAlignmentStored();
-            return _pthis;
+            return IsAlignmentStored();
         }
         
         [System.ComponentModel.DefaultValue(((short)(-1)))]
         [System.ComponentModel.Browsable(true)]
         public bool AutoToggle {
             get {
-                bool _pthis = FAutoToggle;
-                return _pthis;
+                return FAutoToggle;
             }
             set {
                 FAutoToggle = value;
@@ -917,8 +906,7 @@ namespace XDBGrids {
         [System.ComponentModel.DefaultValue(((short)(-1)))]
         public bool Button {
             get {
-                bool _pthis = FButton;
-                return _pthis;
+                return FButton;
             }
             set {
                 SetButton(value);
@@ -927,8 +915,7 @@ namespace XDBGrids {
         
         public string Caption {
             get {
-                string _pthis = GetCaption();
-                return _pthis;
+                return GetCaption();
             }
             [param: System.Runtime.InteropServices.In()]
             set {
@@ -937,14 +924,12 @@ namespace XDBGrids {
         }
         
         public bool stored_Caption() {
-            bool _pthis = IsCaptionStored();
-            return _pthis;
+            return IsCaptionStored();
         }
         
         public Borland.Vcl.TColor Color {
             get {
-                Borland.Vcl.TColor _pthis = GetColor();
-                return _pthis;
+                return GetColor();
             }
             set {
                 SetColor(value);
@@ -952,8 +937,7 @@ namespace XDBGrids {
         }
         
         public bool stored_Color() {
-            bool _pthis = IsColorStored();
-            return _pthis;
+            return IsColorStored();
         }
         
         /// <summary>
@@ -962,8 +946,7 @@ namespace XDBGrids {
         [System.ComponentModel.Browsable(true)]
         public Borland.Vcl.TPopupMenu DropDownMenu {
             get {
-                Borland.Vcl.TPopupMenu DropDownMenuRet = FDropDownMenu;
-                return DropDownMenuRet;
+                return FDropDownMenu;
             }
             set {
                 SetDropDownMenu(value);
@@ -977,8 +960,7 @@ namespace XDBGrids {
         [System.ComponentModel.Browsable(true)]
         public bool Ellipsis {
             get {
-                bool Ellipsis_local = FEllipsis;
-                return Ellipsis_local;
+                return FEllipsis;
             }
             set {
                 SetEllipsis(value);
@@ -990,8 +972,7 @@ namespace XDBGrids {
         ///  </summary>
         public Borland.Vcl.TFont Font {
             get {
-                Borland.Vcl.TFont _pthis = GetFont();
-                return _pthis;
+                return GetFont();
             }
             set {
                 SetFont(value);
@@ -999,8 +980,7 @@ namespace XDBGrids {
         }
         
         public bool stored_Font() {
-            bool _pthis = IsFontStored();
-            return _pthis;
+            return IsFontStored();
         }
         
         /// <summary>
@@ -1009,8 +989,7 @@ namespace XDBGrids {
         [System.ComponentModel.Browsable(true)]
         public string Header {
             get {
-                string _pthis = GetHeader();
-                return _pthis;
+                return GetHeader();
             }
             [param: System.Runtime.InteropServices.In()]
             set {
@@ -1024,8 +1003,7 @@ namespace XDBGrids {
         [System.ComponentModel.Browsable(true)]
         public string HeaderHint {
             get {
-                string HeaderHint_local = FHeaderHint;
-                return HeaderHint_local;
+                return FHeaderHint;
             }
             set {
                 FHeaderHint = value;
@@ -1038,8 +1016,7 @@ namespace XDBGrids {
         [System.ComponentModel.Browsable(true)]
         public string Hint {
             get {
-                string Hint_local = FHint;
-                return Hint_local;
+                return FHint;
             }
             set {
                 FHint = value;
@@ -1053,8 +1030,7 @@ namespace XDBGrids {
         [System.ComponentModel.Browsable(true)]
         public int ImageIndex {
             get {
-                int ImageIndex_local = FImageIndex;
-                return ImageIndex_local;
+                return FImageIndex;
             }
             set {
                 SetImageIndex(value);
@@ -1069,8 +1045,7 @@ namespace XDBGrids {
         [System.ComponentModel.DefaultValue(((short)(0)))]
         public TMarker Marker {
             get {
-                TMarker Marker_local = FMarker;
-                return Marker_local;
+                return FMarker;
             }
             set {
                 SetMarker(value);
@@ -1084,8 +1059,7 @@ namespace XDBGrids {
         [System.ComponentModel.DefaultValue(-1)]
         public int MarkerIndex {
             get {
-                int MarkerIndex_local = FMarkerIndex;
-                return MarkerIndex_local;
+                return FMarkerIndex;
             }
             set {
                 SetMarkerIndex(value);
@@ -1094,8 +1068,7 @@ namespace XDBGrids {
         
         public int OrderIndex {
             get {
-                int _pthis = GetOrderIndex();
-                return _pthis;
+                return GetOrderIndex();
             }
             set {
                 SetOrderIndex(value);
@@ -1112,8 +1085,7 @@ namespace XDBGrids {
         /// used.
         ///  </summary>
         public bool stored_OrderIndex() {
-            bool OrderIndex_local = false;
-            return OrderIndex_local;
+            return false;
         }
         
         /// <summary>
@@ -1122,8 +1094,7 @@ namespace XDBGrids {
         [System.ComponentModel.Browsable(true)]
         public Borland.Vcl.TPopupMenu PopupMenu {
             get {
-                Borland.Vcl.TPopupMenu PopupMenu_local = FPopupMenu;
-                return PopupMenu_local;
+                return FPopupMenu;
             }
             set {
                 SetPopupMenu(value);
@@ -1137,8 +1108,7 @@ namespace XDBGrids {
         [System.ComponentModel.DefaultValue(((short)(2)))]
         public TVAlignment VAlignment {
             get {
-                TVAlignment VAlignment_local = FVAlignment;
-                return VAlignment_local;
+                return FVAlignment;
             }
             set {
                 SetVAlignment(value);
@@ -1152,8 +1122,7 @@ namespace XDBGrids {
         [System.ComponentModel.DefaultValue(((short)(-1)))]
         public bool WordWrap {
             get {
-                bool WordWrap_local = FWordWrap;
-                return WordWrap_local;
+                return FWordWrap;
             }
             set {
                 SetWordWrap(value);
