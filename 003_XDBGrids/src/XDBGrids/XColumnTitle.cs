@@ -141,9 +141,9 @@ namespace XDBGrids {
         internal TFont GetFont() {
             TFont FontRet;
             if ((FColumn.FAssignedValues & TColumnValues.cvTitleFont) == 0) {
-                TFont DefaultFont_local = DefaultFont();
-                if ((FFont.Handle != DefaultFont_local.Handle) 
-                            || (FFont.Color != DefaultFont_local.Color)) {
+                TFont DefFont = DefaultFont();
+                if ((FFont.Handle != DefFont.Handle) 
+                            || (FFont.Color != DefFont.Color)) {
                     Borland.Vcl.TNotifyEvent _Save_OnChange = FFont.OnChange;
                     FFont.OnChange = null;
                     FFont.Assign(DefaultFont());
@@ -155,27 +155,27 @@ namespace XDBGrids {
         }
 
         internal bool IsAlignmentStored() {
-            int XPFLocal;
+            int Stored;
             if (((FColumn.FAssignedValues & TColumnValues.cvTitleAlignment) == 0) 
                         || object.Equals(FAlignment, DefaultAlignment())) {
-                XPFLocal = 0;
+                Stored = 0;
             }
             else {
-                XPFLocal = 1;
+                Stored = 1;
             }
-            return XPFLocal != 0;
+            return Stored != 0;
         }
 
         internal bool IsColorStored() {
-            int XPFLocal;
+            int Stored;
             if (((FColumn.FAssignedValues & TColumnValues.cvTitleColor) == 0) 
                         || (FColor == DefaultColor())) {
-                XPFLocal = 0;
+                Stored = 0;
             }
             else {
-                XPFLocal = 1;
+                Stored = 1;
             }
-            return XPFLocal != 0;
+            return Stored != 0;
         }
 
         internal bool IsFontStored() {
@@ -183,15 +183,15 @@ namespace XDBGrids {
         }
 
         internal bool IsCaptionStored() {
-            int XPFLocal;
+            int Stored;
             if (((FColumn.FAssignedValues & TColumnValues.cvTitleCaption) == 0) 
                         || (string.CompareOrdinal(FCaption ?? "", DefaultCaption() ?? "") == 0)) {
-                XPFLocal = 0;
+                Stored = 0;
             }
             else {
-                XPFLocal = 1;
+                Stored = 1;
             }
-            return XPFLocal != 0;
+            return Stored != 0;
         }
 
         internal void SetFont(Borland.Vcl.TFont Value) {
@@ -231,24 +231,24 @@ namespace XDBGrids {
 
         internal int GetHeaderRowCount() {
             int HeaderRowCountRet;
-            string This_local = Header;
-            if (string.IsNullOrEmpty(This_local)) {
+            string HeaderText = Header;
+            if (string.IsNullOrEmpty(HeaderText)) {
                 HeaderRowCountRet = 0;
             }
             else {
                 HeaderRowCountRet = 1;
             }
             int Index = 1;
-            int Range_local = ((This_local != null) ? This_local.Length : 0);
-            if (Range_local >= Index) {
-                int Range_local_local = (Range_local + 1);
+            int Len = ((HeaderText != null) ? HeaderText.Length : 0);
+            if (Len >= Index) {
+                int Stop = (Len + 1);
                 do  {
-                    if ((This_local[(Index - 1)] == '|')) {
+                    if ((HeaderText[(Index - 1)] == '|')) {
                         HeaderRowCountRet++;
                     }
                     Index++;
                 }
-                while (Index != Range_local_local);
+                while (Index != Stop);
             }
             return HeaderRowCountRet;
         }
@@ -417,7 +417,7 @@ namespace XDBGrids {
                                 }
                             }
                         }
-                        Borland.Vcl.TList date = Grid.Columns.Order;
+                        Borland.Vcl.TList CurrentOrder = Grid.Columns.Order;
                         if ((Value >= 0)) {
                             if (((Grid.Options 
                                             & TXDBGridOptions.dgMarkerAutoSwitch) 
@@ -431,7 +431,7 @@ namespace XDBGrids {
                                                 != 0)) {
                                     Value = ((2 
                                                 + (2 
-                                                * date.IndexOf(Column))) 
+                                                * CurrentOrder.IndexOf(Column))) 
                                                 + (Value & 1)); 
                                 }
                             }
