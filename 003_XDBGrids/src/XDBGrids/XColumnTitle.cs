@@ -297,7 +297,7 @@ namespace XDBGrids {
         internal void SetDropDownMenu(Borland.Vcl.TPopupMenu Value) {
             if ((object.Equals(Value, FDropDownMenu) == false)) {
                 FDropDownMenu = Value;
-                ((TMenu)(FDropDownMenu))?.FreeNotification(FColumn.Grid);
+                FDropDownMenu?.FreeNotification(FColumn.Grid);
                 if (((Value != null) 
                             && (FColumn.ExpandStyle == TXColumnExpandStyle.cesAuto))) {
                     FColumn.ExpandStyle = TXColumnExpandStyle.cesDropDownMenu;
@@ -462,8 +462,8 @@ namespace XDBGrids {
                             MarkerIndex = Value;
                         }
                         else {
-                            if (((((uint)(Grid.Options)) & 201326592) 
-                                            == 134217728)) {
+                            if (((Grid.Options & (TXDBGridOptions.dgMarkerAutoSwitch | TXDBGridOptions.dgMarkerAutoToggle)) 
+                                            == TXDBGridOptions.dgMarkerAutoToggle)) {
                                 // The grid has multiple order, it is then
                                 // adequate to move the column in the order list
                                 Borland.Vcl.TList Order = Grid.Columns.Order;
@@ -504,7 +504,7 @@ namespace XDBGrids {
         internal void SetPopupMenu(Borland.Vcl.TPopupMenu Value) {
             if ((object.Equals(Value, FPopupMenu) == false)) {
                 FPopupMenu = Value;
-                ((TMenu)(FPopupMenu))?.FreeNotification(FColumn.Grid);
+                FPopupMenu?.FreeNotification(FColumn.Grid);
             }
         }
 
@@ -635,7 +635,7 @@ namespace XDBGrids {
                 DefaultColorRet = Grid.FixedColor;
             }
             else {
-                DefaultColorRet = (Borland.Vcl.TColor)(-16777201);
+                DefaultColorRet = Borland.Vcl.TColor.clBtnFace;
             }
             return DefaultColorRet;
         }
