@@ -30,7 +30,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.FillerColor = (TColor) value;
+				base.FillerColor = value;
 			}
 			
 		}
@@ -54,7 +54,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.GridStyle = (TXGridStyle) value;
+				base.GridStyle = value;
 			}
 			
 		}
@@ -93,7 +93,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.HintOptions = (TXHintOptions) value;
+				base.HintOptions = value;
 			}
 			
 		}
@@ -110,7 +110,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.IndicatorHint = (String) value;
+				base.IndicatorHint = value;
 			}
 			
 		}
@@ -127,7 +127,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.IndicatorImages = (TImageList) value;
+				base.IndicatorImages = value;
 			}
 			
 		}
@@ -144,7 +144,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.IndicatorPopupMenu = (TPopupMenu) value;
+				base.IndicatorPopupMenu = value;
 			}
 			
 		}
@@ -162,7 +162,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.IndicatorWidth = (int) value;
+				base.IndicatorWidth = value;
 			}
 			
 		}
@@ -179,7 +179,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.MasterGrid = (TXCustomDBGrid) value;
+				base.MasterGrid = value;
 			}
 			
 		}
@@ -195,7 +195,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.OrderFields = (String) value;
+				base.OrderFields = value;
 			}
 			
 		}
@@ -220,7 +220,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.ResizeOptions = (TXResizeOptions) value;
+				base.ResizeOptions = value;
 			}
 			
 		}
@@ -237,7 +237,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.TitleImages = (TImageList) value;
+				base.TitleImages = value;
 			}
 			
 		}
@@ -254,7 +254,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.TitleMarkers = (TImageList) value;
+				base.TitleMarkers = value;
 			}
 			
 		}
@@ -270,7 +270,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.Anchors = (TAnchors) value;
+				base.Anchors = value;
 			}
 			
 		}
@@ -295,7 +295,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.BiDiMode = (TBiDiMode) value;
+				base.BiDiMode = value;
 			}
 			
 		}
@@ -313,7 +313,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.BorderStyle = (TBorderStyle) value;
+				base.BorderStyle = value;
 			}
 			
 		}
@@ -329,7 +329,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.Color = (TColor) value;
+				base.Color = value;
 			}
 			
 		}
@@ -352,7 +352,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.Columns = (TXDBGridColumns) value;
+				base.Columns = value;
 			}
 			
 		}
@@ -376,7 +376,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.Constraints = (TSizeConstraints) value;
+				base.Constraints = value;
 			}
 			
 		}
@@ -392,7 +392,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.Ctl3D = (bool) value;
+				base.Ctl3D = value;
 			}
 			
 		}
@@ -417,7 +417,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.Ctl3DAuto = (bool) value;
+				base.Ctl3DAuto = value;
 			}
 			
 		}
@@ -434,7 +434,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.DataSource = (TDataSource) value;
+				base.DataSource = value;
 			}
 			
 		}
@@ -452,7 +452,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.DefaultDrawing = (bool) value;
+				base.DefaultDrawing = value;
 			}
 			
 		}
@@ -470,7 +470,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.DoubleBuffered = (bool) value;
+				base.DoubleBuffered = value;
 			}
 			
 		}
@@ -488,7 +488,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.DragCursor = (TCursor) value;
+				base.DragCursor = value;
 			}
 			
 		}
@@ -506,7 +506,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.DragKind = (TDragKind) value;
+				base.DragKind = value;
 			}
 			
 		}
@@ -524,7 +524,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.DragMode = (TDragMode) value;
+				base.DragMode = value;
 			}
 			
 		}
@@ -560,7 +560,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.EditorColor = (TColor) value;
+				base.EditorColor = value;
 			}
 			
 		}
@@ -601,7 +601,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.FillerButton = (bool) value;
+				base.FillerButton = value;
 			}
 			
 		}
@@ -618,7 +618,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.FillerHint = (String) value;
+				base.FillerHint = value;
 			}
 			
 		}
@@ -636,7 +636,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.FillerIndex = (int) value;
+				base.FillerIndex = value;
 			}
 			
 		}
@@ -653,7 +653,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.FillerPopupMenu = (TPopupMenu) value;
+				base.FillerPopupMenu = value;
 			}
 			
 		}
@@ -671,7 +671,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.FixedColor = (TColor) value;
+				base.FixedColor = value;
 			}
 			
 		}
@@ -689,7 +689,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.FixedCols = (int) value;
+				base.FixedCols = value;
 			}
 			
 		}
@@ -707,7 +707,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.FixedStyle = (TFixedStyle) value;
+				base.FixedStyle = value;
 			}
 			
 		}
@@ -725,7 +725,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.FixedTheme = (TFixedTheme) value;
+				base.FixedTheme = value;
 			}
 			
 		}
@@ -743,7 +743,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.FocusRect = (TFocusRect) value;
+				base.FocusRect = value;
 			}
 			
 		}
@@ -759,7 +759,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.Font = (TFont) value;
+				base.Font = value;
 			}
 			
 		}
@@ -782,7 +782,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.HeaderColor = (TColor) value;
+				base.HeaderColor = value;
 			}
 			
 		}
@@ -806,7 +806,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.HeaderFont = (TFont) value;
+				base.HeaderFont = value;
 			}
 			
 		}
@@ -824,7 +824,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.HeaderLinesCount = (int) value;
+				base.HeaderLinesCount = value;
 			}
 			
 		}
@@ -840,7 +840,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.Hint = (String) value;
+				base.Hint = value;
 			}
 			
 		}
@@ -865,7 +865,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.HotButtons = (THotButtons) value;
+				base.HotButtons = value;
 			}
 			
 		}
@@ -883,7 +883,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.ImeMode = (TImeMode) value;
+				base.ImeMode = value;
 			}
 			
 		}
@@ -903,7 +903,7 @@ namespace XDBGrids
 			[param: Borland.Vcl.TImeNameAttribute()]
 			set
 			{
-				base.ImeName = (String) value;
+				base.ImeName = value;
 			}
 			
 		}
@@ -921,7 +921,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.LinesCount = (int) value;
+				base.LinesCount = value;
 			}
 			
 		}
@@ -939,7 +939,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.LinesCountMax = (int) value;
+				base.LinesCountMax = value;
 			}
 			
 		}
@@ -957,7 +957,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.LinesCountMin = (int) value;
+				base.LinesCountMin = value;
 			}
 			
 		}
@@ -975,7 +975,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.ListBorder = (TListBorder) value;
+				base.ListBorder = value;
 			}
 			
 		}
@@ -993,7 +993,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.MarkerStyle = (TMarkerStyle) value;
+				base.MarkerStyle = value;
 			}
 			
 		}
@@ -1011,7 +1011,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.MarkerTransparent = (TMarkerTransparent) value;
+				base.MarkerTransparent = value;
 			}
 			
 		}
@@ -1047,7 +1047,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.ParentBiDiMode = (bool) value;
+				base.ParentBiDiMode = value;
 			}
 			
 		}
@@ -1065,7 +1065,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.ParentColor = (bool) value;
+				base.ParentColor = value;
 			}
 			
 		}
@@ -1081,7 +1081,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.ParentCtl3D = (bool) value;
+				base.ParentCtl3D = value;
 			}
 			
 		}
@@ -1106,7 +1106,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.ParentFont = (bool) value;
+				base.ParentFont = value;
 			}
 			
 		}
@@ -1124,7 +1124,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.ParentShowHint = (bool) value;
+				base.ParentShowHint = value;
 			}
 			
 		}
@@ -1141,7 +1141,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.PopupMenu = (TPopupMenu) value;
+				base.PopupMenu = value;
 			}
 			
 		}
@@ -1159,7 +1159,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.ReadOnly = (bool) value;
+				base.ReadOnly = value;
 			}
 			
 		}
@@ -1177,7 +1177,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.ScrollBars = (TScrollStyle) value;
+				base.ScrollBars = value;
 			}
 			
 		}
@@ -1194,7 +1194,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.ScrollProp = (TXScrollProp) value;
+				base.ScrollProp = value;
 			}
 			
 		}
@@ -1212,7 +1212,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.SelectCellColor = (TColor) value;
+				base.SelectCellColor = value;
 			}
 			
 		}
@@ -1230,7 +1230,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.SelectionColor = (TColor) value;
+				base.SelectionColor = value;
 			}
 			
 		}
@@ -1248,7 +1248,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.SelectRowColor = (TColor) value;
+				base.SelectRowColor = value;
 			}
 			
 		}
@@ -1278,7 +1278,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.Settings = (TXDBGridSettings) value;
+				base.Settings = value;
 			}
 			
 		}
@@ -1294,7 +1294,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.ShowHint = (bool) value;
+				base.ShowHint = value;
 			}
 			
 		}
@@ -1319,7 +1319,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.StretchMode = (bool) value;
+				base.StretchMode = value;
 			}
 			
 		}
@@ -1337,7 +1337,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.StretchWidthMax = (int) value;
+				base.StretchWidthMax = value;
 			}
 			
 		}
@@ -1355,7 +1355,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.StretchWidthMin = (int) value;
+				base.StretchWidthMin = value;
 			}
 			
 		}
@@ -1373,7 +1373,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.StripeColor = (TColor) value;
+				base.StripeColor = value;
 			}
 			
 		}
@@ -1391,7 +1391,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.TabOrder = (TTabOrder) value;
+				base.TabOrder = value;
 			}
 			
 		}
@@ -1409,7 +1409,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.TabStop = (bool) value;
+				base.TabStop = value;
 			}
 			
 		}
@@ -1426,7 +1426,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.TitleFont = (TFont) value;
+				base.TitleFont = value;
 			}
 			
 		}
@@ -1444,7 +1444,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.TitleLinesCount = (int) value;
+				base.TitleLinesCount = value;
 			}
 			
 		}
@@ -1460,7 +1460,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.Visible = (bool) value;
+				base.Visible = value;
 			}
 			
 		}
@@ -1485,7 +1485,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.WheelScrollRows = (int) value;
+				base.WheelScrollRows = value;
 			}
 			
 		}
@@ -2556,7 +2556,7 @@ namespace XDBGrids
 			}
 			set
 			{
-				base.Align = (TAlign) value;
+				base.Align = value;
 			}
 			
 		}
