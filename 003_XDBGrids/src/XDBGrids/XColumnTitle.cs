@@ -144,10 +144,10 @@ namespace XDBGrids {
                 TFont DefFont = DefaultFont();
                 if ((FFont.Handle != DefFont.Handle) 
                             || (FFont.Color != DefFont.Color)) {
-                    Borland.Vcl.TNotifyEvent _Save_OnChange = FFont.OnChange;
+                    Borland.Vcl.TNotifyEvent SavedOnChange = FFont.OnChange;
                     FFont.OnChange = null;
                     FFont.Assign(DefaultFont());
-                    FFont.OnChange = _Save_OnChange;
+                    FFont.OnChange = SavedOnChange;
                 }
             }
             FontRet = FFont;
@@ -524,13 +524,13 @@ namespace XDBGrids {
 
         protected internal void RefreshDefaultFont() {
             if ((FColumn.FAssignedValues & TColumnValues.cvTitleFont) == 0) {
-                Borland.Vcl.TNotifyEvent _Save_OnChange = FFont.OnChange;
+                Borland.Vcl.TNotifyEvent SavedOnChange = FFont.OnChange;
                 FFont.OnChange = null;
                 try {
                     FFont.Assign(DefaultFont());
                 }
                 finally {
-                    FFont.OnChange = _Save_OnChange;
+                    FFont.OnChange = SavedOnChange;
                 }
             }
         }
