@@ -141,13 +141,13 @@ namespace XDBGrids {
         internal TFont GetFont() {
             TFont FontRet;
             if ((FColumn.FAssignedValues & TColumnValues.cvTitleFont) == 0) {
-                TFont DefaultFont_local = DefaultFont();
-                if ((FFont.Handle != DefaultFont_local.Handle) 
-                            || (FFont.Color != DefaultFont_local.Color)) {
-                    Borland.Vcl.TNotifyEvent _Save_OnChange = FFont.OnChange;
+                TFont DefFont = DefaultFont();
+                if ((FFont.Handle != DefFont.Handle) 
+                            || (FFont.Color != DefFont.Color)) {
+                    Borland.Vcl.TNotifyEvent SavedOnChange = FFont.OnChange;
                     FFont.OnChange = null;
                     FFont.Assign(DefaultFont());
-                    FFont.OnChange = _Save_OnChange;
+                    FFont.OnChange = SavedOnChange;
                 }
             }
             FontRet = FFont;
@@ -155,27 +155,27 @@ namespace XDBGrids {
         }
 
         internal bool IsAlignmentStored() {
-            int XPFLocal;
+            int Stored;
             if (((FColumn.FAssignedValues & TColumnValues.cvTitleAlignment) == 0) 
                         || object.Equals(FAlignment, DefaultAlignment())) {
-                XPFLocal = 0;
+                Stored = 0;
             }
             else {
-                XPFLocal = 1;
+                Stored = 1;
             }
-            return XPFLocal != 0;
+            return Stored != 0;
         }
 
         internal bool IsColorStored() {
-            int XPFLocal;
+            int Stored;
             if (((FColumn.FAssignedValues & TColumnValues.cvTitleColor) == 0) 
                         || (FColor == DefaultColor())) {
-                XPFLocal = 0;
+                Stored = 0;
             }
             else {
-                XPFLocal = 1;
+                Stored = 1;
             }
-            return XPFLocal != 0;
+            return Stored != 0;
         }
 
         internal bool IsFontStored() {
@@ -183,15 +183,15 @@ namespace XDBGrids {
         }
 
         internal bool IsCaptionStored() {
-            int XPFLocal;
+            int Stored;
             if (((FColumn.FAssignedValues & TColumnValues.cvTitleCaption) == 0) 
                         || (string.CompareOrdinal(FCaption ?? "", DefaultCaption() ?? "") == 0)) {
-                XPFLocal = 0;
+                Stored = 0;
             }
             else {
-                XPFLocal = 1;
+                Stored = 1;
             }
-            return XPFLocal != 0;
+            return Stored != 0;
         }
 
         internal void SetFont(Borland.Vcl.TFont Value) {
@@ -226,37 +226,35 @@ namespace XDBGrids {
         }
 
         internal string GetHeaderHintRows(int Index) {
-            string HeaderHintRowsRet = GetHeaderText(HeaderHint, Index);
-            return HeaderHintRowsRet;
+            return GetHeaderText(HeaderHint, Index);
         }
 
         internal int GetHeaderRowCount() {
             int HeaderRowCountRet;
-            string This_local = Header;
-            if (string.IsNullOrEmpty(This_local)) {
+            string HeaderText = Header;
+            if (string.IsNullOrEmpty(HeaderText)) {
                 HeaderRowCountRet = 0;
             }
             else {
                 HeaderRowCountRet = 1;
             }
             int Index = 1;
-            int Range_local = ((This_local != null) ? This_local.Length : 0);
-            if (Range_local >= Index) {
-                int Range_local_local = (Range_local + 1);
+            int Len = ((HeaderText != null) ? HeaderText.Length : 0);
+            if (Len >= Index) {
+                int Stop = (Len + 1);
                 do  {
-                    if ((This_local[(Index - 1)] == '|')) {
+                    if ((HeaderText[(Index - 1)] == '|')) {
                         HeaderRowCountRet++;
                     }
                     Index++;
                 }
-                while (Index != Range_local_local);
+                while (Index != Stop);
             }
             return HeaderRowCountRet;
         }
 
         internal string GetHeaderRows(int Index) {
-            string HeaderRowsRet = GetHeaderText(Header, Index);
-            return HeaderRowsRet;
+            return GetHeaderText(Header, Index);
         }
 
         internal string GetHeaderText([System.Runtime.InteropServices.In()] string S, int Index) {
@@ -299,7 +297,7 @@ namespace XDBGrids {
         internal void SetDropDownMenu(Borland.Vcl.TPopupMenu Value) {
             if ((object.Equals(Value, FDropDownMenu) == false)) {
                 FDropDownMenu = Value;
-                ((TMenu)(FDropDownMenu))?.FreeNotification(FColumn.Grid);
+                FDropDownMenu?.FreeNotification(FColumn.Grid);
                 if (((Value != null) 
                             && (FColumn.ExpandStyle == TXColumnExpandStyle.cesAuto))) {
                     FColumn.ExpandStyle = TXColumnExpandStyle.cesDropDownMenu;
@@ -419,7 +417,7 @@ namespace XDBGrids {
                                 }
                             }
                         }
-                        Borland.Vcl.TList date = Grid.Columns.Order;
+                        Borland.Vcl.TList CurrentOrder = Grid.Columns.Order;
                         if ((Value >= 0)) {
                             if (((Grid.Options 
                                             & TXDBGridOptions.dgMarkerAutoSwitch) 
@@ -433,7 +431,7 @@ namespace XDBGrids {
                                                 != 0)) {
                                     Value = ((2 
                                                 + (2 
-                                                * date.IndexOf(Column))) 
+                                                * CurrentOrder.IndexOf(Column))) 
                                                 + (Value & 1)); 
                                 }
                             }
@@ -464,8 +462,8 @@ namespace XDBGrids {
                             MarkerIndex = Value;
                         }
                         else {
-                            if (((((uint)(Grid.Options)) & 201326592) 
-                                            == 134217728)) {
+                            if (((Grid.Options & (TXDBGridOptions.dgMarkerAutoSwitch | TXDBGridOptions.dgMarkerAutoToggle)) 
+                                            == TXDBGridOptions.dgMarkerAutoToggle)) {
                                 // The grid has multiple order, it is then
                                 // adequate to move the column in the order list
                                 Borland.Vcl.TList Order = Grid.Columns.Order;
@@ -506,7 +504,7 @@ namespace XDBGrids {
         internal void SetPopupMenu(Borland.Vcl.TPopupMenu Value) {
             if ((object.Equals(Value, FPopupMenu) == false)) {
                 FPopupMenu = Value;
-                ((TMenu)(FPopupMenu))?.FreeNotification(FColumn.Grid);
+                FPopupMenu?.FreeNotification(FColumn.Grid);
             }
         }
 
@@ -526,13 +524,13 @@ namespace XDBGrids {
 
         protected internal void RefreshDefaultFont() {
             if ((FColumn.FAssignedValues & TColumnValues.cvTitleFont) == 0) {
-                Borland.Vcl.TNotifyEvent _Save_OnChange = FFont.OnChange;
+                Borland.Vcl.TNotifyEvent SavedOnChange = FFont.OnChange;
                 FFont.OnChange = null;
                 try {
                     FFont.Assign(DefaultFont());
                 }
                 finally {
-                    FFont.OnChange = _Save_OnChange;
+                    FFont.OnChange = SavedOnChange;
                 }
             }
         }
@@ -624,9 +622,7 @@ namespace XDBGrids {
         ///  Default Alignment title
         ///  </summary>
         public Borland.Vcl.TAlignment DefaultAlignment() {
-            Borland.Vcl.TAlignment DefaultAlignmentRet = 
-                Borland.Vcl.TAlignment.taLeftJustify;
-            return DefaultAlignmentRet;
+            return Borland.Vcl.TAlignment.taLeftJustify;
         }
         
         /// <summary>
@@ -639,7 +635,7 @@ namespace XDBGrids {
                 DefaultColorRet = Grid.FixedColor;
             }
             else {
-                DefaultColorRet = (Borland.Vcl.TColor)(-16777201);
+                DefaultColorRet = Borland.Vcl.TColor.clBtnFace;
             }
             return DefaultColorRet;
         }
@@ -843,8 +839,7 @@ namespace XDBGrids {
         [System.ComponentModel.Browsable(false)]
         public XDBGrids.TXColumn Column {
             get {
-                XDBGrids.TXColumn ColumnRet = FColumn;
-                return ColumnRet;
+                return FColumn;
             }
         }
         
@@ -855,8 +850,7 @@ namespace XDBGrids {
         [System.ComponentModel.Browsable(false)]
         public string this[int Index] {
             get {
-                string _pthis = GetHeaderHintRows(Index);
-                return _pthis;
+                return GetHeaderHintRows(Index);
             }
         }
         
@@ -866,15 +860,13 @@ namespace XDBGrids {
         [System.ComponentModel.Browsable(false)]
         public int HeaderRowCount {
             get {
-                int _pthis = GetHeaderRowCount();
-                return _pthis;
+                return GetHeaderRowCount();
             }
         }
         
         [System.Runtime.CompilerServices.SpecialName()]
         public string get_HeaderRows(int Index) {
-            string _pthis = GetHeaderRows(Index);
-            return _pthis;
+            return GetHeaderRows(Index);
         }
         
         /// <summary>
@@ -882,8 +874,7 @@ namespace XDBGrids {
         ///  </summary>
         public Borland.Vcl.TAlignment Alignment {
             get {
-                Borland.Vcl.TAlignment _pthis = GetAlignment();
-                return _pthis;
+                return GetAlignment();
             }
             set {
                 SetAlignment(value);
@@ -894,16 +885,14 @@ namespace XDBGrids {
         ///  Alignment of the title
         ///  </summary>
         public bool stored_Alignment() {
-            bool _pthis = IsAlignmentStored();
-            return _pthis;
+            return IsAlignmentStored();
         }
         
         [System.ComponentModel.DefaultValue(((short)(-1)))]
         [System.ComponentModel.Browsable(true)]
         public bool AutoToggle {
             get {
-                bool _pthis = FAutoToggle;
-                return _pthis;
+                return FAutoToggle;
             }
             set {
                 FAutoToggle = value;
@@ -917,8 +906,7 @@ namespace XDBGrids {
         [System.ComponentModel.DefaultValue(((short)(-1)))]
         public bool Button {
             get {
-                bool _pthis = FButton;
-                return _pthis;
+                return FButton;
             }
             set {
                 SetButton(value);
@@ -927,8 +915,7 @@ namespace XDBGrids {
         
         public string Caption {
             get {
-                string _pthis = GetCaption();
-                return _pthis;
+                return GetCaption();
             }
             [param: System.Runtime.InteropServices.In()]
             set {
@@ -937,14 +924,12 @@ namespace XDBGrids {
         }
         
         public bool stored_Caption() {
-            bool _pthis = IsCaptionStored();
-            return _pthis;
+            return IsCaptionStored();
         }
         
         public Borland.Vcl.TColor Color {
             get {
-                Borland.Vcl.TColor _pthis = GetColor();
-                return _pthis;
+                return GetColor();
             }
             set {
                 SetColor(value);
@@ -952,8 +937,7 @@ namespace XDBGrids {
         }
         
         public bool stored_Color() {
-            bool _pthis = IsColorStored();
-            return _pthis;
+            return IsColorStored();
         }
         
         /// <summary>
@@ -962,8 +946,7 @@ namespace XDBGrids {
         [System.ComponentModel.Browsable(true)]
         public Borland.Vcl.TPopupMenu DropDownMenu {
             get {
-                Borland.Vcl.TPopupMenu DropDownMenuRet = FDropDownMenu;
-                return DropDownMenuRet;
+                return FDropDownMenu;
             }
             set {
                 SetDropDownMenu(value);
@@ -977,8 +960,7 @@ namespace XDBGrids {
         [System.ComponentModel.Browsable(true)]
         public bool Ellipsis {
             get {
-                bool Ellipsis_local = FEllipsis;
-                return Ellipsis_local;
+                return FEllipsis;
             }
             set {
                 SetEllipsis(value);
@@ -990,8 +972,7 @@ namespace XDBGrids {
         ///  </summary>
         public Borland.Vcl.TFont Font {
             get {
-                Borland.Vcl.TFont _pthis = GetFont();
-                return _pthis;
+                return GetFont();
             }
             set {
                 SetFont(value);
@@ -999,8 +980,7 @@ namespace XDBGrids {
         }
         
         public bool stored_Font() {
-            bool _pthis = IsFontStored();
-            return _pthis;
+            return IsFontStored();
         }
         
         /// <summary>
@@ -1009,8 +989,7 @@ namespace XDBGrids {
         [System.ComponentModel.Browsable(true)]
         public string Header {
             get {
-                string _pthis = GetHeader();
-                return _pthis;
+                return GetHeader();
             }
             [param: System.Runtime.InteropServices.In()]
             set {
@@ -1024,8 +1003,7 @@ namespace XDBGrids {
         [System.ComponentModel.Browsable(true)]
         public string HeaderHint {
             get {
-                string HeaderHint_local = FHeaderHint;
-                return HeaderHint_local;
+                return FHeaderHint;
             }
             set {
                 FHeaderHint = value;
@@ -1038,8 +1016,7 @@ namespace XDBGrids {
         [System.ComponentModel.Browsable(true)]
         public string Hint {
             get {
-                string Hint_local = FHint;
-                return Hint_local;
+                return FHint;
             }
             set {
                 FHint = value;
@@ -1053,8 +1030,7 @@ namespace XDBGrids {
         [System.ComponentModel.Browsable(true)]
         public int ImageIndex {
             get {
-                int ImageIndex_local = FImageIndex;
-                return ImageIndex_local;
+                return FImageIndex;
             }
             set {
                 SetImageIndex(value);
@@ -1069,8 +1045,7 @@ namespace XDBGrids {
         [System.ComponentModel.DefaultValue(((short)(0)))]
         public TMarker Marker {
             get {
-                TMarker Marker_local = FMarker;
-                return Marker_local;
+                return FMarker;
             }
             set {
                 SetMarker(value);
@@ -1084,8 +1059,7 @@ namespace XDBGrids {
         [System.ComponentModel.DefaultValue(-1)]
         public int MarkerIndex {
             get {
-                int MarkerIndex_local = FMarkerIndex;
-                return MarkerIndex_local;
+                return FMarkerIndex;
             }
             set {
                 SetMarkerIndex(value);
@@ -1094,8 +1068,7 @@ namespace XDBGrids {
         
         public int OrderIndex {
             get {
-                int _pthis = GetOrderIndex();
-                return _pthis;
+                return GetOrderIndex();
             }
             set {
                 SetOrderIndex(value);
@@ -1112,8 +1085,7 @@ namespace XDBGrids {
         /// used.
         ///  </summary>
         public bool stored_OrderIndex() {
-            bool OrderIndex_local = false;
-            return OrderIndex_local;
+            return false;
         }
         
         /// <summary>
@@ -1122,8 +1094,7 @@ namespace XDBGrids {
         [System.ComponentModel.Browsable(true)]
         public Borland.Vcl.TPopupMenu PopupMenu {
             get {
-                Borland.Vcl.TPopupMenu PopupMenu_local = FPopupMenu;
-                return PopupMenu_local;
+                return FPopupMenu;
             }
             set {
                 SetPopupMenu(value);
@@ -1137,8 +1108,7 @@ namespace XDBGrids {
         [System.ComponentModel.DefaultValue(((short)(2)))]
         public TVAlignment VAlignment {
             get {
-                TVAlignment VAlignment_local = FVAlignment;
-                return VAlignment_local;
+                return FVAlignment;
             }
             set {
                 SetVAlignment(value);
@@ -1152,8 +1122,7 @@ namespace XDBGrids {
         [System.ComponentModel.DefaultValue(((short)(-1)))]
         public bool WordWrap {
             get {
-                bool WordWrap_local = FWordWrap;
-                return WordWrap_local;
+                return FWordWrap;
             }
             set {
                 SetWordWrap(value);
