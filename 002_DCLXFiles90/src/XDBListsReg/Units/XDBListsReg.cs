@@ -18,18 +18,18 @@ namespace XDBListsReg.Units
 			Borland.Vcl.Units.Classes.RegisterComponents("Data Controls", 
             new Borland.Delphi.TClass[] { XDBLists.TXDBColumnsDialog.MetaTXDBColumnsDialog.Instance, XDBLists.TXDBPrintColumnsDialog.MetaTXDBPrintColumnsDialog.Instance });
 			
-            Borland.Vcl.Design.Units.DesignIntf.RegisterComponentEditor((Borland.Delphi.TClass)XDBLists.TXDBColumnsDialog.MetaTXDBColumnsDialog.Instance, 
-            (Borland.Vcl.Design.TBaseComponentEditor.MetaTBaseComponentEditor)TXDBColumnsDialogEditor.MetaTXDBColumnsDialogEditor.Instance);
+            Borland.Vcl.Design.Units.DesignIntf.RegisterComponentEditor(XDBLists.TXDBColumnsDialog.MetaTXDBColumnsDialog.Instance, 
+            TXDBColumnsDialogEditor.MetaTXDBColumnsDialogEditor.Instance);
 
-			Borland.Vcl.Design.Units.DesignIntf.RegisterPropertiesInCategory("Linkage", (Borland.Delphi.TClass)XDBLists.TXDBColumnsDialog.MetaTXDBColumnsDialog.Instance, new string[] { "DBGrid" });
+			Borland.Vcl.Design.Units.DesignIntf.RegisterPropertiesInCategory("Linkage", XDBLists.TXDBColumnsDialog.MetaTXDBColumnsDialog.Instance, new string[] { "DBGrid" });
 
-			Borland.Vcl.Design.Units.DesignIntf.RegisterPropertiesInCategory("Localizable", (Borland.Delphi.TClass)XDBLists.TXDBColumnsDialog.MetaTXDBColumnsDialog.Instance, new string[] { "ButtonsTitles", "ColumnsTitle", "Title" });
+			Borland.Vcl.Design.Units.DesignIntf.RegisterPropertiesInCategory("Localizable", XDBLists.TXDBColumnsDialog.MetaTXDBColumnsDialog.Instance, new string[] { "ButtonsTitles", "ColumnsTitle", "Title" });
 
-			Borland.Vcl.Design.Units.DesignIntf.RegisterPropertiesInCategory("Visual", (Borland.Delphi.TClass)XDBLists.TXDBColumnsDialog.MetaTXDBColumnsDialog.Instance, new string[] { "ButtonsTitles", "ColumnsTitle", "DefaultCount", "DefaultWidth", "MinimumCount", "MinimumWidth", "Title" });
+			Borland.Vcl.Design.Units.DesignIntf.RegisterPropertiesInCategory("Visual", XDBLists.TXDBColumnsDialog.MetaTXDBColumnsDialog.Instance, new string[] { "ButtonsTitles", "ColumnsTitle", "DefaultCount", "DefaultWidth", "MinimumCount", "MinimumWidth", "Title" });
 
-			Borland.Vcl.Design.Units.DesignIntf.RegisterPropertiesInCategory("XDBColumnsDialog", (Borland.Delphi.TClass)XDBLists.TXDBColumnsDialog.MetaTXDBColumnsDialog.Instance, new string[] { "BorderStyle", "ButtonsTitles", "ColumnsTitle", "DBGrid", "DefaultCount", "DefaultWidth", "HelpContext", "MinimumCount", "MinimumWidth", "Options", "Title" });
+			Borland.Vcl.Design.Units.DesignIntf.RegisterPropertiesInCategory("XDBColumnsDialog", XDBLists.TXDBColumnsDialog.MetaTXDBColumnsDialog.Instance, new string[] { "BorderStyle", "ButtonsTitles", "ColumnsTitle", "DBGrid", "DefaultCount", "DefaultWidth", "HelpContext", "MinimumCount", "MinimumWidth", "Options", "Title" });
 
-			Borland.Vcl.Design.Units.DesignIntf.RegisterPropertiesInCategory("XDBColumnsDialog", (Borland.Delphi.TClass)XDBLists.TXDBColumnsDialog.MetaTXDBColumnsDialog.Instance, new string[] { "OnApply", "OnClose", "OnCreate", "onShow" });
+			Borland.Vcl.Design.Units.DesignIntf.RegisterPropertiesInCategory("XDBColumnsDialog", XDBLists.TXDBColumnsDialog.MetaTXDBColumnsDialog.Instance, new string[] { "OnApply", "OnClose", "OnCreate", "onShow" });
 		}
 		public static void InitializeUnit()
 		{
