@@ -18,10 +18,10 @@ namespace Borland.Vcl.Units
 			RuntimeHelpers.RunClassConstructor(typeof(Borland.Delphi.Units.System).TypeHandle);
 			RuntimeHelpers.RunClassConstructor(typeof(Windows).TypeHandle);
 			RuntimeHelpers.RunClassConstructor(typeof(Types).TypeHandle);
-			___SHELLAPI_STATIC_CONSTRUCTOR();
+			Initialization();
 		}
 
-		internal static void ___SHELLAPI_STATIC_CONSTRUCTOR()
+		internal static void Initialization()
 		{
 		}
 	}
@@ -47,10 +47,10 @@ namespace Borland.Vcl.Units
 			RuntimeHelpers.RunClassConstructor(typeof(Messages).TypeHandle);
 			RuntimeHelpers.RunClassConstructor(typeof(ActiveX).TypeHandle);
 			RuntimeHelpers.RunClassConstructor(typeof(WinUtils).TypeHandle);
-			___COMMCTRL_STATIC_CONSTRUCTOR();
+			Initialization();
 		}
 
-		internal static void ___COMMCTRL_STATIC_CONSTRUCTOR()
+		internal static void Initialization()
 		{
 		}
 	}
@@ -63,10 +63,10 @@ namespace Borland.Vcl.Units
 			RuntimeHelpers.RunClassConstructor(typeof(Messages).TypeHandle);
 			RuntimeHelpers.RunClassConstructor(typeof(Windows).TypeHandle);
 			RuntimeHelpers.RunClassConstructor(typeof(Types).TypeHandle);
-			___ACTIVEX_STATIC_CONSTRUCTOR();
+			Initialization();
 		}
 
-		internal static void ___ACTIVEX_STATIC_CONSTRUCTOR()
+		internal static void Initialization()
 		{
 		}
 	}
