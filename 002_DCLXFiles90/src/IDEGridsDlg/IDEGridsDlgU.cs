@@ -98,7 +98,7 @@ namespace IDEGridsDlg
 			this.FLockSelection = true;
 			try
 			{
-				ColumnsEditor_ExpedandItems(this, true);
+				ColumnsEditor_SelectSubColumns(this, true);
 				do
 				{
 					VListItem = FormListView.Items.Insert(VEnd.Index + (VDown ? 1 : 0));
@@ -124,7 +124,7 @@ namespace IDEGridsDlg
 					VListItem.Caption = SysUtils.Format("%d - %s", new System.Object[]{I, ((XDBGrids.TXColumn)VListItem.Data).DisplayName});
 				}
 				DBGrid.Columns.EndUpdate();
-				ColumnsEditor_ExpedandItems(this, false);
+				ColumnsEditor_SelectSubColumns(this, false);
 			}
 			finally
 			{
@@ -663,7 +663,7 @@ namespace IDEGridsDlg
 			}
 		}
 
-		private static void ColumnsEditor_ExpedandItems([In] TXDBGridColumnsEditor Self, Boolean Select)
+		private static void ColumnsEditor_SelectSubColumns([In] TXDBGridColumnsEditor Self, Boolean Select)
 		{
 			TListItem VListItem;
 			int J, I;
