@@ -56,17 +56,15 @@ namespace IDELinesDlg
 		GetDefaultValue()
 		{
 			int Result;
-			int _p0;
-			MemberInfo P = (MemberInfo)base.GetPropInfo();
+			MemberInfo P = base.GetPropInfo();
 			if(P == null || SysUtils.CompareText(P.Name, "Spacing") != 0)
 			{
-				_p0 = 0;
+				Result = 0;
 			}
 			else
 			{
-				_p0 = TXDBGrid.DefaultHeaderSpacing;
+				Result = TXDBGrid.DefaultHeaderSpacing;
 			}
-			Result = _p0;
 			if(Result == 0)
 			{
 				Result = 1;
