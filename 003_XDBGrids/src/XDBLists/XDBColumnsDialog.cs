@@ -24,20 +24,17 @@ namespace XDBLists
 
         internal bool IsButtonsTitlesStored()
         {
-            bool result = string.CompareOrdinal(FButtonsTitles, DefaultButtonsTitles()) != 0;
-            return result;
+            return string.CompareOrdinal(FButtonsTitles, DefaultButtonsTitles()) != 0;
         }
 
         internal bool IsColumnsTitleStored()
         {
-            bool result = string.CompareOrdinal(FColumnsTitle, DefaultColumnsTitle()) != 0;
-            return result;
+            return string.CompareOrdinal(FColumnsTitle, DefaultColumnsTitle()) != 0;
         }
 
         internal bool IsTitleStored()
         {
-            bool result = string.CompareOrdinal(FTitle, DefaultTitle()) != 0;
-            return result;
+            return string.CompareOrdinal(FTitle, DefaultTitle()) != 0;
         }
 
         internal void SetButtonsTitles(string Value)
@@ -111,26 +108,22 @@ namespace XDBLists
 
         protected internal virtual TXDBColumnsForm CreateForm()
         {
-            TXDBColumnsForm result = new TXDBColumnsForm(Borland.Vcl.Units.Forms.Application);
-            return result;
+            return new TXDBColumnsForm(Borland.Vcl.Units.Forms.Application);
         }
 
         protected internal virtual string DefaultButtonsTitles()
         {
-            string result = "OK;Cancel;&Apply;&Help";
-            return result;
+            return "OK;Cancel;&Apply;&Help";
         }
 
         protected internal virtual string DefaultColumnsTitle()
         {
-            string result = " &Visible Columns ";
-            return result;
+            return " &Visible Columns ";
         }
 
         protected internal virtual string DefaultTitle()
         {
-            string result = "Show Columns";
-            return result;
+            return "Show Columns";
         }
 
         protected internal virtual void DoApply(object Sender)
@@ -281,8 +274,7 @@ namespace XDBLists
 
         public bool stored_ButtonsTitles()
         {
-            bool result = IsButtonsTitlesStored();
-            return result;
+            return IsButtonsTitlesStored();
         }
 
         public string ColumnsTitle
@@ -299,8 +291,7 @@ namespace XDBLists
 
         public bool stored_ColumnsTitle()
         {
-            bool result = IsColumnsTitleStored();
-            return result;
+            return IsColumnsTitleStored();
         }
 
         [Browsable(true)]
@@ -414,8 +405,7 @@ namespace XDBLists
 
         public bool stored_Title()
         {
-            bool result = IsTitleStored();
-            return result;
+            return IsTitleStored();
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
@@ -531,8 +521,7 @@ namespace XDBLists
             [return: TComponentName()]
             get
             {
-                string result = TComponentHelper.GetName(this);
-                return result;
+                return TComponentHelper.GetName(this);
             }
             [param: TComponentName()]
             set
@@ -543,8 +532,7 @@ namespace XDBLists
 
         public bool stored_Name()
         {
-            bool result = TComponentHelper.stored_Name(this);
-            return result;
+            return TComponentHelper.stored_Name(this);
         }
 
         [Browsable(true)]
@@ -554,8 +542,7 @@ namespace XDBLists
             [return: Variant()]
             get
             {
-                object result = TComponentHelper.GetTag(this);
-                return result;
+                return TComponentHelper.GetTag(this);
             }
             [param: Variant()]
             set

@@ -13,8 +13,7 @@ namespace XDBLists
     {
       get
       {
-        TXDBColumnsOptions result = base.Options;
-        return result;
+        return base.Options;
       }
       set
       {
@@ -24,14 +23,12 @@ namespace XDBLists
 
     protected internal override string DefaultColumnsTitle()
     {
-      string result = " &Printed Columns ";
-      return result;
+      return " &Printed Columns ";
     }
 
     protected internal override string DefaultTitle()
     {
-      string result = "Print Columns";
-      return result;
+      return "Print Columns";
     }
 
     public TXDBPrintColumnsDialog(System.ComponentModel.Component AOwner) :
