@@ -284,7 +284,7 @@ namespace XDBLists
 			bool Result = this.ShowModal() == Borland.Vcl.TModalResult.mrOk;
 			if (Result && (this.Options & TXDBColumnsOptions.coAutoUpdate) == 0)
 				this.ApplySettings();
-			return (bool)Result;
+			return Result;
 		}
 
 		public void SelectItem(int Index, bool Value)
@@ -298,11 +298,11 @@ namespace XDBLists
 		{
 			get
 			{
-				return (XDBGrids.TXDBGrid)this.FDBGrid;
+				return this.FDBGrid;
 			}
 			set
 			{
-				this.FDBGrid = (XDBGrids.TXDBGrid)value;
+				this.FDBGrid = value;
 			}
 		}
 
@@ -311,11 +311,11 @@ namespace XDBLists
 		{
 			get
 			{
-				return (int)this.FDefaultCount;
+				return this.FDefaultCount;
 			}
 			set
 			{
-				this.FDefaultCount = (int)value;
+				this.FDefaultCount = value;
 			}
 		}
 
@@ -324,11 +324,11 @@ namespace XDBLists
 		{
 			get
 			{
-				return (int)this.FDefaultWidth;
+				return this.FDefaultWidth;
 			}
 			set
 			{
-				this.FDefaultWidth = (int)value;
+				this.FDefaultWidth = value;
 			}
 		}
 
@@ -337,11 +337,11 @@ namespace XDBLists
 		{
 			get
 			{
-				return (int)this.FMinimumCount;
+				return this.FMinimumCount;
 			}
 			set
 			{
-				this.FMinimumCount = (int)value;
+				this.FMinimumCount = value;
 			}
 		}
 
@@ -350,11 +350,11 @@ namespace XDBLists
 		{
 			get
 			{
-				return (int)this.FMinimumWidth;
+				return this.FMinimumWidth;
 			}
 			set
 			{
-				this.FMinimumWidth = (int)value;
+				this.FMinimumWidth = value;
 			}
 		}
 
@@ -363,11 +363,11 @@ namespace XDBLists
 		{
 			get
 			{
-				return (TXDBColumnsOptions)this.FOptions;
+				return this.FOptions;
 			}
 			set
 			{
-				this.FOptions = (TXDBColumnsOptions)value;
+				this.FOptions = value;
 			}
 		}
 
