@@ -14,13 +14,13 @@ namespace XDBGrids
             base.CMDesignHitTest(ref Msg);
             if (Msg.Result == 1)
             {
-                if ((object)FDataLink == null || (Columns.State == TDBGridColumnsState.csDefault && (FDataLink.DefaultFields || !FDataLink.Active)))
+                if (FDataLink == null || (Columns.State == TDBGridColumnsState.csDefault && (FDataLink.DefaultFields || !FDataLink.Active)))
                 {
                     Msg.Result = 0;
                     return;
                 }
             }
-            if (Msg.Result == 0 && (object)FDataLink != null && FDataLink.Active && Columns.State == TDBGridColumnsState.csCustomized && PtInExpandButton(Msg.XPos, Msg.YPos, ref Column) && Column.ExpandStyle == TXColumnExpandStyle.cesAuto)
+            if (Msg.Result == 0 && FDataLink != null && FDataLink.Active && Columns.State == TDBGridColumnsState.csCustomized && PtInExpandButton(Msg.XPos, Msg.YPos, ref Column) && Column.ExpandStyle == TXColumnExpandStyle.cesAuto)
             {
                 Msg.Result = 1;
             }
@@ -30,7 +30,7 @@ namespace XDBGrids
         public virtual void WMSetCursor(ref TWMSetCursor Msg)
         {
             if ((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) != 0
-                && ((object)FDataLink == null || (Columns.State == TDBGridColumnsState.csDefault && (FDataLink.DefaultFields || !FDataLink.Active))))
+                && (FDataLink == null || (Columns.State == TDBGridColumnsState.csDefault && (FDataLink.DefaultFields || !FDataLink.Active))))
             {
                 Windows.SetCursor(Windows.LoadCursor(0, 32512));
             }
@@ -177,7 +177,7 @@ namespace XDBGrids
         [Borland.Delphi.MessageMethod(Messages.WM_SETFOCUS)]
         public virtual void WMSetFocus(ref TWMSetFocus Message)
         {
-            if ((object)InplaceEditor == null || Message.FocusedWnd != InplaceEditor.Handle)
+            if (InplaceEditor == null || Message.FocusedWnd != InplaceEditor.Handle)
             {
                 SetIme();
             }
@@ -196,7 +196,7 @@ namespace XDBGrids
                 ImeName = Forms.Screen.DefaultIme;
                 ImeMode = TImeMode.imDontCare;
                 base.WMKillFocus(ref Message);
-                if ((object)InplaceEditor == null || ((TMessageCracker)Message).OriginalMessage.WParam != (int)InplaceEditor.Handle)
+                if (InplaceEditor == null || Message.OriginalMessage.WParam != (int)InplaceEditor.Handle)
                 {
                     Windows.ActivateKeyboardLayout(Forms.Screen.DefaultKbLayout, 1);
                 }
@@ -417,7 +417,7 @@ namespace XDBGrids
         internal TImageList GetIndicators()
         {
             TImageList Result;
-            if ((object)FIndicatorImages == null)
+            if (FIndicatorImages == null)
             {
                 Result = FIndicators;
             }
@@ -431,7 +431,7 @@ namespace XDBGrids
         internal TImageList GetMarkers()
         {
             TImageList Result;
-            if ((object)FTitleMarkers == null)
+            if (FTitleMarkers == null)
             {
                 Result = FMarkers;
             }
@@ -448,7 +448,7 @@ namespace XDBGrids
             TXColumn Column = default(TXColumn);
             int FI = default(int);
             string Result = "";
-            if (Columns.State == TDBGridColumnsState.csDefault && ((object)DataLink == null || !DataLink.Active || !DataLink.DataSet.Active))
+            if (Columns.State == TDBGridColumnsState.csDefault && (DataLink == null || !DataLink.Active || !DataLink.DataSet.Active))
             {
                 Result = FLastOrderFields;
             }
@@ -628,7 +628,7 @@ namespace XDBGrids
             while (true)
             {
                 SubColumn = SubColumn.Title.HeaderLeft(Index);
-                if ((object)SubColumn == null)
+                if (SubColumn == null)
                 {
                     break;
                 }
@@ -660,7 +660,7 @@ namespace XDBGrids
             while (true)
             {
                 SubColumn = SubColumn.Title.HeaderRight(Index);
-                if ((object)SubColumn == null)
+                if (SubColumn == null)
                 {
                     break;
                 }
@@ -677,7 +677,7 @@ namespace XDBGrids
         internal int HeaderRow(int Y, TXColumn Column)
         {
             int Result = -1;
-            if ((object)Column != null && (Options & TXDBGridOptions.dgTitleHeaders) != 0)
+            if (Column != null && (Options & TXDBGridOptions.dgTitleHeaders) != 0)
             {
                 Y -= CellRect(DataToRawColumn(Column.Index), Column.Depth()).Top;
                 if (Y >= 0 && Y < Column.Title.HeaderRowCount * HeaderRowHeight)
@@ -868,7 +868,7 @@ namespace XDBGrids
             if (!Equals(Value, FFillerPopupMenu))
             {
                 FFillerPopupMenu = Value;
-                if ((object)Value != null) Value.FreeNotification(this);
+                if (Value != null) Value.FreeNotification(this);
             }
         }
 
