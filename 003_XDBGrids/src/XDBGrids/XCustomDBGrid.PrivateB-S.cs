@@ -268,12 +268,11 @@ namespace XDBGrids
         internal int GetColsWidth(int Count)
         {
             TXColumn Column = default(TXColumn);
-            int I = default(int), FI = default(int), FC = default(int);
+            int I = default(int), FI = default(int);
             int ColLineWidth = this.ColLineWidth;
             int Result = (int)(Convert.ToSByte((Options & TXDBGridOptions.dgIndicator) != 0 ? 1 : 0) * (IndicatorWidth + ColLineWidth));
-            FC = 0;
             FI = XDBGrids.Units.XDBGrids.Min(Count, Columns.Count) - 1;
-            I = FC;
+            I = 0;
             if (FI >= I)
             {
                 FI++;
@@ -454,9 +453,8 @@ namespace XDBGrids
             }
             else
             {
-                int StartIndex = 0;
                 FI = Columns.Order.Count - 1;
-                I = StartIndex;
+                I = 0;
                 if (FI >= I)
                 {
                     FI++;
@@ -582,8 +580,7 @@ namespace XDBGrids
         {
             int Result = 0;
             int Min = default(int), Max = default(int);
-            TScrollStyle Temp = ScrollBars;
-            if (Temp == TScrollStyle.ssVertical || Temp == TScrollStyle.ssBoth)
+            if (ScrollBars == TScrollStyle.ssVertical || ScrollBars == TScrollStyle.ssBoth)
             {
                 FlatSB.FlatSB_GetScrollRange(Handle, 1, out Min, out Max);
                 if (Min != Max)
@@ -598,9 +595,8 @@ namespace XDBGrids
         {
             int I = default(int), FI = default(int);
             int Result = 0;
-            int FC = 0;
             FI = FTitleOffset - 1;
-            I = FC;
+            I = 0;
             if (FI >= I)
             {
                 FI++;
@@ -616,7 +612,7 @@ namespace XDBGrids
         internal TRect HeaderRect(TXColumn Column, int Index, TRect TitleRect, ref TRect DrawRect)
         {
             TXColumn SubColumn = default(TXColumn);
-            int FI = default(int), FC = default(int), FD = default(int);
+            int FC = default(int), FD = default(int);
             TRect Result;
             int ColLineWidth = this.ColLineWidth;
             int IndicatorOffset = LeftCol - FIndicatorOffset;
@@ -637,18 +633,17 @@ namespace XDBGrids
                 {
                     FC = SubColumn.ExpandIndex;
                     FD = SubColumn.Index + 1;
-                    int FC_ = FC;
-                    if (FD <= FC_)
+                    if (FD <= FC)
                     {
                         FD--;
                         do
                         {
-                            if (!(Column.ExpandIndex >= IndicatorOffset ^ FC_ >= IndicatorOffset) && !Columns[FC_].Expanded)
+                            if (!(Column.ExpandIndex >= IndicatorOffset ^ FC >= IndicatorOffset) && !Columns[FC].Expanded)
                             {
-                                DrawRect.Left -= Columns[FC_].Width + ColLineWidth;
+                                DrawRect.Left -= Columns[FC].Width + ColLineWidth;
                             }
-                            FC_--;
-                        } while (!(FC_ == FD));
+                            FC--;
+                        } while (!(FC == FD));
                     }
                 }
                 else if (!(Column.ExpandIndex >= IndicatorOffset ^ SubColumn.Index >= IndicatorOffset))
@@ -759,11 +754,10 @@ namespace XDBGrids
             int Style = (Convert.ToInt32(Transparent ? 1 : 0)*12) + Convert.ToInt32(MS);
             if (Style != FLoadedStyle)
             {
-                System.Reflection.Assembly XDBMARKERS = System.Reflection.Assembly.GetExecutingAssembly();
                 Bmp = new TBitmap();
                 try
                 {
-                    Bmp.LoadFromResourceName("XDBMARKERS", "XDBGrids", XDBMARKERS, (System.Globalization.CultureInfo)null);
+                    Bmp.LoadFromResourceName("XDBMARKERS", "XDBGrids", System.Reflection.Assembly.GetExecutingAssembly(), null);
                     XDBGrids.Units.XDBGrids.ApplyMarkerStyle(Bmp.Canvas, MS, Transparent);
                     FMarkers.Free(); FMarkers = null;
                     FMarkers = new TImageList(Bmp.Height, Bmp.Height, TImageType.itImage);
