@@ -237,7 +237,7 @@ namespace XDBGrids
 
         internal bool DrawEnabled()
         {
-            bool Result = Convert.ToBoolean(Enabled || (GridDisabled() && FDrawEnabled) ? 1 : 0);
+            bool Result = Enabled || (GridDisabled() && FDrawEnabled);
             return Result;
         }
 
@@ -261,7 +261,7 @@ namespace XDBGrids
 
         internal int GetColLineWidth()
         {
-            int Result = (int)(Convert.ToSByte((Options & TXDBGridOptions.dgColLines) != 0 ? 1 : 0) * GridLineWidth);
+            int Result = ((Options & TXDBGridOptions.dgColLines) != 0 ? 1 : 0) * GridLineWidth;
             return Result;
         }
 
@@ -270,7 +270,7 @@ namespace XDBGrids
             TXColumn Column = default(TXColumn);
             int I = default(int), FI = default(int);
             int ColLineWidth = this.ColLineWidth;
-            int Result = (int)(Convert.ToSByte((Options & TXDBGridOptions.dgIndicator) != 0 ? 1 : 0) * (IndicatorWidth + ColLineWidth));
+            int Result = ((Options & TXDBGridOptions.dgIndicator) != 0 ? 1 : 0) * (IndicatorWidth + ColLineWidth);
             FI = XDBGrids.Units.XDBGrids.Min(Count, Columns.Count) - 1;
             I = 0;
             if (FI >= I)
@@ -557,7 +557,7 @@ namespace XDBGrids
 
         internal int GetRowLineWidth()
         {
-            int Result = (int)(Convert.ToSByte((Options & TXDBGridOptions.dgRowLines) != 0 ? 1 : 0) * GridLineWidth);
+            int Result = ((Options & TXDBGridOptions.dgRowLines) != 0 ? 1 : 0) * GridLineWidth;
             return Result;
         }
 
@@ -705,7 +705,7 @@ namespace XDBGrids
 
         internal bool IsCtl3DStored()
         {
-            bool Result = Convert.ToBoolean(ParentCtl3D || Ctl3DAuto ? 0 : 1);
+            bool Result = !(ParentCtl3D || Ctl3DAuto);
             return Result;
         }
 
@@ -750,8 +750,8 @@ namespace XDBGrids
             {
                 MS = MarkerStyle;
             }
-            bool Transparent = Convert.ToBoolean((MarkerTransparent == TMarkerTransparent.mtAuto) ? (MS < TMarkerStyle.msHighGreen) : (MarkerTransparent == TMarkerTransparent.mtTrue));
-            int Style = (Convert.ToInt32(Transparent ? 1 : 0)*12) + Convert.ToInt32(MS);
+            bool Transparent = (MarkerTransparent == TMarkerTransparent.mtAuto) ? (MS < TMarkerStyle.msHighGreen) : (MarkerTransparent == TMarkerTransparent.mtTrue);
+            int Style = ((Transparent ? 1 : 0)*12) + (int)MS;
             if (Style != FLoadedStyle)
             {
                 Bmp = new TBitmap();

@@ -225,11 +225,11 @@ public partial class TXCustomDBGrid : Borland.Vcl.TCustomGrid {
         while (Value != "") {
           int i = Value.IndexOf(',') + 1;
           if (i == 0) i = Value.Length + 1;
-          string F = SysUtils.Trim(Value.Substring(0, 1 * (i - 1)));
+          string F = SysUtils.Trim(Value.Substring(0, i - 1));
           if ((Options & TXDBGridOptions.dgMarkerAutoSwitch) != 0 || i > Value.Length)
             Value = "";
           else 
-            Value = SysUtils.Trim(Value.Substring(1 * (i + 1 - 1)));
+            Value = SysUtils.Trim(Value.Substring(i));
           i = SysUtils.AnsiUpperCase(F).IndexOf(" DESC") + 1;
           bool Desc;
           if (i > 0) Desc = true;
@@ -238,7 +238,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.TCustomGrid {
             i = SysUtils.AnsiUpperCase(F).IndexOf(" ASC") + 1;
             if (i == 0) i = F.Length + 1;
           }
-          F = SysUtils.Trim(F.Substring(0, 1 * (i - 1)));
+          F = SysUtils.Trim(F.Substring(0, i - 1));
           
           TXColumn Column = FindColumn(F);
           if (Column != null) {
@@ -248,7 +248,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.TCustomGrid {
               if (Index >= ClearCount) Order.Exchange(ClearCount, Index);
             }
             else if (Index < 0 && Order.Count < 9)
-              Column.Title.MarkerIndex = (sbyte)(2 + 2 * Order.Count + (sbyte)(Desc ? 1 : 0));
+              Column.Title.MarkerIndex = (sbyte)(2 + 2 * Order.Count + (Desc ? 1 : 0));
           } // if Column != null
           ++ClearCount;
         } // while Value != '' do
