@@ -99,8 +99,8 @@ namespace XDBGrids
                                 if (ForcedSequence())
                                 {
                                     Info.cbSize = (uint)System.Runtime.InteropServices.Marshal.SizeOf(Info);
-                                    Info.fMask = 0x00000007 | 0x00000010;
-                                    FlatSB.FlatSB_GetScrollInfo(Handle, 1, ref Info);
+                                    Info.fMask = Windows.SIF_ALL;
+                                    FlatSB.FlatSB_GetScrollInfo(Handle, Windows.SB_VERT, ref Info);
                                     if (Info.nTrackPos <= 1)
                                     {
                                         ds.First();
@@ -117,8 +117,8 @@ namespace XDBGrids
                                 else if (ds.IsSequenced())
                                 {
                                     Info.cbSize = (uint)System.Runtime.InteropServices.Marshal.SizeOf(Info);
-                                    Info.fMask = 0x00000007 | 0x00000010;
-                                    FlatSB.FlatSB_GetScrollInfo(Handle, 1, ref Info);
+                                    Info.fMask = Windows.SIF_ALL;
+                                    FlatSB.FlatSB_GetScrollInfo(Handle, Windows.SB_VERT, ref Info);
                                     if (Info.nTrackPos <= 1)
                                     {
                                         ds.First();
@@ -213,13 +213,13 @@ namespace XDBGrids
                     TRect Rect = Types.Rect(0, 0, Control.Width, Control.Height);
                     if (Value)
                     {
-                        Windows.DrawEdge(DC, ref Rect, 2, 3);
-                        Windows.DrawEdge(DC, ref Rect, 4, 12);
+                        Windows.DrawEdge(DC, ref Rect, Windows.BDR_SUNKENOUTER, Windows.BF_TOPLEFT);
+                        Windows.DrawEdge(DC, ref Rect, Windows.BDR_RAISEDINNER, Windows.BF_BOTTOMRIGHT);
                     }
                     else
                     {
-                        Windows.DrawEdge(DC, ref Rect, 8, 3);
-                        Windows.DrawEdge(DC, ref Rect, 1, 12);
+                        Windows.DrawEdge(DC, ref Rect, Windows.BDR_SUNKENINNER, Windows.BF_TOPLEFT);
+                        Windows.DrawEdge(DC, ref Rect, Windows.BDR_RAISEDOUTER, Windows.BF_BOTTOMRIGHT);
                     }
                 }
                 finally
@@ -567,10 +567,10 @@ namespace XDBGrids
             if (ScrollBars == TScrollStyle.ssHorizontal || ScrollBars == TScrollStyle.ssBoth)
             {
                 int Min = default(int), Max = default(int);
-                FlatSB.FlatSB_GetScrollRange(Handle, 0, out Min, out Max);
+                FlatSB.FlatSB_GetScrollRange(Handle, Windows.SB_HORZ, out Min, out Max);
                 if (Min != Max)
                 {
-                    Result = Windows.GetSystemMetrics(3);
+                    Result = Windows.GetSystemMetrics(Windows.SM_CYHSCROLL);
                 }
             }
             return Result;
@@ -582,10 +582,10 @@ namespace XDBGrids
             int Min = default(int), Max = default(int);
             if (ScrollBars == TScrollStyle.ssVertical || ScrollBars == TScrollStyle.ssBoth)
             {
-                FlatSB.FlatSB_GetScrollRange(Handle, 1, out Min, out Max);
+                FlatSB.FlatSB_GetScrollRange(Handle, Windows.SB_VERT, out Min, out Max);
                 if (Min != Max)
                 {
-                    Result = Windows.GetSystemMetrics(2);
+                    Result = Windows.GetSystemMetrics(Windows.SM_CXVSCROLL);
                 }
             }
             return Result;

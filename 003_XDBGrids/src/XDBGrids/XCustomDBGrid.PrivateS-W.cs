@@ -276,8 +276,8 @@ public partial class TXCustomDBGrid : Borland.Vcl.TCustomGrid {
   }
 
   internal void SetResizeOptions(TXResizeOptions Value) {
-    if ((Value & TXResizeOptions.roColumnResize) == 0) Value = (TXResizeOptions)
-      ((byte)Value & ~6);
+    if ((Value & TXResizeOptions.roColumnResize) == 0) Value = Value &
+      ~(TXResizeOptions.roOptimalWidth | TXResizeOptions.roDefaultWidth);
     FResizeOptions = Value;
   }
 
@@ -490,8 +490,8 @@ public partial class TXCustomDBGrid : Borland.Vcl.TCustomGrid {
       if (HandleAllocated() && FlatSBMode) {
         tagSCROLLINFO SI = new tagSCROLLINFO();
         SI.cbSize = (uint)Marshal.SizeOf(typeof(tagSCROLLINFO));
-        SI.fMask = 23;
-        Windows.GetScrollInfo(Handle, 0, ref SI);
+        SI.fMask = Windows.SIF_ALL;
+        Windows.GetScrollInfo(Handle, Windows.SB_HORZ, ref SI);
         switch (FScrollProp.AutoHidden) {
           case TScrollStyle.ssHorizontal: case TScrollStyle.ssBoth:
             if (ColumnsWidth <= ClientWidth) FillInvisibleScrollBar(ref SI);
@@ -500,8 +500,8 @@ public partial class TXCustomDBGrid : Borland.Vcl.TCustomGrid {
             if (SI.nMin == SI.nMax) SI.nMax = 127;
             break;
         }
-        FlatSB.FlatSB_SetScrollInfo(Handle, 0, SI, true);        
-        Windows.ShowScrollBar(Handle, 0, false);
+        FlatSB.FlatSB_SetScrollInfo(Handle, Windows.SB_HORZ, SI, true);        
+        Windows.ShowScrollBar(Handle, Windows.SB_HORZ, false);
         int P;
         if (SI.nMin != SI.nMax) {
           switch (FScrollProp.ThumbBar) {

@@ -349,7 +349,7 @@ namespace XDBGrids
             if ((TComponentHelper.get_ComponentState(this) & (TComponentState.csLoading | TComponentState.csDestroying)) == 0)
             {
                 if (HandleAllocated())
-                    XDBGrids.Units.XDBGrids.KillMessage(Handle, 1124);
+                    XDBGrids.Units.XDBGrids.KillMessage(Handle, XDBGrids.Units.XDBGrids.cm_DeferLayout);
 
                 PrepareLayout(this);
                 FIndicatorOffset = 0;
@@ -449,16 +449,16 @@ namespace XDBGrids
             {
                 TRect TitleRect = FullTitleRect(Columns[RawToDataColumn(Coord.X)], Coord.Y, ref MasterCol);
 
-                Result = !(TitleRect.Right - TitleRect.Left < Windows.GetSystemMetrics(21) + 2
+                Result = !(TitleRect.Right - TitleRect.Left < Windows.GetSystemMetrics(Windows.SM_CXHSCROLL) + 2
                     || (!MasterCol.Expandable || MasterCol.ExpandStyle != TXColumnExpandStyle.cesAuto) && MasterCol.ExpandStyle < TXColumnExpandStyle.cesDropDown);
 
                 if (Result)
                 {
                     Windows.InflateRect(ref TitleRect, 1, 1);
                     if (!UseRightToLeftAlignment())
-                        TitleRect.Left = TitleRect.Right - Windows.GetSystemMetrics(21) - 2;
+                        TitleRect.Left = TitleRect.Right - Windows.GetSystemMetrics(Windows.SM_CXHSCROLL) - 2;
                     else
-                        TitleRect.Right = TitleRect.Left + Windows.GetSystemMetrics(21) + 2;
+                        TitleRect.Right = TitleRect.Left + Windows.GetSystemMetrics(Windows.SM_CXHSCROLL) + 2;
 
                     Result = Types.PtInRect(TitleRect, Types.Point(X, Y)) && HeaderRow(Y, MasterCol) < 0;
                 }
@@ -920,7 +920,7 @@ namespace XDBGrids
             else
                 Writer.WriteCollection(null);
         }
-        [MessageMethod(45116)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CM_BIDIMODECHANGED)]
         public virtual void CMBiDiModeChanged(ref TMessage Message)
         {
             base.CMBiDiModeChanged(ref Message);
@@ -937,7 +937,7 @@ namespace XDBGrids
             }
             Synchronize();
         }
-        [MessageMethod(45070)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CM_FONTCHANGED)]
         public virtual void CMFontChanged(ref TMessage Message)
         {
             base.CMFontChanged(ref Message);
@@ -953,7 +953,7 @@ namespace XDBGrids
                 EndLayout();
             }
         }
-        [MessageMethod(45320)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CM_PARENTFONTCHANGED)]
         public virtual void CMParentFontChanged(ref TCMParentFontChanged Message)
         {
             base.CMParentFontChanged(ref Message);
@@ -976,7 +976,7 @@ namespace XDBGrids
                 InvalidateEditor();
             }
         }
-        [MessageMethod(1124)]
+        [MessageMethod(XDBGrids.Units.XDBGrids.cm_DeferLayout)]
         public virtual void CMDeferLayout(ref object Message)
         {
             FScrollLock++;
