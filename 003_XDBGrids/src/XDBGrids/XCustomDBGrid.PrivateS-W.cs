@@ -566,16 +566,16 @@ public partial class TXCustomDBGrid : Borland.Vcl.TCustomGrid {
       }
 
       bool IsNewHotCell;
-      TGridCoord NewTrackCell;
+      TGridCoord OldTrackCell;
       TGridCoord P = MouseCoord(X, Y);
       IsNewHotCell = P.X >= FIndicatorOffset && P.Y >= FTitleOffset && Columns[RawToDataColumn(P.X)].CanCellTrack();
       if (IsNewHotCell != FHotCell || IsNewHotCell && (P.X != FTrackCell.X || P.Y != FTrackCell.Y)) {
         bool OldHotCell = FHotCell;
         FHotCell = IsNewHotCell;                
-        NewTrackCell = FTrackCell;
+        OldTrackCell = FTrackCell;
         FTrackCell = P;
         if (IsGridThemed()) {
-          if (OldHotCell) base.InvalidateCell(NewTrackCell.X, NewTrackCell.Y);
+          if (OldHotCell) base.InvalidateCell(OldTrackCell.X, OldTrackCell.Y);
           if (FHotCell) base.InvalidateCell(FTrackCell.X, FTrackCell.Y);
         }
       }
