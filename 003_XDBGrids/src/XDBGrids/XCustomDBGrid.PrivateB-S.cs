@@ -14,13 +14,13 @@ namespace XDBGrids
             base.CMDesignHitTest(ref Msg);
             if (Msg.Result == 1)
             {
-                if ((object)FDataLink == null || (Columns.State == TDBGridColumnsState.csDefault && (FDataLink.DefaultFields || !FDataLink.Active)))
+                if (FDataLink == null || (Columns.State == TDBGridColumnsState.csDefault && (FDataLink.DefaultFields || !FDataLink.Active)))
                 {
                     Msg.Result = 0;
                     return;
                 }
             }
-            if (Msg.Result == 0 && (object)FDataLink != null && FDataLink.Active && Columns.State == TDBGridColumnsState.csCustomized && PtInExpandButton(Msg.XPos, Msg.YPos, ref Column) && Column.ExpandStyle == TXColumnExpandStyle.cesAuto)
+            if (Msg.Result == 0 && FDataLink != null && FDataLink.Active && Columns.State == TDBGridColumnsState.csCustomized && PtInExpandButton(Msg.XPos, Msg.YPos, ref Column) && Column.ExpandStyle == TXColumnExpandStyle.cesAuto)
             {
                 Msg.Result = 1;
             }
@@ -30,7 +30,7 @@ namespace XDBGrids
         public virtual void WMSetCursor(ref TWMSetCursor Msg)
         {
             if ((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) != 0
-                && ((object)FDataLink == null || (Columns.State == TDBGridColumnsState.csDefault && (FDataLink.DefaultFields || !FDataLink.Active))))
+                && (FDataLink == null || (Columns.State == TDBGridColumnsState.csDefault && (FDataLink.DefaultFields || !FDataLink.Active))))
             {
                 Windows.SetCursor(Windows.LoadCursor(0, 32512));
             }
@@ -99,8 +99,8 @@ namespace XDBGrids
                                 if (ForcedSequence())
                                 {
                                     Info.cbSize = (uint)System.Runtime.InteropServices.Marshal.SizeOf(Info);
-                                    Info.fMask = 0x00000007 | 0x00000010;
-                                    FlatSB.FlatSB_GetScrollInfo(Handle, 1, ref Info);
+                                    Info.fMask = Windows.SIF_ALL;
+                                    FlatSB.FlatSB_GetScrollInfo(Handle, Windows.SB_VERT, ref Info);
                                     if (Info.nTrackPos <= 1)
                                     {
                                         ds.First();
@@ -117,8 +117,8 @@ namespace XDBGrids
                                 else if (ds.IsSequenced())
                                 {
                                     Info.cbSize = (uint)System.Runtime.InteropServices.Marshal.SizeOf(Info);
-                                    Info.fMask = 0x00000007 | 0x00000010;
-                                    FlatSB.FlatSB_GetScrollInfo(Handle, 1, ref Info);
+                                    Info.fMask = Windows.SIF_ALL;
+                                    FlatSB.FlatSB_GetScrollInfo(Handle, Windows.SB_VERT, ref Info);
                                     if (Info.nTrackPos <= 1)
                                     {
                                         ds.First();
@@ -177,7 +177,7 @@ namespace XDBGrids
         [Borland.Delphi.MessageMethod(Messages.WM_SETFOCUS)]
         public virtual void WMSetFocus(ref TWMSetFocus Message)
         {
-            if ((object)InplaceEditor == null || Message.FocusedWnd != InplaceEditor.Handle)
+            if (InplaceEditor == null || Message.FocusedWnd != InplaceEditor.Handle)
             {
                 SetIme();
             }
@@ -196,7 +196,7 @@ namespace XDBGrids
                 ImeName = Forms.Screen.DefaultIme;
                 ImeMode = TImeMode.imDontCare;
                 base.WMKillFocus(ref Message);
-                if ((object)InplaceEditor == null || ((TMessageCracker)Message).OriginalMessage.WParam != (int)InplaceEditor.Handle)
+                if (InplaceEditor == null || Message.OriginalMessage.WParam != (int)InplaceEditor.Handle)
                 {
                     Windows.ActivateKeyboardLayout(Forms.Screen.DefaultKbLayout, 1);
                 }
@@ -213,13 +213,13 @@ namespace XDBGrids
                     TRect Rect = Types.Rect(0, 0, Control.Width, Control.Height);
                     if (Value)
                     {
-                        Windows.DrawEdge(DC, ref Rect, 2, 3);
-                        Windows.DrawEdge(DC, ref Rect, 4, 12);
+                        Windows.DrawEdge(DC, ref Rect, Windows.BDR_SUNKENOUTER, Windows.BF_TOPLEFT);
+                        Windows.DrawEdge(DC, ref Rect, Windows.BDR_RAISEDINNER, Windows.BF_BOTTOMRIGHT);
                     }
                     else
                     {
-                        Windows.DrawEdge(DC, ref Rect, 8, 3);
-                        Windows.DrawEdge(DC, ref Rect, 1, 12);
+                        Windows.DrawEdge(DC, ref Rect, Windows.BDR_SUNKENINNER, Windows.BF_TOPLEFT);
+                        Windows.DrawEdge(DC, ref Rect, Windows.BDR_RAISEDOUTER, Windows.BF_BOTTOMRIGHT);
                     }
                 }
                 finally
@@ -237,7 +237,7 @@ namespace XDBGrids
 
         internal bool DrawEnabled()
         {
-            bool Result = Convert.ToBoolean(Enabled || (GridDisabled() && FDrawEnabled) ? 1 : 0);
+            bool Result = Enabled || (GridDisabled() && FDrawEnabled);
             return Result;
         }
 
@@ -261,19 +261,18 @@ namespace XDBGrids
 
         internal int GetColLineWidth()
         {
-            int Result = (int)(Convert.ToSByte((Options & TXDBGridOptions.dgColLines) != 0 ? 1 : 0) * GridLineWidth);
+            int Result = ((Options & TXDBGridOptions.dgColLines) != 0 ? 1 : 0) * GridLineWidth;
             return Result;
         }
 
         internal int GetColsWidth(int Count)
         {
             TXColumn Column = default(TXColumn);
-            int I = default(int), FI = default(int), FC = default(int);
+            int I = default(int), FI = default(int);
             int ColLineWidth = this.ColLineWidth;
-            int Result = (int)(Convert.ToSByte((Options & TXDBGridOptions.dgIndicator) != 0 ? 1 : 0) * (IndicatorWidth + ColLineWidth));
-            FC = 0;
+            int Result = ((Options & TXDBGridOptions.dgIndicator) != 0 ? 1 : 0) * (IndicatorWidth + ColLineWidth);
             FI = XDBGrids.Units.XDBGrids.Min(Count, Columns.Count) - 1;
-            I = FC;
+            I = 0;
             if (FI >= I)
             {
                 FI++;
@@ -417,7 +416,7 @@ namespace XDBGrids
         internal TImageList GetIndicators()
         {
             TImageList Result;
-            if ((object)FIndicatorImages == null)
+            if (FIndicatorImages == null)
             {
                 Result = FIndicators;
             }
@@ -431,7 +430,7 @@ namespace XDBGrids
         internal TImageList GetMarkers()
         {
             TImageList Result;
-            if ((object)FTitleMarkers == null)
+            if (FTitleMarkers == null)
             {
                 Result = FMarkers;
             }
@@ -448,15 +447,14 @@ namespace XDBGrids
             TXColumn Column = default(TXColumn);
             int FI = default(int);
             string Result = "";
-            if (Columns.State == TDBGridColumnsState.csDefault && ((object)DataLink == null || !DataLink.Active || !DataLink.DataSet.Active))
+            if (Columns.State == TDBGridColumnsState.csDefault && (DataLink == null || !DataLink.Active || !DataLink.DataSet.Active))
             {
                 Result = FLastOrderFields;
             }
             else
             {
-                int StartIndex = 0;
                 FI = Columns.Order.Count - 1;
-                I = StartIndex;
+                I = 0;
                 if (FI >= I)
                 {
                     FI++;
@@ -559,7 +557,7 @@ namespace XDBGrids
 
         internal int GetRowLineWidth()
         {
-            int Result = (int)(Convert.ToSByte((Options & TXDBGridOptions.dgRowLines) != 0 ? 1 : 0) * GridLineWidth);
+            int Result = ((Options & TXDBGridOptions.dgRowLines) != 0 ? 1 : 0) * GridLineWidth;
             return Result;
         }
 
@@ -569,10 +567,10 @@ namespace XDBGrids
             if (ScrollBars == TScrollStyle.ssHorizontal || ScrollBars == TScrollStyle.ssBoth)
             {
                 int Min = default(int), Max = default(int);
-                FlatSB.FlatSB_GetScrollRange(Handle, 0, out Min, out Max);
+                FlatSB.FlatSB_GetScrollRange(Handle, Windows.SB_HORZ, out Min, out Max);
                 if (Min != Max)
                 {
-                    Result = Windows.GetSystemMetrics(3);
+                    Result = Windows.GetSystemMetrics(Windows.SM_CYHSCROLL);
                 }
             }
             return Result;
@@ -582,13 +580,12 @@ namespace XDBGrids
         {
             int Result = 0;
             int Min = default(int), Max = default(int);
-            TScrollStyle Temp = ScrollBars;
-            if (Temp == TScrollStyle.ssVertical || Temp == TScrollStyle.ssBoth)
+            if (ScrollBars == TScrollStyle.ssVertical || ScrollBars == TScrollStyle.ssBoth)
             {
-                FlatSB.FlatSB_GetScrollRange(Handle, 1, out Min, out Max);
+                FlatSB.FlatSB_GetScrollRange(Handle, Windows.SB_VERT, out Min, out Max);
                 if (Min != Max)
                 {
-                    Result = Windows.GetSystemMetrics(2);
+                    Result = Windows.GetSystemMetrics(Windows.SM_CXVSCROLL);
                 }
             }
             return Result;
@@ -598,9 +595,8 @@ namespace XDBGrids
         {
             int I = default(int), FI = default(int);
             int Result = 0;
-            int FC = 0;
             FI = FTitleOffset - 1;
-            I = FC;
+            I = 0;
             if (FI >= I)
             {
                 FI++;
@@ -616,7 +612,7 @@ namespace XDBGrids
         internal TRect HeaderRect(TXColumn Column, int Index, TRect TitleRect, ref TRect DrawRect)
         {
             TXColumn SubColumn = default(TXColumn);
-            int FI = default(int), FC = default(int), FD = default(int);
+            int FC = default(int), FD = default(int);
             TRect Result;
             int ColLineWidth = this.ColLineWidth;
             int IndicatorOffset = LeftCol - FIndicatorOffset;
@@ -628,7 +624,7 @@ namespace XDBGrids
             while (true)
             {
                 SubColumn = SubColumn.Title.HeaderLeft(Index);
-                if ((object)SubColumn == null)
+                if (SubColumn == null)
                 {
                     break;
                 }
@@ -637,18 +633,17 @@ namespace XDBGrids
                 {
                     FC = SubColumn.ExpandIndex;
                     FD = SubColumn.Index + 1;
-                    int FC_ = FC;
-                    if (FD <= FC_)
+                    if (FD <= FC)
                     {
                         FD--;
                         do
                         {
-                            if (!(Column.ExpandIndex >= IndicatorOffset ^ FC_ >= IndicatorOffset) && !Columns[FC_].Expanded)
+                            if (!(Column.ExpandIndex >= IndicatorOffset ^ FC >= IndicatorOffset) && !Columns[FC].Expanded)
                             {
-                                DrawRect.Left -= Columns[FC_].Width + ColLineWidth;
+                                DrawRect.Left -= Columns[FC].Width + ColLineWidth;
                             }
-                            FC_--;
-                        } while (!(FC_ == FD));
+                            FC--;
+                        } while (!(FC == FD));
                     }
                 }
                 else if (!(Column.ExpandIndex >= IndicatorOffset ^ SubColumn.Index >= IndicatorOffset))
@@ -660,7 +655,7 @@ namespace XDBGrids
             while (true)
             {
                 SubColumn = SubColumn.Title.HeaderRight(Index);
-                if ((object)SubColumn == null)
+                if (SubColumn == null)
                 {
                     break;
                 }
@@ -677,7 +672,7 @@ namespace XDBGrids
         internal int HeaderRow(int Y, TXColumn Column)
         {
             int Result = -1;
-            if ((object)Column != null && (Options & TXDBGridOptions.dgTitleHeaders) != 0)
+            if (Column != null && (Options & TXDBGridOptions.dgTitleHeaders) != 0)
             {
                 Y -= CellRect(DataToRawColumn(Column.Index), Column.Depth()).Top;
                 if (Y >= 0 && Y < Column.Title.HeaderRowCount * HeaderRowHeight)
@@ -710,7 +705,7 @@ namespace XDBGrids
 
         internal bool IsCtl3DStored()
         {
-            bool Result = Convert.ToBoolean(ParentCtl3D || Ctl3DAuto ? 0 : 1);
+            bool Result = !(ParentCtl3D || Ctl3DAuto);
             return Result;
         }
 
@@ -755,15 +750,14 @@ namespace XDBGrids
             {
                 MS = MarkerStyle;
             }
-            bool Transparent = Convert.ToBoolean((MarkerTransparent == TMarkerTransparent.mtAuto) ? (MS < TMarkerStyle.msHighGreen) : (MarkerTransparent == TMarkerTransparent.mtTrue));
-            int Style = (Convert.ToInt32(Transparent ? 1 : 0)*12) + Convert.ToInt32(MS);
+            bool Transparent = (MarkerTransparent == TMarkerTransparent.mtAuto) ? (MS < TMarkerStyle.msHighGreen) : (MarkerTransparent == TMarkerTransparent.mtTrue);
+            int Style = ((Transparent ? 1 : 0)*12) + (int)MS;
             if (Style != FLoadedStyle)
             {
-                System.Reflection.Assembly XDBMARKERS = System.Reflection.Assembly.GetExecutingAssembly();
                 Bmp = new TBitmap();
                 try
                 {
-                    Bmp.LoadFromResourceName("XDBMARKERS", "XDBGrids", XDBMARKERS, (System.Globalization.CultureInfo)null);
+                    Bmp.LoadFromResourceName("XDBMARKERS", "XDBGrids", System.Reflection.Assembly.GetExecutingAssembly(), null);
                     XDBGrids.Units.XDBGrids.ApplyMarkerStyle(Bmp.Canvas, MS, Transparent);
                     FMarkers.Free(); FMarkers = null;
                     FMarkers = new TImageList(Bmp.Height, Bmp.Height, TImageType.itImage);
@@ -868,7 +862,7 @@ namespace XDBGrids
             if (!Equals(Value, FFillerPopupMenu))
             {
                 FFillerPopupMenu = Value;
-                if ((object)Value != null) Value.FreeNotification(this);
+                if (Value != null) Value.FreeNotification(this);
             }
         }
 

@@ -225,11 +225,11 @@ public partial class TXCustomDBGrid : Borland.Vcl.TCustomGrid {
         while (Value != "") {
           int i = Value.IndexOf(',') + 1;
           if (i == 0) i = Value.Length + 1;
-          string F = SysUtils.Trim(Value.Substring(0, 1 * (i - 1)));
+          string F = SysUtils.Trim(Value.Substring(0, i - 1));
           if ((Options & TXDBGridOptions.dgMarkerAutoSwitch) != 0 || i > Value.Length)
             Value = "";
           else 
-            Value = SysUtils.Trim(Value.Substring(1 * (i + 1 - 1)));
+            Value = SysUtils.Trim(Value.Substring(i));
           i = SysUtils.AnsiUpperCase(F).IndexOf(" DESC") + 1;
           bool Desc;
           if (i > 0) Desc = true;
@@ -238,7 +238,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.TCustomGrid {
             i = SysUtils.AnsiUpperCase(F).IndexOf(" ASC") + 1;
             if (i == 0) i = F.Length + 1;
           }
-          F = SysUtils.Trim(F.Substring(0, 1 * (i - 1)));
+          F = SysUtils.Trim(F.Substring(0, i - 1));
           
           TXColumn Column = FindColumn(F);
           if (Column != null) {
@@ -248,7 +248,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.TCustomGrid {
               if (Index >= ClearCount) Order.Exchange(ClearCount, Index);
             }
             else if (Index < 0 && Order.Count < 9)
-              Column.Title.MarkerIndex = (sbyte)(2 + 2 * Order.Count + (sbyte)(Desc ? 1 : 0));
+              Column.Title.MarkerIndex = (sbyte)(2 + 2 * Order.Count + (Desc ? 1 : 0));
           } // if Column != null
           ++ClearCount;
         } // while Value != '' do
@@ -276,8 +276,8 @@ public partial class TXCustomDBGrid : Borland.Vcl.TCustomGrid {
   }
 
   internal void SetResizeOptions(TXResizeOptions Value) {
-    if ((Value & TXResizeOptions.roColumnResize) == 0) Value = (TXResizeOptions)
-      ((byte)Value & ~6);
+    if ((Value & TXResizeOptions.roColumnResize) == 0) Value = Value &
+      ~(TXResizeOptions.roOptimalWidth | TXResizeOptions.roDefaultWidth);
     FResizeOptions = Value;
   }
 
@@ -490,8 +490,8 @@ public partial class TXCustomDBGrid : Borland.Vcl.TCustomGrid {
       if (HandleAllocated() && FlatSBMode) {
         tagSCROLLINFO SI = new tagSCROLLINFO();
         SI.cbSize = (uint)Marshal.SizeOf(typeof(tagSCROLLINFO));
-        SI.fMask = 23;
-        Windows.GetScrollInfo(Handle, 0, ref SI);
+        SI.fMask = Windows.SIF_ALL;
+        Windows.GetScrollInfo(Handle, Windows.SB_HORZ, ref SI);
         switch (FScrollProp.AutoHidden) {
           case TScrollStyle.ssHorizontal: case TScrollStyle.ssBoth:
             if (ColumnsWidth <= ClientWidth) FillInvisibleScrollBar(ref SI);
@@ -500,8 +500,8 @@ public partial class TXCustomDBGrid : Borland.Vcl.TCustomGrid {
             if (SI.nMin == SI.nMax) SI.nMax = 127;
             break;
         }
-        FlatSB.FlatSB_SetScrollInfo(Handle, 0, SI, true);        
-        Windows.ShowScrollBar(Handle, 0, false);
+        FlatSB.FlatSB_SetScrollInfo(Handle, Windows.SB_HORZ, SI, true);        
+        Windows.ShowScrollBar(Handle, Windows.SB_HORZ, false);
         int P;
         if (SI.nMin != SI.nMax) {
           switch (FScrollProp.ThumbBar) {
@@ -566,16 +566,16 @@ public partial class TXCustomDBGrid : Borland.Vcl.TCustomGrid {
       }
 
       bool IsNewHotCell;
-      TGridCoord NewTrackCell;
+      TGridCoord OldTrackCell;
       TGridCoord P = MouseCoord(X, Y);
       IsNewHotCell = P.X >= FIndicatorOffset && P.Y >= FTitleOffset && Columns[RawToDataColumn(P.X)].CanCellTrack();
       if (IsNewHotCell != FHotCell || IsNewHotCell && (P.X != FTrackCell.X || P.Y != FTrackCell.Y)) {
         bool OldHotCell = FHotCell;
         FHotCell = IsNewHotCell;                
-        NewTrackCell = FTrackCell;
+        OldTrackCell = FTrackCell;
         FTrackCell = P;
         if (IsGridThemed()) {
-          if (OldHotCell) base.InvalidateCell(NewTrackCell.X, NewTrackCell.Y);
+          if (OldHotCell) base.InvalidateCell(OldTrackCell.X, OldTrackCell.Y);
           if (FHotCell) base.InvalidateCell(FTrackCell.X, FTrackCell.Y);
         }
       }
