@@ -22,21 +22,21 @@ namespace XDBGrids
 
 		internal System.String GetDefaultFileName()
 		{
-			System.String @as;
+			System.String Result;
 
 			if (FIniFile)
 			{
-				@as = XDBGrids.Units.XDBGrids.DefaultIniFileName;
+				Result = XDBGrids.Units.XDBGrids.DefaultIniFileName;
 			}
 			else
 			{
-				@as = XDBGrids.Units.XDBGrids.DefaultRegistryKey;
+				Result = XDBGrids.Units.XDBGrids.DefaultRegistryKey;
 			}
-			if (FIniFile && System.String.IsNullOrEmpty(@as))
+			if (FIniFile && System.String.IsNullOrEmpty(Result))
 			{
-				@as = Borland.Vcl.Units.SysUtils.ChangeFileExt(Borland.Vcl.Units.Forms.Application.ExeName, ".ini");
+				Result = Borland.Vcl.Units.SysUtils.ChangeFileExt(Borland.Vcl.Units.Forms.Application.ExeName, ".ini");
 			}
-			return @as;
+			return Result;
 		}
 
 		[System.ComponentModel.Browsable(false)]
@@ -53,20 +53,20 @@ namespace XDBGrids
 
 		internal System.String GetDefaultSection()
 		{
-			Borland.Vcl.TCustomForm @as;
-			System.String by;
+			Borland.Vcl.TCustomForm ParentForm;
+			System.String Result;
 
-            by = ((Borland.Vcl.TControl)(Grid)).Name;
-            @as = Borland.Vcl.Units.Forms.GetParentForm((Borland.Vcl.TControl)(Grid), true);
-			if (@as != null)
+            Result = Grid.Name;
+            ParentForm = Borland.Vcl.Units.Forms.GetParentForm(Grid, true);
+			if (ParentForm != null)
 			{
-                FFormName = ((Borland.Vcl.TControl)(@as)).Name;
+                FFormName = ParentForm.Name;
 			}
             if (!System.String.IsNullOrEmpty(FFormName))
 			{
-                by = System.String.Concat(FFormName, ".", by);
+                Result = System.String.Concat(FFormName, ".", Result);
 			}
-			return by;
+			return Result;
 		}
 
 		[System.ComponentModel.DefaultValue((short)0)]
@@ -101,51 +101,46 @@ namespace XDBGrids
 
 		internal Borland.Vcl.TStrings GetLayout()
 		{
-			TXColumn @as;
-			System.Int32 by, cx;
-            TXCustomDBGrid dy;
-            System.String dx;
-            Borland.Vcl.TStrings cy, @do;
+			TXColumn Column;
+			System.Int32 I, Limit;
+            System.String ColumnFormat;
 
-			dx = XDBGrids.Units.XDBGrids.DefaultDelimiter;
-			dx = System.String.Concat(new System.String[]{"Column%d=%s", dx, "%d", dx, "%d", dx, "%d", dx, "%d"});
-            dy = Grid;
-			cy = FLayout;
-			cy.Clear();
+			ColumnFormat = XDBGrids.Units.XDBGrids.DefaultDelimiter;
+			ColumnFormat = System.String.Concat(new System.String[]{"Column%d=%s", ColumnFormat, "%d", ColumnFormat, "%d", ColumnFormat, "%d", ColumnFormat, "%d"});
+			FLayout.Clear();
 			if ((Options & TXSettingsOptions.soUserSettings) != 0)
 			{
-				cy.Add(Borland.Vcl.Units.SysUtils.Format("AutoLoadLayout=%d", new System.Object[]{(System.Int32)(((Options & TXSettingsOptions.soLoadLayout) != 0?1:0))}));
-				cy.Add(Borland.Vcl.Units.SysUtils.Format("AutoSaveLayout=%d", new System.Object[]{(System.Int32)(((Options & TXSettingsOptions.soSaveLayout) != 0?1:0))}));
+				FLayout.Add(Borland.Vcl.Units.SysUtils.Format("AutoLoadLayout=%d", new System.Object[]{((Options & TXSettingsOptions.soLoadLayout) != 0?1:0)}));
+				FLayout.Add(Borland.Vcl.Units.SysUtils.Format("AutoSaveLayout=%d", new System.Object[]{((Options & TXSettingsOptions.soSaveLayout) != 0?1:0)}));
 			}
-			cy.Add(Borland.Vcl.Units.SysUtils.Format("Columns=%d", new System.Object[]{dy.Columns.Count}));
-			by = 0;
-			cx = dy.Columns.Count - 1;
-			if (cx >= by)
+			FLayout.Add(Borland.Vcl.Units.SysUtils.Format("Columns=%d", new System.Object[]{Grid.Columns.Count}));
+			I = 0;
+			Limit = Grid.Columns.Count - 1;
+			if (Limit >= I)
 			{
-				cx = cx + 1;
+				Limit = Limit + 1;
 				do
 				{
-					@as = dy.Columns[by];
-					cy.Add(Borland.Vcl.Units.SysUtils.Format(dx, new System.Object[]{by + 1, @as.FieldName, @as.WidthBase, (System.Int32)((@as.Visible?1:0)), (System.Int32)((@as.Expanded?1:0)), (System.Int32)((@as.Report.Visible?1:0))}));
-					by = by + 1;
+					Column = Grid.Columns[I];
+					FLayout.Add(Borland.Vcl.Units.SysUtils.Format(ColumnFormat, new System.Object[]{I + 1, Column.FieldName, Column.WidthBase, (Column.Visible?1:0), (Column.Expanded?1:0), (Column.Report.Visible?1:0)}));
+					I = I + 1;
 				}
-				while (!(by == cx));
+				while (!(I == Limit));
 			}
 			if ((Options & TXSettingsOptions.soOrderFields) != 0)
 			{
-				cy.Add(Borland.Vcl.Units.SysUtils.Format("OrderFields=%s", new System.Object[]{dy.OrderFields}));
+				FLayout.Add(Borland.Vcl.Units.SysUtils.Format("OrderFields=%s", new System.Object[]{Grid.OrderFields}));
 			}
 			if ((Options & TXSettingsOptions.soLinesCount) != 0)
 			{
-				cy.Add(Borland.Vcl.Units.SysUtils.Format("LinesCount=%d", new System.Object[]{dy.LinesCount}));
+				FLayout.Add(Borland.Vcl.Units.SysUtils.Format("LinesCount=%d", new System.Object[]{Grid.LinesCount}));
 			}
 			if ((Options & TXSettingsOptions.soStretchMode) != 0)
 			{
-				cy.Add(Borland.Vcl.Units.SysUtils.Format("StretchMode=%d", new System.Object[]{(System.Int32)((dy.StretchMode?1:0))}));
+				FLayout.Add(Borland.Vcl.Units.SysUtils.Format("StretchMode=%d", new System.Object[]{(Grid.StretchMode?1:0)}));
 			}
 			DoLayout(FLayout, false);
-			@do = FLayout;
-			return @do;
+			return FLayout;
 		}
 
 		protected internal virtual void AssignTo(System.MarshalByRefObject Dest)
@@ -183,27 +178,27 @@ namespace XDBGrids
 
 		protected internal virtual bool CreateIniFile(ref Borland.Vcl.TCustomIniFile IniFile)
 		{
-			bool @as;
-			System.String ay;
+			bool Result;
+			System.String Path;
 
-			@as = IniFile == null;
-			if (@as)
+			Result = IniFile == null;
+			if (Result)
 			{
-				ay = FileName;
-				if (System.String.IsNullOrEmpty(ay))
+				Path = FileName;
+				if (System.String.IsNullOrEmpty(Path))
 				{
-					ay = DefaultFileName;
+					Path = DefaultFileName;
 				}
 				if (FIniFile)
 				{
-					IniFile = new Borland.Vcl.TIniFile(ay);
+					IniFile = new Borland.Vcl.TIniFile(Path);
 				}
 				else
 				{
-					IniFile = new Borland.Vcl.TRegistryIniFile(ay);
+					IniFile = new Borland.Vcl.TRegistryIniFile(Path);
 				}
 			}
-			return @as;
+			return Result;
 		}
 
 		protected internal virtual void DefineProperties(Borland.Vcl.TFiler Filer)
@@ -254,22 +249,22 @@ namespace XDBGrids
 
 		public virtual void Dispose()
 		{
-			System.Object @as;
+			System.Object LayoutObject;
 
 			if (!Disposed_)
 			{
-				@as = FLayout;
-				Borland.Vcl.Units.SysUtils.FreeAndNil(ref @as);
-				FLayout = @as as Borland.Vcl.TStrings;
+				LayoutObject = FLayout;
+				Borland.Vcl.Units.SysUtils.FreeAndNil(ref LayoutObject);
+				FLayout = LayoutObject as Borland.Vcl.TStrings;
                 Disposed_ = true;
 			}
 		}
 
 		public void EraseLayout([System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(null)] Borland.Vcl.TCustomIniFile IniFile)
 		{
-			bool @as;
+			bool Created;
 
-			@as = CreateIniFile(ref IniFile);
+			Created = CreateIniFile(ref IniFile);
 			try
 			{
 				if (IniFile.SectionExists(Section))
@@ -279,7 +274,7 @@ namespace XDBGrids
 			}
 			finally
 			{
-				if (@as)
+				if (Created)
 				{
 					IniFile.Free();
 				}
@@ -318,16 +313,16 @@ namespace XDBGrids
 
 		public bool LayoutExists([System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(null)] Borland.Vcl.TCustomIniFile IniFile)
 		{
-			bool @as;
+			bool Created;
 
-			@as = CreateIniFile(ref IniFile);
+			Created = CreateIniFile(ref IniFile);
 			try
 			{
 				return IniFile.SectionExists(Section);
 			}
 			finally
 			{
-				if (@as)
+				if (Created)
 				{
 					IniFile.Free();
 				}
@@ -342,10 +337,9 @@ namespace XDBGrids
 
 		public Borland.Vcl.TStrings ReadLayout([System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(null)] Borland.Vcl.TCustomIniFile IniFile)
 		{
-			bool @as;
-			Borland.Vcl.TStrings by;
+			bool Created;
 
-			@as = CreateIniFile(ref IniFile);
+			Created = CreateIniFile(ref IniFile);
 			try
 			{
 				FLayout.Clear();
@@ -356,23 +350,21 @@ namespace XDBGrids
 			}
 			finally
 			{
-				if (@as)
+				if (Created)
 				{
 					IniFile.Free();
 				}
 			}
-			by = FLayout;
-			return by;
+			return FLayout;
 		}
 
 		public void SaveLayout([System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(null)] Borland.Vcl.TCustomIniFile IniFile)
 		{
-			int @as;
-			Borland.Vcl.TStrings by;
-			int cx;
-			bool cy;
+			int I;
+			int Limit;
+			bool Created;
 
-			cy = CreateIniFile(ref IniFile);
+			Created = CreateIniFile(ref IniFile);
 			try
 			{
 				GetLayout();
@@ -380,23 +372,22 @@ namespace XDBGrids
 				{
 					IniFile.EraseSection(Section);
 				}
-				by = FLayout;
-				@as = 0;
-				cx = by.Count - 1;
-				if (cx >= @as)
+				I = 0;
+				Limit = FLayout.Count - 1;
+				if (Limit >= I)
 				{
-					cx = cx + 1;
+					Limit = Limit + 1;
 					do
 					{
-						IniFile.WriteString(Section, by.get_Names(@as), by.get_ValueFromIndex(@as));
-						@as = @as + 1;
+						IniFile.WriteString(Section, FLayout.get_Names(I), FLayout.get_ValueFromIndex(I));
+						I = I + 1;
 					}
-					while (!(@as == cx));
+					while (!(I == Limit));
 				}
 			}
 			finally
 			{
-				if (cy)
+				if (Created)
 				{
 					IniFile.Free();
 				}
@@ -601,14 +592,14 @@ namespace XDBGrids
 
         internal string GetSection()
 		{
-			string @as;
+			string Result;
 
-			@as = FSection;
-            if (System.String.IsNullOrEmpty(@as))
+			Result = FSection;
+            if (System.String.IsNullOrEmpty(Result))
 			{
-				@as = DefaultSection;
+				Result = DefaultSection;
 			}
-			return @as;
+			return Result;
 		}
 
 		internal bool IsSectionStored()
@@ -621,52 +612,49 @@ namespace XDBGrids
 
         internal void SetLayout(Borland.Vcl.TStrings Value)
 		{
-			TXColumn @as;
-			System.Int32 by;
+			TXColumn Column;
+			System.Int32 I;
 
 			if (Value != null)
 			{
 				FLayout.Assign(Value);
 			}
-            TXCustomDBGrid cx = Grid; 
-            Borland.Vcl.TStrings cy = FLayout;
-			if (Borland.Vcl.Units.SysUtils.StrToIntDef(cy.get_Values("Columns"), 0) == cx.Columns.Count)
+			if (Borland.Vcl.Units.SysUtils.StrToIntDef(FLayout.get_Values("Columns"), 0) == Grid.Columns.Count)
 			{
-				by = 0;
-                String @do;
-                int dx = cx.Columns.Count - 1;
-                int iMax = dx;
-                if (dx >= by)
+				I = 0;
+                String S;
+                int Limit = Grid.Columns.Count - 1;
+                if (Limit >= I)
                 {
-                    iMax ++;
+                    Limit ++;
                     do
                     {
-                        @do = cy.get_Values(System.String.Concat("Column", Borland.Vcl.Units.SysUtils.IntToStr(by + 1)));
-                        @as = cx.FindColumn(XDBGrids.Units.XDBGrids.ScanStr(ref @do, ""), by);
-                        if (@as != null)
+                        S = FLayout.get_Values(System.String.Concat("Column", Borland.Vcl.Units.SysUtils.IntToStr(I + 1)));
+                        Column = Grid.FindColumn(XDBGrids.Units.XDBGrids.ScanStr(ref S, ""), I);
+                        if (Column != null)
                         {
-                            @as.MoveTo(by);
-                            @as.WidthBase = XDBGrids.Units.XDBGrids.ScanInt(ref @do, @as.WidthBase, "");
-                            @as.Visible = XDBGrids.Units.XDBGrids.ScanInt(ref @do, (System.Int32)((@as.Visible?1:0)), "") == 1;
-                            @as.Expanded = XDBGrids.Units.XDBGrids.ScanInt(ref @do, (System.Int32)((@as.Expanded?1:0)), "") == 1;
-                            @as.Report.Visible = XDBGrids.Units.XDBGrids.ScanInt(ref @do, (System.Int32)((@as.Report.Visible?1:0)), "") == 1;
+                            Column.MoveTo(I);
+                            Column.WidthBase = XDBGrids.Units.XDBGrids.ScanInt(ref S, Column.WidthBase, "");
+                            Column.Visible = XDBGrids.Units.XDBGrids.ScanInt(ref S, (Column.Visible?1:0), "") == 1;
+                            Column.Expanded = XDBGrids.Units.XDBGrids.ScanInt(ref S, (Column.Expanded?1:0), "") == 1;
+                            Column.Report.Visible = XDBGrids.Units.XDBGrids.ScanInt(ref S, (Column.Report.Visible?1:0), "") == 1;
                         }
-                        by ++;
+                        I ++;
                     }
-                    while (by != iMax);
+                    while (I != Limit);
                 }
 			}
-			if ((Options & TXSettingsOptions.soOrderFields) != 0 && (cy.IndexOfName("OrderFields") >= 0))
+			if ((Options & TXSettingsOptions.soOrderFields) != 0 && (FLayout.IndexOfName("OrderFields") >= 0))
 			{
-				cx.OrderFields = cy.get_Values("OrderFields");
+				Grid.OrderFields = FLayout.get_Values("OrderFields");
 			}
 			if ((Options & TXSettingsOptions.soLinesCount) != 0)
 			{
-                cx.LinesCount = Borland.Vcl.Units.SysUtils.StrToIntDef(cy.get_Values("LinesCount"), cx.LinesCount);
+                Grid.LinesCount = Borland.Vcl.Units.SysUtils.StrToIntDef(FLayout.get_Values("LinesCount"), Grid.LinesCount);
 			}
 			if ((Options & TXSettingsOptions.soStretchMode) != 0)
 			{
-                cx.StretchMode = Borland.Vcl.Units.SysUtils.StrToIntDef(cy.get_Values("StretchMode"), (System.Int32)((cx.StretchMode?1:0))) == 1;
+                Grid.StretchMode = Borland.Vcl.Units.SysUtils.StrToIntDef(FLayout.get_Values("StretchMode"), (Grid.StretchMode?1:0)) == 1;
 			}
 			DoLayout(FLayout, true);
 		}
