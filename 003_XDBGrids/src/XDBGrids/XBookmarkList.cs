@@ -372,7 +372,7 @@ namespace XDBGrids
         DoEditButtonClick();
         Key = 0;
       }
-      else if (FEditStyle != TXEditStyle.esSimple && (Key == 115 || (Key == 40 && (Shift & TShiftState.ssAlt) != 0)))
+      else if (FEditStyle != TXEditStyle.esSimple && (Key == 115 || (Key == Borland.Vcl.Units.Windows.VK_DOWN && (Shift & TShiftState.ssAlt) != 0)))
       {
         if (FListVisible) CloseUp(true);
         else DropDown();
@@ -384,10 +384,10 @@ namespace XDBGrids
         CloseUp(Key == 13);
         Key = 0;
       }
-      else if (FListVisible && FActiveList is TCustomListBox && (Key == 38 || Key == 40))
+      else if (FListVisible && FActiveList is TCustomListBox && (Key == Borland.Vcl.Units.Windows.VK_UP || Key == Borland.Vcl.Units.Windows.VK_DOWN))
       {
         TCustomListBox List = (TCustomListBox)FActiveList;
-        List.ItemIndex = Math.Max(0, Math.Min(List.Items.Count - 1, List.ItemIndex + (Key == 40 ? 1 : -1)));
+        List.ItemIndex = Math.Max(0, Math.Min(List.Items.Count - 1, List.ItemIndex + (Key == Borland.Vcl.Units.Windows.VK_DOWN ? 1 : -1)));
         Key = 0;
       }
       else if (FListVisible && FActiveList is TXPopupCalculator)
@@ -534,7 +534,7 @@ namespace XDBGrids
         FDisplay.Text = (FNewNumber ? "" : FDisplay.Text) + C;
         FNewNumber = false;
       }
-      else if (Key == 8 && FDisplay.Text.Length > 0)
+      else if (Key == Borland.Vcl.Units.Windows.VK_BACK && FDisplay.Text.Length > 0)
       {
         FDisplay.Text = FDisplay.Text.Substring(0, FDisplay.Text.Length - 1);
       }

@@ -153,7 +153,7 @@ namespace XDBGrids.Units
         {
             Borland.Vcl.tagMSG AMessage = default(Borland.Vcl.tagMSG);
             AMessage.message = 0U;
-            if (Borland.Vcl.Units.Windows.PeekMessage(out AMessage, Wnd, (uint)Msg, (uint)Msg, 1U) != (Borland.Delphi.LongBool)0 && AMessage.message == 18U)
+            if (Borland.Vcl.Units.Windows.PeekMessage(out AMessage, Wnd, (uint)Msg, (uint)Msg, 1U) != (Borland.Delphi.LongBool)0 && AMessage.message == Borland.Vcl.Units.Messages.WM_QUIT)
             {
                 Borland.Vcl.Units.Windows.PostQuitMessage(AMessage.wParam);
             }
@@ -695,20 +695,20 @@ namespace XDBGrids.Units
 
         internal static void ApplyMarkerStyle(Borland.Vcl.TCanvas Canvas, TMarkerStyle MarkerStyle, bool Transparent)
         {
-            Borland.Vcl.TColor[] Colors = new Borland.Vcl.TColor[6] {(Borland.Vcl.TColor)16777215, (Borland.Vcl.TColor)(-16777194), (Borland.Vcl.TColor)(-16777200), (Borland.Vcl.TColor)(-16777195), (Borland.Vcl.TColor)0, (Borland.Vcl.TColor)32896};
+            Borland.Vcl.TColor[] Colors = new Borland.Vcl.TColor[6] {TColor.clWhite, TColor.cl3DLight, TColor.clBtnShadow, TColor.cl3DDkShadow, TColor.clBlack, TColor.clOlive};
             if (!Transparent)
             {
-                Colors[5] = (Borland.Vcl.TColor)16777215;
+                Colors[5] = TColor.clWhite;
             }
             if (MarkerStyle >= TMarkerStyle.msMinus && MarkerStyle <= TMarkerStyle.msCross)
             {
-                Colors[1] = (Borland.Vcl.TColor)32896;
+                Colors[1] = TColor.clOlive;
             }
-            ReplaceColor(Canvas, (Borland.Vcl.TColor)16776960, Colors[MarkerColorIndexes[(int)MarkerStyle - 2][0]]);
-            ReplaceColor(Canvas, (Borland.Vcl.TColor)8421376, Colors[MarkerColorIndexes[(int)MarkerStyle - 2][1]]);
-            ReplaceColor(Canvas, (Borland.Vcl.TColor)16711680, Colors[MarkerColorIndexes[(int)MarkerStyle - 2][2]]);
-            ReplaceColor(Canvas, (Borland.Vcl.TColor)8388608, Colors[MarkerColorIndexes[(int)MarkerStyle - 2][3]]);
-            ReplaceColor(Canvas, (Borland.Vcl.TColor)65280, Colors[5]);
+            ReplaceColor(Canvas, TColor.clAqua, Colors[MarkerColorIndexes[(int)MarkerStyle - 2][0]]);
+            ReplaceColor(Canvas, TColor.clTeal, Colors[MarkerColorIndexes[(int)MarkerStyle - 2][1]]);
+            ReplaceColor(Canvas, TColor.clBlue, Colors[MarkerColorIndexes[(int)MarkerStyle - 2][2]]);
+            ReplaceColor(Canvas, TColor.clNavy, Colors[MarkerColorIndexes[(int)MarkerStyle - 2][3]]);
+            ReplaceColor(Canvas, TColor.clLime, Colors[5]);
         }
 
         internal static bool ReadOnlyField(Borland.Vcl.TField Field)
