@@ -519,8 +519,7 @@ namespace XDBGrids
 			}
 			public virtual object CreateInstance(XDBGrids.TXColumn Column)
 			{
-				object @as = new TXColumnReport(Column);
-				return @as;
+				return new TXColumnReport(Column);
 			}
 		}
 		protected internal virtual void AssignTo(System.MarshalByRefObject Dest)

@@ -18,18 +18,12 @@ namespace XDBGrids
 
 			public override System.Object Create(System.ComponentModel.Component AOwner)
 			{
-				System.Object @as;
-
-                @as = new TXHintListBox(AOwner);
-				return @as;
+                return new TXHintListBox(AOwner);
 			}
 
 			public override System.Object CreateNew(System.ComponentModel.Component AOwner, [System.Runtime.InteropServices.DefaultParameterValue(0)] System.Int32 Dummy, [System.Runtime.InteropServices.DefaultParameterValue((Borland.Vcl.TCreateNewReserved)0)][System.Runtime.InteropServices.In] Borland.Vcl.TCreateNewReserved AType)
 			{
-				System.Object @as;
-
-                @as = new TXHintListBox(AOwner, Dummy, AType);
-				return @as;
+                return new TXHintListBox(AOwner, Dummy, AType);
 			}
 		}
 

@@ -140,8 +140,7 @@ namespace XDBGrids.Units
 
         internal static bool NewComCtrls()
         {
-            bool __result = Borland.Vcl.Units.ComCtrls.GetComCtlVersion() >= 393216;
-            return __result;
+            return Borland.Vcl.Units.ComCtrls.GetComCtlVersion() >= 393216;
         }
 
         internal static void RaiseGridError([In]string S)
@@ -170,8 +169,7 @@ namespace XDBGrids.Units
             {
                 Result = 1;
             }
-            bool __result = Result != 0;
-            return __result;
+            return Result != 0;
         }
 
         internal static void UsesBitmap()
@@ -291,8 +289,7 @@ namespace XDBGrids.Units
                 ARect.Left = ARect.Right;
                 ARect.Right = Temp;
             }
-            Borland.Vcl.TRect __result = ARect;
-            return __result;
+            return ARect;
         }
 
         internal static string RTLText([In]string S)
@@ -749,8 +746,7 @@ namespace XDBGrids.Units
 
         public static int ScanInt(ref string S, int Default, [DefaultParameterValue("")]string Delimiter)
         {
-            int __result = Borland.Vcl.Units.SysUtils.StrToIntDef(ScanStr(ref S, Delimiter), Default);
-            return __result;
+            return Borland.Vcl.Units.SysUtils.StrToIntDef(ScanStr(ref S, Delimiter), Default);
         }
 
         public static void ModifyOrderFields(Borland.Vcl.TStrings SQL, string OrderFields)
