@@ -44,10 +44,10 @@ namespace XDBGrids
                 FGrid.BeginLayout();
                 try
                 {
-                    var bool_0 = FGrid.StretchMode;
+                    var OldStretchMode = FGrid.StretchMode;
                     FGrid.StretchMode = false;
                     base.Assign(Source);
-                    FGrid.StretchMode = bool_0;
+                    FGrid.StretchMode = OldStretchMode;
                 }
                 finally
                 {

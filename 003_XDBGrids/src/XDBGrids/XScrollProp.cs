@@ -189,8 +189,8 @@ namespace XDBGrids
                 FAutoStretch = Value;
                 if (Grid.StretchMode)
                 {
-                    var _0 = Grid.ScrollBars;
-                    if (_0 == TScrollStyle.ssHorizontal || _0 == TScrollStyle.ssBoth)
+                    var ScrollBars = Grid.ScrollBars;
+                    if (ScrollBars == TScrollStyle.ssHorizontal || ScrollBars == TScrollStyle.ssBoth)
                     {
                         Grid.StretchMode = false;
                         Grid.StretchMode = true;
