@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using Borland.Vcl;
 using Borland.Delphi;
 namespace XDBGrids
