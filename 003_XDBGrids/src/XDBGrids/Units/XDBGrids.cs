@@ -120,22 +120,22 @@ namespace XDBGrids.Units
 
         internal static int Max(int X, int Y)
         {
-            int __result = Y;
+            int Result = Y;
             if (X > Y)
             {
-                __result = X;
+                Result = X;
             }
-            return __result;
+            return Result;
         }
 
         internal static int Min(int X, int Y)
         {
-            int __result = Y;
+            int Result = Y;
             if (X < Y)
             {
-                __result = X;
+                Result = X;
             }
-            return __result;
+            return Result;
         }
 
         internal static bool NewComCtrls()
@@ -214,37 +214,37 @@ namespace XDBGrids.Units
             {
                 I = I + 1;
             }
-            string __result = Borland.Delphi.Units.System.Copy(Text, 1, I - 1);
+            string Result = Borland.Delphi.Units.System.Copy(Text, 1, I - 1);
             if (I < (Text?.Length ?? 0) && Text[I - 1] == '\r' && Text[I + 1 - 1] == '\n')
             {
                 I = I + 1;
             }
             Text = Borland.Delphi.Units.System.Copy(Text, I + 1, (Text?.Length ?? 0) - I);
-            return __result;
+            return Result;
         }
 
         internal static int TextLinesCount([In]string Text)
         {
             int I;
-            int __result = 1;
+            int Result = 1;
             for (I = 1; I <= (Text?.Length ?? 0); I++)
             {
                 if (Text[I - 1] == '\r' || (Text[I - 1] == '\n' && (I == 1 || Text[I - 1 - 1] != '\r')))
                 {
-                    __result = __result + 1;
+                    Result = Result + 1;
                 }
             }
-            return __result;
+            return Result;
         }
 
         internal static int TextLinesWidth(string Text, Borland.Vcl.TCanvas ACanvas)
         {
-            int __result = 0;
+            int Result = 0;
             while (!string.IsNullOrEmpty(Text))
             {
-                __result = Max(__result, ACanvas.TextWidth(TextScanLines(ref Text)));
+                Result = Max(Result, ACanvas.TextWidth(TextScanLines(ref Text)));
             }
-            return __result;
+            return Result;
         }
 
         internal static void WordWrapText(ref string Text, Borland.Vcl.TCanvas ACanvas, int Width, int Count)
@@ -532,15 +532,15 @@ namespace XDBGrids.Units
 
         internal static Borland.Vcl.TRect GetImageRect([In] ref TImageDrawFrame Self, int Left, int Top)
         {
-            Borland.Vcl.TRect __result;
+            Borland.Vcl.TRect Result;
             if (Self.ImageDraw >= TImageDraw.idScaled && Self.ImageDraw <= TImageDraw.idTileRow)
             {
-                Borland.Vcl.Units.Windows.SetRect(out __result, Left, Top, Left + Self.ARect.Right - Self.ARect.Left, Top + Self.ARect.Bottom - Self.ARect.Top);
-                Borland.Vcl.Units.Windows.InflateRect(ref __result, -Self.ImageOffsetX, -Self.ImageOffsetY);
+                Borland.Vcl.Units.Windows.SetRect(out Result, Left, Top, Left + Self.ARect.Right - Self.ARect.Left, Top + Self.ARect.Bottom - Self.ARect.Top);
+                Borland.Vcl.Units.Windows.InflateRect(ref Result, -Self.ImageOffsetX, -Self.ImageOffsetY);
                 if (Self.ImageDraw == TImageDraw.idScaled)
                 {
-                    int RectWidth = __result.Right - __result.Left;
-                    int RectHeight = __result.Bottom - __result.Top;
+                    int RectWidth = Result.Right - Result.Left;
+                    int RectHeight = Result.Bottom - Result.Top;
                     double ScaleX = (double)RectWidth / (double)Self.Picture.Width;
                     if (double.IsNaN(ScaleX) || double.IsInfinity(ScaleX))
                     {
@@ -553,45 +553,45 @@ namespace XDBGrids.Units
                     }
                     if (ScaleX > ScaleY)
                     {
-                        __result.Right = (int)(__result.Left + System.Math.Round(Self.Picture.Width * ScaleY));
-                        Borland.Vcl.Units.Types.OffsetRect(ref __result, (RectWidth - (__result.Right - __result.Left)) / 2, 0);
+                        Result.Right = (int)(Result.Left + System.Math.Round(Self.Picture.Width * ScaleY));
+                        Borland.Vcl.Units.Types.OffsetRect(ref Result, (RectWidth - (Result.Right - Result.Left)) / 2, 0);
                     }
                     else
                     {
-                        __result.Bottom = (int)(__result.Top + System.Math.Round(Self.Picture.Height * ScaleX));
-                        Borland.Vcl.Units.Types.OffsetRect(ref __result, 0, (RectHeight - (__result.Bottom - __result.Top)) / 2);
+                        Result.Bottom = (int)(Result.Top + System.Math.Round(Self.Picture.Height * ScaleX));
+                        Borland.Vcl.Units.Types.OffsetRect(ref Result, 0, (RectHeight - (Result.Bottom - Result.Top)) / 2);
                     }
                 }
             }
             else
             {
-                Borland.Vcl.Units.Windows.SetRect(out __result, Left, Top, Left + Self.Picture.Width, Top + Self.Picture.Height);
+                Borland.Vcl.Units.Windows.SetRect(out Result, Left, Top, Left + Self.Picture.Width, Top + Self.Picture.Height);
                 switch (Self.Alignment)
                 {
                     case TAlignment.taLeftJustify:
-                        Borland.Vcl.Units.Types.OffsetRect(ref __result, Self.ImageOffsetX, 0);
+                        Borland.Vcl.Units.Types.OffsetRect(ref Result, Self.ImageOffsetX, 0);
                         break;
                     case TAlignment.taRightJustify:
-                        Borland.Vcl.Units.Types.OffsetRect(ref __result, Self.ARect.Right - Self.ARect.Left - Self.Picture.Width - Self.ImageOffsetX, 0);
+                        Borland.Vcl.Units.Types.OffsetRect(ref Result, Self.ARect.Right - Self.ARect.Left - Self.Picture.Width - Self.ImageOffsetX, 0);
                         break;
                     case TAlignment.taCenter:
-                        Borland.Vcl.Units.Types.OffsetRect(ref __result, (Self.ARect.Right - Self.ARect.Left - Self.Picture.Width) / 2 + Self.ImageOffsetX, 0);
+                        Borland.Vcl.Units.Types.OffsetRect(ref Result, (Self.ARect.Right - Self.ARect.Left - Self.Picture.Width) / 2 + Self.ImageOffsetX, 0);
                         break;
                 }
                 switch (Self.VAlignment)
                 {
                     case TVAlignment.tvTopJustify:
-                        Borland.Vcl.Units.Types.OffsetRect(ref __result, 0, Self.ImageOffsetY);
+                        Borland.Vcl.Units.Types.OffsetRect(ref Result, 0, Self.ImageOffsetY);
                         break;
                     case TVAlignment.tvBottomJustify:
-                        Borland.Vcl.Units.Types.OffsetRect(ref __result, 0, Self.ARect.Bottom - Self.ARect.Top - Self.Picture.Height - Self.ImageOffsetY);
+                        Borland.Vcl.Units.Types.OffsetRect(ref Result, 0, Self.ARect.Bottom - Self.ARect.Top - Self.Picture.Height - Self.ImageOffsetY);
                         break;
                     case TVAlignment.tvCenter:
-                        Borland.Vcl.Units.Types.OffsetRect(ref __result, 0, (Self.ARect.Bottom - Self.ARect.Top - Self.Picture.Height) / 2 + Self.ImageOffsetY);
+                        Borland.Vcl.Units.Types.OffsetRect(ref Result, 0, (Self.ARect.Bottom - Self.ARect.Top - Self.Picture.Height) / 2 + Self.ImageOffsetY);
                         break;
                 }
             }
-            return __result;
+            return Result;
         }
 
         internal static void TileImage([In] ref TImageDrawFrame Self, Borland.Vcl.TCanvas ACanvas, Borland.Vcl.TRect ARect, Borland.Vcl.TGraphic Graphic, int Left, int Top)
@@ -615,16 +615,16 @@ namespace XDBGrids.Units
 
         internal static int GetTileLeft([In] ref TImageDrawFrame Self, Borland.Vcl.TCanvas ACanvas, Borland.Vcl.TRect ARect)
         {
-            int __result;
+            int Result;
             if (ACanvas.CanvasOrientation != TCanvasOrientation.coRightToLeft)
             {
-                __result = ARect.Left;
+                Result = ARect.Left;
             }
             else
             {
-                __result = Self.Picture.Graphic.Width - ARect.Right % Self.Picture.Graphic.Width;
+                Result = Self.Picture.Graphic.Width - ARect.Right % Self.Picture.Graphic.Width;
             }
-            return __result;
+            return Result;
         }
 
         internal static void DrawImages(Borland.Vcl.TImageList Images, Borland.Vcl.TCanvas ACanvas, Borland.Vcl.TRect ARect, int ALeft, int ATop, int AImageIndex, bool ARightToLeft, bool IsThemed)
@@ -710,26 +710,26 @@ namespace XDBGrids.Units
 
         internal static bool ReadOnlyField(Borland.Vcl.TField Field)
         {
-            bool __result = Field.ReadOnly;
-            if (!__result && Field.FieldKind == Borland.Vcl.TFieldKind.fkLookup)
+            bool Result = Field.ReadOnly;
+            if (!Result && Field.FieldKind == Borland.Vcl.TFieldKind.fkLookup)
             {
-                __result = true;
+                Result = true;
                 if (Field.DataSet != null)
                 {
                     Borland.Vcl.TField LookupField = Field.DataSet.FindField(Field.KeyFields);
                     if (LookupField != null)
                     {
-                        __result = LookupField.ReadOnly;
+                        Result = LookupField.ReadOnly;
                     }
                 }
             }
-            return __result;
+            return Result;
         }
 
         public static string ScanStr(ref string S, [DefaultParameterValue("")]string Delimiter)
         {
             int I;
-            string __result;
+            string Result;
             if (string.IsNullOrEmpty(Delimiter))
             {
                 Delimiter = DefaultDelimiter;
@@ -739,9 +739,9 @@ namespace XDBGrids.Units
             {
                 I = (S?.Length ?? 0) + 1;
             }
-            __result = Borland.Delphi.Units.System.Copy(S, 1, I - 1);
+            Result = Borland.Delphi.Units.System.Copy(S, 1, I - 1);
             S = Borland.Delphi.Units.System.Copy(S, I + (Delimiter?.Length ?? 0), (S?.Length ?? 0));
-            return __result;
+            return Result;
         }
 
         public static int ScanInt(ref string S, int Default, [DefaultParameterValue("")]string Delimiter)
@@ -807,7 +807,7 @@ namespace XDBGrids.Units
         {
             int I;
             int J;
-            string __result = string.Empty;
+            string Result = string.Empty;
             if (SQL != null)
             {
                 for (I = SQL.Count - 1; I >= 0; --I)
@@ -815,49 +815,49 @@ namespace XDBGrids.Units
                     J = Borland.Delphi.Units.System.Pos("ORDER BY ", Borland.Vcl.Units.SysUtils.UpperCase(SQL.get_Strings(I)));
                     if (J > 0)
                     {
-                        __result = Borland.Vcl.Units.SysUtils.Trim(Borland.Delphi.Units.System.Copy(SQL.get_Strings(I), J + 9, (SQL.get_Strings(I)?.Length ?? 0)));
-                        if (string.IsNullOrEmpty(__result))
+                        Result = Borland.Vcl.Units.SysUtils.Trim(Borland.Delphi.Units.System.Copy(SQL.get_Strings(I), J + 9, (SQL.get_Strings(I)?.Length ?? 0)));
+                        if (string.IsNullOrEmpty(Result))
                         {
                             break;
                         }
-                        if (__result[(__result?.Length ?? 0) - 1] != ';')
+                        if (Result[(Result?.Length ?? 0) - 1] != ';')
                         {
                             break;
                         }
-                        __result = Borland.Vcl.Units.SysUtils.Trim(Borland.Delphi.Units.System.Copy(__result, 1, (__result?.Length ?? 0) - 1));
+                        Result = Borland.Vcl.Units.SysUtils.Trim(Borland.Delphi.Units.System.Copy(Result, 1, (Result?.Length ?? 0) - 1));
                         break;
                     }
                 }
             }
-            return __result;
+            return Result;
         }
 
         public static string CommaToSemicolon([In]string S)
         {
             int I;
-            string __result = S;
+            string Result = S;
             for (I = 1; I <= (S?.Length ?? 0); I++)
             {
-                if (__result[I - 1] == ',')
+                if (Result[I - 1] == ',')
                 {
-                    Borland.Delphi.Units.System.SetStringChar(ref __result, I - 1, ';');
+                    Borland.Delphi.Units.System.SetStringChar(ref Result, I - 1, ';');
                 }
             }
-            return __result;
+            return Result;
         }
 
         public static string SemicolonToComma([In]string S)
         {
             int I;
-            string __result = S;
+            string Result = S;
             for (I = 1; I <= (S?.Length ?? 0); I++)
             {
-                if (__result[I - 1] == ';')
+                if (Result[I - 1] == ';')
                 {
-                    Borland.Delphi.Units.System.SetStringChar(ref __result, I - 1, ',');
+                    Borland.Delphi.Units.System.SetStringChar(ref Result, I - 1, ',');
                 }
             }
-            return __result;
+            return Result;
         }
 
         public static void UnitInitialization()
