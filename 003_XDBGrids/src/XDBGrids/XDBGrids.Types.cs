@@ -576,16 +576,16 @@ namespace XDBGrids
 		}
 		public bool IsPrinted()
 		{
-			bool result = false;
+			bool Result = false;
 			if (!this.FColumn.Showing || !this.Visible)
 			{
-				result = false;
+				Result = false;
 			}
 			else
 			{
-				result = true;
+				Result = true;
 			}
-			return result;
+			return Result;
 		}
 		public virtual void RestoreDefaults()
 		{
