@@ -519,8 +519,7 @@ namespace XDBGrids
 			}
 			public virtual object CreateInstance(XDBGrids.TXColumn Column)
 			{
-				object @as = new TXColumnReport(Column);
-				return @as;
+				return new TXColumnReport(Column);
 			}
 		}
 		protected internal virtual void AssignTo(System.MarshalByRefObject Dest)
@@ -577,16 +576,16 @@ namespace XDBGrids
 		}
 		public bool IsPrinted()
 		{
-			bool result = false;
+			bool Result = false;
 			if (!this.FColumn.Showing || !this.Visible)
 			{
-				result = false;
+				Result = false;
 			}
 			else
 			{
-				result = true;
+				Result = true;
 			}
-			return result;
+			return Result;
 		}
 		public virtual void RestoreDefaults()
 		{

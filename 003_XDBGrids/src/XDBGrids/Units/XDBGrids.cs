@@ -120,28 +120,27 @@ namespace XDBGrids.Units
 
         internal static int Max(int X, int Y)
         {
-            int __result = Y;
+            int Result = Y;
             if (X > Y)
             {
-                __result = X;
+                Result = X;
             }
-            return __result;
+            return Result;
         }
 
         internal static int Min(int X, int Y)
         {
-            int __result = Y;
+            int Result = Y;
             if (X < Y)
             {
-                __result = X;
+                Result = X;
             }
-            return __result;
+            return Result;
         }
 
         internal static bool NewComCtrls()
         {
-            bool __result = Borland.Vcl.Units.ComCtrls.GetComCtlVersion() >= 393216;
-            return __result;
+            return Borland.Vcl.Units.ComCtrls.GetComCtlVersion() >= 393216;
         }
 
         internal static void RaiseGridError([In]string S)
@@ -153,7 +152,7 @@ namespace XDBGrids.Units
         {
             Borland.Vcl.tagMSG AMessage = default(Borland.Vcl.tagMSG);
             AMessage.message = 0U;
-            if (Borland.Vcl.Units.Windows.PeekMessage(out AMessage, Wnd, (uint)Msg, (uint)Msg, 1U) != (Borland.Delphi.LongBool)0 && AMessage.message == 18U)
+            if (Borland.Vcl.Units.Windows.PeekMessage(out AMessage, Wnd, (uint)Msg, (uint)Msg, 1U) != (Borland.Delphi.LongBool)0 && AMessage.message == Borland.Vcl.Units.Messages.WM_QUIT)
             {
                 Borland.Vcl.Units.Windows.PostQuitMessage(AMessage.wParam);
             }
@@ -170,8 +169,7 @@ namespace XDBGrids.Units
             {
                 Result = 1;
             }
-            bool __result = Result != 0;
-            return __result;
+            return Result != 0;
         }
 
         internal static void UsesBitmap()
@@ -216,37 +214,37 @@ namespace XDBGrids.Units
             {
                 I = I + 1;
             }
-            string __result = Borland.Delphi.Units.System.Copy(Text, 1, I - 1);
+            string Result = Borland.Delphi.Units.System.Copy(Text, 1, I - 1);
             if (I < (Text?.Length ?? 0) && Text[I - 1] == '\r' && Text[I + 1 - 1] == '\n')
             {
                 I = I + 1;
             }
             Text = Borland.Delphi.Units.System.Copy(Text, I + 1, (Text?.Length ?? 0) - I);
-            return __result;
+            return Result;
         }
 
         internal static int TextLinesCount([In]string Text)
         {
             int I;
-            int __result = 1;
+            int Result = 1;
             for (I = 1; I <= (Text?.Length ?? 0); I++)
             {
                 if (Text[I - 1] == '\r' || (Text[I - 1] == '\n' && (I == 1 || Text[I - 1 - 1] != '\r')))
                 {
-                    __result = __result + 1;
+                    Result = Result + 1;
                 }
             }
-            return __result;
+            return Result;
         }
 
         internal static int TextLinesWidth(string Text, Borland.Vcl.TCanvas ACanvas)
         {
-            int __result = 0;
+            int Result = 0;
             while (!string.IsNullOrEmpty(Text))
             {
-                __result = Max(__result, ACanvas.TextWidth(TextScanLines(ref Text)));
+                Result = Max(Result, ACanvas.TextWidth(TextScanLines(ref Text)));
             }
-            return __result;
+            return Result;
         }
 
         internal static void WordWrapText(ref string Text, Borland.Vcl.TCanvas ACanvas, int Width, int Count)
@@ -291,8 +289,7 @@ namespace XDBGrids.Units
                 ARect.Left = ARect.Right;
                 ARect.Right = Temp;
             }
-            Borland.Vcl.TRect __result = ARect;
-            return __result;
+            return ARect;
         }
 
         internal static string RTLText([In]string S)
@@ -535,15 +532,15 @@ namespace XDBGrids.Units
 
         internal static Borland.Vcl.TRect GetImageRect([In] ref TImageDrawFrame Self, int Left, int Top)
         {
-            Borland.Vcl.TRect __result;
+            Borland.Vcl.TRect Result;
             if (Self.ImageDraw >= TImageDraw.idScaled && Self.ImageDraw <= TImageDraw.idTileRow)
             {
-                Borland.Vcl.Units.Windows.SetRect(out __result, Left, Top, Left + Self.ARect.Right - Self.ARect.Left, Top + Self.ARect.Bottom - Self.ARect.Top);
-                Borland.Vcl.Units.Windows.InflateRect(ref __result, -Self.ImageOffsetX, -Self.ImageOffsetY);
+                Borland.Vcl.Units.Windows.SetRect(out Result, Left, Top, Left + Self.ARect.Right - Self.ARect.Left, Top + Self.ARect.Bottom - Self.ARect.Top);
+                Borland.Vcl.Units.Windows.InflateRect(ref Result, -Self.ImageOffsetX, -Self.ImageOffsetY);
                 if (Self.ImageDraw == TImageDraw.idScaled)
                 {
-                    int RectWidth = __result.Right - __result.Left;
-                    int RectHeight = __result.Bottom - __result.Top;
+                    int RectWidth = Result.Right - Result.Left;
+                    int RectHeight = Result.Bottom - Result.Top;
                     double ScaleX = (double)RectWidth / (double)Self.Picture.Width;
                     if (double.IsNaN(ScaleX) || double.IsInfinity(ScaleX))
                     {
@@ -556,45 +553,45 @@ namespace XDBGrids.Units
                     }
                     if (ScaleX > ScaleY)
                     {
-                        __result.Right = (int)(__result.Left + System.Math.Round(Self.Picture.Width * ScaleY));
-                        Borland.Vcl.Units.Types.OffsetRect(ref __result, (RectWidth - (__result.Right - __result.Left)) / 2, 0);
+                        Result.Right = (int)(Result.Left + System.Math.Round(Self.Picture.Width * ScaleY));
+                        Borland.Vcl.Units.Types.OffsetRect(ref Result, (RectWidth - (Result.Right - Result.Left)) / 2, 0);
                     }
                     else
                     {
-                        __result.Bottom = (int)(__result.Top + System.Math.Round(Self.Picture.Height * ScaleX));
-                        Borland.Vcl.Units.Types.OffsetRect(ref __result, 0, (RectHeight - (__result.Bottom - __result.Top)) / 2);
+                        Result.Bottom = (int)(Result.Top + System.Math.Round(Self.Picture.Height * ScaleX));
+                        Borland.Vcl.Units.Types.OffsetRect(ref Result, 0, (RectHeight - (Result.Bottom - Result.Top)) / 2);
                     }
                 }
             }
             else
             {
-                Borland.Vcl.Units.Windows.SetRect(out __result, Left, Top, Left + Self.Picture.Width, Top + Self.Picture.Height);
+                Borland.Vcl.Units.Windows.SetRect(out Result, Left, Top, Left + Self.Picture.Width, Top + Self.Picture.Height);
                 switch (Self.Alignment)
                 {
                     case TAlignment.taLeftJustify:
-                        Borland.Vcl.Units.Types.OffsetRect(ref __result, Self.ImageOffsetX, 0);
+                        Borland.Vcl.Units.Types.OffsetRect(ref Result, Self.ImageOffsetX, 0);
                         break;
                     case TAlignment.taRightJustify:
-                        Borland.Vcl.Units.Types.OffsetRect(ref __result, Self.ARect.Right - Self.ARect.Left - Self.Picture.Width - Self.ImageOffsetX, 0);
+                        Borland.Vcl.Units.Types.OffsetRect(ref Result, Self.ARect.Right - Self.ARect.Left - Self.Picture.Width - Self.ImageOffsetX, 0);
                         break;
                     case TAlignment.taCenter:
-                        Borland.Vcl.Units.Types.OffsetRect(ref __result, (Self.ARect.Right - Self.ARect.Left - Self.Picture.Width) / 2 + Self.ImageOffsetX, 0);
+                        Borland.Vcl.Units.Types.OffsetRect(ref Result, (Self.ARect.Right - Self.ARect.Left - Self.Picture.Width) / 2 + Self.ImageOffsetX, 0);
                         break;
                 }
                 switch (Self.VAlignment)
                 {
                     case TVAlignment.tvTopJustify:
-                        Borland.Vcl.Units.Types.OffsetRect(ref __result, 0, Self.ImageOffsetY);
+                        Borland.Vcl.Units.Types.OffsetRect(ref Result, 0, Self.ImageOffsetY);
                         break;
                     case TVAlignment.tvBottomJustify:
-                        Borland.Vcl.Units.Types.OffsetRect(ref __result, 0, Self.ARect.Bottom - Self.ARect.Top - Self.Picture.Height - Self.ImageOffsetY);
+                        Borland.Vcl.Units.Types.OffsetRect(ref Result, 0, Self.ARect.Bottom - Self.ARect.Top - Self.Picture.Height - Self.ImageOffsetY);
                         break;
                     case TVAlignment.tvCenter:
-                        Borland.Vcl.Units.Types.OffsetRect(ref __result, 0, (Self.ARect.Bottom - Self.ARect.Top - Self.Picture.Height) / 2 + Self.ImageOffsetY);
+                        Borland.Vcl.Units.Types.OffsetRect(ref Result, 0, (Self.ARect.Bottom - Self.ARect.Top - Self.Picture.Height) / 2 + Self.ImageOffsetY);
                         break;
                 }
             }
-            return __result;
+            return Result;
         }
 
         internal static void TileImage([In] ref TImageDrawFrame Self, Borland.Vcl.TCanvas ACanvas, Borland.Vcl.TRect ARect, Borland.Vcl.TGraphic Graphic, int Left, int Top)
@@ -618,16 +615,16 @@ namespace XDBGrids.Units
 
         internal static int GetTileLeft([In] ref TImageDrawFrame Self, Borland.Vcl.TCanvas ACanvas, Borland.Vcl.TRect ARect)
         {
-            int __result;
+            int Result;
             if (ACanvas.CanvasOrientation != TCanvasOrientation.coRightToLeft)
             {
-                __result = ARect.Left;
+                Result = ARect.Left;
             }
             else
             {
-                __result = Self.Picture.Graphic.Width - ARect.Right % Self.Picture.Graphic.Width;
+                Result = Self.Picture.Graphic.Width - ARect.Right % Self.Picture.Graphic.Width;
             }
-            return __result;
+            return Result;
         }
 
         internal static void DrawImages(Borland.Vcl.TImageList Images, Borland.Vcl.TCanvas ACanvas, Borland.Vcl.TRect ARect, int ALeft, int ATop, int AImageIndex, bool ARightToLeft, bool IsThemed)
@@ -695,44 +692,44 @@ namespace XDBGrids.Units
 
         internal static void ApplyMarkerStyle(Borland.Vcl.TCanvas Canvas, TMarkerStyle MarkerStyle, bool Transparent)
         {
-            Borland.Vcl.TColor[] Colors = new Borland.Vcl.TColor[6] {(Borland.Vcl.TColor)16777215, (Borland.Vcl.TColor)(-16777194), (Borland.Vcl.TColor)(-16777200), (Borland.Vcl.TColor)(-16777195), (Borland.Vcl.TColor)0, (Borland.Vcl.TColor)32896};
+            Borland.Vcl.TColor[] Colors = new Borland.Vcl.TColor[6] {TColor.clWhite, TColor.cl3DLight, TColor.clBtnShadow, TColor.cl3DDkShadow, TColor.clBlack, TColor.clOlive};
             if (!Transparent)
             {
-                Colors[5] = (Borland.Vcl.TColor)16777215;
+                Colors[5] = TColor.clWhite;
             }
             if (MarkerStyle >= TMarkerStyle.msMinus && MarkerStyle <= TMarkerStyle.msCross)
             {
-                Colors[1] = (Borland.Vcl.TColor)32896;
+                Colors[1] = TColor.clOlive;
             }
-            ReplaceColor(Canvas, (Borland.Vcl.TColor)16776960, Colors[MarkerColorIndexes[(int)MarkerStyle - 2][0]]);
-            ReplaceColor(Canvas, (Borland.Vcl.TColor)8421376, Colors[MarkerColorIndexes[(int)MarkerStyle - 2][1]]);
-            ReplaceColor(Canvas, (Borland.Vcl.TColor)16711680, Colors[MarkerColorIndexes[(int)MarkerStyle - 2][2]]);
-            ReplaceColor(Canvas, (Borland.Vcl.TColor)8388608, Colors[MarkerColorIndexes[(int)MarkerStyle - 2][3]]);
-            ReplaceColor(Canvas, (Borland.Vcl.TColor)65280, Colors[5]);
+            ReplaceColor(Canvas, TColor.clAqua, Colors[MarkerColorIndexes[(int)MarkerStyle - 2][0]]);
+            ReplaceColor(Canvas, TColor.clTeal, Colors[MarkerColorIndexes[(int)MarkerStyle - 2][1]]);
+            ReplaceColor(Canvas, TColor.clBlue, Colors[MarkerColorIndexes[(int)MarkerStyle - 2][2]]);
+            ReplaceColor(Canvas, TColor.clNavy, Colors[MarkerColorIndexes[(int)MarkerStyle - 2][3]]);
+            ReplaceColor(Canvas, TColor.clLime, Colors[5]);
         }
 
         internal static bool ReadOnlyField(Borland.Vcl.TField Field)
         {
-            bool __result = Field.ReadOnly;
-            if (!__result && Field.FieldKind == Borland.Vcl.TFieldKind.fkLookup)
+            bool Result = Field.ReadOnly;
+            if (!Result && Field.FieldKind == Borland.Vcl.TFieldKind.fkLookup)
             {
-                __result = true;
+                Result = true;
                 if (Field.DataSet != null)
                 {
                     Borland.Vcl.TField LookupField = Field.DataSet.FindField(Field.KeyFields);
                     if (LookupField != null)
                     {
-                        __result = LookupField.ReadOnly;
+                        Result = LookupField.ReadOnly;
                     }
                 }
             }
-            return __result;
+            return Result;
         }
 
         public static string ScanStr(ref string S, [DefaultParameterValue("")]string Delimiter)
         {
             int I;
-            string __result;
+            string Result;
             if (string.IsNullOrEmpty(Delimiter))
             {
                 Delimiter = DefaultDelimiter;
@@ -742,15 +739,14 @@ namespace XDBGrids.Units
             {
                 I = (S?.Length ?? 0) + 1;
             }
-            __result = Borland.Delphi.Units.System.Copy(S, 1, I - 1);
+            Result = Borland.Delphi.Units.System.Copy(S, 1, I - 1);
             S = Borland.Delphi.Units.System.Copy(S, I + (Delimiter?.Length ?? 0), (S?.Length ?? 0));
-            return __result;
+            return Result;
         }
 
         public static int ScanInt(ref string S, int Default, [DefaultParameterValue("")]string Delimiter)
         {
-            int __result = Borland.Vcl.Units.SysUtils.StrToIntDef(ScanStr(ref S, Delimiter), Default);
-            return __result;
+            return Borland.Vcl.Units.SysUtils.StrToIntDef(ScanStr(ref S, Delimiter), Default);
         }
 
         public static void ModifyOrderFields(Borland.Vcl.TStrings SQL, string OrderFields)
@@ -811,7 +807,7 @@ namespace XDBGrids.Units
         {
             int I;
             int J;
-            string __result = string.Empty;
+            string Result = string.Empty;
             if (SQL != null)
             {
                 for (I = SQL.Count - 1; I >= 0; --I)
@@ -819,49 +815,49 @@ namespace XDBGrids.Units
                     J = Borland.Delphi.Units.System.Pos("ORDER BY ", Borland.Vcl.Units.SysUtils.UpperCase(SQL.get_Strings(I)));
                     if (J > 0)
                     {
-                        __result = Borland.Vcl.Units.SysUtils.Trim(Borland.Delphi.Units.System.Copy(SQL.get_Strings(I), J + 9, (SQL.get_Strings(I)?.Length ?? 0)));
-                        if (string.IsNullOrEmpty(__result))
+                        Result = Borland.Vcl.Units.SysUtils.Trim(Borland.Delphi.Units.System.Copy(SQL.get_Strings(I), J + 9, (SQL.get_Strings(I)?.Length ?? 0)));
+                        if (string.IsNullOrEmpty(Result))
                         {
                             break;
                         }
-                        if (__result[(__result?.Length ?? 0) - 1] != ';')
+                        if (Result[(Result?.Length ?? 0) - 1] != ';')
                         {
                             break;
                         }
-                        __result = Borland.Vcl.Units.SysUtils.Trim(Borland.Delphi.Units.System.Copy(__result, 1, (__result?.Length ?? 0) - 1));
+                        Result = Borland.Vcl.Units.SysUtils.Trim(Borland.Delphi.Units.System.Copy(Result, 1, (Result?.Length ?? 0) - 1));
                         break;
                     }
                 }
             }
-            return __result;
+            return Result;
         }
 
         public static string CommaToSemicolon([In]string S)
         {
             int I;
-            string __result = S;
+            string Result = S;
             for (I = 1; I <= (S?.Length ?? 0); I++)
             {
-                if (__result[I - 1] == ',')
+                if (Result[I - 1] == ',')
                 {
-                    Borland.Delphi.Units.System.SetStringChar(ref __result, I - 1, ';');
+                    Borland.Delphi.Units.System.SetStringChar(ref Result, I - 1, ';');
                 }
             }
-            return __result;
+            return Result;
         }
 
         public static string SemicolonToComma([In]string S)
         {
             int I;
-            string __result = S;
+            string Result = S;
             for (I = 1; I <= (S?.Length ?? 0); I++)
             {
-                if (__result[I - 1] == ';')
+                if (Result[I - 1] == ';')
                 {
-                    Borland.Delphi.Units.System.SetStringChar(ref __result, I - 1, ',');
+                    Borland.Delphi.Units.System.SetStringChar(ref Result, I - 1, ',');
                 }
             }
-            return __result;
+            return Result;
         }
 
         public static void UnitInitialization()
