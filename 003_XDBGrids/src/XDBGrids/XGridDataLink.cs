@@ -21,7 +21,7 @@ namespace XDBGrids
 		{
 			int i;
 			bool result = true;
-			if ((object) DataSet != null)
+			if (DataSet != null)
 			{
 				result = DataSet.DefaultFields;
 			}
@@ -55,9 +55,9 @@ namespace XDBGrids
 		{
 			if (Active)
 			{
-				if ((object) DataSource != null)
+				if (DataSource != null)
 				{
-					if ((object) DataSource.DataSet != null)
+					if (DataSource.DataSet != null)
 					{
 						if (DataSource.DataSet.IsUniDirectional)
 						{
@@ -83,7 +83,7 @@ namespace XDBGrids
 		}
 		protected internal override void FocusControl([In] TField Field)
 		{
-			if ((object) Field != null)
+			if (Field != null)
 			{
 				FGrid.SelectedField = Field;
 				if (object.Equals(FGrid.SelectedField, Field) && FGrid.AcquireFocus())
@@ -122,7 +122,7 @@ namespace XDBGrids
 		}
 		protected internal override void RecordChanged(TField Field)
 		{
-			if (FModified && (object) Field != null && Field.FieldKind == TFieldKind.fkData)
+			if (FModified && Field != null && Field.FieldKind == TFieldKind.fkData)
 			{
 				if (!object.Equals(FGrid.SelectedField, Field))
 				{
@@ -192,9 +192,8 @@ namespace XDBGrids
 			{
 				Field = DataSet.FieldByName(FieldName);
 			}
-			int TempValue = FFieldCount;
 			int[] OldMap = FFieldMap;
-			if (TempValue == (OldMap != null ? OldMap.Length : 0))
+			if (FFieldCount == (OldMap != null ? OldMap.Length : 0))
 			{
 				Delta = OldMap != null ? OldMap.Length : 0;
 				if (Delta == 0)
@@ -230,7 +229,7 @@ namespace XDBGrids
 					FFieldMap = NewMap;
 				}
 			}
-			if ((object) Field != null)
+			if (Field != null)
 			{
 				FFieldMap[FFieldCount] = DataSet.FieldList.IndexOfObject(Field);
 				Field.FreeNotification(FGrid);
