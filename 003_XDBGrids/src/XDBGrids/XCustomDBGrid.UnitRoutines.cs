@@ -241,7 +241,7 @@ namespace XDBGrids
 		static string GetCellText([In] TXCustomDBGrid Self, int ARow, TXColumn Column)
 		{
 			string Result = "";
-			if ((object) Column != null && (object) Column.Field != null && (object) Self.DataLink != null && Self.DataLink.Active)
+			if (Column != null && Column.Field != null && Self.DataLink != null && Self.DataLink.Active)
 			{
 				int SaveRecord = Self.FDataLink.ActiveRecord;
 				try
@@ -260,7 +260,7 @@ namespace XDBGrids
 					}
 					if (!Done && (!Column.ShowBlob || Column.Field.DataType != TFieldType.ftGraphic))
 					{
-						if (!Column.CheckBox && (object) Column.Images == null || Column.Wallpaper)
+						if (!Column.CheckBox && Column.Images == null || Column.Wallpaper)
 						{
 							Result = Self.ColGetText(Column, Column.Field.DisplayText, TTextKind.tkDisplay);
 						}
@@ -283,12 +283,12 @@ namespace XDBGrids
 			}
 			finally
 			{
-				((TControl) A).Free();
+				A.Free();
 			}
 		}
 		static void ShowToolTip([In] ref hHintInfo AData, [In] TXCustomDBGrid Self, [In] ref TCMHintInfo Msg, TGridCoord Cell)
 		{
-			((TWMNoParams) Msg).Result = 1;
+			Msg.Result = 1;
 			TXColumn Column = Self.Columns[Self.RawToDataColumn(Cell.X)];
 			if (Column.ToolTips)
 			{
@@ -375,7 +375,7 @@ namespace XDBGrids
 					}
 					if ((Self.HintOptions & XDBGrids.TXHintOptions.hoAlwaysShowToolTips) != 0)
 					{
-						((TWMNoParams) Msg).Result = 0;
+						Msg.Result = 0;
 					}
 					else
 					{
@@ -390,7 +390,7 @@ namespace XDBGrids
 						{
 							TempResult = 1;
 						}
-						((TWMNoParams) Msg).Result = TempResult;
+						Msg.Result = TempResult;
 					}
 				}
 			}
@@ -418,7 +418,7 @@ namespace XDBGrids
 				AData.HintInfo.HintStr = Self.IndicatorHint;
 			}
 			Self.CellHint(Column, 0, HintCell, ref AData.HintInfo.HintStr);
-			((TWMNoParams) Msg).Result = (Self.HintOptions & XDBGrids.TXHintOptions.hoShowDataHints) == 0 ? 1 : 0;
+			Msg.Result = (Self.HintOptions & XDBGrids.TXHintOptions.hoShowDataHints) == 0 ? 1 : 0;
 			Self.FHintPause = 1 + ((Self.HintOptions & XDBGrids.TXHintOptions.hoShowDataHints) != 0 ? 1 : 0);
 			((TControl) Self).Hint = AData.HintInfo.HintStr;
 		}
