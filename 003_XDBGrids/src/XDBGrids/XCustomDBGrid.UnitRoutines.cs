@@ -174,17 +174,17 @@ namespace XDBGrids
 		}
 		static void InitFlatScrollBars([In] TXCustomDBGrid Self)
 		{
-			FlatSB.FlatSB_SetScrollPos(Self.Handle, 1, 0, (LongBool)(-1));
+			FlatSB.FlatSB_SetScrollPos(Self.Handle, Windows.SB_VERT, 0, (LongBool)(-1));
 		}
 		static void AutoHideFlatScrollBar([In] TXCustomDBGrid Self)
 		{
-			FlatSB.FlatSB_SetScrollRange(Self.Handle, 1, 0, 0, (LongBool)(-1));
+			FlatSB.FlatSB_SetScrollRange(Self.Handle, Windows.SB_VERT, 0, 0, (LongBool)(-1));
 		}
 		static void UpdateFlatScrollBars([In] TXCustomDBGrid Self)
 		{
 			tagSCROLLINFO SI = default(tagSCROLLINFO);
 			SI.cbSize = (uint) Marshal.SizeOf(typeof(tagSCROLLINFO));
-			SI.fMask = 23;
+			SI.fMask = Windows.SIF_ALL;
 			SI.nMin = 0;
 			SI.nPos = 0;
 			SI.nTrackPos = 0;
@@ -199,7 +199,7 @@ namespace XDBGrids
 				SI.nPage = 0;
 				SI.nMax = 4;
 			}
-			FlatSB.FlatSB_SetScrollInfo(Self.Handle, 1, SI, (LongBool)(-1));
+			FlatSB.FlatSB_SetScrollInfo(Self.Handle, Windows.SB_VERT, SI, (LongBool)(-1));
 		}
 		static void DisableFlatSB(ref tagSCROLLINFO SI)
 		{
@@ -367,7 +367,7 @@ namespace XDBGrids
 					AData.HintInfo.CursorRect.Bottom = AData.HintInfo.CursorRect.Bottom + Self.RowLineWidth;
 					if ((Self.HintOptions & XDBGrids.TXHintOptions.hoKeepShowToolTips) != 0)
 					{
-						AData.HintInfo.HideTimeout = 2147483647;
+						AData.HintInfo.HideTimeout = int.MaxValue;
 					}
 					else
 					{
