@@ -128,8 +128,7 @@ namespace XDBGrids
 		static void MinMaxHeight(ref hDataCol AData, [In] TXCustomDBGrid Self, int First, int Last, int Depth)
 		{
 			int i = First;
-			int FORLIMIT = Last;
-			if (i <= FORLIMIT)
+			if (i <= Last)
 			{
 				do
 				{
@@ -140,14 +139,13 @@ namespace XDBGrids
 					}
 					i++;
 				}
-				while (i != (FORLIMIT + 1));
+				while (i != (Last + 1));
 			}
 		}
 		static void SetMaxHeight(ref hDataCol AData, [In] TXCustomDBGrid Self, int First, int Last, int Depth)
 		{
 			int i = First;
-			int FORLIMIT = Last;
-			if (i <= FORLIMIT)
+			if (i <= Last)
 			{
 				do
 				{
@@ -169,7 +167,7 @@ namespace XDBGrids
 					}
 					i++;
 				}
-				while (i != (FORLIMIT + 1));
+				while (i != (Last + 1));
 			}
 		}
 		static void InitFlatScrollBars([In] TXCustomDBGrid Self)
@@ -188,8 +186,8 @@ namespace XDBGrids
 			SI.nMin = 0;
 			SI.nPos = 0;
 			SI.nTrackPos = 0;
-			TScrollStyle lTemp = Self.FScrollProp.ThumbBar;
-			if (lTemp == TScrollStyle.ssVertical || lTemp == TScrollStyle.ssBoth)
+			TScrollStyle ThumbBar = Self.FScrollProp.ThumbBar;
+			if (ThumbBar == TScrollStyle.ssVertical || ThumbBar == TScrollStyle.ssBoth)
 			{
 				SI.nPage = 2;
 				SI.nMax = 5;
@@ -251,8 +249,8 @@ namespace XDBGrids
 					bool Done = false;
 					if (Column.ShowBlob)
 					{
-						TFieldType TempValue = Column.Field.DataType;
-						if (TempValue == TFieldType.ftMemo || TempValue == TFieldType.ftFmtMemo)
+						TFieldType DataType = Column.Field.DataType;
+						if (DataType == TFieldType.ftMemo || DataType == TFieldType.ftFmtMemo)
 						{
 							Result = Self.ColGetText(Column, Column.Field.AsString, TTextKind.tkDisplay);
 							Done = true;
