@@ -156,7 +156,7 @@ namespace XDBGrids
 		
 		static private void LoadImageList([System.Runtime.InteropServices.InAttribute()] ref LoadImagesFrame Frame, ref TImageList ImageList, [System.Runtime.InteropServices.InAttribute()] string ResName)
 		{
-			Frame.Bmp.LoadFromResourceName(ResName, "XDBGrids", Frame.BaseAssembly, (System.Globalization.CultureInfo) null);
+			Frame.Bmp.LoadFromResourceName(ResName, "XDBGrids", Frame.BaseAssembly, null);
 			ImageList = new TImageList(Frame.Bmp.Height, Frame.Bmp.Height, default(Borland.Vcl.TImageType));
 			ImageList.AddMasked(Frame.Bmp, Borland.Vcl.Units.Graphics.clOlive);
 		}
@@ -170,7 +170,7 @@ namespace XDBGrids
 			}
 			else
 			{
-				Result = Convert.ToInt32(Borland.Vcl.Units.Windows.OffsetRect(ref Rect, DX, DY)) != 0;
+				Result = Borland.Vcl.Units.Windows.OffsetRect(ref Rect, DX, DY);
 			}
 			return Result;
 		}
@@ -308,7 +308,7 @@ namespace XDBGrids
 			int OldRight;
 			if (((byte) Frame.AState & FixedCellState) != 0 && ! (Frame.IsThemed))
 			{
-				RightToLeft = Convert.ToInt32(Canvas.CanvasOrientation) == Convert.ToInt32(TCanvasOrientation.coRightToLeft);
+				RightToLeft = Canvas.CanvasOrientation == TCanvasOrientation.coRightToLeft;
 				if (RightToLeft)
 				{
 					FlipOrientation(Self, ref ARect, false);
@@ -623,12 +623,12 @@ namespace XDBGrids
 				Expander = Borland.Vcl.Units.Windows.GetSystemMetrics(Borland.Vcl.Units.Windows.SM_CXHSCROLL);
 				if (cRect.Right - cRect.Left >= Expander)
 				{
-					if (MasterCol.Expandable && Convert.ToInt32(MasterCol.ExpandStyle) == Convert.ToInt32(TXColumnExpandStyle.cesAuto) || (byte) MasterCol.ExpandStyle >= Convert.ToInt32(TXColumnExpandStyle.cesDropDown))
+					if (MasterCol.Expandable && MasterCol.ExpandStyle == TXColumnExpandStyle.cesAuto || MasterCol.ExpandStyle >= TXColumnExpandStyle.cesDropDown)
 					{
 						cRect.Right -= Expander;
 						HeaderRect = TitleRect;
 						HeaderRect.Left = cRect.Right;
-						r2l = Convert.ToInt32(Grid.Canvas.CanvasOrientation) == Convert.ToInt32(TCanvasOrientation.coRightToLeft);
+						r2l = Grid.Canvas.CanvasOrientation == TCanvasOrientation.coRightToLeft;
 						if (Frame.IsThemed)
 						{
 							switch (Grid.FFixedTheme)
@@ -655,12 +655,12 @@ namespace XDBGrids
 									break;
 								
 							}
-							if ((byte) MasterCol.ExpandStyle >= Convert.ToInt32(TXColumnExpandStyle.cesDropDown))
+							if (MasterCol.ExpandStyle >= TXColumnExpandStyle.cesDropDown)
 							{
 								HeaderRect.Top++;
 								HeaderRect.Left--;
 							}
-							if ((byte) MasterCol.ExpandStyle >= Convert.ToInt32(TXColumnExpandStyle.cesDropDown))
+							if (MasterCol.ExpandStyle >= TXColumnExpandStyle.cesDropDown)
 							{
 								Borland.Vcl.Units.Windows.IntersectClipRect(Grid.Canvas.Handle, HeaderRect.Left + 2, HeaderRect.Top + 1, HeaderRect.Right - 1, HeaderRect.Bottom - 1);
 							}
@@ -690,7 +690,7 @@ namespace XDBGrids
 									}
 								}
 							}
-							if ((byte) MasterCol.ExpandStyle >= Convert.ToInt32(TXColumnExpandStyle.cesDropDown))
+							if (MasterCol.ExpandStyle >= TXColumnExpandStyle.cesDropDown)
 							{
 								Borland.Vcl.Units.Themes.ThemeServices().DrawElement(Grid.Canvas.Handle, Borland.Vcl.Units.Themes.ThemeServices().GetElementDetails(ExpandButtonDetails.ThemedDropDown[i]), HeaderRect);
 							}
@@ -704,7 +704,7 @@ namespace XDBGrids
 						{
 							if (11 < Grid.Indicators.Count)
 							{
-								if ((byte) MasterCol.ExpandStyle >= Convert.ToInt32(TXColumnExpandStyle.cesDropDown))
+								if (MasterCol.ExpandStyle >= TXColumnExpandStyle.cesDropDown)
 								{
 									i = 9;
 								}
@@ -712,7 +712,7 @@ namespace XDBGrids
 								{
 									i = 11 - Convert.ToInt32(r2l ^ MasterCol.Expanded);
 								}
-								XDBGrids.Units.XDBGrids.DrawImages(Grid.Indicators, Grid.Canvas, HeaderRect, (HeaderRect.Left + HeaderRect.Right >> 1) - Convert.ToInt32(Grid.Indicators.Width >> 1), (HeaderRect.Top + HeaderRect.Bottom >> 1) - Convert.ToInt32(Grid.Indicators.Height >> 1), i, false, false);
+								XDBGrids.Units.XDBGrids.DrawImages(Grid.Indicators, Grid.Canvas, HeaderRect, (HeaderRect.Left + HeaderRect.Right >> 1) - (Grid.Indicators.Width >> 1), (HeaderRect.Top + HeaderRect.Bottom >> 1) - (Grid.Indicators.Height >> 1), i, false, false);
 							}
 						}
 					}
@@ -726,7 +726,7 @@ namespace XDBGrids
 						HeaderRect = cRect;
 						cRect.Left += Grid.FTitleImages.Width + 2;
 						HeaderRect.Right = XDBGrids.Units.XDBGrids.Min(cRect.Left, HeaderRect.Right);
-						XDBGrids.Units.XDBGrids.DrawImages(Grid.FTitleImages, Grid.Canvas, HeaderRect, HeaderRect.Left + Frame.FrameOffs, (HeaderRect.Top + HeaderRect.Bottom >> 1) - Convert.ToInt32(Grid.FTitleImages.Height >> 1), Title.ImageIndex, false, Frame.IsThemed);
+						XDBGrids.Units.XDBGrids.DrawImages(Grid.FTitleImages, Grid.Canvas, HeaderRect, HeaderRect.Left + Frame.FrameOffs, (HeaderRect.Top + HeaderRect.Bottom >> 1) - (Grid.FTitleImages.Height >> 1), Title.ImageIndex, false, Frame.IsThemed);
 					}
 				}
 				if (Grid.Markers != null)
@@ -737,7 +737,7 @@ namespace XDBGrids
 						HeaderRect = cRect;
 						cRect.Right -= Grid.Markers.Width + 2;
 						HeaderRect.Left = XDBGrids.Units.XDBGrids.Max(cRect.Right, HeaderRect.Left + 2 * (Frame.FrameOffs == 2 ? 1 : 0));
-						if ((Grid.Options & TXDBGridOptions.dgMarkerAutoAlign) != 0 && Convert.ToInt32(Title.Alignment) != Convert.ToInt32(TAlignment.taRightJustify))
+						if ((Grid.Options & TXDBGridOptions.dgMarkerAutoAlign) != 0 && Title.Alignment != TAlignment.taRightJustify)
 						{
 							
 							switch (Title.Alignment)
@@ -769,7 +769,7 @@ namespace XDBGrids
 								HeaderRect.Left = MarkerPos;
 							}
 						}
-						MarkerPos = (HeaderRect.Top + HeaderRect.Bottom >> 1) - Convert.ToInt32(Grid.Markers.Height >> 1);
+						MarkerPos = (HeaderRect.Top + HeaderRect.Bottom >> 1) - (Grid.Markers.Height >> 1);
 						if (Frame.IsThemed)
 						{
 							MarkerPos += (byte) Grid.FixedTheme - 2;
