@@ -32,9 +32,6 @@ namespace XDBGrids
 
 	public partial class TXCustomDBGrid : Borland.Vcl.TCustomGrid
 	{
-		private const byte FixedCellState = 4;
-		private const int ShiftKeyState = 1;
-
 		internal static class AutoMarkerStyles
 		{
 			internal static readonly TMarkerStyle[] AutoMarkerStyle = {TMarkerStyle.msDefault, TMarkerStyle.msSoft, TMarkerStyle.msRaisedMild, TMarkerStyle.msFlat, TMarkerStyle.msLoweredMild, TMarkerStyle.msMild, TMarkerStyle.msDefault, TMarkerStyle.msDefault, TMarkerStyle.msRaisedDark, TMarkerStyle.msRaisedDark, TMarkerStyle.msFlat, TMarkerStyle.msFlat, TMarkerStyle.msFlat, TMarkerStyle.msDefault, TMarkerStyle.msDefault};
@@ -306,7 +303,7 @@ namespace XDBGrids
 			bool PostTitle;
 			int OldLeft;
 			int OldRight;
-			if (((byte) Frame.AState & FixedCellState) != 0 && ! (Frame.IsThemed))
+			if ((Frame.AState & TGridDrawState.gdFixed) != 0 && ! (Frame.IsThemed))
 			{
 				RightToLeft = Canvas.CanvasOrientation == TCanvasOrientation.coRightToLeft;
 				if (RightToLeft)
@@ -791,7 +788,7 @@ namespace XDBGrids
 				TitleRect.Left += dx;
 				DrawFixedFrame(Grid, ref Frame, Grid.Canvas, ref TitleRect, MasterCol, true);
 				TitleRect.Left -= dx;
-				AState = (TGridDrawState) ((byte) AState & ~FixedCellState);
+				AState = AState & ~TGridDrawState.gdFixed;
 			}
 		}
 		
@@ -816,7 +813,7 @@ namespace XDBGrids
 			{
 				if ((Grid.Options & TXDBGridOptions.dgMultiSelect) != 0 && Grid.FDataLink.Active)
 				{
-					if (Select && ((int) Frame.Shift & ShiftKeyState) != 0)
+					if (Select && (Frame.Shift & TShiftState.ssShift) != 0)
 					{
 						if (! (Grid.FSelecting))
 						{
