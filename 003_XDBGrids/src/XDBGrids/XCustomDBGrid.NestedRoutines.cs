@@ -315,7 +315,7 @@ namespace XDBGrids
 					RowLines = (Self.Options & TXDBGridOptions.dgRowLines) != 0 ? 1 : 0;
 					ColLines = (Self.Options & TXDBGridOptions.dgColLines) != 0 ? 1 : 0;
 					PostTitle = (Self.Options & (TXDBGridOptions.dgColLines | TXDBGridOptions.dgRowLines)) == (TXDBGridOptions.dgColLines | TXDBGridOptions.dgRowLines);
-					if (! (PostTitle && Self.FixedStyle != TFixedStyle.fsDefault && ((byte) Self.FixedStyle < 2 || (byte) Self.FixedStyle >= 4)))
+					if (! (PostTitle && Self.FixedStyle != TFixedStyle.fsDefault && (Self.FixedStyle < TFixedStyle.fsNice || Self.FixedStyle >= TFixedStyle.fsFine)))
 					{
 						if (RowLines != 0)
 						{
@@ -433,7 +433,7 @@ namespace XDBGrids
 											}
 											else
 											{
-												if ((byte) Self.FFixedStyle < 2)
+												if (Self.FFixedStyle < TFixedStyle.fsNice)
 												{
 													Borland.Vcl.Units.Windows.DrawEdge(Canvas.Handle, ref ARect, Borland.Vcl.Units.Windows.EDGE_RAISED, Borland.Vcl.Units.Windows.BF_RECT);
 												}
@@ -466,7 +466,7 @@ namespace XDBGrids
 		{
 			bool Result;
 			int I = 0;
-			if (! (((int) Self.Options & 20480) != 0 && Self.DataLink.Active && Self.FBookmarks.Find(Self.DataLink.DataSource.DataSet.Bookmark, ref I)))
+			if (! ((Self.Options & (TXDBGridOptions.dgMultiSelect | TXDBGridOptions.dgInternalSelect)) != 0 && Self.DataLink.Active && Self.FBookmarks.Find(Self.DataLink.DataSource.DataSet.Bookmark, ref I)))
 			{
 				Result = false;
 			}
@@ -480,7 +480,7 @@ namespace XDBGrids
 		static private bool IsSelectionAnchor([System.Runtime.InteropServices.InAttribute()] TXCustomDBGrid Self)
 		{
 			bool Result;
-			if (! (((int) Self.Options & 12288) == 12288 && Self.DataLink.Active && Self.CompareRows() == 0))
+			if (! ((Self.Options & (TXDBGridOptions.dgMultiSelect | TXDBGridOptions.dgExtendedSelect)) == (TXDBGridOptions.dgMultiSelect | TXDBGridOptions.dgExtendedSelect) && Self.DataLink.Active && Self.CompareRows() == 0))
 			{
 				Result = false;
 			}
@@ -699,15 +699,15 @@ namespace XDBGrids
 						}
 						else
 						{
-							if (11 < Grid.Indicators.Count)
+							if (XDBGrids.Units.XDBGrids.iiArrowRight < Grid.Indicators.Count)
 							{
 								if (MasterCol.ExpandStyle >= TXColumnExpandStyle.cesDropDown)
 								{
-									i = 9;
+									i = XDBGrids.Units.XDBGrids.iiArrowDown;
 								}
 								else
 								{
-									i = 11 - Convert.ToInt32(r2l ^ MasterCol.Expanded);
+									i = XDBGrids.Units.XDBGrids.iiArrowRight - Convert.ToInt32(r2l ^ MasterCol.Expanded);
 								}
 								XDBGrids.Units.XDBGrids.DrawImages(Grid.Indicators, Grid.Canvas, HeaderRect, (HeaderRect.Left + HeaderRect.Right >> 1) - (Grid.Indicators.Width >> 1), (HeaderRect.Top + HeaderRect.Bottom >> 1) - (Grid.Indicators.Height >> 1), i, false, false);
 							}
