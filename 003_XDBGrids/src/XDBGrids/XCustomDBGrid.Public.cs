@@ -152,34 +152,34 @@ namespace XDBGrids
 
 		public TColor DefaultEditorColor()
 		{
-			TColor Result = (TColor)(-16777192);
+			TColor Result = TColor.clInfoBk;
 			return Result;
 		}
 
 		public TColor DefaultSelectCellColor()
 		{
-			TColor Result = (TColor)(-16777203);
+			TColor Result = TColor.clHighlight;
 			return Result;
 		}
 
 		public TColor DefaultSelectionColor()
 		{
-			TColor Result = (TColor)(-16777189);
+			TColor Result = TColor.clGradientActiveCaption;
 			return Result;
 		}
 
 		public TColor DefaultSelectRowColor()
 		{
-			TColor Result = (TColor)(-16777188);
+			TColor Result = TColor.clGradientInactiveCaption;
 			return Result;
 		}
 
 		public TColor DefaultStripeColor()
 		{
 			TColor Result;
-			Result = (TColor)(-16777196);
-			if (Borland.Vcl.Units.Graphics.ColorToRGB(Result) == Borland.Vcl.Units.Graphics.ColorToRGB((TColor)(-16777211))) {
-				Result = (TColor)(-16777194);
+			Result = TColor.clBtnHighlight;
+			if (Borland.Vcl.Units.Graphics.ColorToRGB(Result) == Borland.Vcl.Units.Graphics.ColorToRGB(TColor.clWindow)) {
+				Result = TColor.cl3DLight;
 			}
 			return Result;
 		}
