@@ -592,7 +592,7 @@ namespace XDBGrids
 			int DeltaC;
 			int ClientW;
 			int SubsetW;
-			bool Result, ReCalc;
+			bool LockChanged, ReCalc;
 			if (FStretchActive && !FStretching) {
 				FStretching = true;
 				try {
@@ -614,7 +614,7 @@ namespace XDBGrids
 					do {
 						DeltaG = ClientW;
 						DeltaC = SubsetW;
-						Result = false;
+						LockChanged = false;
 						for (I = 0; I < Columns.Count; I++) {
 							AColumn = Columns[I];
 							if (AColumn.Showing && AColumn.FLockWidth == 0) {
@@ -622,45 +622,45 @@ namespace XDBGrids
 								if (AColumn.WidthMin > -1 && ColWidth < AColumn.WidthMin) {
 									SubsetW = SubsetW - AColumn.FBaseWidth;
 									ClientW = ClientW - AColumn.WidthMin;
-									Result = true;
+									LockChanged = true;
 									AColumn.FLockWidth = 1;
 								} else if (AColumn.WidthMax > -1 && ColWidth > AColumn.WidthMax) {
 									SubsetW = SubsetW - AColumn.FBaseWidth;
 									ClientW = ClientW - AColumn.WidthMax;
-									Result = true;
+									LockChanged = true;
 									AColumn.FLockWidth = 2;
 								} else if (AColumn.WidthMin <= -1 && StretchWidthMin > -1 && ColWidth < StretchWidthMin) {
 									SubsetW = SubsetW - AColumn.FBaseWidth;
 									ClientW = ClientW - StretchWidthMin;
-									Result = true;
+									LockChanged = true;
 									AColumn.FLockWidth = 3;
 								} else if (AColumn.WidthMax <= -1 && StretchWidthMax > -1 && ColWidth > StretchWidthMax) {
 									SubsetW = SubsetW - AColumn.FBaseWidth;
 									ClientW = ClientW - StretchWidthMax;
-									Result = true;
+									LockChanged = true;
 									AColumn.FLockWidth = 4;
 								}
 							}
 						}
 						if (ReCalc && SubsetW <= 0 && ClientW > 0) {
 							ReCalc = false;
-							Result = false;
+							LockChanged = false;
 							for (I = 0; I < Columns.Count; I++) {
 								Column = Columns[I];
 								if (Column.Showing && Column.FLockWidth == 1) {
 									SubsetW = SubsetW + Column.FBaseWidth;
 									ClientW = ClientW + Column.WidthMin;
-									Result = true;
+									LockChanged = true;
 									Column.FLockWidth = 0;
 								} else if (Column.Showing && Column.FLockWidth == 3) {
 									SubsetW = SubsetW + Column.FBaseWidth;
 									ClientW = ClientW + StretchWidthMin;
-									Result = true;
+									LockChanged = true;
 									Column.FLockWidth = 0;
 								}
 							}
 						}
-					} while (!(!Result || ClientW <= 0 || SubsetW <= 0));
+					} while (!(!LockChanged || ClientW <= 0 || SubsetW <= 0));
 					FGridWidth = ClientW;
 					FColsWidth = SubsetW;
 					for (I = 0; I < Columns.Count; I++) {
