@@ -805,8 +805,8 @@ namespace XDBGrids
 					FRecCount = 0;
 					FRecNumber = 0;
 					if (!VDataSet.IsEmpty()) {
-						FRecNumber = -VDataSet.MoveBy(-2147483647) + 1;
-						FRecCount = VDataSet.MoveBy(2147483647) + 1;
+						FRecNumber = -VDataSet.MoveBy(-int.MaxValue) + 1;
+						FRecCount = VDataSet.MoveBy(int.MaxValue) + 1;
 						GotoPosition(VPosition, VBookmark);
 					}
 				} finally {
