@@ -32,9 +32,6 @@ namespace XDBGrids
 
 	public partial class TXCustomDBGrid : Borland.Vcl.TCustomGrid
 	{
-		private const byte FixedCellState = 4;
-		private const int ShiftKeyState = 1;
-
 		internal static class AutoMarkerStyles
 		{
 			internal static readonly TMarkerStyle[] AutoMarkerStyle = {TMarkerStyle.msDefault, TMarkerStyle.msSoft, TMarkerStyle.msRaisedMild, TMarkerStyle.msFlat, TMarkerStyle.msLoweredMild, TMarkerStyle.msMild, TMarkerStyle.msDefault, TMarkerStyle.msDefault, TMarkerStyle.msRaisedDark, TMarkerStyle.msRaisedDark, TMarkerStyle.msFlat, TMarkerStyle.msFlat, TMarkerStyle.msFlat, TMarkerStyle.msDefault, TMarkerStyle.msDefault};
@@ -156,7 +153,7 @@ namespace XDBGrids
 		
 		static private void LoadImageList([System.Runtime.InteropServices.InAttribute()] ref LoadImagesFrame Frame, ref TImageList ImageList, [System.Runtime.InteropServices.InAttribute()] string ResName)
 		{
-			Frame.Bmp.LoadFromResourceName(ResName, "XDBGrids", Frame.BaseAssembly, (System.Globalization.CultureInfo) null);
+			Frame.Bmp.LoadFromResourceName(ResName, "XDBGrids", Frame.BaseAssembly, null);
 			ImageList = new TImageList(Frame.Bmp.Height, Frame.Bmp.Height, default(Borland.Vcl.TImageType));
 			ImageList.AddMasked(Frame.Bmp, Borland.Vcl.Units.Graphics.clOlive);
 		}
@@ -170,7 +167,7 @@ namespace XDBGrids
 			}
 			else
 			{
-				Result = Convert.ToInt32(Borland.Vcl.Units.Windows.OffsetRect(ref Rect, DX, DY)) != 0;
+				Result = Borland.Vcl.Units.Windows.OffsetRect(ref Rect, DX, DY);
 			}
 			return Result;
 		}
@@ -306,9 +303,9 @@ namespace XDBGrids
 			bool PostTitle;
 			int OldLeft;
 			int OldRight;
-			if (((byte) Frame.AState & FixedCellState) != 0 && ! (Frame.IsThemed))
+			if ((Frame.AState & TGridDrawState.gdFixed) != 0 && ! (Frame.IsThemed))
 			{
-				RightToLeft = Convert.ToInt32(Canvas.CanvasOrientation) == Convert.ToInt32(TCanvasOrientation.coRightToLeft);
+				RightToLeft = Canvas.CanvasOrientation == TCanvasOrientation.coRightToLeft;
 				if (RightToLeft)
 				{
 					FlipOrientation(Self, ref ARect, false);
@@ -318,7 +315,7 @@ namespace XDBGrids
 					RowLines = (Self.Options & TXDBGridOptions.dgRowLines) != 0 ? 1 : 0;
 					ColLines = (Self.Options & TXDBGridOptions.dgColLines) != 0 ? 1 : 0;
 					PostTitle = (Self.Options & (TXDBGridOptions.dgColLines | TXDBGridOptions.dgRowLines)) == (TXDBGridOptions.dgColLines | TXDBGridOptions.dgRowLines);
-					if (! (PostTitle && Self.FixedStyle != TFixedStyle.fsDefault && ((byte) Self.FixedStyle < 2 || (byte) Self.FixedStyle >= 4)))
+					if (! (PostTitle && Self.FixedStyle != TFixedStyle.fsDefault && (Self.FixedStyle < TFixedStyle.fsNice || Self.FixedStyle >= TFixedStyle.fsFine)))
 					{
 						if (RowLines != 0)
 						{
@@ -436,7 +433,7 @@ namespace XDBGrids
 											}
 											else
 											{
-												if ((byte) Self.FFixedStyle < 2)
+												if (Self.FFixedStyle < TFixedStyle.fsNice)
 												{
 													Borland.Vcl.Units.Windows.DrawEdge(Canvas.Handle, ref ARect, Borland.Vcl.Units.Windows.EDGE_RAISED, Borland.Vcl.Units.Windows.BF_RECT);
 												}
@@ -469,7 +466,7 @@ namespace XDBGrids
 		{
 			bool Result;
 			int I = 0;
-			if (! (((int) Self.Options & 20480) != 0 && Self.DataLink.Active && Self.FBookmarks.Find(Self.DataLink.DataSource.DataSet.Bookmark, ref I)))
+			if (! ((Self.Options & (TXDBGridOptions.dgMultiSelect | TXDBGridOptions.dgInternalSelect)) != 0 && Self.DataLink.Active && Self.FBookmarks.Find(Self.DataLink.DataSource.DataSet.Bookmark, ref I)))
 			{
 				Result = false;
 			}
@@ -483,7 +480,7 @@ namespace XDBGrids
 		static private bool IsSelectionAnchor([System.Runtime.InteropServices.InAttribute()] TXCustomDBGrid Self)
 		{
 			bool Result;
-			if (! (((int) Self.Options & 12288) == 12288 && Self.DataLink.Active && Self.CompareRows() == 0))
+			if (! ((Self.Options & (TXDBGridOptions.dgMultiSelect | TXDBGridOptions.dgExtendedSelect)) == (TXDBGridOptions.dgMultiSelect | TXDBGridOptions.dgExtendedSelect) && Self.DataLink.Active && Self.CompareRows() == 0))
 			{
 				Result = false;
 			}
@@ -623,12 +620,12 @@ namespace XDBGrids
 				Expander = Borland.Vcl.Units.Windows.GetSystemMetrics(Borland.Vcl.Units.Windows.SM_CXHSCROLL);
 				if (cRect.Right - cRect.Left >= Expander)
 				{
-					if (MasterCol.Expandable && Convert.ToInt32(MasterCol.ExpandStyle) == Convert.ToInt32(TXColumnExpandStyle.cesAuto) || (byte) MasterCol.ExpandStyle >= Convert.ToInt32(TXColumnExpandStyle.cesDropDown))
+					if (MasterCol.Expandable && MasterCol.ExpandStyle == TXColumnExpandStyle.cesAuto || MasterCol.ExpandStyle >= TXColumnExpandStyle.cesDropDown)
 					{
 						cRect.Right -= Expander;
 						HeaderRect = TitleRect;
 						HeaderRect.Left = cRect.Right;
-						r2l = Convert.ToInt32(Grid.Canvas.CanvasOrientation) == Convert.ToInt32(TCanvasOrientation.coRightToLeft);
+						r2l = Grid.Canvas.CanvasOrientation == TCanvasOrientation.coRightToLeft;
 						if (Frame.IsThemed)
 						{
 							switch (Grid.FFixedTheme)
@@ -655,12 +652,12 @@ namespace XDBGrids
 									break;
 								
 							}
-							if ((byte) MasterCol.ExpandStyle >= Convert.ToInt32(TXColumnExpandStyle.cesDropDown))
+							if (MasterCol.ExpandStyle >= TXColumnExpandStyle.cesDropDown)
 							{
 								HeaderRect.Top++;
 								HeaderRect.Left--;
 							}
-							if ((byte) MasterCol.ExpandStyle >= Convert.ToInt32(TXColumnExpandStyle.cesDropDown))
+							if (MasterCol.ExpandStyle >= TXColumnExpandStyle.cesDropDown)
 							{
 								Borland.Vcl.Units.Windows.IntersectClipRect(Grid.Canvas.Handle, HeaderRect.Left + 2, HeaderRect.Top + 1, HeaderRect.Right - 1, HeaderRect.Bottom - 1);
 							}
@@ -690,7 +687,7 @@ namespace XDBGrids
 									}
 								}
 							}
-							if ((byte) MasterCol.ExpandStyle >= Convert.ToInt32(TXColumnExpandStyle.cesDropDown))
+							if (MasterCol.ExpandStyle >= TXColumnExpandStyle.cesDropDown)
 							{
 								Borland.Vcl.Units.Themes.ThemeServices().DrawElement(Grid.Canvas.Handle, Borland.Vcl.Units.Themes.ThemeServices().GetElementDetails(ExpandButtonDetails.ThemedDropDown[i]), HeaderRect);
 							}
@@ -702,17 +699,17 @@ namespace XDBGrids
 						}
 						else
 						{
-							if (11 < Grid.Indicators.Count)
+							if (XDBGrids.Units.XDBGrids.iiArrowRight < Grid.Indicators.Count)
 							{
-								if ((byte) MasterCol.ExpandStyle >= Convert.ToInt32(TXColumnExpandStyle.cesDropDown))
+								if (MasterCol.ExpandStyle >= TXColumnExpandStyle.cesDropDown)
 								{
-									i = 9;
+									i = XDBGrids.Units.XDBGrids.iiArrowDown;
 								}
 								else
 								{
-									i = 11 - Convert.ToInt32(r2l ^ MasterCol.Expanded);
+									i = XDBGrids.Units.XDBGrids.iiArrowRight - Convert.ToInt32(r2l ^ MasterCol.Expanded);
 								}
-								XDBGrids.Units.XDBGrids.DrawImages(Grid.Indicators, Grid.Canvas, HeaderRect, (HeaderRect.Left + HeaderRect.Right >> 1) - Convert.ToInt32(Grid.Indicators.Width >> 1), (HeaderRect.Top + HeaderRect.Bottom >> 1) - Convert.ToInt32(Grid.Indicators.Height >> 1), i, false, false);
+								XDBGrids.Units.XDBGrids.DrawImages(Grid.Indicators, Grid.Canvas, HeaderRect, (HeaderRect.Left + HeaderRect.Right >> 1) - (Grid.Indicators.Width >> 1), (HeaderRect.Top + HeaderRect.Bottom >> 1) - (Grid.Indicators.Height >> 1), i, false, false);
 							}
 						}
 					}
@@ -726,7 +723,7 @@ namespace XDBGrids
 						HeaderRect = cRect;
 						cRect.Left += Grid.FTitleImages.Width + 2;
 						HeaderRect.Right = XDBGrids.Units.XDBGrids.Min(cRect.Left, HeaderRect.Right);
-						XDBGrids.Units.XDBGrids.DrawImages(Grid.FTitleImages, Grid.Canvas, HeaderRect, HeaderRect.Left + Frame.FrameOffs, (HeaderRect.Top + HeaderRect.Bottom >> 1) - Convert.ToInt32(Grid.FTitleImages.Height >> 1), Title.ImageIndex, false, Frame.IsThemed);
+						XDBGrids.Units.XDBGrids.DrawImages(Grid.FTitleImages, Grid.Canvas, HeaderRect, HeaderRect.Left + Frame.FrameOffs, (HeaderRect.Top + HeaderRect.Bottom >> 1) - (Grid.FTitleImages.Height >> 1), Title.ImageIndex, false, Frame.IsThemed);
 					}
 				}
 				if (Grid.Markers != null)
@@ -737,7 +734,7 @@ namespace XDBGrids
 						HeaderRect = cRect;
 						cRect.Right -= Grid.Markers.Width + 2;
 						HeaderRect.Left = XDBGrids.Units.XDBGrids.Max(cRect.Right, HeaderRect.Left + 2 * (Frame.FrameOffs == 2 ? 1 : 0));
-						if ((Grid.Options & TXDBGridOptions.dgMarkerAutoAlign) != 0 && Convert.ToInt32(Title.Alignment) != Convert.ToInt32(TAlignment.taRightJustify))
+						if ((Grid.Options & TXDBGridOptions.dgMarkerAutoAlign) != 0 && Title.Alignment != TAlignment.taRightJustify)
 						{
 							
 							switch (Title.Alignment)
@@ -769,7 +766,7 @@ namespace XDBGrids
 								HeaderRect.Left = MarkerPos;
 							}
 						}
-						MarkerPos = (HeaderRect.Top + HeaderRect.Bottom >> 1) - Convert.ToInt32(Grid.Markers.Height >> 1);
+						MarkerPos = (HeaderRect.Top + HeaderRect.Bottom >> 1) - (Grid.Markers.Height >> 1);
 						if (Frame.IsThemed)
 						{
 							MarkerPos += (byte) Grid.FixedTheme - 2;
@@ -791,7 +788,7 @@ namespace XDBGrids
 				TitleRect.Left += dx;
 				DrawFixedFrame(Grid, ref Frame, Grid.Canvas, ref TitleRect, MasterCol, true);
 				TitleRect.Left -= dx;
-				AState = (TGridDrawState) ((byte) AState & ~FixedCellState);
+				AState = AState & ~TGridDrawState.gdFixed;
 			}
 		}
 		
@@ -816,7 +813,7 @@ namespace XDBGrids
 			{
 				if ((Grid.Options & TXDBGridOptions.dgMultiSelect) != 0 && Grid.FDataLink.Active)
 				{
-					if (Select && ((int) Frame.Shift & ShiftKeyState) != 0)
+					if (Select && (Frame.Shift & TShiftState.ssShift) != 0)
 					{
 						if (! (Grid.FSelecting))
 						{

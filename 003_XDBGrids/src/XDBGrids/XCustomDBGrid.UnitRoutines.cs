@@ -128,8 +128,7 @@ namespace XDBGrids
 		static void MinMaxHeight(ref hDataCol AData, [In] TXCustomDBGrid Self, int First, int Last, int Depth)
 		{
 			int i = First;
-			int FORLIMIT = Last;
-			if (i <= FORLIMIT)
+			if (i <= Last)
 			{
 				do
 				{
@@ -140,14 +139,13 @@ namespace XDBGrids
 					}
 					i++;
 				}
-				while (i != (FORLIMIT + 1));
+				while (i != (Last + 1));
 			}
 		}
 		static void SetMaxHeight(ref hDataCol AData, [In] TXCustomDBGrid Self, int First, int Last, int Depth)
 		{
 			int i = First;
-			int FORLIMIT = Last;
-			if (i <= FORLIMIT)
+			if (i <= Last)
 			{
 				do
 				{
@@ -169,27 +167,27 @@ namespace XDBGrids
 					}
 					i++;
 				}
-				while (i != (FORLIMIT + 1));
+				while (i != (Last + 1));
 			}
 		}
 		static void InitFlatScrollBars([In] TXCustomDBGrid Self)
 		{
-			FlatSB.FlatSB_SetScrollPos(Self.Handle, 1, 0, (LongBool)(-1));
+			FlatSB.FlatSB_SetScrollPos(Self.Handle, Windows.SB_VERT, 0, (LongBool)(-1));
 		}
 		static void AutoHideFlatScrollBar([In] TXCustomDBGrid Self)
 		{
-			FlatSB.FlatSB_SetScrollRange(Self.Handle, 1, 0, 0, (LongBool)(-1));
+			FlatSB.FlatSB_SetScrollRange(Self.Handle, Windows.SB_VERT, 0, 0, (LongBool)(-1));
 		}
 		static void UpdateFlatScrollBars([In] TXCustomDBGrid Self)
 		{
 			tagSCROLLINFO SI = default(tagSCROLLINFO);
 			SI.cbSize = (uint) Marshal.SizeOf(typeof(tagSCROLLINFO));
-			SI.fMask = 23;
+			SI.fMask = Windows.SIF_ALL;
 			SI.nMin = 0;
 			SI.nPos = 0;
 			SI.nTrackPos = 0;
-			TScrollStyle lTemp = Self.FScrollProp.ThumbBar;
-			if (lTemp == TScrollStyle.ssVertical || lTemp == TScrollStyle.ssBoth)
+			TScrollStyle ThumbBar = Self.FScrollProp.ThumbBar;
+			if (ThumbBar == TScrollStyle.ssVertical || ThumbBar == TScrollStyle.ssBoth)
 			{
 				SI.nPage = 2;
 				SI.nMax = 5;
@@ -199,7 +197,7 @@ namespace XDBGrids
 				SI.nPage = 0;
 				SI.nMax = 4;
 			}
-			FlatSB.FlatSB_SetScrollInfo(Self.Handle, 1, SI, (LongBool)(-1));
+			FlatSB.FlatSB_SetScrollInfo(Self.Handle, Windows.SB_VERT, SI, (LongBool)(-1));
 		}
 		static void DisableFlatSB(ref tagSCROLLINFO SI)
 		{
@@ -241,7 +239,7 @@ namespace XDBGrids
 		static string GetCellText([In] TXCustomDBGrid Self, int ARow, TXColumn Column)
 		{
 			string Result = "";
-			if ((object) Column != null && (object) Column.Field != null && (object) Self.DataLink != null && Self.DataLink.Active)
+			if (Column != null && Column.Field != null && Self.DataLink != null && Self.DataLink.Active)
 			{
 				int SaveRecord = Self.FDataLink.ActiveRecord;
 				try
@@ -251,8 +249,8 @@ namespace XDBGrids
 					bool Done = false;
 					if (Column.ShowBlob)
 					{
-						TFieldType TempValue = Column.Field.DataType;
-						if (TempValue == TFieldType.ftMemo || TempValue == TFieldType.ftFmtMemo)
+						TFieldType DataType = Column.Field.DataType;
+						if (DataType == TFieldType.ftMemo || DataType == TFieldType.ftFmtMemo)
 						{
 							Result = Self.ColGetText(Column, Column.Field.AsString, TTextKind.tkDisplay);
 							Done = true;
@@ -260,7 +258,7 @@ namespace XDBGrids
 					}
 					if (!Done && (!Column.ShowBlob || Column.Field.DataType != TFieldType.ftGraphic))
 					{
-						if (!Column.CheckBox && (object) Column.Images == null || Column.Wallpaper)
+						if (!Column.CheckBox && Column.Images == null || Column.Wallpaper)
 						{
 							Result = Self.ColGetText(Column, Column.Field.DisplayText, TTextKind.tkDisplay);
 						}
@@ -283,12 +281,12 @@ namespace XDBGrids
 			}
 			finally
 			{
-				((TControl) A).Free();
+				A.Free();
 			}
 		}
 		static void ShowToolTip([In] ref hHintInfo AData, [In] TXCustomDBGrid Self, [In] ref TCMHintInfo Msg, TGridCoord Cell)
 		{
-			((TWMNoParams) Msg).Result = 1;
+			Msg.Result = 1;
 			TXColumn Column = Self.Columns[Self.RawToDataColumn(Cell.X)];
 			if (Column.ToolTips)
 			{
@@ -367,7 +365,7 @@ namespace XDBGrids
 					AData.HintInfo.CursorRect.Bottom = AData.HintInfo.CursorRect.Bottom + Self.RowLineWidth;
 					if ((Self.HintOptions & XDBGrids.TXHintOptions.hoKeepShowToolTips) != 0)
 					{
-						AData.HintInfo.HideTimeout = 2147483647;
+						AData.HintInfo.HideTimeout = int.MaxValue;
 					}
 					else
 					{
@@ -375,7 +373,7 @@ namespace XDBGrids
 					}
 					if ((Self.HintOptions & XDBGrids.TXHintOptions.hoAlwaysShowToolTips) != 0)
 					{
-						((TWMNoParams) Msg).Result = 0;
+						Msg.Result = 0;
 					}
 					else
 					{
@@ -390,7 +388,7 @@ namespace XDBGrids
 						{
 							TempResult = 1;
 						}
-						((TWMNoParams) Msg).Result = TempResult;
+						Msg.Result = TempResult;
 					}
 				}
 			}
@@ -418,7 +416,7 @@ namespace XDBGrids
 				AData.HintInfo.HintStr = Self.IndicatorHint;
 			}
 			Self.CellHint(Column, 0, HintCell, ref AData.HintInfo.HintStr);
-			((TWMNoParams) Msg).Result = (Self.HintOptions & XDBGrids.TXHintOptions.hoShowDataHints) == 0 ? 1 : 0;
+			Msg.Result = (Self.HintOptions & XDBGrids.TXHintOptions.hoShowDataHints) == 0 ? 1 : 0;
 			Self.FHintPause = 1 + ((Self.HintOptions & XDBGrids.TXHintOptions.hoShowDataHints) != 0 ? 1 : 0);
 			((TControl) Self).Hint = AData.HintInfo.HintStr;
 		}
