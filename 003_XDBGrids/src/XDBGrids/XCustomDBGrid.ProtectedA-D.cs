@@ -523,10 +523,10 @@ namespace XDBGrids
             tagMSG Message;
             if (base.HandleAllocated())
             {
-                if (PeekMessage(out Message, Handle, 1124u, 1124u,
+                if (PeekMessage(out Message, Handle, cm_DeferLayout, cm_DeferLayout,
                   0u) == false)
                 {
-                    PostMessage(Handle, 1124u, 0, 0);
+                    PostMessage(Handle, cm_DeferLayout, 0, 0);
                 }
             }
             CancelLayout();
