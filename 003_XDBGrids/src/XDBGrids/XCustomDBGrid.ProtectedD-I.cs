@@ -76,19 +76,19 @@ namespace XDBGrids
 							FDataLink.ActiveRecord = oldActive;
 							FRowNumber = 0;
 						}
-						int indicator = 0;
+						int indicator = XDBGrids.Units.XDBGrids.iiArrow;
 						if (FDataLink.DataSet != null) {
 							if (cell.ARow == FDataLink.ActiveRecord) {
 								switch (FDataLink.DataSet.State) {
 								case Borland.Vcl.TDataSetState.dsEdit:
-									indicator = 1;
+									indicator = XDBGrids.Units.XDBGrids.iiEdit;
 									break;
 								case Borland.Vcl.TDataSetState.dsInsert:
-									indicator = 2;
+									indicator = XDBGrids.Units.XDBGrids.iiInsert;
 									break;
 								case Borland.Vcl.TDataSetState.dsBrowse:
 									if (rowSelected)
-										indicator = 4;
+										indicator = XDBGrids.Units.XDBGrids.iiMultiArrow;
 									break;
 								default:
 									break;
@@ -96,17 +96,17 @@ namespace XDBGrids
 							}
 							else {
 								if (rowSelected)
-									indicator = 3;
+									indicator = XDBGrids.Units.XDBGrids.iiMultiDot;
 								else
-									indicator = -1;
+									indicator = XDBGrids.Units.XDBGrids.iiClear;
 							}
 						}
 						if (isAnchor) {
-							if (indicator == -1)
-								indicator = 6;
+							if (indicator == XDBGrids.Units.XDBGrids.iiClear)
+								indicator = XDBGrids.Units.XDBGrids.iiAnchor;
 							else
-								if (indicator == 3)
-								indicator = 7;
+								if (indicator == XDBGrids.Units.XDBGrids.iiMultiDot)
+								indicator = XDBGrids.Units.XDBGrids.iiMultiAnchor;
 						}
 						oldActive = FDataLink.ActiveRecord;
 						try {
