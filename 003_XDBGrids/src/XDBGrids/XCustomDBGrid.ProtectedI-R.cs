@@ -13,7 +13,7 @@ namespace XDBGrids
             TRect R = new TRect();
             if (HandleAllocated() && (Options & TXDBGridOptions.dgTitles) != 0)
             {
-                if (((object)Column == null))
+                if (Column == null)
                 {
                     R.Top = 0;
                     R.Left = 0;
@@ -58,7 +58,7 @@ namespace XDBGrids
             {
                 CalcFixedInfo(ref Info);
                 R = Borland.Vcl.Units.Types.Rect(0, 0, Width, Info.Vert.FixedBoundary);
-                Borland.Vcl.Units.Windows.InvalidateRect(Handle, ref R, (Borland.Delphi.LongBool)(0));
+                Borland.Vcl.Units.Windows.InvalidateRect(Handle, ref R, false);
             }
             
         }
@@ -407,14 +407,14 @@ namespace XDBGrids
                     (InplaceEditor as TXDBGridInplaceEdit).FLastCol = - 1;
                 if (((int)(Shift) & 64) != 0 && Button == TMouseButton.mbLeft)
                 {
-                    if (((ResizeOptions & TXResizeOptions.roOptimalWidth) != 0) && ((object)FSizingCol != null))
+                    if (((ResizeOptions & TXResizeOptions.roOptimalWidth) != 0) && (FSizingCol != null))
                         FSizingCol.WidthBase = FSizingCol.OptimalWidth();
                     else
                         DblClick();
                 }
                 else if (Sizing(X, Y) && Button == TMouseButton.mbMiddle)
                 {
-                    if (((ResizeOptions & TXResizeOptions.roDefaultWidth) != 0) && ((object)FSizingCol != null))
+                    if (((ResizeOptions & TXResizeOptions.roDefaultWidth) != 0) && (FSizingCol != null))
                         FSizingCol.WidthBase = FSizingCol.DefaultWidth();
                 }
                 else if (Sizing(X, Y) && Button == TMouseButton.mbLeft)
@@ -467,7 +467,7 @@ namespace XDBGrids
                                 FTrackCol = Columns[RawToDataColumn(Cell.X)];
                             }
                             
-                            if ((((object)(FTrackCol) != null) && ((FTrackCol.Title.Button) || PtInExpandButton(X, Y, ref LColumn)) && HeaderRow(Y, FTrackCol) < 0) || ((object)(FTrackCol) == null) && FillerButton)
+                            if (((FTrackCol != null) && ((FTrackCol.Title.Button) || PtInExpandButton(X, Y, ref LColumn)) && HeaderRow(Y, FTrackCol) < 0) || (FTrackCol == null) && FillerButton)
                             {
                                 MouseCapture = true;
                                 FTracking = true;
@@ -648,7 +648,7 @@ namespace XDBGrids
             if ((LGridState == TGridState.gsRowSizing) || (LGridState == TGridState.gsColSizing))
                 return;
             
-            if (((object)InplaceEditor != null) && InplaceEditor.Visible() && Borland.Vcl.Units.Types.PtInRect(((TControl)InplaceEditor).BoundsRect, Borland.Vcl.Units.Types.Point(X, Y)))
+            if ((InplaceEditor != null) && InplaceEditor.Visible() && Borland.Vcl.Units.Types.PtInRect(InplaceEditor.BoundsRect, Borland.Vcl.Units.Types.Point(X, Y)))
                 return;
             ACell = MouseCoord(X, Y);
             if (ACell.X < FIndicatorOffset)
@@ -663,7 +663,7 @@ namespace XDBGrids
                     {
                         if (ACell.X == FTracked && Y >= 0 && X >= 0)
                         {
-                            if (((object)FTrackCol) == null)
+                            if (FTrackCol == null)
                             {
                                 if ((LTracked))
                                     FillerClick();
@@ -694,7 +694,7 @@ namespace XDBGrids
                     }
                     else if (Y >= 0 && X >= 0)
                     {
-                        if (((object)ACol) == null)
+                        if (ACol == null)
                         {
                             FillerClick();
                         }
@@ -726,7 +726,7 @@ namespace XDBGrids
                         }
                         
                     }
-                    else if (((object)ACol) == null)
+                    else if (ACol == null)
                     {
                         IndicatorClick();
                     }
@@ -832,7 +832,7 @@ namespace XDBGrids
                         }
                         
                     }
-                    else if ((object)FDataLink != null)
+                    else if (FDataLink != null)
                     {
                         if (Object.Equals(AComponent, DataSource))
                         {
