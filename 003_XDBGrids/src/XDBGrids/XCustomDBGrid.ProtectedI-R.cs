@@ -82,7 +82,7 @@ namespace XDBGrids
                 }
                 
                 TDataSet LDataSet = FDataLink.DataSet;
-                if (((int)(TmpNotLocal.Shift) & 4) != 0)
+                if ((TmpNotLocal.Shift & TShiftState.ssCtrl) != 0)
                 {
                     switch (Key)
                     {
@@ -236,9 +236,9 @@ namespace XDBGrids
                         
                         break;
                     case 9:
-                        if (((int)(TmpNotLocal.Shift) & 2) != 0)
+                        if ((TmpNotLocal.Shift & TShiftState.ssAlt) != 0)
                             return;
-                        Tab(ref TmpNotLocal, this, !((((int)(TmpNotLocal.Shift) & 1) != 0)));
+                        Tab(ref TmpNotLocal, this, !(((TmpNotLocal.Shift & TShiftState.ssShift) != 0)));
                         
                         break;
                     case 27:
@@ -389,7 +389,7 @@ namespace XDBGrids
             base.Loaded();
             if (FColumns.Count > 0)
                 ColCount = FColumns.Count;
-            FSettings.FLoaded = !((((int)(TComponentHelper.get_ComponentState(this)) & 16) != 0));
+            FSettings.FLoaded = !(((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) != 0));
             FSettings.GetDefaultSection();
             LayoutChanged();
             if (Parent != null)
@@ -405,7 +405,7 @@ namespace XDBGrids
                 FHintPause = 0;
                 if (InplaceEditor != null)
                     (InplaceEditor as TXDBGridInplaceEdit).FLastCol = - 1;
-                if (((int)(Shift) & 64) != 0 && Button == TMouseButton.mbLeft)
+                if ((Shift & TShiftState.ssDouble) != 0 && Button == TMouseButton.mbLeft)
                 {
                     if (((ResizeOptions & TXResizeOptions.roOptimalWidth) != 0) && (FSizingCol != null))
                         FSizingCol.WidthBase = FSizingCol.OptimalWidth();
@@ -434,17 +434,17 @@ namespace XDBGrids
                         base.MouseDown(Button, Shift, X, Y);
                         InvalidateEditor();
                     }
-                    else if (DragKind == TDragKind.dkDock && Cell.X < FIndicatorOffset && Cell.Y < FTitleOffset && (((int)(TComponentHelper.get_ComponentState(this)) & 16) == 0))
+                    else if (DragKind == TDragKind.dkDock && Cell.X < FIndicatorOffset && Cell.Y < FTitleOffset && ((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) == 0))
                     {
                         BeginDrag(false, -1);
                     }
                     else
                     {
-                        if ((((int)(TComponentHelper.get_ComponentState(this)) & 16) != 0) || ((Options & TXDBGridOptions.dgTitleButtons) == 0))
+                        if (((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) != 0) || ((Options & TXDBGridOptions.dgTitleButtons) == 0))
                         {
                             if ((PtInExpandButton(X, Y, ref LColumn)))
                             {
-                                if ((((int)(TComponentHelper.get_ComponentState(this)) & 16) != 0) && (LColumn.ExpandStyle == default(TXColumnExpandStyle)))
+                                if (((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) != 0) && (LColumn.ExpandStyle == default(TXColumnExpandStyle)))
                                 {
                                     LColumn.Expanded = !(LColumn.Expanded);
                                     Borland.Vcl.Units.Windows.ReleaseCapture();
@@ -455,7 +455,7 @@ namespace XDBGrids
                             
                         }
                         
-                        if (((Options & TXDBGridOptions.dgTitleButtons) != 0) && Button == TMouseButton.mbLeft && Cell.Y < FTitleOffset && (((int)(TComponentHelper.get_ComponentState(this)) & 16) == 0))
+                        if (((Options & TXDBGridOptions.dgTitleButtons) != 0) && Button == TMouseButton.mbLeft && Cell.Y < FTitleOffset && ((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) == 0))
                         {
                             FTracked = Cell.X;
                             if ((Cell.X < FIndicatorOffset))
@@ -480,7 +480,7 @@ namespace XDBGrids
                                 return;
                         }
                         
-                        if ((((int)(TComponentHelper.get_ComponentState(this)) & 16) != 0) || ((Options & TXDBGridOptions.dgColumnResize) != 0))
+                        if (((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) != 0) || ((Options & TXDBGridOptions.dgColumnResize) != 0))
                         {
                             if (Cell.Y < FTitleOffset)
                             {
@@ -500,7 +500,7 @@ namespace XDBGrids
                             
                         }
                         
-                        if (Button == TMouseButton.mbLeft && Cell.Y >= FTitleOffset && (((int)(TComponentHelper.get_ComponentState(this)) & 16) == 0))
+                        if (Button == TMouseButton.mbLeft && Cell.Y >= FTitleOffset && ((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) == 0))
                         {
                             FTrackCell = Cell;
                             if ((Cell.X >= FIndicatorOffset) && Columns[RawToDataColumn(Cell.X)].CanCellTrack())
@@ -530,17 +530,17 @@ namespace XDBGrids
                                 {
                                     TXBookmarkList TmpNotLocal = FBookmarks;
                                     FSelecting = false;
-                                    if ((Options & TXDBGridOptions.dgExtendedSelect) != 0 && ((int)(Shift) & 3) == 3)
+                                    if ((Options & TXDBGridOptions.dgExtendedSelect) != 0 && (Shift & (TShiftState.ssShift | TShiftState.ssAlt)) == (TShiftState.ssShift | TShiftState.ssAlt))
                                         SelectAll();
-                                    else if ((Options & TXDBGridOptions.dgExtendedSelect) != 0 && ((int)(Shift) & 6) == 6)
+                                    else if ((Options & TXDBGridOptions.dgExtendedSelect) != 0 && (Shift & (TShiftState.ssAlt | TShiftState.ssCtrl)) == (TShiftState.ssAlt | TShiftState.ssCtrl))
                                         InvertAll();
-                                    else if (((Options & TXDBGridOptions.dgConfirmSelectionButtons) != 0 || (Options & TXDBGridOptions.dgShowMultiSelectMenu) != 0) && ((int)(Shift) & 2) != 0)
+                                    else if (((Options & TXDBGridOptions.dgConfirmSelectionButtons) != 0 || (Options & TXDBGridOptions.dgShowMultiSelectMenu) != 0) && (Shift & TShiftState.ssAlt) != 0)
                                         UnselectAll();
-                                    else if ((Options & TXDBGridOptions.dgExtendedSelect) != 0 && ((int)(Shift) & 5) == 5)
+                                    else if ((Options & TXDBGridOptions.dgExtendedSelect) != 0 && (Shift & (TShiftState.ssShift | TShiftState.ssCtrl)) == (TShiftState.ssShift | TShiftState.ssCtrl))
                                         InvertRows();
-                                    else if ((Options & TXDBGridOptions.dgExtendedSelect) != 0 && ((int)(Shift) & 1) != 0)
+                                    else if ((Options & TXDBGridOptions.dgExtendedSelect) != 0 && (Shift & TShiftState.ssShift) != 0)
                                         SelectRows();
-                                    else if (((int)(Shift) & 4) != 0)
+                                    else if ((Shift & TShiftState.ssCtrl) != 0)
                                     {
                                         TmpNotLocal.CurrentRowSelected = !(TmpNotLocal.CurrentRowSelected);
                                         SelectionAnchor = FBookmarks.CurrentRow();
@@ -552,7 +552,7 @@ namespace XDBGrids
                                         SelectionAnchor = FBookmarks.CurrentRow();
                                     }
                                     
-                                    if (((Options & TXDBGridOptions.dgConfirmSelectionButtons) != 0 || (Options & TXDBGridOptions.dgShowMultiSelectMenu) != 0) && (((int)(Shift) & 1) != 0 || (((int)(Shift) & 4) != 0) || (((int)(Shift) & 2) != 0)))
+                                    if (((Options & TXDBGridOptions.dgConfirmSelectionButtons) != 0 || (Options & TXDBGridOptions.dgShowMultiSelectMenu) != 0) && ((Shift & TShiftState.ssShift) != 0 || ((Shift & TShiftState.ssCtrl) != 0) || ((Shift & TShiftState.ssAlt) != 0)))
                                         OldCol = - 1;
                                 }
                                 
@@ -578,7 +578,7 @@ namespace XDBGrids
                             
                         }
                         
-                        if (FDragRows && DragKind == TDragKind.dkDrag && Button == TMouseButton.mbLeft && Cell.Y >= FTitleOffset && Cell.X >= FIndicatorOffset + FFixedCols && (((int)(TComponentHelper.get_ComponentState(this)) & 16) == 0))
+                        if (FDragRows && DragKind == TDragKind.dkDrag && Button == TMouseButton.mbLeft && Cell.Y >= FTitleOffset && Cell.X >= FIndicatorOffset + FFixedCols && ((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) == 0))
                         {
                             if (FBookmarks.Count <= 1)
                             {
@@ -606,11 +606,11 @@ namespace XDBGrids
             FLastShiftState = Shift;
             if (FTracking)
                 TrackButton(X, Y);
-            if (((int)(Shift) & 8) == 0)
+            if ((Shift & TShiftState.ssLeft) == 0)
                 UpdateHotButtons(X, Y);
             if (FCellTracking)
                 TrackCell(X, Y);
-            if (((int)(Shift) & 8) == 0)
+            if ((Shift & TShiftState.ssLeft) == 0)
                 UpdateHotCells(X, Y);
             base.MouseMove(Shift, X, Y);
         }
@@ -683,7 +683,7 @@ namespace XDBGrids
                                 else
                                 {
                                     if ((Options & TXDBGridOptions.dgMarkerAutoToggle) != 0 && FTrackCol.Title.AutoToggle)
-                                        FTrackCol.Title.ToggleMarker(!((((int)(Shift) & 4) != 0)));
+                                        FTrackCol.Title.ToggleMarker(!(((Shift & TShiftState.ssCtrl) != 0)));
                                     TitleClick(FTrackCol);
                                 }
                                 
@@ -709,7 +709,7 @@ namespace XDBGrids
                         else
                         {
                             if ((Options & TXDBGridOptions.dgMarkerAutoToggle) != 0 && ACol.Title.AutoToggle)
-                                ACol.Title.ToggleMarker(!((((int)(Shift) & 4) != 0)));
+                                ACol.Title.ToggleMarker(!(((Shift & TShiftState.ssCtrl) != 0)));
                             TitleClick(ACol);
                         }
                         
@@ -859,7 +859,7 @@ namespace XDBGrids
                             }
                             finally
                             {
-                                if (AChange && FDataLink.DataSet != null && ((((int)(TComponentHelper.get_ComponentState(FDataLink.DataSet)) & 8) == 0)) && !(FDataLink.DataSet.ControlsDisabled()))
+                                if (AChange && FDataLink.DataSet != null && (((TComponentHelper.get_ComponentState(FDataLink.DataSet) & TComponentState.csDestroying) == 0)) && !(FDataLink.DataSet.ControlsDisabled()))
                                 {
                                     EndLayout();
                                 }
