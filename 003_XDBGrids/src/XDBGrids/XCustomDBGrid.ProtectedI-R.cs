@@ -178,7 +178,7 @@ namespace XDBGrids
                         break;
                     case 37:
                         if ((RowScroll()))
-                            ScrollRowCells(this, 0);
+                            ScrollRowCells(this, Borland.Vcl.Units.Windows.SB_LINELEFT);
                         else if ((Options & TXDBGridOptions.dgRowSelect) != 0)
                             PriorRow(ref TmpNotLocal, this, false);
                         else
@@ -187,7 +187,7 @@ namespace XDBGrids
                         break;
                     case 39:
                         if ((RowScroll()))
-                            ScrollRowCells(this, 1);
+                            ScrollRowCells(this, Borland.Vcl.Units.Windows.SB_LINERIGHT);
                         else if ((Options & TXDBGridOptions.dgRowSelect) != 0)
                             NextRow(ref TmpNotLocal, this, false);
                         else
@@ -267,7 +267,7 @@ namespace XDBGrids
         {
             FIsESCKey = false;
             TXColumn TmpNotLocal = Columns[SelectedIndex];
-            if ((TmpNotLocal.CheckBox) && ((byte)(TmpNotLocal.CheckBoxToggle) != 0))
+            if ((TmpNotLocal.CheckBox) && (TmpNotLocal.CheckBoxToggle != TCheckBoxToggle.ctCustomToggle))
             {
                 if (Key == 13 || Key == 32)
                 {
@@ -334,7 +334,7 @@ namespace XDBGrids
                 UpdateScrollBar();
                 UpdateRowCount();
                 SetStretchActive();
-                if (Value && ((byte)(Columns.State) == 0))
+                if (Value && (Columns.State == TDBGridColumnsState.csDefault))
                 {
                     SetupOrderFields(FLastOrderFields);
                 }
@@ -361,11 +361,11 @@ namespace XDBGrids
         
         protected internal virtual TListBorder ListBorderStyle()
         {
-            if ((byte)(FListBorder) != 0)
+            if (FListBorder != TListBorder.lbAuto)
             {
                 return FListBorder;
             }
-            else if ((((int)(uint)Options & 96) != 96))
+            else if ((Options & (TXDBGridOptions.dgColLines | TXDBGridOptions.dgRowLines)) != (TXDBGridOptions.dgColLines | TXDBGridOptions.dgRowLines))
             {
                 return TListBorder.lbDefault;
             }
@@ -444,7 +444,7 @@ namespace XDBGrids
                         {
                             if ((PtInExpandButton(X, Y, ref LColumn)))
                             {
-                                if (((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) != 0) && (LColumn.ExpandStyle == default(TXColumnExpandStyle)))
+                                if (((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) != 0) && (LColumn.ExpandStyle == TXColumnExpandStyle.cesAuto))
                                 {
                                     LColumn.Expanded = !(LColumn.Expanded);
                                     Borland.Vcl.Units.Windows.ReleaseCapture();
