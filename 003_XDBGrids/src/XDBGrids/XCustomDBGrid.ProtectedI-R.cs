@@ -65,13 +65,13 @@ namespace XDBGrids
         
         protected internal override void KeyDown(ref ushort Key, TShiftState Shift)
         {
-            KeyDownFrame TmpNotLocal = new KeyDownFrame();
-            TmpNotLocal.Shift = Shift;
-            FLastShiftState = TmpNotLocal.Shift;
+            KeyDownFrame Frame = new KeyDownFrame();
+            Frame.Shift = Shift;
+            FLastShiftState = Frame.Shift;
             FHintPause = 0;
             if (OnKeyDown != null)
-                OnKeyDown.Invoke(this, ref Key, TmpNotLocal.Shift);
-            if (FDataLink.Active && CanGridAcceptKey(Key, TmpNotLocal.Shift))
+                OnKeyDown.Invoke(this, ref Key, Frame.Shift);
+            if (FDataLink.Active && CanGridAcceptKey(Key, Frame.Shift))
             {
                 if ((UseRightToLeftAlignment()))
                 {
@@ -82,7 +82,7 @@ namespace XDBGrids
                 }
                 
                 TDataSet LDataSet = FDataLink.DataSet;
-                if ((TmpNotLocal.Shift & TShiftState.ssCtrl) != 0)
+                if ((Frame.Shift & TShiftState.ssCtrl) != 0)
                 {
                     switch (Key)
                     {
@@ -169,18 +169,18 @@ namespace XDBGrids
                     {
                     
                         case 38:
-                            PriorRow(ref TmpNotLocal, this, true);
+                            PriorRow(ref Frame, this, true);
                         
                         break;
                     case 40:
-                            NextRow(ref TmpNotLocal, this, true);
+                            NextRow(ref Frame, this, true);
                         
                         break;
                     case 37:
                         if ((RowScroll()))
                             ScrollRowCells(this, Borland.Vcl.Units.Windows.SB_LINELEFT);
                         else if ((Options & TXDBGridOptions.dgRowSelect) != 0)
-                            PriorRow(ref TmpNotLocal, this, false);
+                            PriorRow(ref Frame, this, false);
                         else
                             MoveCol(Col - 1, -1);
                         
@@ -189,7 +189,7 @@ namespace XDBGrids
                         if ((RowScroll()))
                             ScrollRowCells(this, Borland.Vcl.Units.Windows.SB_LINERIGHT);
                         else if ((Options & TXDBGridOptions.dgRowSelect) != 0)
-                            NextRow(ref TmpNotLocal, this, false);
+                            NextRow(ref Frame, this, false);
                         else
                             MoveCol(Col + 1, 1);
                         
@@ -236,9 +236,9 @@ namespace XDBGrids
                         
                         break;
                     case 9:
-                        if ((TmpNotLocal.Shift & TShiftState.ssAlt) != 0)
+                        if ((Frame.Shift & TShiftState.ssAlt) != 0)
                             return;
-                        Tab(ref TmpNotLocal, this, !(((TmpNotLocal.Shift & TShiftState.ssShift) != 0)));
+                        Tab(ref Frame, this, !(((Frame.Shift & TShiftState.ssShift) != 0)));
                         
                         break;
                     case 27:
@@ -266,16 +266,16 @@ namespace XDBGrids
         protected internal override void KeyPress(ref char Key)
         {
             FIsESCKey = false;
-            TXColumn TmpNotLocal = Columns[SelectedIndex];
-            if ((TmpNotLocal.CheckBox) && (TmpNotLocal.CheckBoxToggle != TCheckBoxToggle.ctCustomToggle))
+            TXColumn Column = Columns[SelectedIndex];
+            if ((Column.CheckBox) && (Column.CheckBoxToggle != TCheckBoxToggle.ctCustomToggle))
             {
                 if (Key == 13 || Key == 32)
                 {
-                    if ((TmpNotLocal.Field == null) || ((Options & TXDBGridOptions.dgEditing) != 0))
+                    if ((Column.Field == null) || ((Options & TXDBGridOptions.dgEditing) != 0))
                     {
-                        if ((TmpNotLocal.ShowEdit))
+                        if ((Column.ShowEdit))
                         {
-                            TmpNotLocal.ToggleCheckBoxValue();
+                            Column.ToggleCheckBoxValue();
                             Key = '\0';
                             return;
                         }
@@ -345,13 +345,13 @@ namespace XDBGrids
                     ShowEditor();
             }
             
-            TXDBGridSettings TmpNotLocal = Settings;
-            if (Value && TmpNotLocal.FLoaded)
+            TXDBGridSettings LSettings = Settings;
+            if (Value && LSettings.FLoaded)
             {
-                TmpNotLocal.FLoaded = false;
-                if (TmpNotLocal.Active)
-                    TmpNotLocal.AutoLoadLayout();
-                if (TmpNotLocal.Active)
+                LSettings.FLoaded = false;
+                if (LSettings.Active)
+                    LSettings.AutoLoadLayout();
+                if (LSettings.Active)
                     DataSource.DataSet.First();
             }
             
@@ -528,7 +528,7 @@ namespace XDBGrids
                                         MoveCol(Cell.X, 0);
                                 if (Button == TMouseButton.mbLeft && ((Options & TXDBGridOptions.dgMultiSelect) != 0) && (FDataLink.Active))
                                 {
-                                    TXBookmarkList TmpNotLocal = FBookmarks;
+                                    TXBookmarkList LBookmarks = FBookmarks;
                                     FSelecting = false;
                                     if ((Options & TXDBGridOptions.dgExtendedSelect) != 0 && (Shift & (TShiftState.ssShift | TShiftState.ssAlt)) == (TShiftState.ssShift | TShiftState.ssAlt))
                                         SelectAll();
@@ -542,13 +542,13 @@ namespace XDBGrids
                                         SelectRows();
                                     else if ((Shift & TShiftState.ssCtrl) != 0)
                                     {
-                                        TmpNotLocal.CurrentRowSelected = !(TmpNotLocal.CurrentRowSelected);
+                                        LBookmarks.CurrentRowSelected = !(LBookmarks.CurrentRowSelected);
                                         SelectionAnchor = FBookmarks.CurrentRow();
                                     }
                                     else if ((Options & TXDBGridOptions.dgAutoUnselectOff) == 0)
                                     {
-                                        TmpNotLocal.Clear();
-                                        TmpNotLocal.CurrentRowSelected = true;
+                                        LBookmarks.Clear();
+                                        LBookmarks.CurrentRowSelected = true;
                                         SelectionAnchor = FBookmarks.CurrentRow();
                                     }
                                     
