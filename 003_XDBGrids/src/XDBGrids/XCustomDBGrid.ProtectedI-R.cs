@@ -6,7 +6,7 @@ namespace XDBGrids
     
     public partial class TXCustomDBGrid : TCustomGrid
     {
-        protected internal void InvalidateTitle(TXColumn @Column)
+        protected internal void InvalidateTitle(TXColumn Column)
         {
             int ACol;
             int ARow;
@@ -623,7 +623,7 @@ namespace XDBGrids
             bool LCellTracking;
             TGridCoord LPressCell;
             TGridCoord ACell;
-            TXColumn ACol;
+            TXColumn Column;
             TXColumn LColumn = null;
             LExpand = FExpandButton;
             LTracked = FTracking;
@@ -652,9 +652,9 @@ namespace XDBGrids
                 return;
             ACell = MouseCoord(X, Y);
             if (ACell.X < FIndicatorOffset)
-                ACol = null;
+                Column = null;
             else
-                ACol = Columns[RawToDataColumn(ACell.X)];
+                Column = Columns[RawToDataColumn(ACell.X)];
             if (Button == TMouseButton.mbLeft && ACell.X >= 0 && ACell.Y >= 0)
             {
                 if (ACell.Y < FTitleOffset)
@@ -694,23 +694,23 @@ namespace XDBGrids
                     }
                     else if (Y >= 0 && X >= 0)
                     {
-                        if (ACol == null)
+                        if (Column == null)
                         {
                             FillerClick();
                         }
-                        else if (HeaderRow(Y, ACol) >= 0)
+                        else if (HeaderRow(Y, Column) >= 0)
                         {
-                            HeaderClick(ACol, HeaderRow(Y, ACol));
+                            HeaderClick(Column, HeaderRow(Y, Column));
                         }
                         else if ((PtInExpandButton(X, Y, ref LColumn)))
                         {
-                            ExpandClick(ACol);
+                            ExpandClick(Column);
                         }
                         else
                         {
-                            if ((Options & TXDBGridOptions.dgMarkerAutoToggle) != 0 && ACol.Title.AutoToggle)
-                                ACol.Title.ToggleMarker(!(((Shift & TShiftState.ssCtrl) != 0)));
-                            TitleClick(ACol);
+                            if ((Options & TXDBGridOptions.dgMarkerAutoToggle) != 0 && Column.Title.AutoToggle)
+                                Column.Title.ToggleMarker(!(((Shift & TShiftState.ssCtrl) != 0)));
+                            TitleClick(Column);
                         }
                         
                     }
@@ -726,15 +726,15 @@ namespace XDBGrids
                         }
                         
                     }
-                    else if (ACol == null)
+                    else if (Column == null)
                     {
                         IndicatorClick();
                     }
-                    else if (!(ACol.CanCellTrack()))
+                    else if (!(Column.CanCellTrack()))
                     {
                         if ((RowScroll()) || ACell.X < FIndicatorOffset + FixedCols)
                         {
-                            CellClick(ACol);
+                            CellClick(Column);
                         }
                         else
                         {
@@ -782,7 +782,6 @@ namespace XDBGrids
                 {
                     int i;
                     TXColumn LColumn;
-                    TXColumn LColumn_1;
                     if (AComponent is TDataSet)
                     {
                         for (i = 0; i < Columns.Count; i++)
@@ -811,22 +810,22 @@ namespace XDBGrids
                     {
                         for (i = 0; i < Columns.Count; i++)
                         {
-                            LColumn_1 = Columns[i];
-                            if (Object.Equals(LColumn_1.Title.DropDownMenu, AComponent))
+                            LColumn = Columns[i];
+                            if (Object.Equals(LColumn.Title.DropDownMenu, AComponent))
                             {
-                                LColumn_1.Title.DropDownMenu = null;
+                                LColumn.Title.DropDownMenu = null;
                             }
-                            if (Object.Equals(LColumn_1.Title.PopupMenu, AComponent))
+                            if (Object.Equals(LColumn.Title.PopupMenu, AComponent))
                             {
-                                LColumn_1.Title.PopupMenu = null;
+                                LColumn.Title.PopupMenu = null;
                             }
-                            if (Object.Equals(LColumn_1.DropDownMenu, AComponent))
+                            if (Object.Equals(LColumn.DropDownMenu, AComponent))
                             {
-                                LColumn_1.DropDownMenu = null;
+                                LColumn.DropDownMenu = null;
                             }
-                            if (Object.Equals(LColumn_1.PopupMenu, AComponent))
+                            if (Object.Equals(LColumn.PopupMenu, AComponent))
                             {
-                                LColumn_1.PopupMenu = null;
+                                LColumn.PopupMenu = null;
                             }
                             
                         }
