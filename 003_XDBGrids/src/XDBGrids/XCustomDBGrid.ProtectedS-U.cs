@@ -13,7 +13,7 @@ namespace XDBGrids
 		{
 			if (HandleAllocated())
 			{
-				int OldRow, Timer;
+				int OldRow, RowStep;
 				TRect R1, R2;
 				OldRow = Row;
 				R1 = BoxRect(0, Row, base.ColCount - 1, Row);
@@ -39,16 +39,16 @@ namespace XDBGrids
 								return;
 							}
 							if ((Options & TXDBGridOptions.dgRowLines) != 0)
-								Timer = DefaultRowHeight + GridLineWidth;
+								RowStep = DefaultRowHeight + GridLineWidth;
 							else
-								Timer = DefaultRowHeight;
+								RowStep = DefaultRowHeight;
 							if ((Options & TXDBGridOptions.dgIndicator) != 0)
 							{
 								R1 = BoxRect(0, FSelRow, base.ColCount - 1, FSelRow);
 								Windows.InvalidateRect(Handle, ref R1, false);
 							}
 							R1 = BoxRect(0, (int) FTitleOffset, base.ColCount - 1, 1000);
-							Windows.ScrollWindowEx(Handle, 0, - Timer * Distance, ref R1, ref R1,
+							Windows.ScrollWindowEx(Handle, 0, - RowStep * Distance, ref R1, ref R1,
 								0, IntPtr.Zero, Windows.SW_INVALIDATE);
 							if ((Options & TXDBGridOptions.dgIndicator) != 0)
 							{
@@ -210,7 +210,7 @@ namespace XDBGrids
 						(((uint) FScrollProp.AutoHidden)) >= (((uint) TScrollStyle.ssVertical)) &&
 						(((uint) FScrollProp.AutoHidden)) <= (((uint) TScrollStyle.ssBoth)))
 					{
-						if (FRecCount <= (int) VisibleRowCount)
+						if (FRecCount <= VisibleRowCount)
 							DisableFlatSB(ref Info);
 					}
 					else
@@ -241,7 +241,7 @@ namespace XDBGrids
 							(((uint) FScrollProp.AutoHidden)) >= (((uint) TScrollStyle.ssVertical)) &&
 							(((uint) FScrollProp.AutoHidden)) <= (((uint) TScrollStyle.ssBoth)))
 						{
-							if (DataSet.RecordCount <= (int) VisibleRowCount)
+							if (DataSet.RecordCount <= VisibleRowCount)
 								DisableFlatSB(ref Info);
 						}
 						else
