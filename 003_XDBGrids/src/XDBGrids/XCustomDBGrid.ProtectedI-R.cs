@@ -242,7 +242,7 @@ namespace XDBGrids
                         
                         break;
                     case 27:
-                        if (((int)(Borland.Vcl.Units.SysUtils.SysLocale.PriLangID)) == 18)
+                        if (Borland.Vcl.Units.SysUtils.SysLocale.PriLangID == 18)
                             FIsESCKey = true;
                         FDataLink.Reset();
                         ClearSelection(this);

@@ -859,7 +859,7 @@ namespace XDBGrids
 			get
 			{
 				byte result = FIndicatorOffset;
-				return unchecked(result);
+				return result;
 			}
 		}
 		protected internal TPopupMenu IndicatorPopupMenu
@@ -899,7 +899,7 @@ namespace XDBGrids
 			get
 			{
 				byte result = FLayoutLock;
-				return unchecked(result);
+				return result;
 			}
 		}
 		protected internal int LeftCol
@@ -1302,7 +1302,7 @@ namespace XDBGrids
 			get
 			{
 				byte result = FUpdateLock;
-				return unchecked(result);
+				return result;
 			}
 		}
 		protected internal int WheelScrollRows
