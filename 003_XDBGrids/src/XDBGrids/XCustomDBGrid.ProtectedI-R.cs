@@ -6,14 +6,14 @@ namespace XDBGrids
     
     public partial class TXCustomDBGrid : TCustomGrid
     {
-        protected internal void InvalidateTitle(TXColumn @Column)
+        protected internal void InvalidateTitle(TXColumn Column)
         {
             int ACol;
             int ARow;
             TRect R = new TRect();
             if (HandleAllocated() && (Options & TXDBGridOptions.dgTitles) != 0)
             {
-                if (((object)Column == null))
+                if (Column == null)
                 {
                     R.Top = 0;
                     R.Left = 0;
@@ -58,20 +58,20 @@ namespace XDBGrids
             {
                 CalcFixedInfo(ref Info);
                 R = Borland.Vcl.Units.Types.Rect(0, 0, Width, Info.Vert.FixedBoundary);
-                Borland.Vcl.Units.Windows.InvalidateRect(Handle, ref R, (Borland.Delphi.LongBool)(0));
+                Borland.Vcl.Units.Windows.InvalidateRect(Handle, ref R, false);
             }
             
         }
         
         protected internal override void KeyDown(ref ushort Key, TShiftState Shift)
         {
-            KeyDownFrame TmpNotLocal = new KeyDownFrame();
-            TmpNotLocal.Shift = Shift;
-            FLastShiftState = TmpNotLocal.Shift;
+            KeyDownFrame Frame = new KeyDownFrame();
+            Frame.Shift = Shift;
+            FLastShiftState = Frame.Shift;
             FHintPause = 0;
             if (OnKeyDown != null)
-                OnKeyDown.Invoke(this, ref Key, TmpNotLocal.Shift);
-            if (FDataLink.Active && CanGridAcceptKey(Key, TmpNotLocal.Shift))
+                OnKeyDown.Invoke(this, ref Key, Frame.Shift);
+            if (FDataLink.Active && CanGridAcceptKey(Key, Frame.Shift))
             {
                 if ((UseRightToLeftAlignment()))
                 {
@@ -82,7 +82,7 @@ namespace XDBGrids
                 }
                 
                 TDataSet LDataSet = FDataLink.DataSet;
-                if (((int)(TmpNotLocal.Shift) & 4) != 0)
+                if ((Frame.Shift & TShiftState.ssCtrl) != 0)
                 {
                     switch (Key)
                     {
@@ -169,27 +169,27 @@ namespace XDBGrids
                     {
                     
                         case 38:
-                            PriorRow(ref TmpNotLocal, this, true);
+                            PriorRow(ref Frame, this, true);
                         
                         break;
                     case 40:
-                            NextRow(ref TmpNotLocal, this, true);
+                            NextRow(ref Frame, this, true);
                         
                         break;
                     case 37:
                         if ((RowScroll()))
-                            ScrollRowCells(this, 0);
+                            ScrollRowCells(this, Borland.Vcl.Units.Windows.SB_LINELEFT);
                         else if ((Options & TXDBGridOptions.dgRowSelect) != 0)
-                            PriorRow(ref TmpNotLocal, this, false);
+                            PriorRow(ref Frame, this, false);
                         else
                             MoveCol(Col - 1, -1);
                         
                         break;
                     case 39:
                         if ((RowScroll()))
-                            ScrollRowCells(this, 1);
+                            ScrollRowCells(this, Borland.Vcl.Units.Windows.SB_LINERIGHT);
                         else if ((Options & TXDBGridOptions.dgRowSelect) != 0)
-                            NextRow(ref TmpNotLocal, this, false);
+                            NextRow(ref Frame, this, false);
                         else
                             MoveCol(Col + 1, 1);
                         
@@ -236,13 +236,13 @@ namespace XDBGrids
                         
                         break;
                     case 9:
-                        if (((int)(TmpNotLocal.Shift) & 2) != 0)
+                        if ((Frame.Shift & TShiftState.ssAlt) != 0)
                             return;
-                        Tab(ref TmpNotLocal, this, !((((int)(TmpNotLocal.Shift) & 1) != 0)));
+                        Tab(ref Frame, this, !(((Frame.Shift & TShiftState.ssShift) != 0)));
                         
                         break;
                     case 27:
-                        if (((int)(Borland.Vcl.Units.SysUtils.SysLocale.PriLangID)) == 18)
+                        if (Borland.Vcl.Units.SysUtils.SysLocale.PriLangID == 18)
                             FIsESCKey = true;
                         FDataLink.Reset();
                         ClearSelection(this);
@@ -266,16 +266,16 @@ namespace XDBGrids
         protected internal override void KeyPress(ref char Key)
         {
             FIsESCKey = false;
-            TXColumn TmpNotLocal = Columns[SelectedIndex];
-            if ((TmpNotLocal.CheckBox) && ((byte)(TmpNotLocal.CheckBoxToggle) != 0))
+            TXColumn Column = Columns[SelectedIndex];
+            if ((Column.CheckBox) && (Column.CheckBoxToggle != TCheckBoxToggle.ctCustomToggle))
             {
                 if (Key == 13 || Key == 32)
                 {
-                    if ((TmpNotLocal.Field == null) || ((Options & TXDBGridOptions.dgEditing) != 0))
+                    if ((Column.Field == null) || ((Options & TXDBGridOptions.dgEditing) != 0))
                     {
-                        if ((TmpNotLocal.ShowEdit))
+                        if ((Column.ShowEdit))
                         {
-                            TmpNotLocal.ToggleCheckBoxValue();
+                            Column.ToggleCheckBoxValue();
                             Key = '\0';
                             return;
                         }
@@ -334,7 +334,7 @@ namespace XDBGrids
                 UpdateScrollBar();
                 UpdateRowCount();
                 SetStretchActive();
-                if (Value && ((byte)(Columns.State) == 0))
+                if (Value && (Columns.State == TDBGridColumnsState.csDefault))
                 {
                     SetupOrderFields(FLastOrderFields);
                 }
@@ -345,13 +345,13 @@ namespace XDBGrids
                     ShowEditor();
             }
             
-            TXDBGridSettings TmpNotLocal = Settings;
-            if (Value && TmpNotLocal.FLoaded)
+            TXDBGridSettings LSettings = Settings;
+            if (Value && LSettings.FLoaded)
             {
-                TmpNotLocal.FLoaded = false;
-                if (TmpNotLocal.Active)
-                    TmpNotLocal.AutoLoadLayout();
-                if (TmpNotLocal.Active)
+                LSettings.FLoaded = false;
+                if (LSettings.Active)
+                    LSettings.AutoLoadLayout();
+                if (LSettings.Active)
                     DataSource.DataSet.First();
             }
             
@@ -361,11 +361,11 @@ namespace XDBGrids
         
         protected internal virtual TListBorder ListBorderStyle()
         {
-            if ((byte)(FListBorder) != 0)
+            if (FListBorder != TListBorder.lbAuto)
             {
                 return FListBorder;
             }
-            else if ((((int)(uint)Options & 96) != 96))
+            else if ((Options & (TXDBGridOptions.dgColLines | TXDBGridOptions.dgRowLines)) != (TXDBGridOptions.dgColLines | TXDBGridOptions.dgRowLines))
             {
                 return TListBorder.lbDefault;
             }
@@ -389,7 +389,7 @@ namespace XDBGrids
             base.Loaded();
             if (FColumns.Count > 0)
                 ColCount = FColumns.Count;
-            FSettings.FLoaded = !((((int)(TComponentHelper.get_ComponentState(this)) & 16) != 0));
+            FSettings.FLoaded = !(((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) != 0));
             FSettings.GetDefaultSection();
             LayoutChanged();
             if (Parent != null)
@@ -405,16 +405,16 @@ namespace XDBGrids
                 FHintPause = 0;
                 if (InplaceEditor != null)
                     (InplaceEditor as TXDBGridInplaceEdit).FLastCol = - 1;
-                if (((int)(Shift) & 64) != 0 && Button == TMouseButton.mbLeft)
+                if ((Shift & TShiftState.ssDouble) != 0 && Button == TMouseButton.mbLeft)
                 {
-                    if (((ResizeOptions & TXResizeOptions.roOptimalWidth) != 0) && ((object)FSizingCol != null))
+                    if (((ResizeOptions & TXResizeOptions.roOptimalWidth) != 0) && (FSizingCol != null))
                         FSizingCol.WidthBase = FSizingCol.OptimalWidth();
                     else
                         DblClick();
                 }
                 else if (Sizing(X, Y) && Button == TMouseButton.mbMiddle)
                 {
-                    if (((ResizeOptions & TXResizeOptions.roDefaultWidth) != 0) && ((object)FSizingCol != null))
+                    if (((ResizeOptions & TXResizeOptions.roDefaultWidth) != 0) && (FSizingCol != null))
                         FSizingCol.WidthBase = FSizingCol.DefaultWidth();
                 }
                 else if (Sizing(X, Y) && Button == TMouseButton.mbLeft)
@@ -434,17 +434,17 @@ namespace XDBGrids
                         base.MouseDown(Button, Shift, X, Y);
                         InvalidateEditor();
                     }
-                    else if (DragKind == TDragKind.dkDock && Cell.X < FIndicatorOffset && Cell.Y < FTitleOffset && (((int)(TComponentHelper.get_ComponentState(this)) & 16) == 0))
+                    else if (DragKind == TDragKind.dkDock && Cell.X < FIndicatorOffset && Cell.Y < FTitleOffset && ((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) == 0))
                     {
                         BeginDrag(false, -1);
                     }
                     else
                     {
-                        if ((((int)(TComponentHelper.get_ComponentState(this)) & 16) != 0) || ((Options & TXDBGridOptions.dgTitleButtons) == 0))
+                        if (((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) != 0) || ((Options & TXDBGridOptions.dgTitleButtons) == 0))
                         {
                             if ((PtInExpandButton(X, Y, ref LColumn)))
                             {
-                                if ((((int)(TComponentHelper.get_ComponentState(this)) & 16) != 0) && (LColumn.ExpandStyle == default(TXColumnExpandStyle)))
+                                if (((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) != 0) && (LColumn.ExpandStyle == TXColumnExpandStyle.cesAuto))
                                 {
                                     LColumn.Expanded = !(LColumn.Expanded);
                                     Borland.Vcl.Units.Windows.ReleaseCapture();
@@ -455,7 +455,7 @@ namespace XDBGrids
                             
                         }
                         
-                        if (((Options & TXDBGridOptions.dgTitleButtons) != 0) && Button == TMouseButton.mbLeft && Cell.Y < FTitleOffset && (((int)(TComponentHelper.get_ComponentState(this)) & 16) == 0))
+                        if (((Options & TXDBGridOptions.dgTitleButtons) != 0) && Button == TMouseButton.mbLeft && Cell.Y < FTitleOffset && ((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) == 0))
                         {
                             FTracked = Cell.X;
                             if ((Cell.X < FIndicatorOffset))
@@ -467,7 +467,7 @@ namespace XDBGrids
                                 FTrackCol = Columns[RawToDataColumn(Cell.X)];
                             }
                             
-                            if ((((object)(FTrackCol) != null) && ((FTrackCol.Title.Button) || PtInExpandButton(X, Y, ref LColumn)) && HeaderRow(Y, FTrackCol) < 0) || ((object)(FTrackCol) == null) && FillerButton)
+                            if (((FTrackCol != null) && ((FTrackCol.Title.Button) || PtInExpandButton(X, Y, ref LColumn)) && HeaderRow(Y, FTrackCol) < 0) || (FTrackCol == null) && FillerButton)
                             {
                                 MouseCapture = true;
                                 FTracking = true;
@@ -480,7 +480,7 @@ namespace XDBGrids
                                 return;
                         }
                         
-                        if ((((int)(TComponentHelper.get_ComponentState(this)) & 16) != 0) || ((Options & TXDBGridOptions.dgColumnResize) != 0))
+                        if (((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) != 0) || ((Options & TXDBGridOptions.dgColumnResize) != 0))
                         {
                             if (Cell.Y < FTitleOffset)
                             {
@@ -500,7 +500,7 @@ namespace XDBGrids
                             
                         }
                         
-                        if (Button == TMouseButton.mbLeft && Cell.Y >= FTitleOffset && (((int)(TComponentHelper.get_ComponentState(this)) & 16) == 0))
+                        if (Button == TMouseButton.mbLeft && Cell.Y >= FTitleOffset && ((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) == 0))
                         {
                             FTrackCell = Cell;
                             if ((Cell.X >= FIndicatorOffset) && Columns[RawToDataColumn(Cell.X)].CanCellTrack())
@@ -528,31 +528,31 @@ namespace XDBGrids
                                         MoveCol(Cell.X, 0);
                                 if (Button == TMouseButton.mbLeft && ((Options & TXDBGridOptions.dgMultiSelect) != 0) && (FDataLink.Active))
                                 {
-                                    TXBookmarkList TmpNotLocal = FBookmarks;
+                                    TXBookmarkList LBookmarks = FBookmarks;
                                     FSelecting = false;
-                                    if ((Options & TXDBGridOptions.dgExtendedSelect) != 0 && ((int)(Shift) & 3) == 3)
+                                    if ((Options & TXDBGridOptions.dgExtendedSelect) != 0 && (Shift & (TShiftState.ssShift | TShiftState.ssAlt)) == (TShiftState.ssShift | TShiftState.ssAlt))
                                         SelectAll();
-                                    else if ((Options & TXDBGridOptions.dgExtendedSelect) != 0 && ((int)(Shift) & 6) == 6)
+                                    else if ((Options & TXDBGridOptions.dgExtendedSelect) != 0 && (Shift & (TShiftState.ssAlt | TShiftState.ssCtrl)) == (TShiftState.ssAlt | TShiftState.ssCtrl))
                                         InvertAll();
-                                    else if (((Options & TXDBGridOptions.dgConfirmSelectionButtons) != 0 || (Options & TXDBGridOptions.dgShowMultiSelectMenu) != 0) && ((int)(Shift) & 2) != 0)
+                                    else if (((Options & TXDBGridOptions.dgConfirmSelectionButtons) != 0 || (Options & TXDBGridOptions.dgShowMultiSelectMenu) != 0) && (Shift & TShiftState.ssAlt) != 0)
                                         UnselectAll();
-                                    else if ((Options & TXDBGridOptions.dgExtendedSelect) != 0 && ((int)(Shift) & 5) == 5)
+                                    else if ((Options & TXDBGridOptions.dgExtendedSelect) != 0 && (Shift & (TShiftState.ssShift | TShiftState.ssCtrl)) == (TShiftState.ssShift | TShiftState.ssCtrl))
                                         InvertRows();
-                                    else if ((Options & TXDBGridOptions.dgExtendedSelect) != 0 && ((int)(Shift) & 1) != 0)
+                                    else if ((Options & TXDBGridOptions.dgExtendedSelect) != 0 && (Shift & TShiftState.ssShift) != 0)
                                         SelectRows();
-                                    else if (((int)(Shift) & 4) != 0)
+                                    else if ((Shift & TShiftState.ssCtrl) != 0)
                                     {
-                                        TmpNotLocal.CurrentRowSelected = !(TmpNotLocal.CurrentRowSelected);
+                                        LBookmarks.CurrentRowSelected = !(LBookmarks.CurrentRowSelected);
                                         SelectionAnchor = FBookmarks.CurrentRow();
                                     }
                                     else if ((Options & TXDBGridOptions.dgAutoUnselectOff) == 0)
                                     {
-                                        TmpNotLocal.Clear();
-                                        TmpNotLocal.CurrentRowSelected = true;
+                                        LBookmarks.Clear();
+                                        LBookmarks.CurrentRowSelected = true;
                                         SelectionAnchor = FBookmarks.CurrentRow();
                                     }
                                     
-                                    if (((Options & TXDBGridOptions.dgConfirmSelectionButtons) != 0 || (Options & TXDBGridOptions.dgShowMultiSelectMenu) != 0) && (((int)(Shift) & 1) != 0 || (((int)(Shift) & 4) != 0) || (((int)(Shift) & 2) != 0)))
+                                    if (((Options & TXDBGridOptions.dgConfirmSelectionButtons) != 0 || (Options & TXDBGridOptions.dgShowMultiSelectMenu) != 0) && ((Shift & TShiftState.ssShift) != 0 || ((Shift & TShiftState.ssCtrl) != 0) || ((Shift & TShiftState.ssAlt) != 0)))
                                         OldCol = - 1;
                                 }
                                 
@@ -578,7 +578,7 @@ namespace XDBGrids
                             
                         }
                         
-                        if (FDragRows && DragKind == TDragKind.dkDrag && Button == TMouseButton.mbLeft && Cell.Y >= FTitleOffset && Cell.X >= FIndicatorOffset + FFixedCols && (((int)(TComponentHelper.get_ComponentState(this)) & 16) == 0))
+                        if (FDragRows && DragKind == TDragKind.dkDrag && Button == TMouseButton.mbLeft && Cell.Y >= FTitleOffset && Cell.X >= FIndicatorOffset + FFixedCols && ((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) == 0))
                         {
                             if (FBookmarks.Count <= 1)
                             {
@@ -606,11 +606,11 @@ namespace XDBGrids
             FLastShiftState = Shift;
             if (FTracking)
                 TrackButton(X, Y);
-            if (((int)(Shift) & 8) == 0)
+            if ((Shift & TShiftState.ssLeft) == 0)
                 UpdateHotButtons(X, Y);
             if (FCellTracking)
                 TrackCell(X, Y);
-            if (((int)(Shift) & 8) == 0)
+            if ((Shift & TShiftState.ssLeft) == 0)
                 UpdateHotCells(X, Y);
             base.MouseMove(Shift, X, Y);
         }
@@ -623,7 +623,7 @@ namespace XDBGrids
             bool LCellTracking;
             TGridCoord LPressCell;
             TGridCoord ACell;
-            TXColumn ACol;
+            TXColumn Column;
             TXColumn LColumn = null;
             LExpand = FExpandButton;
             LTracked = FTracking;
@@ -648,13 +648,13 @@ namespace XDBGrids
             if ((LGridState == TGridState.gsRowSizing) || (LGridState == TGridState.gsColSizing))
                 return;
             
-            if (((object)InplaceEditor != null) && InplaceEditor.Visible() && Borland.Vcl.Units.Types.PtInRect(((TControl)InplaceEditor).BoundsRect, Borland.Vcl.Units.Types.Point(X, Y)))
+            if ((InplaceEditor != null) && InplaceEditor.Visible() && Borland.Vcl.Units.Types.PtInRect(InplaceEditor.BoundsRect, Borland.Vcl.Units.Types.Point(X, Y)))
                 return;
             ACell = MouseCoord(X, Y);
             if (ACell.X < FIndicatorOffset)
-                ACol = null;
+                Column = null;
             else
-                ACol = Columns[RawToDataColumn(ACell.X)];
+                Column = Columns[RawToDataColumn(ACell.X)];
             if (Button == TMouseButton.mbLeft && ACell.X >= 0 && ACell.Y >= 0)
             {
                 if (ACell.Y < FTitleOffset)
@@ -663,7 +663,7 @@ namespace XDBGrids
                     {
                         if (ACell.X == FTracked && Y >= 0 && X >= 0)
                         {
-                            if (((object)FTrackCol) == null)
+                            if (FTrackCol == null)
                             {
                                 if ((LTracked))
                                     FillerClick();
@@ -683,7 +683,7 @@ namespace XDBGrids
                                 else
                                 {
                                     if ((Options & TXDBGridOptions.dgMarkerAutoToggle) != 0 && FTrackCol.Title.AutoToggle)
-                                        FTrackCol.Title.ToggleMarker(!((((int)(Shift) & 4) != 0)));
+                                        FTrackCol.Title.ToggleMarker(!(((Shift & TShiftState.ssCtrl) != 0)));
                                     TitleClick(FTrackCol);
                                 }
                                 
@@ -694,23 +694,23 @@ namespace XDBGrids
                     }
                     else if (Y >= 0 && X >= 0)
                     {
-                        if (((object)ACol) == null)
+                        if (Column == null)
                         {
                             FillerClick();
                         }
-                        else if (HeaderRow(Y, ACol) >= 0)
+                        else if (HeaderRow(Y, Column) >= 0)
                         {
-                            HeaderClick(ACol, HeaderRow(Y, ACol));
+                            HeaderClick(Column, HeaderRow(Y, Column));
                         }
                         else if ((PtInExpandButton(X, Y, ref LColumn)))
                         {
-                            ExpandClick(ACol);
+                            ExpandClick(Column);
                         }
                         else
                         {
-                            if ((Options & TXDBGridOptions.dgMarkerAutoToggle) != 0 && ACol.Title.AutoToggle)
-                                ACol.Title.ToggleMarker(!((((int)(Shift) & 4) != 0)));
-                            TitleClick(ACol);
+                            if ((Options & TXDBGridOptions.dgMarkerAutoToggle) != 0 && Column.Title.AutoToggle)
+                                Column.Title.ToggleMarker(!(((Shift & TShiftState.ssCtrl) != 0)));
+                            TitleClick(Column);
                         }
                         
                     }
@@ -726,15 +726,15 @@ namespace XDBGrids
                         }
                         
                     }
-                    else if (((object)ACol) == null)
+                    else if (Column == null)
                     {
                         IndicatorClick();
                     }
-                    else if (!(ACol.CanCellTrack()))
+                    else if (!(Column.CanCellTrack()))
                     {
                         if ((RowScroll()) || ACell.X < FIndicatorOffset + FixedCols)
                         {
-                            CellClick(ACol);
+                            CellClick(Column);
                         }
                         else
                         {
@@ -782,7 +782,6 @@ namespace XDBGrids
                 {
                     int i;
                     TXColumn LColumn;
-                    TXColumn LColumn_1;
                     if (AComponent is TDataSet)
                     {
                         for (i = 0; i < Columns.Count; i++)
@@ -811,28 +810,28 @@ namespace XDBGrids
                     {
                         for (i = 0; i < Columns.Count; i++)
                         {
-                            LColumn_1 = Columns[i];
-                            if (Object.Equals(LColumn_1.Title.DropDownMenu, AComponent))
+                            LColumn = Columns[i];
+                            if (Object.Equals(LColumn.Title.DropDownMenu, AComponent))
                             {
-                                LColumn_1.Title.DropDownMenu = null;
+                                LColumn.Title.DropDownMenu = null;
                             }
-                            if (Object.Equals(LColumn_1.Title.PopupMenu, AComponent))
+                            if (Object.Equals(LColumn.Title.PopupMenu, AComponent))
                             {
-                                LColumn_1.Title.PopupMenu = null;
+                                LColumn.Title.PopupMenu = null;
                             }
-                            if (Object.Equals(LColumn_1.DropDownMenu, AComponent))
+                            if (Object.Equals(LColumn.DropDownMenu, AComponent))
                             {
-                                LColumn_1.DropDownMenu = null;
+                                LColumn.DropDownMenu = null;
                             }
-                            if (Object.Equals(LColumn_1.PopupMenu, AComponent))
+                            if (Object.Equals(LColumn.PopupMenu, AComponent))
                             {
-                                LColumn_1.PopupMenu = null;
+                                LColumn.PopupMenu = null;
                             }
                             
                         }
                         
                     }
-                    else if ((object)FDataLink != null)
+                    else if (FDataLink != null)
                     {
                         if (Object.Equals(AComponent, DataSource))
                         {
@@ -859,7 +858,7 @@ namespace XDBGrids
                             }
                             finally
                             {
-                                if (AChange && FDataLink.DataSet != null && ((((int)(TComponentHelper.get_ComponentState(FDataLink.DataSet)) & 8) == 0)) && !(FDataLink.DataSet.ControlsDisabled()))
+                                if (AChange && FDataLink.DataSet != null && (((TComponentHelper.get_ComponentState(FDataLink.DataSet) & TComponentState.csDestroying) == 0)) && !(FDataLink.DataSet.ControlsDisabled()))
                                 {
                                     EndLayout();
                                 }
