@@ -13,10 +13,7 @@ namespace XDBGrids
 		{
 			get
 			{
-				System.String @as;
-
-				@as = GetDefaultFileName();
-				return @as;
+				return GetDefaultFileName();
 			}
 		}
 
@@ -44,10 +41,7 @@ namespace XDBGrids
 		{
 			get
 			{
-				System.String @as;
-
-				@as = GetDefaultSection();
-				return @as;
+				return GetDefaultSection();
 			}
 		}
 
@@ -75,10 +69,7 @@ namespace XDBGrids
 		{
 			get
 			{
-				System.Boolean @as;
-
-				@as = FActive;
-				return @as;
+				return FActive;
 			}
             set
             {
@@ -289,26 +280,17 @@ namespace XDBGrids
 		[return : TAliasTypeAttribute(typeof(Borland.Delphi.TClass))]
 		public Borland.Delphi.TClass ClassType()
 		{
-			Borland.Delphi.TClass @as;
-
-			@as = Borland.Delphi.TObjectHelper.ClassType(this);
-			return @as;
+			return Borland.Delphi.TObjectHelper.ClassType(this);
 		}
 
 		public virtual System.String GetNamePath()
 		{
-			System.String @as;
-
-            @as = Borland.Vcl.TPersistentHelper.GetNamePath(this);
-			return @as;
+			return Borland.Vcl.TPersistentHelper.GetNamePath(this);
 		}
 
 		public virtual Borland.Vcl.IDesignerNotify GetRootDesigner()
 		{
-			Borland.Vcl.IDesignerNotify @as;
-
-            @as = Borland.Vcl.TPersistentHelper.GetRootDesigner(this);
-			return @as;
+			return Borland.Vcl.TPersistentHelper.GetRootDesigner(this);
 		}
 
 		public bool LayoutExists([System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(null)] Borland.Vcl.TCustomIniFile IniFile)
@@ -399,10 +381,7 @@ namespace XDBGrids
 		{
 			get
 			{
-				System.String @as;
-
-				@as = FFileName;
-				return @as;
+				return FFileName;
 			}
 			set
 			{
@@ -416,10 +395,7 @@ namespace XDBGrids
 		{
 			get
 			{
-				System.Boolean @as;
-
-				@as = FIniFile;
-				return @as;
+				return FIniFile;
 			}
             set
             {
@@ -438,83 +414,56 @@ namespace XDBGrids
 
 			public virtual System.Object Create(TXCustomDBGrid AGrid)
 			{
-				System.Object @as;
-
-				@as = new TXDBGridSettings(AGrid);
-				return @as;
+				return new TXDBGridSettings(AGrid);
 			}
 		}
 
 		[TMethodAttribute(4u)]
 		public static System.String ClassName(TXDBGridSettings.MetaClass Self)
 		{
-			System.String @as;
-
-			@as = Borland.Delphi.TObjectHelper.ClassName(Self);
-			return @as;
+			return Borland.Delphi.TObjectHelper.ClassName(Self);
 		}
 
 		[TMethodAttribute(4u)]
 		public static bool ClassNameIs(TXDBGridSettings.MetaClass Self, [System.Runtime.InteropServices.In] System.String Name)
 		{
-			bool @as;
-
-			@as = Borland.Delphi.TObjectHelper.ClassNameIs(Self, Name);
-			return @as;
+			return Borland.Delphi.TObjectHelper.ClassNameIs(Self, Name);
 		}
 
 		[TMethodAttribute(4u)]
         [return : TAliasTypeAttribute(typeof(Borland.Delphi.TClass))]
         public static Borland.Delphi.TClass ClassParent(TXDBGridSettings.MetaClass Self)
 		{
-            Borland.Delphi.TClass @as;
-
-			@as = Borland.Delphi.TObjectHelper.ClassParent(Self);
-			return @as;
+            return Borland.Delphi.TObjectHelper.ClassParent(Self);
 		}
 
 		[TMethodAttribute(4u)]
 		public static System.Type ClassInfo(TXDBGridSettings.MetaClass Self)
 		{
-			System.Type @as;
-
-			@as = Borland.Delphi.TObjectHelper.ClassInfo(Self);
-			return @as;
+			return Borland.Delphi.TObjectHelper.ClassInfo(Self);
 		}
 
 		[TMethodAttribute(4u)]
         public static bool InheritsFrom(TXDBGridSettings.MetaClass Self, Borland.Delphi.TClass AClass)
 		{
-			bool @as;
-
-			@as = Borland.Delphi.TObjectHelper.InheritsFrom(Self, AClass);
-			return @as;
+			return Borland.Delphi.TObjectHelper.InheritsFrom(Self, AClass);
 		}
 
 		[TMethodAttribute(4u)]
 		public static System.Reflection.MemberInfo MethodAddress(TXDBGridSettings.MetaClass Self, [System.Runtime.InteropServices.In] System.String AName)
 		{
-			System.Reflection.MemberInfo @as;
-
-			@as = Borland.Delphi.TObjectHelper.MethodAddress(Self, AName);
-			return @as;
+			return Borland.Delphi.TObjectHelper.MethodAddress(Self, AName);
 		}
 
 		[TMethodAttribute(4u)]
 		public static System.String MethodName(TXDBGridSettings.MetaClass Self, System.Reflection.MemberInfo ACode)
 		{
-			System.String @as;
-
-			@as = Borland.Delphi.TObjectHelper.MethodName(Self, ACode);
-			return @as;
+			return Borland.Delphi.TObjectHelper.MethodName(Self, ACode);
 		}
         
         public System.Object FieldAddress([System.Runtime.InteropServices.In] System.String AName)
 		{
-			System.Object @as;
-
-			@as = Borland.Delphi.TObjectHelper.FieldAddress(this, AName);
-			return @as;
+			return Borland.Delphi.TObjectHelper.FieldAddress(this, AName);
 		}
 
 		public void Dispatch(ref System.Object Message)
@@ -537,17 +486,13 @@ namespace XDBGrids
 		{
 			get
 			{
-				TXCustomDBGrid @as;
-
-				@as = FGrid;
-				return @as;
+				return FGrid;
 			}
 		}
 
         public bool stored_Layout()
 		{
-			bool @as = false;
-			return @as;
+			return false;
 		}
 
 		[System.ComponentModel.DefaultValue((short)3)]
@@ -556,10 +501,7 @@ namespace XDBGrids
 		{
 			get
 			{
-				TXSettingsOptions @as;
-
-				@as = FOptions;
-				return @as;
+				return FOptions;
 			}
             set
             {
@@ -571,10 +513,7 @@ namespace XDBGrids
 		{
 			get
 			{
-				string @as;
-
-				@as = GetSection();
-				return @as;
+				return GetSection();
 			}
 			set
 			{
@@ -584,10 +523,7 @@ namespace XDBGrids
 
 		public bool stored_Section()
 		{
-			bool @as;
-
-			@as = IsSectionStored();
-			return @as;
+			return IsSectionStored();
 		}
 
         internal string GetSection()
@@ -604,10 +540,7 @@ namespace XDBGrids
 
 		internal bool IsSectionStored()
 		{
-			bool @as;
-
-            @as = !System.String.IsNullOrEmpty(FSection);
-			return @as;
+			return !System.String.IsNullOrEmpty(FSection);
 		}
 
         internal void SetLayout(Borland.Vcl.TStrings Value)
