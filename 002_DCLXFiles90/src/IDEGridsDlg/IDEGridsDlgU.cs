@@ -132,7 +132,7 @@ namespace IDEGridsDlg
 				FormListView.Items.EndUpdate();
 			}
 			this.UpdateSelection();
-			((IDesigner60)(this.Designer)).Modified();
+			this.Designer.Modified();
 		}
 
 		public void FormListViewDragOver(System.Object Sender, System.Object Source, int X, int Y, TDragState State, ref Boolean Accept)
@@ -215,7 +215,7 @@ namespace IDEGridsDlg
 				DBGrid.StretchMode = true;
 			this.UpdateListView();
 			FormListView.Selected = FormListView.Items[FormListView.Items.Count - 1];
-			((IDesigner60)(this.Designer)).Modified();
+			this.Designer.Modified();
 		}
 
 		public void DeleteExecute(System.Object Sender)
@@ -255,7 +255,7 @@ namespace IDEGridsDlg
 				VListView.Selected = VListView.Items[VIndex];
 			else
 				this.UpdateSelection();
-			((IDesigner60)(this.Designer)).Modified();
+			this.Designer.Modified();
 		}
 
 		public void SelectExecute(System.Object Sender)
@@ -331,7 +331,7 @@ namespace IDEGridsDlg
 				VListView.Selected = VListView.Items[VIndex];
 			else
 				this.UpdateSelection();
-			((IDesigner60)(this.Designer)).Modified();
+			this.Designer.Modified();
 		}
 
 		public void RestoreExecute(System.Object Sender)
@@ -352,13 +352,13 @@ namespace IDEGridsDlg
 			if (Stretch.Checked)
 				DBGrid.StretchMode = true;
 			this.UpdateActionList();
-			((IDesigner60)(this.Designer)).Modified();
+			this.Designer.Modified();
 		}
 
 		public void SynchroExecute(System.Object Sender)
 		{
 			DBGrid.Synchronize();
-			((IDesigner60)(this.Designer)).Modified();
+			this.Designer.Modified();
 		}
 
 		public void StretchExecute(System.Object Sender)
@@ -366,7 +366,7 @@ namespace IDEGridsDlg
 			this.CheckedExecute(Sender);
 			StretchToolButton.ImageIndex = Stretch.ImageIndex + 7;
 			DBGrid.StretchMode = Stretch.Checked;
-			((IDesigner60)(this.Designer)).Modified();
+			this.Designer.Modified();
 		}
 
 		public void ToolbarExecute(System.Object Sender)
@@ -395,7 +395,7 @@ namespace IDEGridsDlg
 		{
 			String Result;
 
-			Result = ((IDesigner60)(this.Designer)).UniqueName(TComponentHelper.get_Name(Component));
+			Result = this.Designer.UniqueName(TComponentHelper.get_Name(Component));
 			return Result;
 		}
 
@@ -418,7 +418,7 @@ namespace IDEGridsDlg
 			{
 				this.FormStorage();
 				if (DBGrid != null)
-					((IDesigner60)(this.Designer)).SelectComponent(DBGrid);
+					this.Designer.SelectComponent(DBGrid);
 				base.Destroy();
 				Disposed_ = true;
 			}
@@ -480,7 +480,7 @@ namespace IDEGridsDlg
 
 			this.UpdateListView();
 			VSelections = Borland.Vcl.Design.Units.DesignIntf.CreateSelectionList();
-			((IDesigner60)(this.Designer)).GetSelections(VSelections);
+			this.Designer.GetSelections(VSelections);
 			this.SelectionChanged(this.Designer, VSelections);
 			this.UpdateActionList();
 		}
@@ -513,22 +513,22 @@ namespace IDEGridsDlg
 			switch (Action)
 			{
 				case TEditAction.eaCut:
-					((IDesigner60)(this.Designer)).CutSelection();
+					this.Designer.CutSelection();
 					Result = true;
 					break;
 
 				case TEditAction.eaCopy:
-					((IDesigner60)(this.Designer)).CopySelection();
+					this.Designer.CopySelection();
 					Result = true;
 					break;
 
 				case TEditAction.eaPaste:
-					((IDesigner60)(this.Designer)).PasteSelection();
+					this.Designer.PasteSelection();
 					Result = true;
 					break;
 
 				case TEditAction.eaDelete:
-					((IDesigner60)(this.Designer)).DeleteSelection(false);
+					this.Designer.DeleteSelection(false);
 					Result = true;
 					break;
 			}
@@ -603,7 +603,7 @@ namespace IDEGridsDlg
 				}
 				if (VSelections.GetCount() == 0)
 					VSelections.Add(DBGrid.Columns);
-				((IDesigner60)(this.Designer)).SetSelections(VSelections);
+				this.Designer.SetSelections(VSelections);
 				this.UpdateActionList();
 			}
 		}

@@ -18,7 +18,7 @@ namespace IDEGridsDlg
 			XDBGrids.TXDBGrid VGrid;
 
 			VGrid = this.GetComponent(0) as XDBGrids.TXDBGrid;
-			VParent = ((IDesigner60)(this.Designer)).GetComponent(AName) as XDBGrids.TXDBGrid;
+			VParent = this.Designer.GetComponent(AName) as XDBGrids.TXDBGrid;
 			while (VParent != null && !object.Equals(VParent, VGrid))
 				VParent = VParent.MasterGrid as XDBGrids.TXDBGrid;
 			if (VParent == null)
