@@ -50,8 +50,8 @@ namespace XDBLists
 		public void FormConstrainedResize(System.Object Sender, ref int MinWidth, ref int MinHeight, ref int MaxWidth, ref int MaxHeight)
 		{
 			MinWidth = XDBLists.Units.XDBLists.Max((this.Width - this.ButtonsPanel.ClientWidth + this.HelpButton.Left - this.OKButton.Left + this.HelpButton.Width), this.MinimumWidth);
-			MinHeight = (int)(this.Height - this.ColumnsList.ClientHeight + (this.ColumnsList.ItemHeight * this.MinimumCount));
-			MaxHeight = (int)(this.Height - this.ColumnsList.ClientHeight + (this.ColumnsList.ItemHeight * XDBLists.Units.XDBLists.Max(this.MinimumCount, this.ColumnsList.Items.Count)));
+			MinHeight = this.Height - this.ColumnsList.ClientHeight + (this.ColumnsList.ItemHeight * this.MinimumCount);
+			MaxHeight = this.Height - this.ColumnsList.ClientHeight + (this.ColumnsList.ItemHeight * XDBLists.Units.XDBLists.Max(this.MinimumCount, this.ColumnsList.Items.Count));
 		}
 
 		public void ColumnsListDragDrop(System.Object Sender, System.Object Source, int X, int Y)
@@ -60,7 +60,7 @@ namespace XDBLists
 			{
 				Borland.Vcl.TCheckListBox LB = this.ColumnsList;
 				int NewIndex = LB.ItemAtPos(Borland.Vcl.Units.Types.Point(X, Y), true);
-				NewIndex = (int)this.MoveItem(LB.ItemIndex, NewIndex);
+				NewIndex = this.MoveItem(LB.ItemIndex, NewIndex);
 				this.SelectItem(NewIndex, true);
 				this.UpdateSettings();
 			}
@@ -107,7 +107,7 @@ namespace XDBLists
 						}
 						if (NewIndex >= 0 && NewIndex < LB.Items.Count && (LB.Items.get_Objects(NewIndex) as XDBGrids.TXColumn).Index >= this.DBGrid.FixedCols && (LB.Items.get_Objects(LB.ItemIndex) as XDBGrids.TXColumn).Index >= this.DBGrid.FixedCols)
 						{
-							NewIndex = (int)this.MoveItem(LB.ItemIndex, NewIndex);
+							NewIndex = this.MoveItem(LB.ItemIndex, NewIndex);
 							this.SelectItem(NewIndex, true);
 							this.UpdateSettings();
 						}
@@ -138,20 +138,20 @@ namespace XDBLists
 			Borland.Vcl.TCheckListBox LB = this.ColumnsList;
 			XDBGrids.TXColumn Dest = LB.Items.get_Objects(NewIndex) as XDBGrids.TXColumn;
 			if (NewIndex > CurIndex)
-				NewIndex = (int)(NewIndex + Dest.ExpandIndex - Dest.Index);
+				NewIndex = NewIndex + Dest.ExpandIndex - Dest.Index;
 			XDBGrids.TXColumn Source = LB.Items.get_Objects(CurIndex) as XDBGrids.TXColumn;
-			int Count = (int)(Source.ExpandIndex - Source.Index);
+			int Count = Source.ExpandIndex - Source.Index;
 			for (int i = 0; i <= Count; i++)
 			{
 				if (NewIndex > CurIndex)
 					LB.Items.Move(CurIndex, NewIndex);
 				else
-					LB.Items.Move((int)(CurIndex + i), (int)(NewIndex + i));
+					LB.Items.Move(CurIndex + i, NewIndex + i);
 			}
 			if (NewIndex > CurIndex)
-				NewIndex = (int)(NewIndex - Count);
-			Result = (int)NewIndex;
-			return (int)Result;
+				NewIndex = NewIndex - Count;
+			Result = NewIndex;
+			return Result;
 		}
 
 		protected internal virtual void LoadSettings()
@@ -163,10 +163,10 @@ namespace XDBLists
 				XDBGrids.TXColumnTitle Title = default(XDBGrids.TXColumnTitle);
 				int I = default(int);
 				int J = default(int);
-				int Start = (int)((this.Options & TXDBColumnsOptions.coShowFixedCols) != 0 ? 0 : this.DBGrid.FixedCols);
-				int LastIndex = (int)(this.DBGrid.Columns.Count - 1);
+				int Start = (this.Options & TXDBColumnsOptions.coShowFixedCols) != 0 ? 0 : this.DBGrid.FixedCols;
+				int LastIndex = this.DBGrid.Columns.Count - 1;
 				string TitleText = default(string);
-				for (I = (int)Start; I <= LastIndex; I++)
+				for (I = Start; I <= LastIndex; I++)
 				{
 					Column = this.DBGrid.Columns[I];
 					Title = Column.Title;
@@ -187,7 +187,7 @@ namespace XDBLists
 							if ((this.Options & TXDBColumnsOptions.coShowHeaders) != 0 && !string.IsNullOrEmpty(Title.Header))
 								TitleText = Borland.Vcl.Units.SysUtils.StringReplace(Title.Header + "|" + TitleText, "|", XDBLists.Units.XDBLists.HeaderBreak, Borland.Vcl.TReplaceFlags.rfReplaceAll);
 							TitleText = Borland.Vcl.Units.StrUtils.DupeString(XDBLists.Units.XDBLists.IndentChars, Column.Depth()) + Borland.Vcl.Units.SysUtils.StringReplace(TitleText, "\r", XDBLists.Units.XDBLists.LineBreak, Borland.Vcl.TReplaceFlags.rfReplaceAll);
-							J = (int)this.ColumnsList.Items.AddObject(TitleText, this.DBGrid.Columns[I]);
+							J = this.ColumnsList.Items.AddObject(TitleText, this.DBGrid.Columns[I]);
 							if ((this.Options & TXDBColumnsOptions.coMarkPrintedCols) != 0)
 								this.ColumnsList.set_Checked(J, Column.Report.Visible);
 							else if ((this.Options & TXDBColumnsOptions.coMarkVisibleCols) != 0)
@@ -201,11 +201,11 @@ namespace XDBLists
 				}
 			}
 			this.SelectItem(0, true);
-			this.Height = (int)(this.Height - this.ColumnsList.ClientHeight + (XDBLists.Units.XDBLists.Min(this.DefaultCount, this.ColumnsList.Items.Count) * this.ColumnsList.ItemHeight));
+			this.Height = this.Height - this.ColumnsList.ClientHeight + (XDBLists.Units.XDBLists.Min(this.DefaultCount, this.ColumnsList.Items.Count) * this.ColumnsList.ItemHeight);
 			if (this.CustomPanel.ControlCount == 0)
 			{
 				this.CustomPanel.Visible = false;
-				this.Height = (int)(this.Height - this.CustomPanel.Height);
+				this.Height = this.Height - this.CustomPanel.Height;
 			}
 		}
 
@@ -215,7 +215,7 @@ namespace XDBLists
 			{
 				int I = default(int);
 				XDBGrids.TXColumn Column = default(XDBGrids.TXColumn);
-				int LastIndex = (int)(this.ColumnsList.Items.Count - 1);
+				int LastIndex = this.ColumnsList.Items.Count - 1;
 				int FixOut = 0;
 				for (I = 0; I <= LastIndex; I++)
 				{
@@ -228,12 +228,12 @@ namespace XDBLists
 					{
 						if (Column.Index < this.DBGrid.FixedCols)
 						{
-							Column.MoveTo((int)I);
+							Column.MoveTo(I);
 							FixOut++;
 						}
 						else
 						{
-							Column.MoveTo((int)(this.DBGrid.FixedCols + I - FixOut));
+							Column.MoveTo(this.DBGrid.FixedCols + I - FixOut);
 						}
 					}
 				}
@@ -262,14 +262,14 @@ namespace XDBLists
 				this.OKButton.Left = this.CancelButton.Left;
 				this.CancelButton.Left = this.ApplyButton.Left;
 				this.ApplyButton.Left = this.HelpButton.Left;
-				this.Width = (int)(this.Width - this.CancelButton.Left + this.OKButton.Left);
+				this.Width = this.Width - this.CancelButton.Left + this.OKButton.Left;
 			}
 			if ((this.Options & TXDBColumnsOptions.coApplyButton) == 0)
 			{
 				this.ApplyButton.Visible = false;
 				this.OKButton.Left = this.CancelButton.Left;
 				this.CancelButton.Left = this.ApplyButton.Left;
-				this.Width = (int)(this.Width - this.CancelButton.Left + this.OKButton.Left);
+				this.Width = this.Width - this.CancelButton.Left + this.OKButton.Left;
 			}
 			if ((this.Options & TXDBColumnsOptions.coCancelButton) == 0)
 			{
@@ -279,7 +279,7 @@ namespace XDBLists
 			}
 			this.ColumnsList.DragMode = (this.Options & TXDBColumnsOptions.coAllowMoving) != 0 ? Borland.Vcl.TDragMode.dmAutomatic : Borland.Vcl.TDragMode.dmManual;
 			if (this.DefaultWidth > 0)
-				this.Width = (int)this.DefaultWidth;
+				this.Width = this.DefaultWidth;
 			this.LoadSettings();
 			bool Result = this.ShowModal() == Borland.Vcl.TModalResult.mrOk;
 			if (Result && (this.Options & TXDBColumnsOptions.coAutoUpdate) == 0)
