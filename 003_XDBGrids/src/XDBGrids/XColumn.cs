@@ -3112,39 +3112,39 @@ public partial class TXColumn : Borland.Vcl.TCollectionItem
             switch (tcSource)
             {
                 case TCheckBoxStyle.cbDefault:
-                    Borland.Vcl.Units.Windows.DrawEdge(tcDC, ref tcRect, 2u, 15u);
+                    Borland.Vcl.Units.Windows.DrawEdge(tcDC, ref tcRect, Borland.Vcl.Units.Windows.BDR_SUNKENOUTER, Borland.Vcl.Units.Windows.BF_RECT);
                     Borland.Vcl.Units.Windows.InflateRect(ref tcRect, -1, -1);
-                    Borland.Vcl.Units.Windows.DrawEdge(tcDC, ref tcRect, 2u, 32771u);
-                    Borland.Vcl.Units.Windows.DrawEdge(tcDC, ref tcRect, 8u, 12u);
+                    Borland.Vcl.Units.Windows.DrawEdge(tcDC, ref tcRect, Borland.Vcl.Units.Windows.BDR_SUNKENOUTER, 32771u);
+                    Borland.Vcl.Units.Windows.DrawEdge(tcDC, ref tcRect, Borland.Vcl.Units.Windows.BDR_SUNKENINNER, Borland.Vcl.Units.Windows.BF_BOTTOMRIGHT);
                     break;
                 case TCheckBoxStyle.cbSoft:
-                    Borland.Vcl.Units.Windows.DrawEdge(tcDC, ref tcRect, 2u, 15u);
+                    Borland.Vcl.Units.Windows.DrawEdge(tcDC, ref tcRect, Borland.Vcl.Units.Windows.BDR_SUNKENOUTER, Borland.Vcl.Units.Windows.BF_RECT);
                     Borland.Vcl.Units.Windows.InflateRect(ref tcRect, -1, -1);
-                    Borland.Vcl.Units.Windows.DrawEdge(tcDC, ref tcRect, 8u, 15u);
+                    Borland.Vcl.Units.Windows.DrawEdge(tcDC, ref tcRect, Borland.Vcl.Units.Windows.BDR_SUNKENINNER, Borland.Vcl.Units.Windows.BF_RECT);
                     break;
                 case TCheckBoxStyle.cbLoweredDark:
-                    Borland.Vcl.Units.Windows.DrawEdge(tcDC, ref tcRect, 2u, 32771u);
-                    Borland.Vcl.Units.Windows.DrawEdge(tcDC, ref tcRect, 8u, 12u);
+                    Borland.Vcl.Units.Windows.DrawEdge(tcDC, ref tcRect, Borland.Vcl.Units.Windows.BDR_SUNKENOUTER, 32771u);
+                    Borland.Vcl.Units.Windows.DrawEdge(tcDC, ref tcRect, Borland.Vcl.Units.Windows.BDR_SUNKENINNER, Borland.Vcl.Units.Windows.BF_BOTTOMRIGHT);
                     break;
                 case TCheckBoxStyle.cbLoweredGray:
-                    Borland.Vcl.Units.Windows.DrawEdge(tcDC, ref tcRect, 8u, 3u);
-                    Borland.Vcl.Units.Windows.DrawEdge(tcDC, ref tcRect, 8u, 12u);
+                    Borland.Vcl.Units.Windows.DrawEdge(tcDC, ref tcRect, Borland.Vcl.Units.Windows.BDR_SUNKENINNER, Borland.Vcl.Units.Windows.BF_TOPLEFT);
+                    Borland.Vcl.Units.Windows.DrawEdge(tcDC, ref tcRect, Borland.Vcl.Units.Windows.BDR_SUNKENINNER, Borland.Vcl.Units.Windows.BF_BOTTOMRIGHT);
                     break;
                 case TCheckBoxStyle.cbLoweredMild:
-                    Borland.Vcl.Units.Windows.DrawEdge(tcDC, ref tcRect, 2u, 3u);
-                    Borland.Vcl.Units.Windows.DrawEdge(tcDC, ref tcRect, 8u, 12u);
+                    Borland.Vcl.Units.Windows.DrawEdge(tcDC, ref tcRect, Borland.Vcl.Units.Windows.BDR_SUNKENOUTER, Borland.Vcl.Units.Windows.BF_TOPLEFT);
+                    Borland.Vcl.Units.Windows.DrawEdge(tcDC, ref tcRect, Borland.Vcl.Units.Windows.BDR_SUNKENINNER, Borland.Vcl.Units.Windows.BF_BOTTOMRIGHT);
                     break;
                 case TCheckBoxStyle.cbFlat:
-                    Borland.Vcl.Units.Windows.DrawEdge(tcDC, ref tcRect, 2u, 32771u);
-                    Borland.Vcl.Units.Windows.DrawEdge(tcDC, ref tcRect, 1u, 32780u);
+                    Borland.Vcl.Units.Windows.DrawEdge(tcDC, ref tcRect, Borland.Vcl.Units.Windows.BDR_SUNKENOUTER, 32771u);
+                    Borland.Vcl.Units.Windows.DrawEdge(tcDC, ref tcRect, Borland.Vcl.Units.Windows.BDR_RAISEDOUTER, 32780u);
                     break;
                 case TCheckBoxStyle.cbGray:
-                    Borland.Vcl.Units.Windows.DrawEdge(tcDC, ref tcRect, 8u, 3u);
-                    Borland.Vcl.Units.Windows.DrawEdge(tcDC, ref tcRect, 1u, 12u);
+                    Borland.Vcl.Units.Windows.DrawEdge(tcDC, ref tcRect, Borland.Vcl.Units.Windows.BDR_SUNKENINNER, Borland.Vcl.Units.Windows.BF_TOPLEFT);
+                    Borland.Vcl.Units.Windows.DrawEdge(tcDC, ref tcRect, Borland.Vcl.Units.Windows.BDR_RAISEDOUTER, Borland.Vcl.Units.Windows.BF_BOTTOMRIGHT);
                     break;
                 case TCheckBoxStyle.cbMild:
-                    Borland.Vcl.Units.Windows.DrawEdge(tcDC, ref tcRect, 2u, 3u);
-                    Borland.Vcl.Units.Windows.DrawEdge(tcDC, ref tcRect, 4u, 12u);
+                    Borland.Vcl.Units.Windows.DrawEdge(tcDC, ref tcRect, Borland.Vcl.Units.Windows.BDR_SUNKENOUTER, Borland.Vcl.Units.Windows.BF_TOPLEFT);
+                    Borland.Vcl.Units.Windows.DrawEdge(tcDC, ref tcRect, Borland.Vcl.Units.Windows.BDR_RAISEDINNER, Borland.Vcl.Units.Windows.BF_BOTTOMRIGHT);
                     break;
             }
         }
